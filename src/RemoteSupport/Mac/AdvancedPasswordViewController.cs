@@ -1,0 +1,392 @@
+using System;
+using System.Collections.Generic;
+using AppKit;
+using Foundation;
+using Serilog;
+
+namespace RemoteSupport.Mac
+{
+    public partial class AdvancedPasswordViewController : NSViewController
+    {
+        internal Dictionary<Common.Models.PasswordElement, bool> canContainElements;
+        internal Dictionary<Common.Models.PasswordElement, bool> mustContainElements;
+        internal bool isPasswordPersistent;
+        private readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
+        #region Constructors
+
+        // Called when created from unmanaged code
+        public AdvancedPasswordViewController(IntPtr handle) : base(handle)
+        {
+        }
+
+        #endregion
+
+        private void NotificationReceived(Foundation.NSNotification notification)
+        {
+            Log.Debug(a.bn.뇬());
+            InvokeOnMainThread(놆);
+        }
+
+        private void CanContainLowercaseActivated(object arg1, EventArgs arg2)
+        {
+            CanContainLowercaseChanged(arg1);
+        }
+
+        private void CanContainUppercaseActivated(object arg1, EventArgs arg2)
+        {
+            CanContainUppercaseChanged(arg1);
+        }
+
+        private void CanContainNumbersActivated(object arg1, EventArgs arg2)
+        {
+            CanContainNumbersChanged(arg1);
+        }
+
+        private void CanContainSpecialCharsActivated(object arg1, EventArgs arg2)
+        {
+            CanContainSpecialCharsChanged(arg1);
+        }
+
+        private void MustContainLowercaseActivated(object arg1, EventArgs arg2)
+        {
+            MustContainLowercaseChanged(arg1);
+        }
+
+        private void MustContainUppercaseActivated(object arg1, EventArgs arg2)
+        {
+            MustContainUppercaseChanged(arg1);
+        }
+
+        private void MustContainNumbersActivated(object arg1, EventArgs arg2)
+        {
+            MustContainNumbersChanged(arg1);
+        }
+
+        private void MustContainSpecialCharsActivated(object arg1, EventArgs arg2)
+        {
+            MustContainSpecialCharsChanged(arg1);
+        }
+
+        private void CanContainLowercaseDetached(object arg1, EventArgs arg2)
+        {
+            CanContainLowercaseChanged(arg1);
+        }
+
+        private void CanContainLowercaseAttached(object arg1, EventArgs arg2)
+        {
+            CanContainLowercaseChanged(arg1);
+        }
+
+        private void CanContainUppercaseDetached(object arg1, EventArgs arg2)
+        {
+            CanContainUppercaseChanged(arg1);
+        }
+
+        private void CanContainUppercaseAttached(object arg1, EventArgs arg2)
+        {
+            CanContainUppercaseChanged(arg1);
+        }
+
+        private void CanContainNumbersDetached(object arg1, EventArgs arg2)
+        {
+            CanContainNumbersChanged(arg1);
+        }
+
+        private void CanContainNumbersAttached(object arg1, EventArgs arg2)
+        {
+            CanContainNumbersChanged(arg1);
+        }
+
+        private void CanContainSpecialCharsDetached(object arg1, EventArgs arg2)
+        {
+            CanContainSpecialCharsChanged(arg1);
+        }
+
+        private void CanContainSpecialCharsAttached(object arg1, EventArgs arg2)
+        {
+            CanContainSpecialCharsChanged(arg1);
+        }
+
+        private void CanContainLowercaseDetachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainLowercaseChanged(arg1);
+        }
+
+        private void CanContainLowercaseAttachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainLowercaseChanged(arg1);
+        }
+
+        private void CanContainUppercaseDetachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainUppercaseChanged(arg1);
+        }
+
+        private void CanContainUppercaseAttachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainUppercaseChanged(arg1);
+        }
+
+        private void CanContainNumbersDetachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainNumbersChanged(arg1);
+        }
+
+        private void CanContainNumbersAttachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainNumbersChanged(arg1);
+        }
+
+        private void CanContainSpecialCharsDetachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainSpecialCharsChanged(arg1);
+        }
+
+        private void CanContainSpecialCharsAttachedByRequirement(object arg1, EventArgs arg2)
+        {
+            CanContainSpecialCharsChanged(arg1);
+        }
+
+        /// <summary>
+        /// Every "can contain" change funnels here so both rules are applied in one place. If
+        /// unchecking would leave no character type at all, lowercase is forced back on, so there
+        /// is always at least one allowed type. The matching "must contain" box is then cleared
+        /// whenever "can contain" ends up off, because a required type has to be allowed.
+        /// </summary>
+        private void CanContainLowercaseChanged(object sender)
+        {
+            // Enabeling a password type when none of the single elements is checked, automatically activated lowercase chars
+            if (!놩.놆(CheckboxCanContainLowercase.State)
+                && !놩.놆(CheckboxCanContainUppercase.State)
+                && !놩.놆(CheckboxCanContainNumbers.State)
+                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            {
+                // The Activated handler is swapped around the programmatic State change. Setting
+                // State in code does not itself raise Activated.
+                CheckboxCanContainLowercase.Activated -= CanContainLowercaseDetached;
+                CheckboxCanContainLowercase.State = NSCellStateValue.On;
+                CheckboxCanContainLowercase.Activated += CanContainLowercaseAttached;
+            }
+
+            // requirement => can contain gets unchecked => must contain also gets unchecked
+            if (!놩.놆(CheckboxCanContainLowercase.State))
+            {
+                // Clearing "must" here does not re-enter MustContainLowercaseChanged, because only
+                // Activated calls that handler.
+                CheckboxMustContainLowercase.State = NSCellStateValue.Off;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Same two rules as for lowercase, applied to uppercase. If unchecking would leave no
+        /// type, uppercase is kept on, and "must contain uppercase" is cleared whenever uppercase
+        /// is not allowed.
+        /// </summary>
+        private void CanContainUppercaseChanged(object sender)
+        {
+            // Enabeling a password type when none of the single elements is checked, automatically activated uppercase chars
+            if (!놩.놆(CheckboxCanContainLowercase.State)
+                && !놩.놆(CheckboxCanContainUppercase.State)
+                && !놩.놆(CheckboxCanContainNumbers.State)
+                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            {
+                CheckboxCanContainUppercase.Activated -= CanContainUppercaseDetached;
+                CheckboxCanContainUppercase.State = NSCellStateValue.On;
+                CheckboxCanContainUppercase.Activated += CanContainUppercaseAttached;
+            }
+
+            // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
+            if (!놩.놆(CheckboxCanContainUppercase.State))
+            {
+                CheckboxMustContainUppercase.State = NSCellStateValue.Off;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Same two rules as for lowercase, applied to numbers. If none would remain, numbers is
+        /// kept on, and "must contain numbers" follows it off.
+        /// </summary>
+        private void CanContainNumbersChanged(object sender)
+        {
+            // Enabeling a password type when none of the single elements is checked, automatically activated numbers
+            if (!놩.놆(CheckboxCanContainLowercase.State)
+                && !놩.놆(CheckboxCanContainUppercase.State)
+                && !놩.놆(CheckboxCanContainNumbers.State)
+                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            {
+                CheckboxCanContainNumbers.Activated -= CanContainNumbersDetached;
+                CheckboxCanContainNumbers.State = NSCellStateValue.On;
+                CheckboxCanContainNumbers.Activated += CanContainNumbersAttached;
+            }
+
+            // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
+            if (!놩.놆(CheckboxCanContainNumbers.State))
+            {
+                CheckboxMustContainNumbers.State = NSCellStateValue.Off;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Same two rules as for lowercase, applied to special characters. If none would remain,
+        /// special characters is kept on, and "must contain special characters" follows it off.
+        /// </summary>
+        private void CanContainSpecialCharsChanged(object sender)
+        {
+            // Enabeling a password type when none of the single elements is checked, automatically activated special chars
+            if (!놩.놆(CheckboxCanContainLowercase.State)
+                && !놩.놆(CheckboxCanContainUppercase.State)
+                && !놩.놆(CheckboxCanContainNumbers.State)
+                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            {
+                CheckboxCanContainSpecialChars.Activated -= CanContainSpecialCharsDetached;
+                CheckboxCanContainSpecialChars.State = NSCellStateValue.On;
+                CheckboxCanContainSpecialChars.Activated += CanContainSpecialCharsAttached;
+            }
+
+            // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
+            if (!놩.놆(CheckboxCanContainSpecialChars.State))
+            {
+                CheckboxMustContainSpecialChars.State = NSCellStateValue.Off;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Checking "must contain lowercase" also turns "can contain lowercase" on. Unchecking
+        /// "must" never touches "can", so allowed is always a superset of required.
+        /// </summary>
+        private void MustContainLowercaseChanged(object sender)
+        {
+            // Enable lowercase password element as much as passwords must be contain this
+            if (놩.놆(CheckboxMustContainLowercase.State)
+                && !놩.놆(CheckboxCanContainLowercase.State))
+            {
+                CheckboxCanContainLowercase.Activated -= CanContainLowercaseDetachedByRequirement;
+                CheckboxCanContainLowercase.State = NSCellStateValue.On;
+                CheckboxCanContainLowercase.Activated += CanContainLowercaseAttachedByRequirement;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Checking "must contain uppercase" forces "can contain uppercase" on. Unchecking it
+        /// leaves "can" as it is.
+        /// </summary>
+        private void MustContainUppercaseChanged(object sender)
+        {
+            // Enable uppercase password element as much as passwords must be contain this
+            if (놩.놆(CheckboxMustContainUppercase.State)
+                && !놩.놆(CheckboxCanContainUppercase.State))
+            {
+                CheckboxCanContainUppercase.Activated -= CanContainUppercaseDetachedByRequirement;
+                CheckboxCanContainUppercase.State = NSCellStateValue.On;
+                CheckboxCanContainUppercase.Activated += CanContainUppercaseAttachedByRequirement;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Checking "must contain numbers" forces "can contain numbers" on. Unchecking it leaves
+        /// "can" as it is.
+        /// </summary>
+        private void MustContainNumbersChanged(object sender)
+        {
+            // Enable number password element as much as passwords must be contain this
+            if (놩.놆(CheckboxMustContainNumbers.State)
+                && !놩.놆(CheckboxCanContainNumbers.State))
+            {
+                CheckboxCanContainNumbers.Activated -= CanContainNumbersDetachedByRequirement;
+                CheckboxCanContainNumbers.State = NSCellStateValue.On;
+                CheckboxCanContainNumbers.Activated += CanContainNumbersAttachedByRequirement;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// Checking "must contain special characters" forces "can contain special characters" on.
+        /// Unchecking it leaves "can" as it is.
+        /// </summary>
+        private void MustContainSpecialCharsChanged(object sender)
+        {
+            // Enable specialChar password element as much as passwords must be contain this
+            if (놩.놆(CheckboxMustContainSpecialChars.State)
+                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            {
+                CheckboxCanContainSpecialChars.Activated -= CanContainSpecialCharsDetachedByRequirement;
+                CheckboxCanContainSpecialChars.State = NSCellStateValue.On;
+                CheckboxCanContainSpecialChars.Activated += CanContainSpecialCharsAttachedByRequirement;
+            }
+
+            // Update AdvancedPasswordPreview Label
+            LabelPreviewContent.StringValue = 녳();
+        }
+
+        /// <summary>
+        /// The current checkbox states are copied into the fields, then published, and then the
+        /// window is closed. Nothing is stored or sent until this button is pressed.
+        /// </summary>
+        partial void ButtonSaveAdvancedPasswordClicked(Foundation.NSObject sender)
+        {
+            // Save Password Element Can Contain
+            canContainElements = new Dictionary<Common.Models.PasswordElement, bool>
+            {
+                { Common.Models.PasswordElement.Lowercase, 놩.놆(CheckboxCanContainLowercase.State) },
+                { Common.Models.PasswordElement.Uppercase, 놩.놆(CheckboxCanContainUppercase.State) },
+                { Common.Models.PasswordElement.Numbers, 놩.놆(CheckboxCanContainNumbers.State) },
+                { Common.Models.PasswordElement.SpecialChars, 놩.놆(CheckboxCanContainSpecialChars.State) }
+            };
+
+            // Save Password Element Must Contain
+            mustContainElements = new Dictionary<Common.Models.PasswordElement, bool>
+            {
+                { Common.Models.PasswordElement.Lowercase, 놩.놆(CheckboxMustContainLowercase.State) },
+                { Common.Models.PasswordElement.Uppercase, 놩.놆(CheckboxMustContainUppercase.State) },
+                { Common.Models.PasswordElement.Numbers, 놩.놆(CheckboxMustContainNumbers.State) },
+                { Common.Models.PasswordElement.SpecialChars, 놩.놆(CheckboxMustContainSpecialChars.State) }
+            };
+
+            // Save Password Element Persistent
+            isPasswordPersistent = 놩.놆(CheckboxPasswordPersistent.State);
+
+            // Receivers read the choices by fixed integer keys. 0–3 are the "can contain" flags in
+            // the order lowercase, uppercase, numbers, special characters. 4–7 are the "must
+            // contain" flags in the same order, and 8 is persistence. Reordering these keys breaks
+            // every receiver.
+            var anzg = new NSMutableDictionary<NSNumber, NSNumber>
+            {
+                { (NSNumber)0, NSNumber.FromBoolean(놩.놆(CheckboxCanContainLowercase.State)) },
+                { (NSNumber)1, NSNumber.FromBoolean(놩.놆(CheckboxCanContainUppercase.State)) },
+                { (NSNumber)2, NSNumber.FromBoolean(놩.놆(CheckboxCanContainNumbers.State)) },
+                { (NSNumber)3, NSNumber.FromBoolean(놩.놆(CheckboxCanContainSpecialChars.State)) },
+                { (NSNumber)4, NSNumber.FromBoolean(놩.놆(CheckboxMustContainLowercase.State)) },
+                { (NSNumber)5, NSNumber.FromBoolean(놩.놆(CheckboxMustContainUppercase.State)) },
+                { (NSNumber)6, NSNumber.FromBoolean(놩.놆(CheckboxMustContainNumbers.State)) },
+                { (NSNumber)7, NSNumber.FromBoolean(놩.놆(CheckboxMustContainSpecialChars.State)) },
+                { (NSNumber)8, NSNumber.FromBoolean(놩.놆(CheckboxPasswordPersistent.State)) }
+            };
+
+            // The notification carries no sender object; the choices travel only in the user info
+            // dictionary. The post happens before Close so the data goes out even though the
+            // window is closing.
+            NSNotificationCenter.DefaultCenter.PostNotificationName(a.bn.놙뇁(), null, anzg);
+            View?.Window?.Close();
+        }
+    }
+}

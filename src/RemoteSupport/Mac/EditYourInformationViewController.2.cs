@@ -1,0 +1,16 @@
+using AppKit;
+using System.Security.Cryptography;
+using Common;
+using Common.Client.Mac;
+using Foundation;
+
+namespace RemoteSupport.Mac
+{
+    /// <summary>
+    /// Registered name must match the class name in the interface files.
+    /// </summary>
+    [Register("EditYourInformationViewController")]
+    public class EditYourInformationViewController : NSViewController
+    {
+    }
+}

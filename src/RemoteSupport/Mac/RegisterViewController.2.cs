@@ -1,0 +1,15 @@
+using AppKit;
+using Common;
+using Common.Client.Mac;
+using Foundation;
+
+namespace RemoteSupport.Mac
+{
+    /// <summary>
+    /// Changing the registered string breaks loading from interface files that reference it.
+    /// </summary>
+    [Register("RegisterViewController")]
+    public class RegisterViewController : NSViewController
+    {
+    }
+}

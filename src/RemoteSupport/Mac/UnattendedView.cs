@@ -1,0 +1,21 @@
+using System;
+using AppKit;
+using Foundation;
+
+namespace RemoteSupport.Mac;
+
+/// <summary>
+/// The Register name lets the Objective-C runtime and nib loading find this view class.
+/// </summary>
+[Register("UnattendedView")]
+public class UnattendedView : NSView {
+	public UnattendedView (IntPtr handle) : base (handle)
+	{}
+
+	#region Constructors
+
+	void SetupUIComponents ()
+	{}
+
+	#endregion
+}

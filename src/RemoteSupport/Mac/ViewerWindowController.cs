@@ -1,0 +1,82 @@
+using AppKit;
+using Common.Client;
+using Common.Client.Models;
+using Foundation;
+using Serilog;
+using System;
+
+namespace RemoteSupport.Mac
+{
+    /// <summary>
+    /// Controller for one viewer window; keeps its ConnectionInfo copied to the window.
+    /// </summary>
+    [Register("ViewerWindowController")]
+    public class ViewerWindowController : NSWindowController
+    {
+        private ConnectionInfo info;
+        /// <summary>
+        /// Saves the value even when there is no window yet, but only passes it to the window once
+        /// one exists.
+        /// </summary>
+        public ConnectionInfo Info { get { return info; } set { info = value;  if (Window == null){ Log.Error("Tried to set Window.Info when Window is null"); return; }  Window.Info = info; } }
+
+        public ViewerWindowController(IntPtr handle) : base(handle)
+        {
+        }
+
+        [Export("initWithCoder:")]
+        public ViewerWindowController(NSCoder coder) : base(coder)
+        {
+        }
+
+        public ViewerWindowController() : base("ViewerWindow")
+        {
+        }
+
+        public override void AwakeFromNib()
+        {
+            base.AwakeFromNib();
+        }
+
+        public override void WindowDidLoad()
+        {
+            base.WindowDidLoad();
+            // Title and close delegate are set once the nib has loaded, because Window is null
+            // before that.
+            Window.Title = Product.Name;
+
+            Window.Delegate = new CustomWindowDelegate();
+        }
+
+        /// <summary>
+        /// Typed view of the window; the cast throws if the storyboard supplies another window
+        /// class.
+        /// </summary>
+        public new ViewerWindow Window
+        {
+            get { return (ViewerWindow)base.Window; }
+        }
+
+        /// <summary>
+        /// Installs a close check; has no effect before the window exists or when another delegate
+        /// has replaced CustomWindowDelegate.
+        /// </summary>
+        public void UpdateShouldClose(CustomWindowDelegate.ShouldCloseDelegate del)
+        {
+            if (Window == null)
+            {
+                Log.Debug("[UpdateShouldClose] Invoked before Window was created");
+                return;
+            }
+            var customWindowDelegate = Window.Delegate as CustomWindowDelegate;
+            if (customWindowDelegate != null)
+            {
+                customWindowDelegate.ShouldCloseDel = del;
+            }
+        }
+
+        void cleanup()
+        {
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using AppKit;
+using Foundation;
+
+namespace RemoteSupport.Mac.Views
+{
+    /// <summary>
+    /// Registered so Interface Builder can create this view by name.
+    /// </summary>
+    [Register("RegisterView")]
+    public class RegisterView : NSView
+    {
+        #region Constructors
+
+        public RegisterView(IntPtr handle) : base(handle)
+        {
+            this.Initialize();
+        }
+
+        /// <summary>
+        /// Used when the view is unarchived from a nib; setup is shared through Initialize.
+        /// </summary>
+        [Export("initWithCoder:")]
+        public RegisterView(NSCoder coder) : base(coder)
+        {
+            this.Initialize();
+        }
+
+        #endregion
+        void Initialize()
+        {
+        }
+    }
+}
