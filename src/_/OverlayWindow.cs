@@ -1,6 +1,6 @@
 using AppKit;
 
-namespace 놆
+namespace RemoteSupport.Mac.Windows
 {
     /// <summary>
     /// A borderless, 80 % opaque pop-up-level window. It can take keyboard focus but never becomes

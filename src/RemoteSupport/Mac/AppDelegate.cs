@@ -11,6 +11,7 @@ using Common.Client.Models;
 using Serilog;
 using IO = System.IO;
 using RemoteSupport.Mac.Helpers;
+using UpdateProgressViewController = 놆.UpdateProgressViewController;
 
 namespace RemoteSupport.Mac
 {
@@ -55,9 +56,9 @@ namespace RemoteSupport.Mac
             {
                 Log.Information("Update mode has been provided to the application. Opening update progress window...");
                 isUpdateMode = true;
-                UpdateProgressViewController.PreviousApplicationPid = CommandLineArguments.Arguments.WaitForPid;
-                UpdateProgressViewController.UpdatedAppDestinationFilePath = IO.Path.GetFullPath(CommandLineArguments.Arguments.UpdateDestinationFolder);
-                UpdateProgressViewController.Step = UpdateStep.UpdateApp;
+                UpdateProgressViewController.ProcessId = CommandLineArguments.Arguments.WaitForPid;
+                UpdateProgressViewController.UpdateSource = IO.Path.GetFullPath(CommandLineArguments.Arguments.UpdateDestinationFolder);
+                UpdateProgressViewController.CurrentStep = UpdateStep.UpdateApp;
             }
             if (CommandLineArguments.Arguments.IsOem)
             {
@@ -70,11 +71,11 @@ namespace RemoteSupport.Mac
             // the info before the windows are created.
             if (!emptyGuid.Equals(CustomizationHelper.CurrentCustomizationId))
             {
-                CustomizationHelper.WaitForCurrentCustomizationInfo();
+                CustomizationHelper.WaitForCurrentCustomizationInfo(10);
                 Log.Information("New customization Id specified: {CustomizationId}", CustomizationHelper.CurrentCustomizationId);
                 if (CustomizationHelper.Info != null)
                 {
-                    CustomizationHelper.SaveCurrentCustomizationInfo(CustomizationHelper.Info);
+                    CustomizationHelper.InstallDmg(CustomizationHelper.Info);
                 }
             }
 

@@ -59,7 +59,7 @@ namespace RemoteSupport.Mac
 		{
 			// The finish notification is posted with a boolean result in both cases, so listeners
 			// always learn the outcome.
-			if (!Mac.Common.DownloadNewVersionDmgFile(out string dmgFilePath, out string error))
+			if (!Product.DownloadNewVersionDmgFile(out string dmgFilePath, out string error))
 			{
 				Log.Error(Strings.ErrorDownloadingLastDmg + error);
 				notificationCenter.PostNotificationName(NotificationsNames.VersionDmgDownloadFinished, NSNumber.FromBoolean(false));

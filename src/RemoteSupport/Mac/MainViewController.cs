@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using AppKit;
 using Common.Client;
 using Common.Client.Helpers;
-using Common.Client.Interfaces;
 using Common.Client.Models;
 using Common.Client.Mac.Extensions;
 using Common.Client.Mac.Helpers;

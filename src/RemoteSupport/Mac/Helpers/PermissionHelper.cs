@@ -96,13 +96,13 @@ namespace RemoteSupport.Mac.Helpers
 
         private static bool CheckFullDiskAccessPermissionStatus()
         {
-            // Full disk access is inferred from whether a protected file can be read; only
-            // UnauthorizedAccessException counts as denied, and any other exception propagates.
+            // Full disk access is inferred from whether a protected file can be read; a refused
+            // or missing file counts as denied, and any other exception propagates.
             try
             {
                 File.ReadAllText(Strings.SupportFilePath);
             }
-            catch (UnauthorizedAccessException)
+            catch (Exception e) when (e is UnauthorizedAccessException || e is IOException)
             {
                 return false;
             }

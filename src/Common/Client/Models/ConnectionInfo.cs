@@ -1,0 +1,9 @@
+namespace Common.Client.Models
+{
+    /// <summary>
+    /// Describes the remote session a viewer window belongs to.
+    /// </summary>
+    public class ConnectionInfo
+    {
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+
+namespace RemoteSupport.Mac
+{
+    /// <summary>
+    /// Paths, file and attribute names, notification names and log message templates of the
+    /// program.
+    /// </summary>
+    public static class Strings
+    {
+        public const string empty = "";
+
+        #region Paths and names
+        /// <summary>Cache of the downloaded customization and its logo.</summary>
+        public static readonly string CustomizationsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "RemoteSupport", "Customizations");
+        public const string CustomizationsGenericJson = "customization.json";
+        public const string BlobInfosGenericJson = "blob-infos.json";
+        /// <summary>Extended attribute of the application bundle that holds its customization id.</summary>
+        public const string CustomizationGuidAttributeName = "user.RemoteSupport.CustomizationId";
+        /// <summary>One level up: twice from Contents/MacOS gives the application bundle.</summary>
+        public const string ContentsMacOSFolderName = "..";
+        public const string am = ".app";
+        public const string VolumesFolderPath = "/Volumes";
+        public const string _bin_tar = "/bin/tar";
+        public const string _usr_bin_ditto = "/usr/bin/ditto";
+        public const string _usr_bin_hdiutil = "/usr/bin/hdiutil";
+        public const string Common_Client_Product_Name = "MelvoVo Remote Support";
+        /// <summary>A file only readable with full disk access.</summary>
+        public static readonly string SupportFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Library", "Application Support", "com.apple.TCC", "TCC.db");
+        #endregion
+
+        #region Permissions
+        public const string nsnotification_PermissionStatusChanged = "UpdatePermissions";
+        public const string WebserviceKey_PresenterScreenRecordingOption = "PresenterScreenRecordingOption";
+        public const string WebserviceKey_PresenterRemoteControlPermission = "PresenterRemoteControlPermission";
+        public const string WebserviceKey_PresenterFullAppFileAccessPermission = "PresenterFullAppFileAccessPermission";
+        public const string NsoptionKey_trusted_prompt = "AXTrustedCheckOptionPrompt";
+        public const string url_apple_fda = "x-apple.systempreferences:com.apple.preference.security?Privacy_AllFiles";
+        public const string url_apple_recording = "x-apple.systempreferences:com.apple.preference.security?Privacy_ScreenCapture";
+        #endregion
+
+        #region Download window texts (section and default texts for Lang)
+        public const string Section = "Download";
+        public const string Downloading = "Downloading MacApp";
+        public const string Waitdownload = "Please wait while the new version downloads...";
+        #endregion
+
+        #region Log messages
+        public const string serilog_info_booting_customization_download = "The cached customization {CachedCustomizationId} is not {CustomizationId}; downloading it";
+        public const string serilog_file_updated = "The customization file will be updated";
+        public const string serilog_file_not_need_update = "The customization file is up to date";
+        public const string serilog_file_customized_exists = "Using the cached customization file";
+        public const string serilog_file_not_customized = "This copy is not customized";
+        public const string serilog_komunikator_client_begin_request_customization_info = "Requesting customization {CustomizationId}";
+        public const string serilog_komunikator_client_failed_request_customization_info = "Failed to get customization {0}";
+        public const string serilog_wait_for_customization_load = "Waiting up to {0} seconds for the customization";
+        public const string serilog_customization_load_success = "Customization loaded";
+        public const string serilog_customization_load_failed = "The customization did not load in time";
+        public const string err_tar_zip_path = "Failed to pack {0} into {1}";
+        public const string err_tmp_path_not_found_update_customization = "The client to customize was not found at {Path}";
+        public const string err_unzip_path = "Failed to copy {0} to {1}";
+        public const string ErrorDownloadingLastDmg = "Failed to download the new version's disk image: ";
+        public const string error_generate_customization_cannot_mount_dmg = "The client disk image could not be mounted to build the customized client";
+        #endregion
+    }
+}

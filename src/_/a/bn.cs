@@ -1,0 +1,18 @@
+// The texts behind these accessors stay hidden: each accessor returns its own name as a placeholder.
+namespace 놆.a
+{
+    public static class bn
+    {
+        public static string 놑놕() => nameof(놑놕);
+        public static string 뇋뇪() => nameof(뇋뇪);
+        public static string 놑뇥() => nameof(놑뇥);
+        public static string 놑뇭() => nameof(놑뇭);
+        public static string 놑뇕() => nameof(놑뇕);
+        public static string 놑놯() => nameof(놑놯);
+        public static string 뇋뇄() => nameof(뇋뇄);
+        public static string 뇋뇅() => nameof(뇋뇅);
+        public static string 녳뇦() => nameof(녳뇦);
+        public static string 뇋놃() => nameof(뇋놃);
+        public static string 뇋뇟() => nameof(뇋뇟);
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for the maker's central web service: the command that runs it on its own.
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace CentralServer
+{
+    /// <summary>
+    /// Usage: CentralServer [--port 5080] [--advertise-version X]. Prints the base URL and serves
+    /// until Ctrl+C or SIGTERM; standard input is not read.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = 5080;
+            string? version = null;
+            for (int i = 0; i < args.Length; i += 2)
+            {
+                switch (i + 1 < args.Length ? args[i] : null)
+                {
+                    case "--port" when int.TryParse(args[i + 1], out var value):
+                        port = value;
+                        break;
+                    case "--advertise-version":
+                        version = args[i + 1];
+                        break;
+                    default:
+                        Console.Error.WriteLine("Usage: CentralServer [--port 5080] [--advertise-version X]");
+                        return 2;
+                }
+            }
+
+            using var server = Server.Start(port);
+            server.Log = Console.WriteLine;
+            if (version != null)
+                server.AdvertiseVersion(version);
+            using var stop = new ManualResetEventSlim();
+            Action<PosixSignalContext> onSignal = context => { context.Cancel = true; stop.Set(); };
+            using var interrupt = PosixSignalRegistration.Create(PosixSignal.SIGINT, onSignal);
+            using var terminate = PosixSignalRegistration.Create(PosixSignal.SIGTERM, onSignal);
+            Console.WriteLine($"Listening on {server.BaseUrl} (Ctrl+C to stop)");
+            stop.Wait();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for Apple's AppKit framework (Xamarin.Mac): the enumerations the program uses.
+using System;
+
+namespace AppKit
+{
+    public enum NSTextAlignment { Left = 0, Right = 1, Center = 2, Justified = 3, Natural = 4 }
+
+    public enum NSImageScale { ProportionallyDown = 0, AxesIndependently = 1, None = 2, ProportionallyUpOrDown = 3 }
+
+    public enum NSCellImagePosition { NoImage = 0, ImageOnly = 1, ImageLeft = 2, ImageRight = 3, ImageBelow = 4, ImageAbove = 5, ImageOverlaps = 6, ImageLeading = 7, ImageTrailing = 8 }
+
+    public enum NSCellStateValue { Mixed = -1, Off = 0, On = 1 }
+
+    public enum NSWindowButton { CloseButton = 0, MiniaturizeButton = 1, ZoomButton = 2 }
+
+    [Flags]
+    public enum NSTrackingAreaOptions
+    {
+        MouseEnteredAndExited = 0x01,
+        MouseMoved = 0x02,
+        CursorUpdate = 0x04,
+        ActiveWhenFirstResponder = 0x10,
+        ActiveInKeyWindow = 0x20,
+        ActiveInActiveApp = 0x40,
+        ActiveAlways = 0x80,
+        InVisibleRect = 0x200
+    }
+
+    public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
+
+    public enum NSModalResponse { OK = 1, Cancel = 0, Stop = -1000, Abort = -1001, Continue = -1002 }
+
+    [Flags]
+    public enum NSWindowStyle { Borderless = 0, Titled = 1, Closable = 2, Miniaturizable = 4, Resizable = 8 }
+
+    public enum NSBackingStore { Retained = 0, Nonretained = 1, Buffered = 2 }
+
+    public enum NSWindowTitleVisibility { Visible = 0, Hidden = 1 }
+
+    public enum NSWindowLevel { Normal = 0, Floating = 3, ModalPanel = 8, PopUpMenu = 101, ScreenSaver = 1000 }
+}

@@ -1,0 +1,214 @@
+// Stand-in for Apple's AppKit framework (Xamarin.Mac): the application, its delegate and the action dispatch of the responder chain.
+using System;
+using System.Linq;
+using System.Reflection;
+using Foundation;
+using ObjCRuntime;
+
+namespace AppKit
+{
+    public class NSApplicationDelegate : NSObject
+    {
+        public virtual void DidFinishLaunching(NSNotification notification) { }
+        public virtual void WillTerminate(NSNotification notification) { }
+        public virtual bool ApplicationShouldTerminateAfterLastWindowClosed(NSApplication sender) => false;
+        public virtual void DidBecomeActive(NSNotification notification) { }
+        public virtual void DidResignActive(NSNotification notification) { }
+        public virtual void OpenUrls(NSApplication application, NSUrl[] urls) { }
+    }
+
+    public class NSApplication : NSResponder
+    {
+        public static NSApplication SharedApplication { get; private set; }
+
+        public NSApplicationDelegate Delegate { get; set; }
+        public NSMenu MainMenu { get; set; }
+
+        public NSWindow KeyWindow => NSWindow.Visible.LastOrDefault();
+        public NSWindow MainWindow => KeyWindow;
+        public NSWindow[] Windows => NSWindow.Visible.ToArray();
+
+        /// <summary>Makes the shared application and takes the calling thread as the main thread.</summary>
+        public static void Init()
+        {
+            SharedApplication = new NSApplication();
+            NSWindow.Visible.Clear();
+            MainLoop.Attach();
+        }
+
+        /// <summary>Loads the Main storyboard's application scene, launches its delegate and runs the main loop until Terminate.</summary>
+        public static void Main(string[] args)
+        {
+            StoryboardLoader.ProgramAssembly ??= Assembly.GetCallingAssembly();
+            var storyboard = NSStoryboard.FromName("Main", null);
+            storyboard.Loader.LoadApplicationScene(SharedApplication);
+            SharedApplication.Delegate?.DidFinishLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification", SharedApplication));
+            SharedApplication.Delegate?.DidBecomeActive(new NSNotification("NSApplicationDidBecomeActiveNotification", SharedApplication));
+            MainLoop.Run();
+        }
+
+        [Export("terminate:")]
+        public void Terminate(NSObject sender)
+        {
+            if (MainLoop.Stopping)
+            {
+                return;
+            }
+            Delegate?.WillTerminate(new NSNotification("NSApplicationWillTerminateNotification", this));
+            StandIn.Output.WriteLine("[terminated]");
+            MainLoop.Stop();
+        }
+
+        public void ActivateIgnoringOtherApps(bool flag) { }
+
+        /// <summary>
+        /// Calls the method exported under the selector on the target, or on the first object of the sender's
+        /// responder chain that has one: its views' controllers, the window, its delegate and controller, the application and its delegate.
+        /// </summary>
+        public bool SendAction(Selector theAction, NSObject theTarget, NSObject sender)
+        {
+            if (theTarget != null)
+            {
+                return Perform(theTarget, theAction.Name, sender);
+            }
+            var view = sender as NSView;
+            NSWindow window = view?.Window;
+            for (var v = view; v != null; v = v.Superview)
+            {
+                if (v.Controller != null && Perform(v.Controller, theAction.Name, sender))
+                {
+                    return true;
+                }
+            }
+            foreach (var responder in new NSObject[] { window, window?.Delegate, window?.WindowController, this, Delegate })
+            {
+                if (responder != null && Perform(responder, theAction.Name, sender))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        internal static bool Perform(NSObject target, string selector, NSObject sender)
+        {
+            var method = FindExport(target.GetType(), selector);
+            if (method == null)
+            {
+                return false;
+            }
+            method.Invoke(target, method.GetParameters().Length == 1 ? new object[] { sender } : null);
+            return true;
+        }
+
+        internal static MethodInfo FindExport(Type type, string selector)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.GetCustomAttributes<ExportAttribute>().Any(a => a.Selector == selector));
+                if (method != null)
+                {
+                    return method;
+                }
+            }
+            return null;
+        }
+    }
+
+    public class NSMenu : NSObject
+    {
+        public NSMenu() { }
+        public NSMenu(IntPtr handle) : base(handle) { }
+
+        public string Title { get; set; } = string.Empty;
+        public NSMenuItem[] Items { get; set; } = new NSMenuItem[0];
+    }
+
+    public class NSMenuItem : NSObject
+    {
+        public NSMenuItem() { }
+        public NSMenuItem(IntPtr handle) : base(handle) { }
+
+        public string Title { get; set; } = string.Empty;
+        public NSMenu Submenu { get; set; }
+        public Selector Action { get; set; }
+        public NSObject Target { get; set; }
+        public bool Hidden { get; set; }
+        public bool Enabled { get; set; } = true;
+    }
+
+    public class NSScreen : NSObject
+    {
+        public static NSScreen MainScreen { get; } = new NSScreen();
+        public static NSScreen[] Screens => new[] { MainScreen };
+
+        public CoreGraphics.CGRect Frame => new CoreGraphics.CGRect(0, 0, 1920, 1080);
+        public CoreGraphics.CGRect VisibleFrame => new CoreGraphics.CGRect(0, 0, 1920, 1055);
+        public nfloat BackingScaleFactor => 1;
+    }
+
+    public class NSWorkspace : NSObject
+    {
+        public static NSWorkspace SharedWorkspace { get; } = new NSWorkspace();
+
+        /// <summary>Prints the address it is asked to open.</summary>
+        public bool OpenUrl(NSUrl url)
+        {
+            StandIn.Output.WriteLine($"[open url] {url}");
+            StandIn.OpenedUrls.Add(url.AbsoluteString);
+            return true;
+        }
+    }
+
+    public class NSAlert : NSObject
+    {
+        readonly System.Collections.Generic.List<NSButton> buttons = new System.Collections.Generic.List<NSButton>();
+
+        public string MessageText { get; set; } = string.Empty;
+        public string InformativeText { get; set; } = string.Empty;
+        public NSAlertStyle AlertStyle { get; set; }
+        public NSButton[] Buttons => buttons.ToArray();
+        public NSWindow Window { get; } = new NSWindow();
+
+        public NSButton AddButton(string title)
+        {
+            var button = new NSButton { Title = title };
+            buttons.Add(button);
+            return button;
+        }
+
+        /// <summary>Prints the alert and takes the number of the button typed; the first button once input has ended.</summary>
+        public nint RunModal()
+        {
+            if (buttons.Count == 0)
+            {
+                AddButton("OK");
+            }
+            StandIn.Output.WriteLine($"[alert] {MessageText}");
+            if (!string.IsNullOrEmpty(InformativeText))
+            {
+                StandIn.Output.WriteLine($"  {InformativeText}");
+            }
+            for (int i = 0; i < buttons.Count; i++)
+            {
+                StandIn.Output.WriteLine($"  {i + 1}) {buttons[i].Title}");
+            }
+            int choice = 1;
+            string line;
+            while ((line = MainLoop.ReadLine()) != null)
+            {
+                if (int.TryParse(line.Trim(), out choice) && choice >= 1 && choice <= buttons.Count)
+                {
+                    break;
+                }
+                StandIn.Output.WriteLine($"  type a number from 1 to {buttons.Count}");
+                choice = 1;
+            }
+            // AppKit numbers the buttons' responses from 1000 (NSAlertFirstButtonReturn).
+            return 1000 + choice - 1;
+        }
+
+        public void BeginSheetModalForWindow(NSWindow sheetWindow, Action<nint> onEnded) => onEnded?.Invoke(RunModal());
+    }
+}

@@ -1,0 +1,198 @@
+// Stand-in for Apple's AppKit framework (Xamarin.Mac): controls keep their values and send their actions.
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using Foundation;
+using ObjCRuntime;
+
+namespace AppKit
+{
+    public class NSControl : NSView
+    {
+        string stringValue = string.Empty;
+        NSAttributedString attributedStringValue;
+
+        public NSControl() { }
+        public NSControl(IntPtr handle) : base(handle) { }
+        public NSControl(NSCoder coder) : base(coder) { }
+
+        public virtual string StringValue
+        {
+            get => stringValue;
+            set { stringValue = value ?? string.Empty; attributedStringValue = null; }
+        }
+
+        public virtual NSAttributedString AttributedStringValue
+        {
+            get => attributedStringValue ?? new NSAttributedString(StringValue);
+            set { stringValue = value?.Value ?? string.Empty; attributedStringValue = value; }
+        }
+
+        public int IntValue { get => int.TryParse(StringValue, out var v) ? v : 0; set => StringValue = value.ToString(); }
+        public double DoubleValue { get => double.TryParse(StringValue, out var v) ? v : 0; set => StringValue = value.ToString(); }
+        public virtual bool Enabled { get; set; } = true;
+        public NSTextAlignment Alignment { get; set; }
+        public NSFont Font { get; set; } = NSFont.SystemFontOfSize(13);
+        public Selector Action { get; set; }
+        public NSObject Target { get; set; }
+        public nint Tag { get; set; }
+
+        /// <summary>Sends the control's action to its target, or along the responder chain when it has none.</summary>
+        public bool SendAction(Selector theAction, NSObject theTarget) =>
+            theAction != null && NSApplication.SharedApplication.SendAction(theAction, theTarget, this);
+
+        public event EventHandler Activated;
+
+        internal void Activate()
+        {
+            Activated?.Invoke(this, EventArgs.Empty);
+            SendAction(Action, Target);
+        }
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            var cell = StoryboardLoader.Cell(element);
+            var title = (string)cell?.Attribute("title") ?? (string)element.Attribute("title");
+            if (title != null)
+            {
+                stringValue = title;
+            }
+            Enabled = !StoryboardLoader.IsNo(cell ?? element, "enabled");
+            if (cell?.Attribute("alignment") is XAttribute alignment && Enum.TryParse<NSTextAlignment>(alignment.Value, true, out var a))
+            {
+                Alignment = a;
+            }
+        }
+    }
+
+    public class NSCell : NSObject
+    {
+        public NSImage Image { get; set; }
+        public string Title { get; set; }
+    }
+
+    public class NSButtonCell : NSCell
+    {
+        public NSImage AlternateImage { get; set; }
+    }
+
+    public class NSButton : NSControl
+    {
+        NSCellStateValue state;
+        NSImage image;
+        bool togglesState;
+
+        public NSButton() { }
+        public NSButton(IntPtr handle) : base(handle) { }
+        public NSButton(NSCoder coder) : base(coder) { }
+
+        public NSButtonCell Cell { get; } = new NSButtonCell();
+        public virtual string Title { get => StringValue; set => StringValue = value; }
+        public NSAttributedString AttributedTitle { get => AttributedStringValue; set => AttributedStringValue = value; }
+        public virtual NSImage Image { get => image; set => image = value; }
+        public NSImage AlternateImage { get => Cell.AlternateImage; set => Cell.AlternateImage = value; }
+        public bool Bordered { get; set; } = true;
+        public NSColor ContentTintColor { get; set; }
+        public NSColor BezelColor { get; set; }
+        public NSImageScale ImageScaling { get; set; }
+        public NSCellImagePosition ImagePosition { get; set; }
+        public bool ImageHugsTitle { get; set; }
+        public virtual NSCellStateValue State { get => state; set => state = value; }
+        public string KeyEquivalent { get; set; } = string.Empty;
+
+        public void Highlight(bool flag) { }
+
+        /// <summary>Flips a check box or radio button, then sends the action.</summary>
+        public void PerformClick(NSObject sender)
+        {
+            if (!Enabled)
+            {
+                return;
+            }
+            if (togglesState)
+            {
+                State = State == NSCellStateValue.On ? NSCellStateValue.Off : NSCellStateValue.On;
+            }
+            Activate();
+        }
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            var cell = StoryboardLoader.Cell(element);
+            image = NSImage.ImageNamed((string)cell?.Attribute("image") ?? (string)element.Attribute("image"));
+            state = (string)(cell ?? element).Attribute("state") == "on" ? NSCellStateValue.On : NSCellStateValue.Off;
+            var type = (string)(cell ?? element).Attribute("type");
+            togglesState = type == "check" || type == "radio" || (string)cell?.Element("behavior")?.Attribute("changeContents") == "YES";
+            Bordered = !StoryboardLoader.IsNo(cell ?? element, "bordered");
+        }
+    }
+
+    public class NSTextField : NSControl
+    {
+        public NSTextField() { }
+        public NSTextField(IntPtr handle) : base(handle) { }
+        public NSTextField(NSCoder coder) : base(coder) { }
+        public NSTextField(CoreGraphics.CGRect frameRect) { Frame = frameRect; }
+
+        public NSColor TextColor { get; set; } = NSColor.Black;
+        public NSColor BackgroundColor { get; set; }
+        public bool Editable { get; set; }
+        public bool Selectable { get; set; }
+        public bool Bezeled { get; set; }
+        public bool Bordered { get; set; }
+        public bool DrawsBackground { get; set; }
+        public string PlaceholderString { get; set; }
+
+        public static NSTextField CreateLabel(string stringValue) => new NSTextField { StringValue = stringValue };
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            var cell = StoryboardLoader.Cell(element);
+            Editable = StoryboardLoader.IsYes(cell ?? element, "editable");
+            Selectable = StoryboardLoader.IsYes(cell ?? element, "selectable");
+            PlaceholderString = (string)(cell ?? element).Attribute("placeholderString");
+        }
+    }
+
+    public class NSSecureTextField : NSTextField
+    {
+        public NSSecureTextField() { }
+        public NSSecureTextField(IntPtr handle) : base(handle) { }
+    }
+
+    public class NSImageView : NSControl
+    {
+        public NSImageView() { }
+        public NSImageView(IntPtr handle) : base(handle) { }
+        public NSImageView(NSCoder coder) : base(coder) { }
+
+        public NSImage Image { get; set; }
+        public NSImageScale ImageScaling { get; set; }
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            var cell = StoryboardLoader.Cell(element);
+            Image = NSImage.ImageNamed((string)cell?.Attribute("image") ?? (string)element.Attribute("image"));
+        }
+    }
+
+    public class NSProgressIndicator : NSView
+    {
+        public NSProgressIndicator() { }
+        public NSProgressIndicator(IntPtr handle) : base(handle) { }
+
+        public bool UsesThreadedAnimation { get; set; }
+        public bool Indeterminate { get; set; } = true;
+        public double DoubleValue { get; set; }
+        public double MinValue { get; set; }
+        public double MaxValue { get; set; } = 100;
+        public bool Animating { get; private set; }
+
+        public void StartAnimation(NSObject sender) => Animating = true;
+        public void StopAnimation(NSObject sender) => Animating = false;
+    }
+}

@@ -1,0 +1,132 @@
+// Stand-in for Apple's AppKit framework (Xamarin.Mac): a view tree kept in memory; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using CoreGraphics;
+using Foundation;
+
+namespace AppKit
+{
+    public class NSView : NSResponder
+    {
+        readonly List<NSView> subviews = new List<NSView>();
+        CGRect frame;
+
+        public NSView() { }
+        public NSView(CGRect frameRect) { frame = frameRect; }
+        public NSView(IntPtr handle) : base(handle) { }
+        public NSView(NSCoder coder) : base(coder) { }
+
+        public virtual CGRect Frame { get => frame; set => frame = value; }
+        public virtual CGRect Bounds { get => new CGRect(0, 0, frame.Width, frame.Height); set => frame.Size = value.Size; }
+        public NSView[] Subviews => subviews.ToArray();
+        public NSView Superview { get; private set; }
+        public virtual bool Hidden { get; set; }
+        public bool NeedsDisplay { get; set; }
+        public nfloat AlphaValue { get; set; } = 1;
+        public string Identifier { get; set; }
+        public virtual string ToolTip { get; set; }
+        public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
+        public bool WantsLayer { get; set; }
+        public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
+        public NSLayoutDimension WidthAnchor { get; } = new NSLayoutDimension();
+
+        /// <summary>The window whose content or title bar holds this view.</summary>
+        public NSWindow Window => Superview != null ? Superview.Window : OwnerWindow;
+        internal NSWindow OwnerWindow { get; set; }
+
+        /// <summary>The controller whose view this is; it comes next in the responder chain.</summary>
+        internal NSViewController Controller { get; set; }
+
+        public virtual void AddSubview(NSView aView)
+        {
+            aView.RemoveFromSuperview();
+            subviews.Add(aView);
+            aView.Superview = this;
+        }
+
+        public virtual void RemoveFromSuperview()
+        {
+            Superview?.subviews.Remove(this);
+            Superview = null;
+        }
+
+        public void AddTrackingArea(NSTrackingArea area) { }
+        public void AddCursorRect(CGRect rect, NSCursor cursor) { }
+        public virtual void ResetCursorRects() { }
+        public virtual void DrawRect(CGRect dirtyRect) { }
+        public virtual void Layout() { }
+
+        /// <summary>Reads the frame, visibility, identifier and subviews that the storyboard holds.</summary>
+        internal virtual void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            var rect = element.Elements("rect").FirstOrDefault(r => (string)r.Attribute("key") == "frame");
+            if (rect != null)
+            {
+                frame = StoryboardLoader.ReadRect(rect);
+            }
+            Hidden = StoryboardLoader.IsYes(element, "hidden");
+            Identifier = (string)element.Attribute("identifier");
+            ToolTip = (string)element.Attribute("toolTip");
+            var children = element.Element("subviews");
+            if (children != null)
+            {
+                foreach (var child in children.Elements())
+                {
+                    if (loader.Create(child) is NSView view)
+                    {
+                        AddSubview(view);
+                    }
+                }
+            }
+        }
+    }
+
+    public class NSLayoutDimension : NSObject
+    {
+        public NSLayoutConstraint ConstraintEqualToConstant(nfloat constant) => new NSLayoutConstraint { Constant = constant };
+    }
+
+    public class NSLayoutConstraint : NSObject
+    {
+        public nfloat Constant { get; set; }
+        public bool Active { get; set; }
+    }
+
+    public class NSStackView : NSView
+    {
+        readonly List<NSView> views = new List<NSView>();
+
+        public NSStackView() { }
+        public NSStackView(IntPtr handle) : base(handle) { }
+
+        public NSView[] Views => views.ToArray();
+        public NSView[] ArrangedSubviews => views.ToArray();
+
+        public void AddArrangedSubview(NSView view)
+        {
+            AddSubview(view);
+            views.Remove(view);
+            views.Add(view);
+        }
+
+        public void AddView(NSView view, NSStackViewGravity gravity) => AddArrangedSubview(view);
+
+        public void RemoveView(NSView view)
+        {
+            views.Remove(view);
+            view.RemoveFromSuperview();
+        }
+
+        public void RemoveArrangedSubview(NSView view) => views.Remove(view);
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            views.AddRange(Subviews);
+        }
+    }
+
+    public enum NSStackViewGravity { Top = 1, Leading = 1, Center = 2, Bottom = 3, Trailing = 3 }
+}

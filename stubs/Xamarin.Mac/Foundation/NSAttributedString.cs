@@ -1,0 +1,67 @@
+// Stand-in for Apple's Foundation framework (Xamarin.Mac): text with its attributes kept in memory.
+using System.Collections.Generic;
+using CoreText;
+
+namespace Foundation
+{
+    public struct NSRange
+    {
+        public NSRange(nint location, nint length) { Location = location; Length = length; }
+        public nint Location;
+        public nint Length;
+    }
+
+    public static class NSStringAttributeKey
+    {
+        public static readonly NSString Font = new NSString("NSFont");
+        public static readonly NSString ForegroundColor = new NSString("NSColor");
+    }
+
+    public class NSAttributedString : NSObject
+    {
+        internal readonly Dictionary<string, NSObject> attributes = new Dictionary<string, NSObject>();
+
+        public NSAttributedString(string str) { Value = str ?? string.Empty; }
+
+        public NSAttributedString(string str, CTStringAttributes attributes) : this(str)
+        {
+            Attributes = attributes;
+        }
+
+        public string Value { get; protected set; }
+        public CTStringAttributes Attributes { get; }
+        public nint Length => Value.Length;
+
+        public NSObject GetAttribute(NSString key) => attributes.TryGetValue(key.ToString(), out var value) ? value : null;
+
+        public override string ToString() => Value;
+    }
+
+    public class NSMutableAttributedString : NSAttributedString
+    {
+        public NSMutableAttributedString(string str) : base(str) { }
+
+        public NSMutableAttributedString(string str, CTStringAttributes attributes) : base(str, attributes) { }
+
+        public NSMutableAttributedString(NSAttributedString other) : base(other?.Value)
+        {
+            if (other != null)
+            {
+                foreach (var pair in other.attributes)
+                {
+                    attributes[pair.Key] = pair.Value;
+                }
+            }
+        }
+
+        public void AddAttribute(NSString attributeName, NSObject value, NSRange range)
+        {
+            attributes[attributeName.ToString()] = value;
+        }
+
+        public void Append(NSAttributedString str)
+        {
+            Value += str?.Value;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Apple's Foundation framework (Xamarin.Mac): plain in-memory objects, no Objective-C runtime.
+using System.Collections.Generic;
+
+namespace Foundation
+{
+    public class NSDictionary : NSObject
+    {
+        protected readonly Dictionary<NSObject, NSObject> items = new Dictionary<NSObject, NSObject>();
+
+        public static NSDictionary FromObjectsAndKeys(NSObject[] objects, NSObject[] keys)
+        {
+            var dictionary = new NSDictionary();
+            for (int i = 0; i < keys.Length; i++)
+            {
+                dictionary.items[keys[i]] = objects[i];
+            }
+            return dictionary;
+        }
+
+        public NSObject this[NSObject key] => items.TryGetValue(key, out var value) ? value : null;
+        public nuint Count => (nuint)items.Count;
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Apple's Foundation framework (Xamarin.Mac): plain in-memory objects, no Objective-C runtime.
+using System;
+
+namespace Foundation
+{
+    public class NSUrl : NSObject
+    {
+        readonly Uri uri;
+
+        public NSUrl(string urlString)
+        {
+            AbsoluteString = urlString;
+            Uri.TryCreate(urlString, UriKind.Absolute, out uri);
+        }
+
+        public string AbsoluteString { get; }
+        public string Path => uri != null && uri.IsFile ? uri.LocalPath : uri?.AbsolutePath;
+        public string Scheme => uri?.Scheme;
+
+        public override string ToString() => AbsoluteString;
+    }
+
+    public class NSBundle : NSObject
+    {
+        public static NSBundle MainBundle { get; } = new NSBundle();
+
+        /// <summary>The folder the program runs from, where its resources are copied.</summary>
+        public string ResourcePath => System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+        public string BundlePath => AppContext.BaseDirectory;
+    }
+}
