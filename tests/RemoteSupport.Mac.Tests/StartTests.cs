@@ -17,7 +17,7 @@ namespace RemoteSupport.Mac.Tests
         {
             var output = ProgramRun.Start(server, "quit\n");
 
-            Assert.Contains("== window \"MelvoVo Remote Support\" (MainWindow)", output);
+            Assert.Contains("== window \"Remote Support\" (MainWindow)", output);
             Assert.Matches("SubscriptionStatusLabel +label +\"Trial has not started.\"", output);
             Assert.Matches("loginButton +button +\"Log in\"", output);
             Assert.Matches("nagOSButton +button +\"  Grant permissions\"[^\\n]*\\n", output);
@@ -53,8 +53,8 @@ namespace RemoteSupport.Mac.Tests
         {
             var output = ProgramRun.Start(server, "menu\n");
 
-            Assert.Contains("    Quit MelvoVo Remote Support\n", output);
-            Assert.Contains("    MelvoVo Remote Support Help\n", output);
+            Assert.Contains("    Quit Remote Support\n", output);
+            Assert.Contains("    Remote Support Help\n", output);
             Assert.DoesNotContain("$product", output);
         }
 
@@ -63,7 +63,7 @@ namespace RemoteSupport.Mac.Tests
         {
             server.AdvertiseVersion("99.0.0");
 
-            Assert.Contains("== window \"MelvoVo Remote Support\" (NSWindow)", ProgramRun.Start(server, "windows\n"));
+            Assert.Contains("== window \"Remote Support\" (NSWindow)", ProgramRun.Start(server, "windows\n"));
             Assert.Contains("(MainWindow)", ProgramRun.Start(server, "", "--update-checked"));
         }
 

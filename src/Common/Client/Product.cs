@@ -12,7 +12,7 @@ namespace Common.Client
     /// </summary>
     public static class Product
     {
-        private const string DefaultName = "MelvoVo Remote Support";
+        private const string DefaultName = "Remote Support";
         private static string _urlBuyNow;
 
         public const int TrialDurationDays = 14;

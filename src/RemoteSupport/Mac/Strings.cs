@@ -25,7 +25,7 @@ namespace RemoteSupport.Mac
         public const string _bin_tar = "/bin/tar";
         public const string _usr_bin_ditto = "/usr/bin/ditto";
         public const string _usr_bin_hdiutil = "/usr/bin/hdiutil";
-        public const string Common_Client_Product_Name = "MelvoVo Remote Support";
+        public const string Common_Client_Product_Name = "Remote Support";
         /// <summary>A file only readable with full disk access.</summary>
         public static readonly string SupportFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Library", "Application Support", "com.apple.TCC", "TCC.db");
         #endregion
