@@ -26,10 +26,20 @@ namespace AppKit
 
         public static void EndInput() => MainLoop.EndInput();
 
-        /// <summary>Runs one command on the main thread.</summary>
+        /// <summary>Runs one command on the main thread; a name that fits no control is reported.</summary>
         public static void Execute(string line)
         {
-            MainLoop.Invoke(() => Run(line.Trim()));
+            MainLoop.Invoke(() =>
+            {
+                try
+                {
+                    Run(line.Trim());
+                }
+                catch (ArgumentException e)
+                {
+                    Output.WriteLine($"[error] {e.Message}");
+                }
+            });
         }
 
         static void Run(string line)
