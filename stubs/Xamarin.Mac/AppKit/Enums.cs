@@ -26,9 +26,7 @@ namespace AppKit
         InVisibleRect = 0x200
     }
 
-    public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
 
-    public enum NSModalResponse { OK = 1, Cancel = 0, Stop = -1000, Abort = -1001, Continue = -1002 }
 
     [Flags]
     public enum NSWindowStyle { Borderless = 0, Titled = 1, Closable = 2, Miniaturizable = 4, Resizable = 8 }

@@ -14,7 +14,6 @@ namespace AppKit
         public virtual bool ApplicationShouldTerminateAfterLastWindowClosed(NSApplication sender) => false;
         public virtual void DidBecomeActive(NSNotification notification) { }
         public virtual void DidResignActive(NSNotification notification) { }
-        public virtual void OpenUrls(NSApplication application, NSUrl[] urls) { }
     }
 
     public class NSApplication : NSResponder
@@ -59,7 +58,6 @@ namespace AppKit
             MainLoop.Stop();
         }
 
-        public void ActivateIgnoringOtherApps(bool flag) { }
 
         /// <summary>
         /// Calls the method exported under the selector on the target, or on the first object of the sender's
@@ -141,11 +139,9 @@ namespace AppKit
     public class NSScreen : NSObject
     {
         public static NSScreen MainScreen { get; } = new NSScreen();
-        public static NSScreen[] Screens => new[] { MainScreen };
 
         public CoreGraphics.CGRect Frame => new CoreGraphics.CGRect(0, 0, 1920, 1080);
         public CoreGraphics.CGRect VisibleFrame => new CoreGraphics.CGRect(0, 0, 1920, 1055);
-        public nfloat BackingScaleFactor => 1;
     }
 
     public class NSWorkspace : NSObject
@@ -167,8 +163,6 @@ namespace AppKit
 
         public string MessageText { get; set; } = string.Empty;
         public string InformativeText { get; set; } = string.Empty;
-        public NSAlertStyle AlertStyle { get; set; }
-        public NSButton[] Buttons => buttons.ToArray();
         public NSWindow Window { get; } = new NSWindow();
 
         public NSButton AddButton(string title)
@@ -209,6 +203,5 @@ namespace AppKit
             return 1000 + choice - 1;
         }
 
-        public void BeginSheetModalForWindow(NSWindow sheetWindow, Action<nint> onEnded) => onEnded?.Invoke(RunModal());
     }
 }

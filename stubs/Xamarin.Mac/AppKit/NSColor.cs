@@ -24,9 +24,7 @@ namespace AppKit
         public static NSColor FromRgba(byte red, byte green, byte blue, byte alpha) => new NSColor(red / 255f, green / 255f, blue / 255f, alpha / 255f);
         public static NSColor FromRgba(int red, int green, int blue, int alpha) => new NSColor(red / 255f, green / 255f, blue / 255f, alpha / 255f);
         public static NSColor FromRgba(nfloat red, nfloat green, nfloat blue, nfloat alpha) => new NSColor(red, green, blue, alpha);
-        public static NSColor FromRgb(nfloat red, nfloat green, nfloat blue) => new NSColor(red, green, blue, 1);
         public static NSColor FromCalibratedRgb(nfloat red, nfloat green, nfloat blue) => Normalised(red, green, blue);
-        public static NSColor FromCalibratedRgba(nfloat red, nfloat green, nfloat blue, nfloat alpha) => new NSColor(red, green, blue, alpha);
 
         /// <summary>Components above 1 are clamped, as AppKit does.</summary>
         static NSColor Normalised(nfloat red, nfloat green, nfloat blue) =>
@@ -34,11 +32,7 @@ namespace AppKit
 
         public static NSColor Red { get; } = new NSColor(1, 0, 0, 1);
         public static NSColor Black { get; } = new NSColor(0, 0, 0, 1);
-        public static NSColor White { get; } = new NSColor(1, 1, 1, 1);
         public static NSColor Clear { get; } = new NSColor(0, 0, 0, 0);
-        public static NSColor Gray { get; } = new NSColor(0.5f, 0.5f, 0.5f, 1);
-        public static NSColor LabelColor { get; } = Black;
-        public static NSColor ControlText { get; } = Black;
 
         public override bool Equals(NSObject other) => other is NSColor c && c.RedComponent == RedComponent && c.GreenComponent == GreenComponent && c.BlueComponent == BlueComponent && c.AlphaComponent == AlphaComponent;
         public override bool Equals(object obj) => obj is NSObject o && Equals(o);

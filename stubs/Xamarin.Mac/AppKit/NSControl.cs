@@ -28,14 +28,12 @@ namespace AppKit
             set { stringValue = value?.Value ?? string.Empty; attributedStringValue = value; }
         }
 
-        public int IntValue { get => int.TryParse(StringValue, out var v) ? v : 0; set => StringValue = value.ToString(); }
         public double DoubleValue { get => double.TryParse(StringValue, out var v) ? v : 0; set => StringValue = value.ToString(); }
         public virtual bool Enabled { get; set; } = true;
         public NSTextAlignment Alignment { get; set; }
         public NSFont Font { get; set; } = NSFont.SystemFontOfSize(13);
         public Selector Action { get; set; }
         public NSObject Target { get; set; }
-        public nint Tag { get; set; }
 
         /// <summary>Sends the control's action to its target, or along the responder chain when it has none.</summary>
         public bool SendAction(Selector theAction, NSObject theTarget) =>
@@ -94,12 +92,10 @@ namespace AppKit
         public NSImage AlternateImage { get => Cell.AlternateImage; set => Cell.AlternateImage = value; }
         public bool Bordered { get; set; } = true;
         public NSColor ContentTintColor { get; set; }
-        public NSColor BezelColor { get; set; }
         public NSImageScale ImageScaling { get; set; }
         public NSCellImagePosition ImagePosition { get; set; }
         public bool ImageHugsTitle { get; set; }
         public virtual NSCellStateValue State { get => state; set => state = value; }
-        public string KeyEquivalent { get; set; } = string.Empty;
 
         public void Highlight(bool flag) { }
 
@@ -140,12 +136,9 @@ namespace AppKit
         public NSColor BackgroundColor { get; set; }
         public bool Editable { get; set; }
         public bool Selectable { get; set; }
-        public bool Bezeled { get; set; }
         public bool Bordered { get; set; }
-        public bool DrawsBackground { get; set; }
         public string PlaceholderString { get; set; }
 
-        public static NSTextField CreateLabel(string stringValue) => new NSTextField { StringValue = stringValue };
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
         {
@@ -188,11 +181,8 @@ namespace AppKit
         public bool UsesThreadedAnimation { get; set; }
         public bool Indeterminate { get; set; } = true;
         public double DoubleValue { get; set; }
-        public double MinValue { get; set; }
-        public double MaxValue { get; set; } = 100;
         public bool Animating { get; private set; }
 
         public void StartAnimation(NSObject sender) => Animating = true;
-        public void StopAnimation(NSObject sender) => Animating = false;
     }
 }

@@ -26,7 +26,6 @@ namespace AppKit
         public string FilePath { get; }
         public CGSize Size { get; set; }
         public NSColor TintColor { get; set; }
-        public bool Template { get; set; }
 
         /// <summary>Finds an image shipped in the program's Resources/Images folder; null when there is none.</summary>
         public static NSImage ImageNamed(string name)

@@ -11,27 +11,19 @@ namespace AppKit
         public NSResponder(IntPtr handle) : base(handle) { }
         public NSResponder(NSCoder coder) : base(coder) { }
 
-        public virtual NSResponder NextResponder { get; set; }
 
-        public virtual void KeyDown(NSEvent theEvent) { }
         public virtual void KeyUp(NSEvent theEvent) { }
         public virtual void MouseEntered(NSEvent theEvent) { }
         public virtual void MouseExited(NSEvent theEvent) { }
-        public virtual void MouseDown(NSEvent theEvent) { }
-        public virtual void MouseUp(NSEvent theEvent) { }
     }
 
     public class NSEvent : NSObject
     {
-        public string Characters { get; set; } = string.Empty;
-        public ushort KeyCode { get; set; }
-        public CGPoint LocationInWindow { get; set; }
     }
 
     public class NSCursor : NSObject
     {
         public static NSCursor PointingHandCursor { get; } = new NSCursor();
-        public static NSCursor ArrowCursor { get; } = new NSCursor();
     }
 
     public class NSTrackingArea : NSObject

@@ -37,7 +37,6 @@ namespace AppKit
 
         public NSObject InstantiateControllerWithIdentifier(string identifier) => Loader.InstantiateWithIdentifier(identifier);
 
-        public NSObject InstantiateInitialController() => Loader.InstantiateInitial();
     }
 
     public class NSStoryboardSegue : NSObject

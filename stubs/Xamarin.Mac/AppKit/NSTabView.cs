@@ -11,15 +11,10 @@ namespace AppKit
     {
         public NSTabViewItem() { }
         public NSTabViewItem(IntPtr handle) : base(handle) { }
-        public NSTabViewItem(NSObject identifier) { Identifier = identifier; }
 
         public NSObject Identifier { get; set; }
         public virtual string Label { get; set; } = string.Empty;
         public NSViewController ViewController { get; set; }
-        public NSView View { get => ViewController?.View; }
-        public NSTabView TabView { get; internal set; }
-        public NSImage Image { get; set; }
-        public string ToolTip { get; set; }
     }
 
     public class NSTabView : NSView
@@ -31,28 +26,11 @@ namespace AppKit
 
         public NSTabViewItem[] Items => items.ToArray();
         public NSTabViewItem Selected { get; private set; }
-        public nint Count => items.Count;
 
         /// <summary>The tab view controller that decides and follows the selection.</summary>
         internal NSTabViewController Owner { get; set; }
 
-        public void Add(NSTabViewItem tabViewItem) => Insert(tabViewItem, items.Count);
-
-        public void Insert(NSTabViewItem tabViewItem, nint index)
-        {
-            items.Insert((int)index, tabViewItem);
-            tabViewItem.TabView = this;
-        }
-
-        public void Remove(NSTabViewItem tabViewItem)
-        {
-            items.Remove(tabViewItem);
-            tabViewItem.TabView = null;
-        }
-
-        public nint IndexOf(NSTabViewItem tabViewItem) => items.IndexOf(tabViewItem);
-
-        public nint IndexOf(NSObject identifier) => items.FindIndex(i => Equals(i.Identifier, identifier));
+        public void Add(NSTabViewItem tabViewItem) => items.Add(tabViewItem);
 
         public void SelectAt(nint index)
         {
@@ -78,17 +56,10 @@ namespace AppKit
             Owner?.ShowSelected(previous, tabViewItem);
             Owner?.DidSelect(this, tabViewItem);
         }
-
-        internal override void LoadArchived(StoryboardLoader loader, XElement element)
-        {
-            base.LoadArchived(loader, element);
-        }
     }
 
     public class NSTabViewController : NSViewController
     {
-        readonly List<NSTabViewItem> pending = new List<NSTabViewItem>();
-
         public NSTabViewController() { }
         public NSTabViewController(IntPtr handle) : base(handle) { }
         public NSTabViewController(NSCoder coder) : base(coder) { }
@@ -96,29 +67,7 @@ namespace AppKit
 
         public NSTabView TabView { get; set; }
 
-        public NSTabViewItem[] TabViewItems => View is NSTabView tabView ? tabView.Items : pending.ToArray();
-
-        public nint SelectedTabViewItemIndex
-        {
-            get => View is NSTabView tabView && tabView.Selected != null ? tabView.IndexOf(tabView.Selected) : -1;
-            set => (View as NSTabView)?.SelectAt(value);
-        }
-
-        public void AddTabViewItem(NSTabViewItem tabViewItem)
-        {
-            if (ViewLoaded && View is NSTabView tabView)
-            {
-                tabView.Add(tabViewItem);
-            }
-            else
-            {
-                pending.Add(tabViewItem);
-            }
-            if (tabViewItem.ViewController != null)
-            {
-                AddChildViewController(tabViewItem.ViewController);
-            }
-        }
+        public NSTabViewItem[] TabViewItems => ((NSTabView)View).Items;
 
         public virtual bool ShouldSelectTabViewItem(NSTabView tabView, NSTabViewItem item) => true;
         public virtual void WillSelect(NSTabView tabView, NSTabViewItem item) { }
@@ -127,28 +76,18 @@ namespace AppKit
         public override void LoadView()
         {
             base.LoadView();
-            var tabView = (NSTabView)base.View ?? new NSTabView();
-            if (base.View == null)
-            {
-                View = tabView;
-            }
+            var tabView = (NSTabView)base.View;
             tabView.Owner = this;
             TabView ??= tabView;
-            foreach (var item in pending)
-            {
-                tabView.Add(item);
-            }
-            pending.Clear();
         }
 
         /// <summary>Puts the selected item's view in the tab view, with the appearance calls when the window is shown.</summary>
         internal void ShowSelected(NSTabViewItem previous, NSTabViewItem selected)
         {
             var tabView = (NSTabView)View;
-            var visible = Appeared;
             if (previous?.ViewController != null)
             {
-                if (visible)
+                if (Appeared)
                 {
                     Lifecycle.Disappear(previous.ViewController);
                 }
@@ -157,7 +96,7 @@ namespace AppKit
             if (selected.ViewController != null)
             {
                 tabView.AddSubview(selected.ViewController.View);
-                if (visible)
+                if (Appeared)
                 {
                     Lifecycle.Appear(selected.ViewController);
                 }

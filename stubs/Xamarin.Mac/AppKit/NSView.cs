@@ -28,9 +28,7 @@ namespace AppKit
         public string Identifier { get; set; }
         public virtual string ToolTip { get; set; }
         public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
-        public bool WantsLayer { get; set; }
         public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
-        public NSLayoutDimension WidthAnchor { get; } = new NSLayoutDimension();
 
         /// <summary>The window whose content or title bar holds this view.</summary>
         public NSWindow Window => Superview != null ? Superview.Window : OwnerWindow;
@@ -56,7 +54,6 @@ namespace AppKit
         public void AddCursorRect(CGRect rect, NSCursor cursor) { }
         public virtual void ResetCursorRects() { }
         public virtual void DrawRect(CGRect dirtyRect) { }
-        public virtual void Layout() { }
 
         /// <summary>Reads the frame, visibility, identifier and subviews that the storyboard holds.</summary>
         internal virtual void LoadArchived(StoryboardLoader loader, XElement element)
@@ -102,7 +99,6 @@ namespace AppKit
         public NSStackView(IntPtr handle) : base(handle) { }
 
         public NSView[] Views => views.ToArray();
-        public NSView[] ArrangedSubviews => views.ToArray();
 
         public void AddArrangedSubview(NSView view)
         {
@@ -111,7 +107,6 @@ namespace AppKit
             views.Add(view);
         }
 
-        public void AddView(NSView view, NSStackViewGravity gravity) => AddArrangedSubview(view);
 
         public void RemoveView(NSView view)
         {
@@ -119,7 +114,6 @@ namespace AppKit
             view.RemoveFromSuperview();
         }
 
-        public void RemoveArrangedSubview(NSView view) => views.Remove(view);
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
         {
@@ -128,5 +122,4 @@ namespace AppKit
         }
     }
 
-    public enum NSStackViewGravity { Top = 1, Leading = 1, Center = 2, Bottom = 3, Trailing = 3 }
 }

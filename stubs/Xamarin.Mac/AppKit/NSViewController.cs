@@ -22,7 +22,6 @@ namespace AppKit
         public virtual string Title { get; set; }
         public NSViewController ParentViewController { get; private set; }
         public NSViewController[] ChildViewControllers => children.ToArray();
-        public NSViewController PresentingViewController { get; internal set; }
         public bool ViewLoaded => view != null;
         internal bool Appeared { get; set; }
 
@@ -71,8 +70,6 @@ namespace AppKit
         public virtual void ViewDidAppear() { }
         public virtual void ViewWillDisappear() { }
         public virtual void ViewDidDisappear() { }
-        public virtual void ViewWillLayout() { }
-        public virtual void ViewDidLayout() { }
 
         public void AddChildViewController(NSViewController childViewController)
         {
@@ -107,28 +104,10 @@ namespace AppKit
 
         void PresentInWindow(NSViewController viewController)
         {
-            viewController.PresentingViewController = this;
             var window = new NSWindow { Title = viewController.Title ?? string.Empty };
             window.ContentViewController = viewController;
             window.MakeKeyAndOrderFront(this);
         }
 
-        public virtual void DismissViewController(NSViewController viewController)
-        {
-            viewController.View.Window?.Close();
-            viewController.PresentingViewController = null;
-        }
-
-        public void DismissController(NSObject sender)
-        {
-            if (PresentingViewController != null)
-            {
-                PresentingViewController.DismissViewController(this);
-            }
-            else
-            {
-                View.Window?.Close();
-            }
-        }
     }
 }

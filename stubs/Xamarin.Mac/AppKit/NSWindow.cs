@@ -11,9 +11,6 @@ namespace AppKit
     public class NSWindowDelegate : NSObject
     {
         public virtual bool WindowShouldClose(NSObject sender) => true;
-        public virtual void WillClose(NSNotification notification) { }
-        public virtual void DidBecomeKey(NSNotification notification) { }
-        public virtual void DidResize(NSNotification notification) { }
     }
 
     public class NSWindow : NSResponder
@@ -21,7 +18,6 @@ namespace AppKit
         internal static readonly List<NSWindow> Visible = new List<NSWindow>();
 
         public static readonly NSString DidMoveNotification = new NSString("NSWindowDidMoveNotification");
-        public static readonly NSString WillCloseNotification = new NSString("NSWindowWillCloseNotification");
 
         NSViewController contentViewController;
         NSView contentView = new NSView();
@@ -70,8 +66,6 @@ namespace AppKit
         public NSWindowDelegate Delegate { get; set; }
         public NSWindowController WindowController { get; internal set; }
         public bool IsVisible => Visible.Contains(this);
-        public bool ReleasedWhenClosed { get; set; }
-        public NSResponder FirstResponder { get; private set; }
         public virtual bool CanBecomeKeyWindow => true;
         public virtual bool CanBecomeMainWindow => true;
         public NSWindowStyle StyleMask { get; set; } = NSWindowStyle.Titled | NSWindowStyle.Closable;
@@ -116,17 +110,7 @@ namespace AppKit
 
         public NSButton StandardWindowButton(NSWindowButton button) => standardButtons[(int)button];
 
-        public void SetFrame(CGRect frameRect, bool display) => frame = frameRect;
-
         public void SetFrameTopLeftPoint(CGPoint point) => frame = new CGRect(point.X, point.Y - frame.Height, frame.Width, frame.Height);
-
-        public void Center() { }
-
-        public bool MakeFirstResponder(NSResponder responder)
-        {
-            FirstResponder = responder;
-            return true;
-        }
 
         public void MakeKeyAndOrderFront(NSObject sender)
         {
@@ -143,18 +127,7 @@ namespace AppKit
             }
         }
 
-        public void OrderFront(NSObject sender) => MakeKeyAndOrderFront(sender);
 
-        public void OrderOut(NSObject sender) => Hide();
-
-        /// <summary>Asks the delegate first, as the close button does.</summary>
-        public void PerformClose(NSObject sender)
-        {
-            if (Delegate == null || Delegate.WindowShouldClose(this))
-            {
-                Close();
-            }
-        }
 
         public virtual void Close()
         {
@@ -162,8 +135,6 @@ namespace AppKit
             {
                 return;
             }
-            NSNotificationCenter.DefaultCenter.PostNotificationName(WillCloseNotification, this);
-            Delegate?.WillClose(new NSNotification(WillCloseNotification.ToString(), this));
             Hide();
             StandIn.Output.WriteLine($"[window closed] {Title}");
             var app = NSApplication.SharedApplication;
@@ -271,7 +242,6 @@ namespace AppKit
         }
 
         public virtual void WindowDidLoad() { }
-        public virtual void WindowWillLoad() { }
 
         public virtual void ShowWindow(NSObject sender) => Window?.MakeKeyAndOrderFront(sender);
 

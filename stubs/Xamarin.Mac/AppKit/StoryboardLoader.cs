@@ -61,12 +61,6 @@ namespace AppKit
             return InstantiateController(element);
         }
 
-        public NSObject InstantiateInitial()
-        {
-            var id = (string)document.Root.Attribute("initialViewController");
-            return id == null ? null : InstantiateController(elements[id]);
-        }
-
         public void LoadApplicationScene(NSApplication app)
         {
             var application = document.Descendants("application").First();

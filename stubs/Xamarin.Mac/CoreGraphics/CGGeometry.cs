@@ -33,15 +33,7 @@ namespace CoreGraphics
         public CGPoint Location { get => new CGPoint(X, Y); set { X = value.X; Y = value.Y; } }
         public CGSize Size { get => new CGSize(Width, Height); set { Width = value.Width; Height = value.Height; } }
         public nfloat Left => X;
-        public nfloat Top => Y;
         public nfloat Right => X + Width;
-        public nfloat Bottom => Y + Height;
-        public nfloat GetMinX() => X;
-        public nfloat GetMinY() => Y;
-        public nfloat GetMaxX() => X + Width;
-        public nfloat GetMaxY() => Y + Height;
-        public nfloat GetMidX() => X + Width / 2;
-        public nfloat GetMidY() => Y + Height / 2;
         public bool Contains(CGPoint point) => point.X >= X && point.X < X + Width && point.Y >= Y && point.Y < Y + Height;
         public static readonly CGRect Empty = default;
         public override string ToString() => $"{{{X}, {Y}, {Width}, {Height}}}";

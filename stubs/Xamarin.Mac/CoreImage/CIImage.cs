@@ -8,6 +8,5 @@ namespace CoreImage
         public string Name { get; }
 
         public static CIImage WhiteImage { get; } = new CIImage("white");
-        public static CIImage BlackImage { get; } = new CIImage("black");
     }
 }

@@ -14,7 +14,6 @@ namespace Foundation
     public static class NSStringAttributeKey
     {
         public static readonly NSString Font = new NSString("NSFont");
-        public static readonly NSString ForegroundColor = new NSString("NSColor");
     }
 
     public class NSAttributedString : NSObject
@@ -32,7 +31,6 @@ namespace Foundation
         public CTStringAttributes Attributes { get; }
         public nint Length => Value.Length;
 
-        public NSObject GetAttribute(NSString key) => attributes.TryGetValue(key.ToString(), out var value) ? value : null;
 
         public override string ToString() => Value;
     }

@@ -25,9 +25,6 @@ namespace Foundation
         public static NSNumber FromDouble(double value) => new NSNumber(value);
 
         public bool BoolValue => value != 0;
-        public int Int32Value => (int)value;
-        public long Int64Value => (long)value;
-        public float FloatValue => (float)value;
         public double DoubleValue => value;
 
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);

@@ -3,7 +3,7 @@ using System;
 
 namespace Foundation
 {
-    public class NSString : NSObject, IComparable<NSString>
+    public class NSString : NSObject
     {
         readonly string value;
 
@@ -20,7 +20,6 @@ namespace Foundation
         public override bool Equals(object obj) => obj is NSString other && other.value == value;
         public override bool Equals(NSObject other) => other is NSString s && s.value == value;
         public override int GetHashCode() => value.GetHashCode();
-        public int CompareTo(NSString other) => string.CompareOrdinal(value, other?.value);
         public static bool operator ==(NSString a, NSString b) => a is null ? b is null : a.Equals(b);
         public static bool operator !=(NSString a, NSString b) => !(a == b);
     }

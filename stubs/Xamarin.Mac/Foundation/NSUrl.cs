@@ -26,6 +26,5 @@ namespace Foundation
 
         /// <summary>The folder the program runs from, where its resources are copied.</summary>
         public string ResourcePath => System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
-        public string BundlePath => AppContext.BaseDirectory;
     }
 }
