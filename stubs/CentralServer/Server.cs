@@ -110,12 +110,6 @@ namespace CentralServer
                 _advertisedVersion = version;
         }
 
-        public void AddFile(string name, byte[] content)
-        {
-            lock (_lock)
-                _files[name] = content;
-        }
-
         /// <summary>Stores a customization and returns its new id; a logo becomes a file its LogoUrl points at.</summary>
         public Guid AddCustomization(object customizationInfo, byte[]? logo = null, string logoExtension = ".png")
         {
