@@ -14,5 +14,9 @@ namespace 놆.a
         public static string 녳뇦() => nameof(녳뇦);
         public static string 뇋놃() => nameof(뇋놃);
         public static string 뇋뇟() => nameof(뇋뇟);
+        public static string 높() => nameof(높);
+        public static string 뇅() => nameof(뇅);
+        public static string 놃() => nameof(놃);
+        public static string 뇟() => nameof(뇟);
     }
 }
