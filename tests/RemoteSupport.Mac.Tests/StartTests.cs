@@ -72,7 +72,7 @@ namespace RemoteSupport.Mac.Tests
         {
             var output = ProgramRun.Start(server, "windows\n", "--lite");
 
-            Assert.Contains("== window \"Lite\"", output);
+            Assert.Contains("== window \"Remote Support\" (LiteMainWindow)", output);
             Assert.DoesNotContain("(MainWindow)", output);
         }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Foundation;
 using Newtonsoft.Json.Linq;
 using Serilog;
@@ -7,16 +9,46 @@ using Serilog;
 namespace Common.Client
 {
     /// <summary>
-    /// Texts of the user interface, read from the translation file that ships in the program's
-    /// Resources/Lang folder. A top-level entry is either a text (looked up by its key) or a
-    /// section of texts (looked up by section and key).
+    /// Texts of the user interface, read from the translation files that ship in the program's
+    /// Resources/Lang folder, one a language (en.json, fr.json…). A top-level entry is either a
+    /// text (looked up by its key) or a section of texts (looked up by section and key); the
+    /// entry "LanguageName" names the language in its own tongue.
     /// </summary>
-    public static class Lang
+    public class Lang
     {
         private const string LangFolderName = "Lang";
-        private const string EnglishFileName = "en.json";
+        private const string DefaultCode = "en";
+        private const string LanguageNameKey = "LanguageName";
 
-        private static readonly Lazy<JObject> _texts = new Lazy<JObject>(Load);
+        private static readonly Lazy<Dictionary<string, Lang>> _availableLangs = new Lazy<Dictionary<string, Lang>>(LoadAll);
+        private static string _current = DefaultCode;
+
+        private readonly JObject _texts;
+
+        private Lang(string code, JObject texts)
+        {
+            Code = code;
+            _texts = texts;
+            Name = (string)texts[LanguageNameKey] ?? code;
+        }
+
+        /// <summary>The language code, the name of its file: "en", "fr".</summary>
+        public string Code { get; }
+
+        public string Name { get; }
+
+        /// <summary>The languages that have a translation file, by code, in the order of their codes.</summary>
+        public static Dictionary<string, Lang> AvailableLangs => _availableLangs.Value;
+
+        /// <summary>
+        /// The code of the language the texts are shown in. A code without a translation file
+        /// gives the default texts.
+        /// </summary>
+        public static string Current
+        {
+            get => _current;
+            set => _current = value ?? DefaultCode;
+        }
 
         /// <summary>The text of key, or the key itself when the translation file has none.</summary>
         public static string Translate(string key)
@@ -30,7 +62,7 @@ namespace Common.Client
         /// </summary>
         public static string Translate(string key, string second)
         {
-            JToken entry = key == null ? null : _texts.Value[key];
+            JToken entry = key == null || !AvailableLangs.TryGetValue(Current, out Lang lang) ? null : lang._texts[key];
             if (entry is JObject section)
             {
                 entry = second == null ? null : section[second];
@@ -38,18 +70,24 @@ namespace Common.Client
             return entry?.Type == JTokenType.String ? (string)entry : second;
         }
 
-        private static JObject Load()
+        private static Dictionary<string, Lang> LoadAll()
         {
-            string path = Path.Combine(NSBundle.MainBundle.ResourcePath, LangFolderName, EnglishFileName);
-            try
+            string folder = Path.Combine(NSBundle.MainBundle.ResourcePath, LangFolderName);
+            var langs = new Dictionary<string, Lang>();
+            string[] files = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.json") : new string[0];
+            foreach (string path in files.OrderBy(f => f, StringComparer.Ordinal))
             {
-                return JObject.Parse(File.ReadAllText(path));
+                try
+                {
+                    string code = Path.GetFileNameWithoutExtension(path);
+                    langs[code] = new Lang(code, JObject.Parse(File.ReadAllText(path)));
+                }
+                catch (Exception e)
+                {
+                    Log.Warning(e, "Translations could not be read from {Path}; default texts are shown", path);
+                }
             }
-            catch (Exception e)
-            {
-                Log.Warning(e, "Translations could not be read from {Path}; default texts are shown", path);
-                return new JObject();
-            }
+            return langs;
         }
     }
 }

@@ -59,7 +59,7 @@ namespace RemoteSupport.Mac
 		{
 			notificationCenter.AddObserver((NSString)NotificationsNames.StartSharingDelegateLaunchFinish, HandleSharerStatusNotification);
 			notificationCenter.AddObserver((NSString)NotificationsNames.ImageLogoDblClick, HandleBrowseImage);
-			notificationCenter.AddObserver((NSString)"LanguageChange", HandleLangChange);
+			notificationCenter.AddObserver((NSString)Strings.nsnotification_LanguageChanged, HandleLangChange);
 		}
 
 		/// <summary>

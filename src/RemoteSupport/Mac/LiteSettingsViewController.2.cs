@@ -6,6 +6,7 @@ using Common.Client;
 using Foundation;
 using RemoteSupport.Mac.Models;
 using Serilog;
+using Settings = Common.Client.Settings;
 
 namespace RemoteSupport.Mac
 {
@@ -79,7 +80,7 @@ namespace RemoteSupport.Mac
 			UpdateButton.Hidden = true;
 			AutomaticUpdateCheckbox.State = Settings.GlobalSettings.AutoUpdate ? NSCellStateValue.On : NSCellStateValue.Off;
 			SetLabels();
-			notificationCenter.AddObserver((NSString)"LanguageChange", HandleLangChange);
+			notificationCenter.AddObserver((NSString)Strings.nsnotification_LanguageChanged, HandleLangChange);
 		}
 
 		void HandleLangChange(NSNotification notification)
@@ -107,7 +108,7 @@ namespace RemoteSupport.Mac
 			Lang newLangToUse = dataSource?.LangValueForItem(ChangeLanguageCombobox, (int)ChangeLanguageCombobox.SelectedIndex);
 			Lang.Current = newLangToUse.Code;
 			// Other controllers relabel on this notification after the current language is set.
-			notificationCenter.PostNotificationName("LanguageChange", null);
+			notificationCenter.PostNotificationName(Strings.nsnotification_LanguageChanged, null);
 		}
 
 		[Action("InstallNewUpdatesCheckedChanged:")]

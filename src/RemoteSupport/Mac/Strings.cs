@@ -32,6 +32,8 @@ namespace RemoteSupport.Mac
 
         #region Permissions
         public const string nsnotification_PermissionStatusChanged = "UpdatePermissions";
+        /// <summary>The language-change notification, the one the main window's tabs observe.</summary>
+        public const string nsnotification_LanguageChanged = "SyncUITranslations";
         public const string WebserviceKey_PresenterScreenRecordingOption = "PresenterScreenRecordingOption";
         public const string WebserviceKey_PresenterRemoteControlPermission = "PresenterRemoteControlPermission";
         public const string WebserviceKey_PresenterFullAppFileAccessPermission = "PresenterFullAppFileAccessPermission";
@@ -46,7 +48,32 @@ namespace RemoteSupport.Mac
         public const string Waitdownload = "Please wait while the new version downloads...";
         #endregion
 
+        #region Lite window texts (sections and default texts for Lang)
+        public const string nib_LiteMainTabViewController_name = "LiteMainTabViewController";
+        public const string lang_SessionsButton = "LoginView";
+        public const string lbl_LiteMainTabViewController_Sessions_Handle = "Sessions";
+        public const string lang_Settings = "General";
+        public const string lbl_LiteMainTabViewController_Settings_Handle = "Settings";
+        public const string ErrorSection = "Errors";
+        public const string SessionStatus = "Disconnected";
+        public const string SessionStatusError = "Remote Support is disallowed since ";
+        public const string Connection = "Connection";
+        public const string Colon = ": ";
+        public const string ColonSpace = ": ";
+        public const string ChooseLanguage = "Language";
+        public const string YourVersionIs = "Your version is";
+        public const string InstallAutomatically = "Install new updates automatically";
+        public const string UpdateSearch = "You have the latest version";
+        public const string NewVersionAvailable = "A new version is available";
+        public const string Version = "Version";
+        public const string ShowDetails = "Update";
+        public const string Checked = "ON";
+        public const string Unchecked = "OFF";
+        #endregion
+
         #region Log messages
+        public const string serilog_app_language_changed = "The language has changed";
+        public const string InstallNewUpdatesCheckedChanged_ = "Install new updates automatically: ";
         public const string serilog_info_booting_customization_download = "The cached customization {CachedCustomizationId} is not {CustomizationId}; downloading it";
         public const string serilog_file_updated = "The customization file will be updated";
         public const string serilog_file_not_need_update = "The customization file is up to date";

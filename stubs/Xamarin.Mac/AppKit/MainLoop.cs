@@ -12,6 +12,8 @@ namespace AppKit
         static BlockingCollection<Action> queue = new BlockingCollection<Action>();
         static BlockingCollection<string> lines = new BlockingCollection<string>();
         static bool inModal;
+        static bool waiting;
+        static bool endPending;
 
         internal static volatile bool Stopping;
 
@@ -85,13 +87,43 @@ namespace AppKit
         public static void EndInput()
         {
             lines.CompleteAdding();
-            queue.Add(() =>
+            queue.Add(EndUnlessWaiting);
+        }
+
+        static void EndUnlessWaiting()
+        {
+            if (waiting)
             {
-                if (!inModal && StandIn.ReadConsole)
+                endPending = true;
+                return;
+            }
+            if (!inModal && StandIn.ReadConsole)
+            {
+                NSApplication.SharedApplication?.Terminate(null);
+            }
+        }
+
+        /// <summary>Runs queued work for that long before the next typed line is taken, as time passing before the user acts.</summary>
+        public static void Wait(TimeSpan time)
+        {
+            waiting = true;
+            try
+            {
+                var end = DateTime.UtcNow + time;
+                while (DateTime.UtcNow < end && !Stopping)
                 {
-                    NSApplication.SharedApplication?.Terminate(null);
+                    RunOnce(50);
                 }
-            });
+            }
+            finally
+            {
+                waiting = false;
+                if (endPending)
+                {
+                    endPending = false;
+                    queue.Add(EndUnlessWaiting);
+                }
+            }
         }
 
         /// <summary>Next typed line for a modal alert, running queued work meanwhile; null once input has ended.</summary>
@@ -137,7 +169,7 @@ namespace AppKit
 
         static void RunTypedLines()
         {
-            while (!inModal && lines.TryTake(out var line))
+            while (!inModal && !waiting && lines.TryTake(out var line))
             {
                 StandIn.Execute(line);
             }

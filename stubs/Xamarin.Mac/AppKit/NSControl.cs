@@ -150,6 +150,40 @@ namespace AppKit
         }
     }
 
+    public class NSComboBoxDataSource : NSObject
+    {
+        public virtual nint ItemCount(NSComboBox comboBox) => 0;
+        public virtual NSObject ObjectValueForItem(NSComboBox comboBox, nint index) => null;
+    }
+
+    /// <summary>A combo box whose list comes from its data source; choosing an item posts SelectionDidChangeNotification.</summary>
+    public class NSComboBox : NSTextField
+    {
+        public static readonly NSString SelectionDidChangeNotification = new NSString("NSComboBoxSelectionDidChangeNotification");
+
+        public NSComboBox() { }
+        public NSComboBox(IntPtr handle) : base(handle) { }
+
+        public NSComboBoxDataSource DataSource { get; set; }
+        public nint SelectedIndex { get; private set; } = -1;
+
+        internal string[] Values => Enumerable.Range(0, (int)(DataSource?.ItemCount(this) ?? 0)).Select(i => DataSource.ObjectValueForItem(this, i)?.ToString()).ToArray();
+
+        public void SelectItem(nint index)
+        {
+            SelectedIndex = index;
+            StringValue = index >= 0 && index < Values.Length ? Values[index] : string.Empty;
+            NSNotificationCenter.DefaultCenter.PostNotificationName(SelectionDidChangeNotification, this);
+        }
+
+        /// <summary>Chooses the item shown with that text, as a click in the list does.</summary>
+        internal void Choose(string text)
+        {
+            var index = Array.IndexOf(Values, text);
+            SelectItem(index >= 0 ? index : throw new ArgumentException($"no item {text}"));
+        }
+    }
+
     public class NSSecureTextField : NSTextField
     {
         public NSSecureTextField() { }

@@ -141,6 +141,8 @@ namespace AppKit
                         ((NSView)current[(string)container.Attribute("id")]).AddSubview(child.View);
                     }
                 }
+                // As in AppKit, the controller that owns the view is woken too, once its outlets are set.
+                created.Add(controller);
             });
             return view;
         }

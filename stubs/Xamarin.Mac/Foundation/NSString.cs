@@ -13,7 +13,7 @@ namespace Foundation
 
         public nint Length => value.Length;
 
-        public static explicit operator string(NSString str) => str?.value;
+        public static implicit operator string(NSString str) => str?.value;
         public static explicit operator NSString(string str) => str == null ? null : new NSString(str);
 
         public override string ToString() => value;
