@@ -24,6 +24,7 @@ namespace CentralServer
 
     public sealed class User
     {
+        public string Id { get; } = Guid.NewGuid().ToString();
         public string UserName { get; set; } = string.Empty;
         public Subscription? Subscription { get; set; }
     }

@@ -19,7 +19,8 @@ namespace CentralServer
     /// computer has no trial and a user no subscription until StartTrial / GiveSubscription set
     /// one. Routes (JSON in camelCase, errors as {type, title}):
     ///   POST /api/computers                 {fingerprint, screenWidth, screenHeight} -> computer
-    ///   GET  /api/users/me                  (Authorization: Bearer token) -> {userName, subscription}
+    ///   GET  /api/computers/{id}/relay      -> {relayAddress, relayPort, remoteSupportId} of the computer with that ID
+    ///   GET  /api/users/me                  (Authorization: Bearer token) -> {id, userName, subscription}
     ///   POST /api/auth/logout               (Authorization: Bearer token) -> {}
     ///   GET  /api/version?current=X         -> {version, downloadUrl}
     ///   POST /api/customizations            {customizationInfo, logoContent, logoExtension} -> {id}
@@ -30,6 +31,8 @@ namespace CentralServer
     public sealed class Server : IDisposable
     {
         private static readonly JsonSerializerSettings JsonSettings = new() { ContractResolver = new CamelCasePropertyNamesContractResolver() };
+        /// <summary>The port of the relay, which runs on the service's own host.</summary>
+        private const int RelayPort = 5443;
 
         private readonly HttpListener _listener;
         private readonly object _lock = new();
@@ -167,6 +170,7 @@ namespace CentralServer
                 reply = (request.HttpMethod, path) switch
                 {
                     ("POST", ["api", "computers"]) => RegisterComputer(ReadBody(request)),
+                    ("GET", ["api", "computers", var id, "relay"]) => ComputerRelay(id),
                     ("GET", ["api", "users", "me"]) => UserInfo(BearerToken(request)),
                     ("POST", ["api", "auth", "logout"]) => Logout(BearerToken(request)),
                     ("GET", ["api", "version"]) => VersionInfo(request.QueryString["current"]),
@@ -214,13 +218,22 @@ namespace CentralServer
             }
         }
 
+        /// <summary>The room of a computer is its remote-support ID, on the relay of this host.</summary>
+        private Reply ComputerRelay(string remoteSupportId)
+        {
+            lock (_lock)
+                return _computers.Values.Any(c => c.RemoteSupportId == remoteSupportId)
+                    ? Json(new { relayAddress = new Uri(BaseUrl).Host, relayPort = RelayPort, remoteSupportId })
+                    : Error(404, "UnknownRemoteSupportId", $"No computer has the remote-support ID {remoteSupportId}.");
+        }
+
         /// <summary>A token without a session gives the signed-out user: empty name, no subscription.</summary>
         private Reply UserInfo(string? token)
         {
             lock (_lock)
             {
                 User? user = token != null && _sessions.TryGetValue(token, out var userName) ? _users.GetValueOrDefault(userName) : null;
-                return Json(new { userName = user?.UserName ?? string.Empty, subscription = user?.Subscription });
+                return Json(new { id = user?.Id ?? string.Empty, userName = user?.UserName ?? string.Empty, subscription = user?.Subscription });
             }
         }
 

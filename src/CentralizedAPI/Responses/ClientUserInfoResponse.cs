@@ -5,7 +5,10 @@ namespace CentralizedAPI.Responses
     /// </summary>
     public class ClientUserInfoResponse
     {
+        /// <summary>The service's id of the user; empty when nobody is signed in.</summary>
+        public string Id { get; set; }
         public string UserName { get; set; }
+        public string DisplayName { get; set; }
         public ClientSubscriptionResponse Subscription { get; set; }
     }
 }

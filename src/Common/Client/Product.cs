@@ -17,6 +17,15 @@ namespace Common.Client
 
         public const int TrialDurationDays = 14;
 
+        /// <summary>Posted when the language changed, so every screen shows its texts again.</summary>
+        public const string languageChangedNotificationString = ConfigManager.FinishConfiguration;
+        /// <summary>Object: the old and current login states (NSDictionary, keys "oldLoginState" and "currentLoginState").</summary>
+        public const string userInfoChangedNotificationString = "UserInfoChanged";
+        /// <summary>Posted once the user's information has been checked again.</summary>
+        public const string userInfoLoadedNotificationString = DisplayPageMessage.FinishUserInformationCheck;
+        /// <summary>Object: the new main colour (NSColor).</summary>
+        public const string colorChangedNotificationString = TopbarSharerMessage.ChangeLogoColor;
+
         public static string Name { get; set; } = DefaultName;
         public static string Subtitle { get; set; } = string.Empty;
         /// <summary>The customization's logo image, or null for the bundled one.</summary>

@@ -102,6 +102,21 @@ namespace Common.Client
             _sessionToken = null;
         }
 
+        /// <summary>
+        /// The relay where the computer with that remote-support ID waits for viewers. Throws,
+        /// with the service's error as its message, when the service knows no such computer.
+        /// </summary>
+        public static async Task<ClientComputerRelayResponse> GetComputerRelayAsync(string remoteSupportId)
+        {
+            using var response = await _httpClient.GetAsync(GlobalSettings.ApiBaseUrl.TrimEnd('/') + "/api/computers/" + Uri.EscapeDataString(remoteSupportId) + "/relay");
+            string content = await response.Content.ReadAsStringAsync();
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException((string)JObject.Parse(content)["title"], null, response.StatusCode);
+            }
+            return JsonConvert.DeserializeObject<ClientComputerRelayResponse>(content);
+        }
+
         /// <summary>Null when the customization is unknown to the service.</summary>
         public static Task<CustomizationInfo> GetCustomizationInfos(Guid customizationId)
         {

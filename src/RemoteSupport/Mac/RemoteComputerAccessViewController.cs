@@ -190,8 +190,9 @@ namespace RemoteSupport.Mac
             remoteId = RemoteIdCombobox.StringValue;
             password = PasswordTextField.StringValue;
 
-            // Empty text, or any character outside 0 to 9, fails this check.
-            var remoteIdIsValid = !string.IsNullOrEmpty(remoteId) && Regex.IsMatch(remoteId, "^[0-9]+$");
+            // Empty text, or any character other than 0 to 9 and the spaces of the display form,
+            // fails this check.
+            var remoteIdIsValid = !string.IsNullOrEmpty(remoteId) && Regex.IsMatch(remoteId.Replace(" ", ""), "^[0-9]+$");
 
             // When both inputs fail, the remote ID message is shown rather than the password one.
             if (!remoteIdIsValid || string.IsNullOrEmpty(password))
@@ -358,6 +359,17 @@ namespace RemoteSupport.Mac
         private void OnUserInfoLoaded()
         {
             SetDeviceIDandSupportedVersion();
+        }
+
+        /// <summary>
+        /// Another user signed in or out: whether Connect is allowed is checked again for them.
+        /// </summary>
+        private void OnLoginStateChanged(string oldLoginState, string currentLoginState)
+        {
+            if (oldLoginState != currentLoginState)
+            {
+                SetDeviceIDandSupportedVersion();
+            }
         }
 
         private void OnGetDeviceIdSuccess()

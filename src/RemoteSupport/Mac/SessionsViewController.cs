@@ -1,9 +1,7 @@
 using System;
 using Common.Client;
-using Common.Client.Exceptions;
 using Foundation;
 using AppKit;
-using RemoteSupport.Mac.Constants;
 using RemoteSupport.Mac.Views;
 
 namespace RemoteSupport.Mac

@@ -1,5 +1,4 @@
 using AppKit;
-using Common.Client.Extensions;
 using Common.Client.Mac.Helpers;
 using CoreGraphics;
 using Foundation;

@@ -15,5 +15,6 @@ namespace RemoteSupport.a
         public static string 놙놱() => nameof(놙놱);
         public static string 놙놊() => nameof(놙놊);
         public static string 놙녴() => nameof(놙녴);
+        public static string 뇚() => nameof(뇚);
     }
 }

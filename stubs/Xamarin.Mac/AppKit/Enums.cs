@@ -11,6 +11,15 @@ namespace AppKit
 
     public enum NSCellStateValue { Mixed = -1, Off = 0, On = 1 }
 
+    public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
+
+    [Flags]
+    public enum NSDragOperation : ulong { None = 0, Copy = 1 }
+
+    public enum NSBorderType { NoBorder = 0, LineBorder = 1, BezelBorder = 2, GrooveBorder = 3 }
+
+    public enum NSBoxType { NSBoxPrimary = 0, NSBoxSeparator = 2, NSBoxCustom = 4 }
+
     public enum NSWindowButton { CloseButton = 0, MiniaturizeButton = 1, ZoomButton = 2 }
 
     [Flags]

@@ -139,6 +139,9 @@ namespace AppKit
     public class NSScreen : NSObject
     {
         public static NSScreen MainScreen { get; } = new NSScreen();
+        public static NSScreen[] Screens { get; } = { MainScreen };
+
+        public nfloat BackingScaleFactor => 2;
 
         public CoreGraphics.CGRect Frame => new CoreGraphics.CGRect(0, 0, 1920, 1080);
         public CoreGraphics.CGRect VisibleFrame => new CoreGraphics.CGRect(0, 0, 1920, 1055);
@@ -163,6 +166,7 @@ namespace AppKit
 
         public string MessageText { get; set; } = string.Empty;
         public string InformativeText { get; set; } = string.Empty;
+        public NSAlertStyle AlertStyle { get; set; }
         public NSWindow Window { get; } = new NSWindow();
 
         public NSButton AddButton(string title)

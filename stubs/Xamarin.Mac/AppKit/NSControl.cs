@@ -9,6 +9,9 @@ namespace AppKit
 {
     public class NSControl : NSView
     {
+        /// <summary>Posted by a field, as its object, when text is typed into it.</summary>
+        public static readonly NSString TextDidChangeNotification = new NSString("NSControlTextDidChangeNotification");
+
         string stringValue = string.Empty;
         NSAttributedString attributedStringValue;
 
@@ -34,6 +37,9 @@ namespace AppKit
         public NSFont Font { get; set; } = NSFont.SystemFontOfSize(13);
         public Selector Action { get; set; }
         public NSObject Target { get; set; }
+
+        /// <summary>The field editor while the control is being edited; the console types without one.</summary>
+        public NSText CurrentEditor => null;
 
         /// <summary>Sends the control's action to its target, or along the responder chain when it has none.</summary>
         public bool SendAction(Selector theAction, NSObject theTarget) =>
@@ -62,6 +68,14 @@ namespace AppKit
                 Alignment = a;
             }
         }
+    }
+
+    public class NSText : NSView
+    {
+        public NSText() { }
+        public NSText(IntPtr handle) : base(handle) { }
+
+        public NSRange SelectedRange { get; set; }
     }
 
     public class NSCell : NSObject

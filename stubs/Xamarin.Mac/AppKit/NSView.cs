@@ -50,7 +50,11 @@ namespace AppKit
             Superview = null;
         }
 
+        public virtual void Layout() { }
         public void AddTrackingArea(NSTrackingArea area) { }
+        public void RegisterForDraggedTypes(string[] newTypes) { }
+        public virtual NSDragOperation DraggingEntered(NSDraggingInfo sender) => NSDragOperation.None;
+        public virtual bool PerformDragOperation(NSDraggingInfo sender) => false;
         public void AddCursorRect(CGRect rect, NSCursor cursor) { }
         public virtual void ResetCursorRects() { }
         public virtual void DrawRect(CGRect dirtyRect) { }
@@ -122,4 +126,13 @@ namespace AppKit
         }
     }
 
+    public class NSBox : NSView
+    {
+        public NSBox() { }
+        public NSBox(IntPtr handle) : base(handle) { }
+
+        public NSBorderType BorderType { get; set; }
+        public NSBoxType BoxType { get; set; }
+        public nfloat BorderWidth { get; set; }
+    }
 }

@@ -110,6 +110,14 @@ namespace AppKit
 
         public NSButton StandardWindowButton(NSWindowButton button) => standardButtons[(int)button];
 
+        public NSResponder FirstResponder { get; private set; }
+
+        public bool MakeFirstResponder(NSResponder aResponder)
+        {
+            FirstResponder = aResponder;
+            return true;
+        }
+
         public void SetFrameTopLeftPoint(CGPoint point) => frame = new CGRect(point.X, point.Y - frame.Height, frame.Width, frame.Height);
 
         public void MakeKeyAndOrderFront(NSObject sender)

@@ -67,13 +67,15 @@ namespace AppKit
                     Click(Find(line.Substring(6).Trim()));
                     break;
                 case "set" when parts.Length > 1:
-                    if (Find(parts[1]) is NSComboBox combo)
+                    var text = parts.Length > 2 ? parts[2] : string.Empty;
+                    if (Find(parts[1]) is NSComboBox combo && combo.Values.Contains(text))
                     {
-                        combo.Choose(parts.Length > 2 ? parts[2] : string.Empty);
+                        combo.Choose(text);
                         break;
                     }
                     var field = Find(parts[1]) as NSControl ?? throw new ArgumentException($"no field {parts[1]}");
-                    field.StringValue = parts.Length > 2 ? parts[2] : string.Empty;
+                    field.StringValue = text;
+                    NSNotificationCenter.DefaultCenter.PostNotificationName(NSControl.TextDidChangeNotification, field);
                     field.KeyUp(new NSEvent());
                     return;
                 case "wait" when parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds):

@@ -61,6 +61,13 @@ namespace AppKit
             return InstantiateController(element);
         }
 
+        public NSObject InstantiateInitial()
+        {
+            var id = (string)document.Root.Attribute("initialViewController")
+                ?? throw new ArgumentException($"Storyboard {storyboard.Name} has no initial controller");
+            return InstantiateController(elements[id]);
+        }
+
         public void LoadApplicationScene(NSApplication app)
         {
             var application = document.Descendants("application").First();
@@ -96,6 +103,11 @@ namespace AppKit
                 case NSWindowController windowController:
                     windowController.Scene = scene;
                     windowController.Storyboard = storyboard;
+                    // As when AppKit loads it, a window marked visible at launch is shown once made.
+                    if (IsYes(element.Element("window"), "visibleAtLaunch"))
+                    {
+                        windowController.ShowWindow(null);
+                    }
                     break;
             }
             return controller;

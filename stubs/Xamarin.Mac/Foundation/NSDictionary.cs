@@ -18,6 +18,7 @@ namespace Foundation
         }
 
         public NSObject this[NSObject key] => items.TryGetValue(key, out var value) ? value : null;
+        public NSObject this[string key] => items.TryGetValue(new NSString(key), out var value) ? value : null;
         public nuint Count => (nuint)items.Count;
     }
 }

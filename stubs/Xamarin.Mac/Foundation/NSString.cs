@@ -3,7 +3,7 @@ using System;
 
 namespace Foundation
 {
-    public class NSString : NSObject
+    public class NSString : NSObject, AppKit.INSPasteboardWriting
     {
         readonly string value;
 

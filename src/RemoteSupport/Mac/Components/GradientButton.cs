@@ -1,0 +1,33 @@
+namespace RemoteSupport.Mac.Components
+{
+    #region Using Directives
+
+    using System;
+
+    using AppKit;
+
+    using Foundation;
+
+    #endregion
+
+    /// <summary>
+    /// Button drawn over a gradient background; it shows a title and an image like a plain button.
+    /// </summary>
+    [Register("GradientButton")]
+    public class GradientButton : NSButton
+    {
+        public GradientButton(IntPtr handle)
+            : base(handle)
+        {
+        }
+
+        /// <summary>The colour the gradient is drawn from.</summary>
+        public NSColor GradientColor { get; private set; }
+
+        public void UpdateColor(NSColor color)
+        {
+            GradientColor = color;
+            NeedsDisplay = true;
+        }
+    }
+}
