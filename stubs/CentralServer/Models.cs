@@ -25,6 +25,9 @@ namespace CentralServer
     public sealed class User
     {
         public string UserName { get; set; } = string.Empty;
+        public string DisplayName { get; set; } = string.Empty;
+        /// <summary>Null for a user the service created on its own: the password must be reset first.</summary>
+        public string? Password { get; set; }
         public Subscription? Subscription { get; set; }
     }
 }

@@ -19,8 +19,14 @@ namespace CentralServer
     /// computer has no trial and a user no subscription until StartTrial / GiveSubscription set
     /// one. Routes (JSON in camelCase, errors as {type, title}):
     ///   POST /api/computers                 {fingerprint, screenWidth, screenHeight} -> computer
-    ///   GET  /api/users/me                  (Authorization: Bearer token) -> {userName, subscription}
+    ///   POST /api/users                     {email, password, displayName, subscriptionKey} -> {}
+    ///   POST /api/users/check               {email, password} -> {} or why they can't sign in
+    ///   GET  /api/users/me                  (Authorization: Bearer token) -> {userName, displayName, subscription}
+    ///   PUT  /api/users/me                  (Authorization: Bearer token) {userName, displayName, password} -> {}
+    ///   POST /api/auth/login                {email, password} -> {token}
     ///   POST /api/auth/logout               (Authorization: Bearer token) -> {}
+    ///   POST /api/auth/reset-tokens         {email} -> {} (the token is "mailed": written to Log)
+    ///   POST /api/auth/reset                {password, token} -> {}
     ///   GET  /api/version?current=X         -> {version, downloadUrl}
     ///   POST /api/customizations            {customizationInfo, logoContent, logoExtension} -> {id}
     ///   GET  /api/customizations/{id}       -> customizationInfo
@@ -36,6 +42,7 @@ namespace CentralServer
         private readonly Dictionary<string, Computer> _computers = new();
         private readonly Dictionary<string, User> _users = new(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, string> _sessions = new();
+        private readonly Dictionary<string, string> _resetTokens = new();
         private readonly Dictionary<Guid, JObject> _customizations = new();
         private readonly Dictionary<string, byte[]> _files = new(StringComparer.OrdinalIgnoreCase);
         private string? _advertisedVersion;
@@ -167,8 +174,14 @@ namespace CentralServer
                 reply = (request.HttpMethod, path) switch
                 {
                     ("POST", ["api", "computers"]) => RegisterComputer(ReadBody(request)),
+                    ("POST", ["api", "users"]) => Register(ReadBody(request)),
+                    ("POST", ["api", "users", "check"]) => CheckUser(ReadBody(request)),
                     ("GET", ["api", "users", "me"]) => UserInfo(BearerToken(request)),
+                    ("PUT", ["api", "users", "me"]) => ChangeUser(BearerToken(request), ReadBody(request)),
+                    ("POST", ["api", "auth", "login"]) => Login(ReadBody(request)),
                     ("POST", ["api", "auth", "logout"]) => Logout(BearerToken(request)),
+                    ("POST", ["api", "auth", "reset-tokens"]) => CreateResetToken(ReadBody(request)),
+                    ("POST", ["api", "auth", "reset"]) => ResetPassword(ReadBody(request)),
                     ("GET", ["api", "version"]) => VersionInfo(request.QueryString["current"]),
                     ("POST", ["api", "customizations"]) => CreateCustomization(ReadBody(request)),
                     ("GET", ["api", "customizations", var id]) => ReadCustomization(id),
@@ -220,8 +233,111 @@ namespace CentralServer
             lock (_lock)
             {
                 User? user = token != null && _sessions.TryGetValue(token, out var userName) ? _users.GetValueOrDefault(userName) : null;
-                return Json(new { userName = user?.UserName ?? string.Empty, subscription = user?.Subscription });
+                return Json(new { userName = user?.UserName ?? string.Empty, displayName = user?.DisplayName ?? string.Empty, subscription = user?.Subscription });
             }
+        }
+
+        /// <summary>A subscription key given at registration is never accepted.</summary>
+        private Reply Register(JObject body)
+        {
+            string email = (string?)body["email"] ?? string.Empty;
+            string password = (string?)body["password"] ?? string.Empty;
+            if (!string.IsNullOrEmpty((string?)body["subscriptionKey"]))
+                return Error(400, "InvalidCode", "The subscription key is not valid.");
+            if (!email.Contains('@') || password.Length == 0)
+                return Error(400, "BadRequest", "An e-mail address and a password are required.");
+            lock (_lock)
+            {
+                if (_users.ContainsKey(email))
+                    return Error(409, "EmailTaken", $"An account for {email} exists already.");
+                _users[email] = new User { UserName = email, Password = password, DisplayName = (string?)body["displayName"] ?? string.Empty };
+            }
+            return Json(new { }, 201);
+        }
+
+        private Reply CheckUser(JObject body)
+        {
+            lock (_lock)
+                return Refusal((string?)body["email"], (string?)body["password"]) ?? Json(new { });
+        }
+
+        private Reply Login(JObject body)
+        {
+            lock (_lock)
+            {
+                string? email = (string?)body["email"];
+                if (Refusal(email, (string?)body["password"]) is Reply refusal)
+                    return refusal;
+                string token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
+                _sessions[token] = _users[email!].UserName;
+                return Json(new { token });
+            }
+        }
+
+        /// <summary>Why these credentials can't sign in, or null when they can (under the lock).</summary>
+        private Reply? Refusal(string? email, string? password)
+        {
+            if (email == null || !_users.TryGetValue(email, out var user))
+                return Error(404, "UserNotFound", "There is no account with this e-mail address and password.");
+            if (user.Password == null)
+                return Error(403, "PasswordResetRequired", "The password of this account must be reset.");
+            return user.Password == password ? null : Error(404, "UserNotFound", "There is no account with this e-mail address and password.");
+        }
+
+        /// <summary>Changes the signed-in user's e-mail and display name, and the password when one is given.</summary>
+        private Reply ChangeUser(string? token, JObject body)
+        {
+            lock (_lock)
+            {
+                if (token == null || !_sessions.TryGetValue(token, out var userName))
+                    return Error(401, "NotSignedIn", "Nobody is signed in.");
+                User user = _users[userName];
+                string email = (string?)body["userName"] ?? user.UserName;
+                if (!email.Contains('@'))
+                    return Error(400, "BadRequest", "An e-mail address is required.");
+                if (!email.Equals(user.UserName, StringComparison.OrdinalIgnoreCase) && _users.ContainsKey(email))
+                    return Error(409, "EmailTaken", $"An account for {email} exists already.");
+                _users.Remove(user.UserName);
+                foreach (var session in _sessions.Where(s => s.Value == userName).ToList())
+                    _sessions[session.Key] = email;
+                user.UserName = email;
+                user.DisplayName = (string?)body["displayName"] ?? user.DisplayName;
+                if (!string.IsNullOrEmpty((string?)body["password"]))
+                    user.Password = (string?)body["password"];
+                _users[email] = user;
+            }
+            return Json(new { });
+        }
+
+        private Reply CreateResetToken(JObject body)
+        {
+            string email = (string?)body["email"] ?? string.Empty;
+            string token;
+            lock (_lock)
+            {
+                if (!_users.TryGetValue(email, out var user))
+                    return Error(404, "UserNotFound", "There is no account with this e-mail address.");
+                token = Convert.ToHexString(RandomNumberGenerator.GetBytes(4));
+                _resetTokens[token] = user.UserName;
+            }
+            Log?.Invoke($"Mail to {email}: your password reset token is {token}");
+            return Json(new { });
+        }
+
+        /// <summary>A token sets the password once.</summary>
+        private Reply ResetPassword(JObject body)
+        {
+            string token = (string?)body["token"] ?? string.Empty;
+            string password = (string?)body["password"] ?? string.Empty;
+            if (password.Length == 0)
+                return Error(400, "BadRequest", "A password is required.");
+            lock (_lock)
+            {
+                if (!_resetTokens.Remove(token, out var userName) || !_users.TryGetValue(userName, out var user))
+                    return Error(400, "InvalidCode", "The reset token is not valid.");
+                user.Password = password;
+            }
+            return Json(new { });
         }
 
         private Reply Logout(string? token)

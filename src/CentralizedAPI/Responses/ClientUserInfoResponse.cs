@@ -6,6 +6,9 @@ namespace CentralizedAPI.Responses
     public class ClientUserInfoResponse
     {
         public string UserName { get; set; }
+        public string DisplayName { get; set; }
+        /// <summary>Sent only to change the password; the service never returns it.</summary>
+        public string Password { get; set; }
         public ClientSubscriptionResponse Subscription { get; set; }
     }
 }

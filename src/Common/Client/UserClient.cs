@@ -84,6 +84,58 @@ namespace Common.Client
         }
 
         /// <summary>
+        /// Signs the user in; false when the service refuses the e-mail and password (the reason
+        /// comes from GetUserExistsResponseAsync) or cannot be reached.
+        /// </summary>
+        public static async Task<bool> UserLoginAsync(string email, string password)
+        {
+            try
+            {
+                var session = await SendAsync<JObject>(HttpMethod.Post, "/api/auth/login", new { email, password });
+                _sessionToken = (string)session?["token"];
+            }
+            catch (Exception e)
+            {
+                Log.Warning("Log in of {Email} failed: {Message}", email, e.Message);
+                _sessionToken = null;
+            }
+            return !string.IsNullOrEmpty(_sessionToken);
+        }
+
+        /// <summary>Why these credentials can't sign in, or null when they can.</summary>
+        public static Task<ExceptionResponse> GetUserExistsResponseAsync(string email, string password)
+        {
+            return SendForErrorAsync(HttpMethod.Post, "/api/users/check", new { email, password });
+        }
+
+        /// <summary>Creates an account without signing in; null on success.</summary>
+        public static Task<ExceptionResponse> RegisterAsync(string email, string password, string displayName, string subscriptionKey)
+        {
+            return SendForErrorAsync(HttpMethod.Post, "/api/users", new { email, password, displayName, subscriptionKey });
+        }
+
+        /// <summary>
+        /// Changes the signed-in user's e-mail (UserName), display name and, when not empty,
+        /// password.
+        /// </summary>
+        public static async Task<bool> ChangeUserInfoAsync(ClientUserInfoResponse userInfo)
+        {
+            return await SendForErrorAsync(HttpMethod.Put, "/api/users/me", userInfo) == null;
+        }
+
+        /// <summary>Has the service send a reset token to the address; null on success.</summary>
+        public static Task<ExceptionResponse> CreateResetPasswordToken(string email)
+        {
+            return SendForErrorAsync(HttpMethod.Post, "/api/auth/reset-tokens", new { email });
+        }
+
+        /// <summary>Sets the password of the account the token was sent for; null on success.</summary>
+        public static Task<ExceptionResponse> ResetPassword(string newPassword, string token)
+        {
+            return SendForErrorAsync(HttpMethod.Post, "/api/auth/reset", new { password = newPassword, token });
+        }
+
+        /// <summary>
         /// Ends the session of the signed-in user; the user information is unchanged until the
         /// next RefreshUserInfoAsync.
         /// </summary>
@@ -183,6 +235,31 @@ namespace Common.Client
             if (computer != null)
             {
                 NSNotificationCenter.DefaultCenter.PostNotificationName(new NSString("MyRSIdChanged"), null);
+            }
+        }
+
+        /// <summary>
+        /// Sends a JSON request and returns the service's error, or null on success. When the
+        /// service can't be reached the error's type is "ServiceUnavailable".
+        /// </summary>
+        private static async Task<ExceptionResponse> SendForErrorAsync(HttpMethod method, string path, object body)
+        {
+            try
+            {
+                using var request = new HttpRequestMessage(method, GlobalSettings.ApiBaseUrl.TrimEnd('/') + path);
+                if (!string.IsNullOrEmpty(_sessionToken))
+                    request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", _sessionToken);
+                request.Content = new StringContent(JsonConvert.SerializeObject(body, _jsonSettings), Encoding.UTF8, "application/json");
+                using var response = await _httpClient.SendAsync(request);
+                if (response.IsSuccessStatusCode)
+                    return null;
+                return JsonConvert.DeserializeObject<ExceptionResponse>(await response.Content.ReadAsStringAsync())
+                    ?? new ExceptionResponse { type = response.StatusCode.ToString(), title = response.ReasonPhrase };
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "Request {Path} failed", path);
+                return new ExceptionResponse { type = "ServiceUnavailable", title = e.Message };
             }
         }
 

@@ -2,7 +2,6 @@ using System;
 using AppKit;
 using Common.Client;
 using Foundation;
-using RemoteSupport.Mac.Sources;
 using Serilog;
 
 namespace RemoteSupport.Mac.Controllers
@@ -47,6 +46,13 @@ namespace RemoteSupport.Mac.Controllers
             // This subscribes in the constructor rather than in ViewDidLoad, so tab-switch
             // requests are observed as soon as the controller exists, even before its view loads.
             _notification.AddObserver((NSString)Constants.SWITCH_TAB_ITEM, SwitchTabItem);
+            // The launch flag is read once, when the controller is created with the window that
+            // holds it. Later changes to the delegate's flag are not picked up.
+            AppDelegate? appDelegate = NSApplication.SharedApplication.Delegate as AppDelegate;
+            if (appDelegate != null)
+            {
+                _launchFinished = appDelegate.isLaunchFinished;
+            }
         }
 
         public override void ViewDidLoad()
@@ -56,18 +62,11 @@ namespace RemoteSupport.Mac.Controllers
             TabView.SelectAt(0);
             LoadUITexts();
             _notification.AddObserver((NSString)Constants.LANGUAGE_CHANGED, LanguageChanged);
-            // The launch flag is read once, when the view loads. Later changes to the delegate's
-            // flag are not picked up.
-            AppDelegate? appDelegate = NSApplication.SharedApplication.Delegate as AppDelegate;
-            if (appDelegate != null)
-            {
-                _launchFinished = appDelegate.isLaunchFinished;
-            }
         }
 
         private void LanguageChanged(NSNotification notification)
         {
-            // Once the flag read at load time is true, language changes are ignored and the tab
+            // Once the flag read at creation is true, language changes are ignored and the tab
             // labels are not refreshed.
             if (_launchFinished) return;
             Log.Debug(Constants.LANGUAGE_CHANGED_LOG_HEADER);
@@ -76,7 +75,7 @@ namespace RemoteSupport.Mac.Controllers
 
         private void SwitchTabItem(NSNotification notification)
         {
-            // Tab-switch requests are likewise ignored when the flag read at load time is true.
+            // Tab-switch requests are likewise ignored when the flag read at creation is true.
             if (_launchFinished) return;
             Log.Debug(Constants.SWITCH_TAB_ITEM_LOG_HEADER);
             // The notification's object must be an NSString holding a tab item identifier. A null

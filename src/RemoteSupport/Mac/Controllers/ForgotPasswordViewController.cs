@@ -1,12 +1,10 @@
 using System;
 using System.Threading.Tasks;
 using AppKit;
-using CentralizedAPI.DTOs.Auth;
 using CentralizedAPI.Responses;
 using Common.Client;
 using Common.Client.Helpers;
 using Foundation;
-using RemoteSupport.Mac.Sources;
 using Serilog;
 
 namespace RemoteSupport.Mac.Controllers

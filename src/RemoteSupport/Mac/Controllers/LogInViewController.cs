@@ -6,7 +6,6 @@ using AppKit;
 
 using Common.Client;
 using Serilog;
-using RemoteSupport.Mac.Windows;
 using CentralizedAPI.Responses;
 
 namespace RemoteSupport.Mac.Controllers
