@@ -135,6 +135,19 @@ namespace CentralServer
             return id;
         }
 
+        /// <summary>Adds a user who can sign in with this password.</summary>
+        public void AddUser(string userName, string password, string displayName = "")
+        {
+            lock (_lock)
+                _users[userName] = new User { UserName = userName, Password = password, DisplayName = displayName };
+        }
+
+        public User? FindUser(string userName)
+        {
+            lock (_lock)
+                return _users.GetValueOrDefault(userName);
+        }
+
         public Computer? FindComputer(string fingerprintOrId)
         {
             lock (_lock)

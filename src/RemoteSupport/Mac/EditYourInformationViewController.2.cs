@@ -9,8 +9,7 @@ namespace RemoteSupport.Mac
     /// <summary>
     /// Registered name must match the class name in the interface files.
     /// </summary>
-    [Register("EditYourInformationViewController")]
-    public class EditYourInformationViewController : NSViewController
+    public partial class EditYourInformationViewController : NSViewController
     {
     }
 }

@@ -9,7 +9,7 @@ namespace RemoteSupport.Mac
     /// Interface files look this class up by the registered string, not the C# name.
     /// </summary>
     [Register("LogInViewController")]
-    public class LogInViewController : NSViewController
+    public partial class LogInViewController : NSViewController
     {
     }
 }

@@ -8,8 +8,7 @@ namespace RemoteSupport.Mac
     /// <summary>
     /// Changing the registered string breaks loading from interface files that reference it.
     /// </summary>
-    [Register("RegisterViewController")]
-    public class RegisterViewController : NSViewController
+    public partial class RegisterViewController : NSViewController
     {
     }
 }

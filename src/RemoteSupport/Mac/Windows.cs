@@ -6,17 +6,14 @@ namespace RemoteSupport.Mac
 {
     #region Log In Controller
     /// <summary>Log In Controller Class</summary>
-    [Register("LogInViewController")]
-    public class LogInViewController : NSViewController
+    public partial class LogInViewController : NSViewController
     {
     }
     #endregion 
 
     #region Register Controller
     /// <summary>Register Controller Class</summary>
-    [Register("RegisterViewController")]
-
-    public class RegisterViewController : NSViewController
+    public partial class RegisterViewController : NSViewController
     {
         /// <summary>
         /// Fixed one-second pause for the registration screen. theCount is ignored, so every call
@@ -34,8 +31,7 @@ namespace RemoteSupport.Mac
     #region Forgot Password Controller
 
     /// <summary>Forgot Password Controller Class</summary>
-    [Register("ForgotPasswordViewController")]
-    public class ForgotPasswordViewController : NSViewController
+    public partial class ForgotPasswordViewController : NSViewController
     {
         /// <summary>
         /// Same fixed one-second pause as the registration controller; theCount has no effect on

@@ -116,6 +116,8 @@ namespace AppKit
             finally
             {
                 inModal = false;
+                // Lines typed ahead while the alert was open run once it is closed.
+                queue.Add(RunTypedLines);
             }
         }
 
