@@ -19,8 +19,8 @@ namespace Common.Client
 {
     /// <summary>
     /// Talks to the central service at GlobalSettings.ApiBaseUrl: registers this computer (which
-    /// gives its remote-support ID), keeps the signed-in user's information, and reads versions
-    /// and customizations.
+    /// gives its remote-support ID), signs users in and out and changes their accounts, keeps the
+    /// signed-in user's information, and reads versions and customizations.
     /// </summary>
     public static class UserClient
     {
