@@ -9,6 +9,8 @@ namespace CentralizedAPI.Responses
         public string Id { get; set; }
         public string UserName { get; set; }
         public string DisplayName { get; set; }
+        /// <summary>Sent only to change the password; the service never returns it.</summary>
+        public string Password { get; set; }
         public ClientSubscriptionResponse Subscription { get; set; }
     }
 }
