@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using AppKit;
+using Common.Client.Mac.Helpers;
+using Newtonsoft.Json.Linq;
+using RemoteSupport.Mac.Models;
+using Xunit;
+
+namespace RemoteSupport.Mac.Tests
+{
+    public class SessionsTests : IDisposable
+    {
+        readonly CentralServer.Server server = CentralServer.Server.Start();
+        readonly ConcurrentQueue<string> requests = new ConcurrentQueue<string>();
+
+        /// <summary>The last connections are kept in a folder of this run, not in the user's.</summary>
+        public SessionsTests()
+        {
+            server.Log = requests.Enqueue;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("rs-config").FullName);
+        }
+
+        public void Dispose() => server.Dispose();
+
+        static string Fingerprint => new FingerprintHelperMac().Get(true);
+
+        static string Formatted(string id) => $"{id[..3]} {id[3..6]} {id[6..]}";
+
+        /// <summary>Another computer registers with the service, as the one a supporter connects to; its remote-support ID.</summary>
+        string OtherComputer()
+        {
+            using var client = new HttpClient();
+            var body = new StringContent("{\"fingerprint\":\"supported-computer\"}", Encoding.UTF8, "application/json");
+            var reply = client.PostAsync(server.BaseUrl + "/api/computers", body).Result;
+            return (string)JObject.Parse(reply.Content.ReadAsStringAsync().Result)["remoteSupportId"];
+        }
+
+        /// <summary>The main window made from its storyboard scene in this process, as AppDelegate opens it at launch.</summary>
+        AppDelegate OpenMainWindow()
+        {
+            Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
+            NSApplication.Init();
+            var appDelegate = new AppDelegate();
+            NSApplication.SharedApplication.Delegate = appDelegate;
+            ((NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("SharerWindowController")).ShowWindow(null);
+            return appDelegate;
+        }
+
+        [Fact]
+        public void SessionsTabShowsThisComputersIdAndAPasswordOfTheConfiguredLength()
+        {
+            var output = ProgramRun.Start(server, "quit\n");
+
+            Assert.Matches($"MyIdTextField +label +\"{Formatted(server.FindComputer(Fingerprint).RemoteSupportId)}\"", output);
+            Assert.Matches("MyPasswordTextField +field +\"[A-Z0-9]{6}\"\n", output);
+        }
+
+        [Fact]
+        public void RegenerateGivesANewPassword()
+        {
+            var passwords = Regex.Matches(ProgramRun.Start(server, "click RegeneratePasswordButton\n"), "MyPasswordTextField +field +\"([A-Z0-9]{6})\"")
+                .Select(m => m.Groups[1].Value).Distinct().ToList();
+
+            Assert.Equal(2, passwords.Count);
+        }
+
+        [Fact]
+        public void CopyAccessDetailsPutsTheIdAndPasswordOnThePasteboard()
+        {
+            OpenMainWindow();
+            StandIn.Execute("click CopyAccessDetailsButton");
+
+            var password = ((NSTextField)StandIn.Find("MyPasswordTextField")).StringValue;
+            var copied = NSPasteboard.GeneralPasteboard.PasteboardItems.Single().GetStringForType(NSPasteboard.NSPasteboardTypeString);
+            Assert.Equal($"My ID: {Formatted(server.FindComputer(Fingerprint).RemoteSupportId)} | My password: {password}", copied);
+        }
+
+        [Fact]
+        public void SharerWindowOpensWithTheIdInItsTitleAtTheRightEdgeOfTheScreen()
+        {
+            var window = OpenMainWindow().sharerWindowController.Window;
+
+            Assert.True(window.IsVisible);
+            Assert.Equal("Remote Support " + Formatted(server.FindComputer(Fingerprint).RemoteSupportId), window.Title);
+            Assert.Equal(NSScreen.MainScreen.Frame.Width, window.Frame.X + window.Frame.Width);
+        }
+
+        [Fact]
+        public void RemoteIdKeepsItsDigitsFormattedAndAtMostElevenCharacters()
+        {
+            var output = ProgramRun.Start(server, "set RemoteIdCombobox 12a3456789012\nwindows\n");
+
+            Assert.Matches("RemoteIdCombobox +combo +\"123 456 789\" \\[\\]", output);
+        }
+
+        [Fact]
+        public void ConnectStaysDisabledWithoutARunningTrial()
+        {
+            Assert.Matches("ConnectButton +button +\"Connect\" disabled", ProgramRun.Start(server, "quit\n"));
+
+            server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-15));
+            Assert.Matches("ConnectButton +button +\"Connect\" disabled", ProgramRun.Start(server, "quit\n"));
+        }
+
+        [Fact]
+        public void ConnectOpensAViewerWindowOnTheRelayOfTheIdAndRemembersTheId()
+        {
+            server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-1));
+            var id = OtherComputer();
+            var appDelegate = OpenMainWindow();
+
+            StandIn.Execute("set RemoteIdCombobox " + id);
+            StandIn.Execute("set PasswordTextField secret");
+            StandIn.Execute("click ConnectButton");
+
+            var viewer = appDelegate.viewerWindowControllersDictionary.Values.Single();
+            Assert.True(viewer.Window.IsVisible);
+            Assert.Equal(("127.0.0.1", 5443, id, "secret"), (viewer.Info.RelayHostname, viewer.Info.Port, viewer.Info.RoomId, viewer.Info.Password));
+            Assert.Equal(Formatted(id), LastConnections.GetLastConnections().First());
+        }
+
+        [Fact]
+        public void InvalidIdOrEmptyPasswordGivesItsAlertAndNoLookUp()
+        {
+            server.StartTrial(Fingerprint, DateTime.UtcNow);
+            var output = ProgramRun.Start(server, "set RemoteIdCombobox abc\nset PasswordTextField secret\nclick ConnectButton\n1\n"
+                + "set RemoteIdCombobox 123456789\nset PasswordTextField\nclick ConnectButton\n1\n");
+
+            Assert.Matches("\\[alert\\] Error\n  Invalid remote ID\\.\n(.*\n)*\\[alert\\] Error\n  Incorrect password\\.\n", output);
+            Assert.DoesNotContain(requests, r => r.Contains("/relay"));
+        }
+
+        [Fact]
+        public void UnknownIdShowsTheServicesErrorAndNoViewerWindow()
+        {
+            server.StartTrial(Fingerprint, DateTime.UtcNow);
+            var output = ProgramRun.Start(server, "set RemoteIdCombobox 999999999\nset PasswordTextField secret\nclick ConnectButton\nwindows\n");
+
+            Assert.Contains("No computer has the remote-support ID 999999999.", output);
+            Assert.DoesNotContain("(ViewerWindow)", output);
+            Assert.Matches("RemoteIdCombobox +combo +\"999 999 999\" \\[\\]", output);
+        }
+    }
+}
