@@ -108,6 +108,21 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
+        public void SigningInWithASubscriptionAllowsConnectOnlyUntilItExpires()
+        {
+            const string logIn = "click loginButton\nset EmailTextField ann@example.com\nset PasswordTextField secret1\nclick LogInButton\nwait 2\nwindows\n";
+            server.AddUser("ann@example.com", "secret1");
+            server.StartTrial(Fingerprint, DateTime.UtcNow);
+
+            server.GiveSubscription("ann@example.com", "KEY-1", 1, DateTime.UtcNow.AddDays(-1));
+            Assert.Matches("ConnectButton +button +\"Connect\" disabled\n(?![\\s\\S]*ConnectButton)", ProgramRun.Start(server, logIn));
+
+            server.StartTrial(Fingerprint, DateTime.MinValue);
+            server.GiveSubscription("ann@example.com", "KEY-1", 1, DateTime.UtcNow.AddDays(30));
+            Assert.Matches("ConnectButton +button +\"Connect\"\n(?![\\s\\S]*ConnectButton)", ProgramRun.Start(server, logIn));
+        }
+
+        [Fact]
         public void ConnectOpensAViewerWindowOnTheRelayOfTheIdAndRemembersTheId()
         {
             server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-1));
