@@ -1,7 +1,9 @@
 // Stand-in for the maker's central web service: an in-memory HTTP/JSON service on 127.0.0.1.
 using System;
 using System.Collections.Generic;
+using System.Formats.Tar;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -24,7 +26,7 @@ namespace CentralServer
     ///   GET  /api/version?current=X         -> {version, downloadUrl}
     ///   POST /api/customizations            {customizationInfo, logoContent, logoExtension} -> {id}
     ///   GET  /api/customizations/{id}       -> customizationInfo
-    ///   GET  /api/files/{name}              -> file bytes
+    ///   GET  /api/files/{name}              -> file bytes (RemoteSupport-X.dmg: the client's disk image)
     ///   GET  /portal/{page}                 -> plain HTML page
     /// </summary>
     public sealed class Server : IDisposable
@@ -39,6 +41,10 @@ namespace CentralServer
         private readonly Dictionary<Guid, JObject> _customizations = new();
         private readonly Dictionary<string, byte[]> _files = new(StringComparer.OrdinalIgnoreCase);
         private string? _advertisedVersion;
+
+        private const string ClientImagePrefix = "RemoteSupport-";
+        private const string ClientImageExtension = ".dmg";
+        private const string ClientAppName = "Remote Support.app";
 
         private sealed record Reply(int Status, string ContentType, byte[] Body);
 
@@ -239,7 +245,7 @@ namespace CentralServer
                 version = _advertisedVersion ?? current;
             if (string.IsNullOrEmpty(version))
                 return Error(400, "BadRequest", "current is required");
-            return Json(new { version, downloadUrl = $"{BaseUrl}/api/files/RemoteSupport-{version}.dmg" });
+            return Json(new { version, downloadUrl = $"{BaseUrl}/api/files/{ClientImagePrefix}{version}{ClientImageExtension}" });
         }
 
         private Reply CreateCustomization(JObject body)
@@ -262,9 +268,35 @@ namespace CentralServer
         private Reply ReadFile(string name)
         {
             lock (_lock)
+            {
+                if (!_files.ContainsKey(name) && name.StartsWith(ClientImagePrefix) && name.EndsWith(ClientImageExtension))
+                    _files[name] = ClientDiskImage(name[ClientImagePrefix.Length..^ClientImageExtension.Length]);
                 return _files.TryGetValue(name, out var content)
                     ? new Reply(200, "application/octet-stream", content)
                     : Error(404, "NotFound", "Unknown file " + name);
+            }
+        }
+
+        /// <summary>
+        /// The client's disk image of a version, in the form the hdiutil stand-in mounts (a gzip
+        /// tar archive): the application bundle with its version in Info.plist.
+        /// </summary>
+        private static byte[] ClientDiskImage(string version)
+        {
+            using var image = new MemoryStream();
+            using (var gzip = new GZipStream(image, CompressionLevel.Fastest, leaveOpen: true))
+            using (var tar = new TarWriter(gzip))
+            {
+                foreach (var (path, text) in new[]
+                {
+                    ($"{ClientAppName}/Contents/Info.plist", $"<plist><dict><key>CFBundleShortVersionString</key><string>{version}</string></dict></plist>"),
+                    ($"{ClientAppName}/Contents/MacOS/RemoteSupport", "Remote Support " + version)
+                })
+                {
+                    tar.WriteEntry(new PaxTarEntry(TarEntryType.RegularFile, path) { DataStream = new MemoryStream(Encoding.UTF8.GetBytes(text)) });
+                }
+            }
+            return image.ToArray();
         }
 
         private static Reply Page(string page)

@@ -8,5 +8,9 @@ namespace CentralizedAPI.Requests
     public class CreateCustomizationRequest
     {
         public CustomizationInfo CustomizationInfo { get; set; }
+        /// <summary>The logo file's content in base 64; empty for no logo.</summary>
+        public string LogoContent { get; set; }
+        /// <summary>The logo file's extension, such as ".png".</summary>
+        public string LogoExtension { get; set; }
     }
 }

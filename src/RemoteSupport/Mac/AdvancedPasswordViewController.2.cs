@@ -19,8 +19,7 @@ namespace RemoteSupport.Mac
     /// persistence. It keeps two rules: at least one "can contain" box is on, and a "must contain"
     /// box is never on while its matching "can contain" box is off.
     /// </summary>
-    [Register("AdvancedPasswordViewController")]
-    public class AdvancedPasswordViewController : NSViewController
+    public partial class AdvancedPasswordViewController : NSViewController
     {
         /// <summary>
         /// Used both to listen for language changes and, through DefaultCenter, to post the saved
@@ -37,12 +36,6 @@ namespace RemoteSupport.Mac
         /// Like the dictionaries above, this is set only on Save and is false until then.
         /// </summary>
         internal bool CheckboxPasswordPersistentState;
-
-        public AdvancedPasswordViewController(IntPtr handle)
-            : base(handle)
-        {
-
-        }
 
         /// <summary>
         /// Order matters: the labels are translated first, then the settings are loaded, then the
@@ -293,54 +286,11 @@ namespace RemoteSupport.Mac
             LabelPreviewContent.StringValue = GeneratePreview();
         }
 
-        [Outlet]
-        private NSButton ButtonSaveAdvancedPassword { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxCanContainLowercase { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxCanContainNumbers { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxCanContainSpecialChars { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxCanContainUppercase { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxMustContainLowercase { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxMustContainNumbers { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxMustContainSpecialChars { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxMustContainUppercase { get; set; }
-
-        [Outlet]
-        private NSButton CheckboxPasswordPersistent { get; set; }
-
-        [Outlet]
-        private NSTextField LabelPasswordsCanContain { get; set; }
-
-        [Outlet]
-        private NSTextField LabelPasswordsMustContain { get; set; }
-
-        [Outlet]
-        private NSTextField LabelPreview { get; set; }
-
-        [Outlet]
-        private NSTextField LabelPreviewContent { get; set; }
-
         /// <summary>
         /// Saves the choices in two forms: the internal fields for direct readers, and a
         /// notification for the rest of the application. Then it closes the window.
         /// </summary>
-        [Action("ButtonSaveAdvancedPasswordClicked:")]
-        private void ButtonSaveAdvancedPasswordClicked(NSObject sender)
+        partial void ButtonSaveAdvancedPasswordClicked(NSObject sender)
         {
             // The dictionaries are replaced, not updated, so a reader holding an old reference
             // still sees the earlier values.
@@ -378,96 +328,6 @@ namespace RemoteSupport.Mac
             // still exist. The object argument is null, so observers must not filter on a sender.
             NSNotificationCenter.DefaultCenter.PostNotificationName(Translations.AdvancedPasswordClosed, null, message);
             View?.Window?.Close();
-        }
-
-        /// <summary>
-        /// Disposes each outlet once and nulls it, so a repeated call skips the outlets already
-        /// released.
-        /// </summary>
-        private void ReleaseDesignerOutlets()
-        {
-            if (CheckboxCanContainLowercase != null)
-            {
-                CheckboxCanContainLowercase.Dispose();
-                CheckboxCanContainLowercase = null;
-            }
-
-            if (CheckboxCanContainNumbers != null)
-            {
-                CheckboxCanContainNumbers.Dispose();
-                CheckboxCanContainNumbers = null;
-            }
-
-            if (CheckboxCanContainSpecialChars != null)
-            {
-                CheckboxCanContainSpecialChars.Dispose();
-                CheckboxCanContainSpecialChars = null;
-            }
-
-            if (CheckboxCanContainUppercase != null)
-            {
-                CheckboxCanContainUppercase.Dispose();
-                CheckboxCanContainUppercase = null;
-            }
-
-            if (CheckboxMustContainLowercase != null)
-            {
-                CheckboxMustContainLowercase.Dispose();
-                CheckboxMustContainLowercase = null;
-            }
-
-            if (CheckboxMustContainNumbers != null)
-            {
-                CheckboxMustContainNumbers.Dispose();
-                CheckboxMustContainNumbers = null;
-            }
-
-            if (CheckboxMustContainSpecialChars != null)
-            {
-                CheckboxMustContainSpecialChars.Dispose();
-                CheckboxMustContainSpecialChars = null;
-            }
-
-            if (CheckboxMustContainUppercase != null)
-            {
-                CheckboxMustContainUppercase.Dispose();
-                CheckboxMustContainUppercase = null;
-            }
-            if (CheckboxPasswordPersistent != null)
-            {
-                CheckboxPasswordPersistent.Dispose();
-                CheckboxPasswordPersistent = null;
-            }
-
-            if (LabelPreviewContent != null)
-            {
-                LabelPreviewContent.Dispose();
-                LabelPreviewContent = null;
-            }
-            
-            if (LabelPreview != null)
-            {
-                LabelPreview.Dispose();
-                LabelPreview = null;
-            }
-
-            if (LabelPasswordsMustContain != null)
-            {
-                LabelPasswordsMustContain.Dispose();
-                LabelPasswordsMustContain = null;
-            }
-
-            if (LabelPasswordsCanContain != null)
-            {
-                LabelPasswordsCanContain.Dispose();
-                LabelPasswordsCanContain = null;
-            }
-
-            if (ButtonSaveAdvancedPassword != null)
-            {
-                ButtonSaveAdvancedPassword.Dispose();
-                ButtonSaveAdvancedPassword = null;
-            }
         }
     }
 }

@@ -21,6 +21,12 @@ namespace RemoteSupport.Mac
 
         #endregion
 
+        /// <summary>Puts the labels in the current language.</summary>
+        private void 놆() => SetTranslations();
+
+        /// <summary>A preview password following the boxes.</summary>
+        private string 녳() => GeneratePreview();
+
         private void NotificationReceived(Foundation.NSNotification notification)
         {
             Log.Debug(a.bn.뇬());
@@ -336,57 +342,6 @@ namespace RemoteSupport.Mac
 
             // Update AdvancedPasswordPreview Label
             LabelPreviewContent.StringValue = 녳();
-        }
-
-        /// <summary>
-        /// The current checkbox states are copied into the fields, then published, and then the
-        /// window is closed. Nothing is stored or sent until this button is pressed.
-        /// </summary>
-        partial void ButtonSaveAdvancedPasswordClicked(Foundation.NSObject sender)
-        {
-            // Save Password Element Can Contain
-            canContainElements = new Dictionary<Common.Models.PasswordElement, bool>
-            {
-                { Common.Models.PasswordElement.Lowercase, 놩.놆(CheckboxCanContainLowercase.State) },
-                { Common.Models.PasswordElement.Uppercase, 놩.놆(CheckboxCanContainUppercase.State) },
-                { Common.Models.PasswordElement.Numbers, 놩.놆(CheckboxCanContainNumbers.State) },
-                { Common.Models.PasswordElement.SpecialChars, 놩.놆(CheckboxCanContainSpecialChars.State) }
-            };
-
-            // Save Password Element Must Contain
-            mustContainElements = new Dictionary<Common.Models.PasswordElement, bool>
-            {
-                { Common.Models.PasswordElement.Lowercase, 놩.놆(CheckboxMustContainLowercase.State) },
-                { Common.Models.PasswordElement.Uppercase, 놩.놆(CheckboxMustContainUppercase.State) },
-                { Common.Models.PasswordElement.Numbers, 놩.놆(CheckboxMustContainNumbers.State) },
-                { Common.Models.PasswordElement.SpecialChars, 놩.놆(CheckboxMustContainSpecialChars.State) }
-            };
-
-            // Save Password Element Persistent
-            isPasswordPersistent = 놩.놆(CheckboxPasswordPersistent.State);
-
-            // Receivers read the choices by fixed integer keys. 0–3 are the "can contain" flags in
-            // the order lowercase, uppercase, numbers, special characters. 4–7 are the "must
-            // contain" flags in the same order, and 8 is persistence. Reordering these keys breaks
-            // every receiver.
-            var anzg = new NSMutableDictionary<NSNumber, NSNumber>
-            {
-                { (NSNumber)0, NSNumber.FromBoolean(놩.놆(CheckboxCanContainLowercase.State)) },
-                { (NSNumber)1, NSNumber.FromBoolean(놩.놆(CheckboxCanContainUppercase.State)) },
-                { (NSNumber)2, NSNumber.FromBoolean(놩.놆(CheckboxCanContainNumbers.State)) },
-                { (NSNumber)3, NSNumber.FromBoolean(놩.놆(CheckboxCanContainSpecialChars.State)) },
-                { (NSNumber)4, NSNumber.FromBoolean(놩.놆(CheckboxMustContainLowercase.State)) },
-                { (NSNumber)5, NSNumber.FromBoolean(놩.놆(CheckboxMustContainUppercase.State)) },
-                { (NSNumber)6, NSNumber.FromBoolean(놩.놆(CheckboxMustContainNumbers.State)) },
-                { (NSNumber)7, NSNumber.FromBoolean(놩.놆(CheckboxMustContainSpecialChars.State)) },
-                { (NSNumber)8, NSNumber.FromBoolean(놩.놆(CheckboxPasswordPersistent.State)) }
-            };
-
-            // The notification carries no sender object; the choices travel only in the user info
-            // dictionary. The post happens before Close so the data goes out even though the
-            // window is closing.
-            NSNotificationCenter.DefaultCenter.PostNotificationName(a.bn.놙뇁(), null, anzg);
-            View?.Window?.Close();
         }
     }
 }

@@ -12,6 +12,7 @@ using Common.Client;
 using Common.Client.Mac.Helpers;
 using Common.Client.Helpers;
 using Common.Client.Models;
+using Common.Models;
 
 namespace RemoteSupport.Mac
 {
@@ -72,7 +73,8 @@ namespace RemoteSupport.Mac
 			// the list.
 			observers.Add (notificationCenter.AddObserver ((NSString) NotificationMessages.MAIN_WINDOW_MOVED, HandleMainWindowMoved));
 
-			observers.Add (notificationCenter.AddObserver ((NSString) NotificationMessages.CLIENT_DOWNLOAD_ENDED, HandleClientDownloadEnded));
+			// The download ends on its own thread; the generation and its alerts run on the main one.
+			observers.Add (notificationCenter.AddObserver ((NSString) NotificationMessages.CLIENT_DOWNLOAD_ENDED, n => InvokeOnMainThread (() => HandleClientDownloadEnded (n))));
 			
 			// The preview window is built to match the mode selected when the view appears.
 			DisplayDownloadClientWindow (ExpertModeRadioButton.State.Equals (NSCellStateValue.On));
@@ -91,7 +93,7 @@ namespace RemoteSupport.Mac
 
 			// These two observers are not stored in the observers list, so ViewDidDisappear never
 			// removes them.
-			notificationCenter.AddObserver (NSTextField.TextDidChangeNotification, OnInputTextChanged, ProductNameTextField);
+			notificationCenter.AddObserver (NSTextField.TextDidChangeNotification, HandleProductNameModified, ProductNameTextField);
 
 			notificationCenter.AddObserver (NSTextField.TextDidChangeNotification, HandleSubtitleNameModified, SubtitleTextField);
 			
@@ -108,6 +110,8 @@ namespace RemoteSupport.Mac
 			notificationCenter.AddObserver (
 				(NSString) NotificationMessages.NEW_CIRCLE_RADIUS,
 				OnInputTextChanged);
+
+			notificationCenter.AddObserver ((NSString) Translations.AdvancedPasswordClosed, HandleAdvancedPasswordClosed);
 
 			// Choices saved by an earlier generation take priority over the default customization
 			// info.
@@ -344,7 +348,9 @@ namespace RemoteSupport.Mac
 						ColorB = colorB,
 						IsColorConfigured = isColorConfigured,
 						PasswordLength = passwordLength,
-						IsPasswordPersistent = isPasswordPersistent
+						IsPasswordPersistent = isPasswordPersistent,
+						PasswordCanContain = customizationInfo.PasswordCanContain,
+						PasswordMustContainAtLeast = customizationInfo.PasswordMustContainAtLeast
 					},
 				LogoContent = base64LogoContent,
 				LogoExtension = logoExtension
@@ -446,10 +452,10 @@ namespace RemoteSupport.Mac
 				customizationInfo.IsPasswordPersistent
 			);
 			
-			// The first selected folder URL is turned into a plain path by removing the URI
-			// scheme, and the file name is appended to it directly, so the result depends on that
-			// URL string ending with a separator.
-			downloadClientPath = panel.Urls [0].ToString().Replace(Constants.UriScheme, string.Empty);
+			// The first selected folder URL is turned into a plain path, like the logo's, and the
+			// file name is appended to it directly, so the result depends on that URL string ending
+			// with a separator.
+			downloadClientPath = Uri.UnescapeDataString (PathHelper.GetFilePathWithoutPrefix (panel.Urls [0]));
 			
 			// The target file is named after the product name, so an empty name leaves only the
 			// extension as the file name.
@@ -520,6 +526,28 @@ namespace RemoteSupport.Mac
 				new NSString (ProductNameTextField.StringValue));
 		}
 		
+		/// <summary>
+		/// Takes the advanced password choices saved in their dialog (keys 0 to 3 can contain, 4 to
+		/// 7 must contain, in the order lowercase, uppercase, numbers, special chars; 8 persistent).
+		/// </summary>
+		private void HandleAdvancedPasswordClosed (NSNotification notification)
+		{
+			var choices = notification.UserInfo;
+			if (choices == null) {
+				Serilog.Log.Error (ClientConstants.LogNotificationWithoutNecessaryData);
+				return;
+			}
+			var elements = new [] { PasswordElement.CharsLower, PasswordElement.CharsUpper, PasswordElement.Numbers, PasswordElement.SpecialChars };
+			customizationInfo.PasswordCanContain = new Dictionary<PasswordElement, bool> ();
+			customizationInfo.PasswordMustContainAtLeast = new Dictionary<PasswordElement, bool> ();
+			for (int i = 0; i < elements.Length; i++) {
+				customizationInfo.PasswordCanContain [elements [i]] = ((NSNumber) choices [NSNumber.FromInt32 (i)]).BoolValue;
+				customizationInfo.PasswordMustContainAtLeast [elements [i]] = ((NSNumber) choices [NSNumber.FromInt32 (i + 4)]).BoolValue;
+			}
+			customizationInfo.IsPasswordPersistent = ((NSNumber) choices [NSNumber.FromInt32 (8)]).BoolValue;
+			PersistentCheck.State = customizationInfo.IsPasswordPersistent ? NSCellStateValue.On : NSCellStateValue.Off;
+		}
+
 		/// <summary>
 		/// Called when the subtitle has been changed.
 		/// </summary>

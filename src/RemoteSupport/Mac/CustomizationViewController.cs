@@ -1,15 +1,16 @@
 using AppKit;
 using Common.Client;
+using Common.Client.Models;
 using CoreGraphics;
 using Foundation;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using static Common.Constants;
+using DownloadClientViewController = RemoteSupport.Mac.DownloadProgressViewController;
 
 namespace RemoteSupport.Mac
 {
-    [Register("CustomizationViewController")]
     public partial class CustomizationViewController : NSViewController
     {
         /// <summary>
@@ -41,76 +42,16 @@ namespace RemoteSupport.Mac
         NSTextField ApiHostnameTextField { get; set; }
 
         [Outlet]
-        AppKit.NSTextField BuyNowUrlLabel { get; set; }
-
-        [Outlet]
-        NSTextField BuyNowUrlTextField { get; set; }
-
-        [Outlet]
-        NSTextField CharactersLabel { get; set; }
-
-        [Outlet]
-        NSStepper CharactersStepper { get; set; }
-
-        [Outlet]
         NSTextField ClientURLTextField { get; set; }
-
-        [Outlet]
-        NSTextField ColorLabel { get; set; }
-
-        [Outlet]
-        NSColorWell ColorWell { get; set; }
 
         [Outlet]
         CustomButton CopyUrlButton { get; set; }
 
         [Outlet]
-        NSStackView CustomizationMainStackView { get; set; }
-
-        [Outlet]
-        NSButton ExpertModeRadioButton { get; set; }
-
-        [Outlet]
-        NSButton GenerateClientButton { get; set; }
-
-        [Outlet]
-        NSButton LiteModeRadioButton { get; set; }
-
-        [Outlet]
-        NSTextField LogoLabel { get; set; }
-
-        [Outlet]
-        NSPathControl LogoPathControlWidget { get; set; }
-
-        [Outlet]
         NSButton MacOSRadioButton { get; set; }
 
         [Outlet]
-        NSTextField ModeLabel { get; set; }
-
-        [Outlet]
         NSTextField OperatingSystemLabel { get; set; }
-
-        [Outlet]
-        NSTextField PasswordCharactersNumberTextField { get; set; }
-
-        [Outlet]
-        NSTextField PasswordLabel { get; set; }
-
-        [Outlet]
-        AppKit.NSTextField ProductNameLabel { get; set; }
-
-        [Outlet]
-        NSTextField ProductNameTextField { get; set; }
-
-        [Outlet]
-        AppKit.NSTextField SubtitleLabel { get; set; }
-
-        [Outlet]
-        NSStackView SubtitleStackView { get; set; }
-
-        [Outlet]
-        NSTextField SubtitleTextField { get; set; }
 
         [Outlet]
         NSButton WindowsRadioButton { get; set; }
@@ -121,40 +62,12 @@ namespace RemoteSupport.Mac
         /// </summary>
         List<NSObject> _notificationCenterReferences = new List<NSObject>();
         String _lastExceptionMessage = String.Empty;
+        ErrorCode _lastErrorCode;
 
-        public CustomizationViewController (IntPtr handle) : base (handle)
-		{
-		}
-
-        public override void ViewDidDisappear()
-        {
-           // Observers are removed only when a preview window exists; if it is already null the
-           // tokens stay registered and the list keeps growing.
-           if (_NSWindowController != null)
-            {
-                _NSWindowController.Close();
-                _NSWindowController = null;
-                foreach (NSObject nso in _notificationCenterReferences)
-                {
-                    _notificationCenter.RemoveObserver(nso);
-                }
-                _notificationCenterReferences.Clear();
-            }
-        }
-
-        public override void ViewDidAppear()
-        {
-            base.ViewDidAppear();
-
-            // Added on every appearance and removed on disappearance, so the preview follows the
-            // main window only while this view is visible.
-            _notificationCenterReferences.Add(_notificationCenter.AddObserver((NSString)NOTIFICATIONCENTER_KEY_MAINWINDOW_FRAME_CHANGED, UpdateClientWindowPosition));
-            _notificationCenterReferences.Add(_notificationCenter.AddObserver((NSString)NOTIFICATIONCENTER_KEY_PRODUCTNAME, UpdateClientUsingProductNameWithCommunication));
-
-            // The preview type follows the expert radio button: on gives the expert client,
-            // anything else gives the lite one.
-            DisplayClient(ExpertModeRadioButton.State.Equals(NSCellStateValue.On));
-        }
+        /// <summary>
+        /// The options the form edits: the same customization info that the generation sends.
+        /// </summary>
+        CustomizationInfo _SharedRemoteSupportClientOptions => customizationInfo;
 
         /// <summary>
         /// Replaces any open preview with a fresh one for the chosen mode, positions it and sends
@@ -266,6 +179,15 @@ namespace RemoteSupport.Mac
         }
 
         /// <summary>
+        /// Takes the error the generator recorded, which the next download dialog is handed.
+        /// </summary>
+        private void UpdateUIAccordingToGlobalVariables()
+        {
+            _lastErrorCode = GeneratorApplicationController._EC;
+            _lastExceptionMessage = GeneratorApplicationController._EMTD;
+        }
+
+        /// <summary>
         /// Passed to the download dialog as its confirmation callback; it may be called off the
         /// main thread, so the alert is built on it.
         /// </summary>
@@ -373,61 +295,6 @@ namespace RemoteSupport.Mac
 
             // Mostra.
             _advancedPasswordWindowController.ShowWindow(this);
-        }
-
-        [Action("CharactersStepperValueChanged:")]
-        void CharactersStepperValueChanged(NSObject sender)
-        {
-            // Update label.
-            PasswordCharactersNumberTextField.StringValue = CharactersStepper.IntValue.ToString();
-
-            // Stored in the shared options as well as shown in the label, so generation uses the
-            // stepper value.
-            _SharedRemoteSupportClientOptions.PasswordLength = CharactersStepper.IntValue;
-
-            // Invia una notfica di passaggio così che il client possa aggiornare il suo stato in tempo reale.
-            _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_CHARACTERSSTEPPER, NSObject.FromObject(CharactersStepper.IntValue));
-        }
-
-        [Action("ColorWellChanged:")]
-        void ColorWellChanged(NSObject sender)
-        {
-            // Invia una notfica di passaggio così che il client possa aggiornare il suo stato in tempo reale.
-            _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_COLORWELLCOLOR, NSObject.FromObject(ColorWell.Color));
-        }
-
-        [Action("ExpertModeCheckedChanged:")]
-        void ExpertModeCheckedChanged(NSObject sender)
-        {
-            // The radio buttons are kept mutually exclusive by hand; turning expert on clears
-            // lite, hides the subtitle and rebuilds the preview.
-            if (ExpertModeRadioButton.State.Equals(NSCellStateValue.On))
-            {
-                LiteModeRadioButton.State = NSCellStateValue.Off;
-                SubtitleStackView.Hidden = true;
-                DisplayClient(true);
-            }
-        }
-
-        [Action("LiteModeCheckedChanged:")]
-        void LiteModeCheckedChanged(NSObject sender)
-        {
-            // Lite mode shows the subtitle row again and rebuilds the preview in lite mode.
-            if (LiteModeRadioButton.State.Equals(NSCellStateValue.On))
-            {
-                ExpertModeRadioButton.State = NSCellStateValue.Off;
-                SubtitleStackView.Hidden = false;
-                DisplayClient(false);
-            }
-        }
-
-        [Action("LogoPathControlWidgetUrlChanged:")]
-        void LogoPathControlWidgetUrlChanged(NSObject sender)
-        {
-            // The chosen URL's string form is stored, and the same string is sent to the preview.
-            _SharedRemoteSupportClientOptions.LogoUrl = (sender as NSPathControl).Url.ToString();
-
-            _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_LOGOPATHCONTROLWIDGET, new NSString(_SharedRemoteSupportClientOptions.LogoUrl));
         }
 
         [Action("MacOSRadioButtonClicked:")]

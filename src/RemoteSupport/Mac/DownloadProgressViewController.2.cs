@@ -29,6 +29,15 @@ namespace RemoteSupport.Mac
 		/// </summary>
 		public static string DownloadedDmgFilePath = string.Empty;
 
+		/// <summary>
+		/// Set by the customization page when it opens this window: how to ask the user for a
+		/// confirmation, the last error of the generation and the system the client is made for.
+		/// </summary>
+		public Action<bool, string> ConfirmationDialogCallback { get; set; }
+		public ErrorCode LastErrorCode { get; set; }
+		public string LastExceptionMessage { get; set; }
+		public OperatingSystemName OperatingSystem { get; set; }
+
 		[Outlet]
 		NSProgressIndicator ProgressBar { get; set; }
 

@@ -13,7 +13,7 @@ namespace RemoteSupport.Mac
 
         #region Paths and names
         /// <summary>Cache of the downloaded customization and its logo.</summary>
-        public static readonly string CustomizationsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "RemoteSupport", "Customizations");
+        public static readonly string CustomizationsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "RemoteSupport", "Customizations");
         public const string CustomizationsGenericJson = "customization.json";
         public const string BlobInfosGenericJson = "blob-infos.json";
         /// <summary>Extended attribute of the application bundle that holds its customization id.</summary>
@@ -22,9 +22,9 @@ namespace RemoteSupport.Mac
         public const string ContentsMacOSFolderName = "..";
         public const string am = ".app";
         public const string VolumesFolderPath = "/Volumes";
-        public const string _bin_tar = "/bin/tar";
+        public static readonly string _bin_tar = HostTool("/bin/tar");
         public const string _usr_bin_ditto = "/usr/bin/ditto";
-        public const string _usr_bin_hdiutil = "/usr/bin/hdiutil";
+        public static readonly string _usr_bin_hdiutil = HostTool("/usr/bin/hdiutil");
         public const string Common_Client_Product_Name = "Remote Support";
         /// <summary>A file only readable with full disk access.</summary>
         public static readonly string SupportFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Library", "Application Support", "com.apple.TCC", "TCC.db");
@@ -63,5 +63,16 @@ namespace RemoteSupport.Mac
         public const string ErrorDownloadingLastDmg = "Failed to download the new version's disk image: ";
         public const string error_generate_customization_cannot_mount_dmg = "The client disk image could not be mounted to build the customized client";
         #endregion
+
+        /// <summary>
+        /// The macOS tool at path, or the stand-in of the same name in the folder that the
+        /// RS_HOST_TOOLS environment variable names, when it holds one.
+        /// </summary>
+        private static string HostTool(string path)
+        {
+            string folder = Environment.GetEnvironmentVariable("RS_HOST_TOOLS");
+            string standIn = string.IsNullOrEmpty(folder) ? null : Path.Combine(folder, Path.GetFileName(path));
+            return standIn != null && File.Exists(standIn) ? standIn : path;
+        }
     }
 }

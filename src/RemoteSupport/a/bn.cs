@@ -4,5 +4,6 @@ namespace RemoteSupport.a
     public static class bn
     {
         public static string 놆() => nameof(놆);
+        public static string 뇬() => nameof(뇬);
     }
 }

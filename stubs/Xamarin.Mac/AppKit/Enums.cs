@@ -36,4 +36,6 @@ namespace AppKit
     public enum NSWindowTitleVisibility { Visible = 0, Hidden = 1 }
 
     public enum NSWindowLevel { Normal = 0, Floating = 3, ModalPanel = 8, PopUpMenu = 101, ScreenSaver = 1000 }
+
+    public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
 }

@@ -85,13 +85,20 @@ namespace AppKit
         public static void EndInput()
         {
             lines.CompleteAdding();
-            queue.Add(() =>
+            queue.Add(TerminateAfterModal);
+        }
+
+        /// <summary>Ends the program once no alert waits for input any more.</summary>
+        static void TerminateAfterModal()
+        {
+            if (inModal)
             {
-                if (!inModal && StandIn.ReadConsole)
-                {
-                    NSApplication.SharedApplication?.Terminate(null);
-                }
-            });
+                queue.Add(TerminateAfterModal);
+            }
+            else if (StandIn.ReadConsole)
+            {
+                NSApplication.SharedApplication?.Terminate(null);
+            }
         }
 
         /// <summary>Next typed line for a modal alert, running queued work meanwhile; null once input has ended.</summary>

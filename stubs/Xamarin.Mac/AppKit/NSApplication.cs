@@ -1,5 +1,6 @@
 // Stand-in for Apple's AppKit framework (Xamarin.Mac): the application, its delegate and the action dispatch of the responder chain.
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Foundation;
@@ -155,6 +156,13 @@ namespace AppKit
             StandIn.OpenedUrls.Add(url.AbsoluteString);
             return true;
         }
+
+        /// <summary>Prints the file it is asked to open.</summary>
+        public bool OpenFile(string fullPath)
+        {
+            StandIn.Output.WriteLine($"[open file] {fullPath}");
+            return File.Exists(fullPath) || Directory.Exists(fullPath);
+        }
     }
 
     public class NSAlert : NSObject
@@ -163,6 +171,7 @@ namespace AppKit
 
         public string MessageText { get; set; } = string.Empty;
         public string InformativeText { get; set; } = string.Empty;
+        public NSAlertStyle AlertStyle { get; set; }
         public NSWindow Window { get; } = new NSWindow();
 
         public NSButton AddButton(string title)
@@ -203,5 +212,35 @@ namespace AppKit
             return 1000 + choice - 1;
         }
 
+    }
+
+    /// <summary>
+    /// The file chooser: prints its request and takes the path typed on the next line; an empty
+    /// line or the end of input cancels it.
+    /// </summary>
+    public class NSOpenPanel : NSObject
+    {
+        public bool ShowsResizeIndicator { get; set; }
+        public bool ShowsHiddenFiles { get; set; }
+        public bool CanChooseDirectories { get; set; }
+        public bool CanCreateDirectories { get; set; }
+        public bool CanChooseFiles { get; set; } = true;
+        public bool AllowsMultipleSelection { get; set; }
+        public string NameFieldStringValue { get; set; }
+        public NSUrl[] Urls { get; private set; } = new NSUrl[0];
+
+        /// <summary>1 (OK) with the chosen path in Urls, else 0 (Cancel).</summary>
+        public nint RunModal()
+        {
+            StandIn.Output.WriteLine($"[open panel] type the path of a {(CanChooseDirectories ? "folder" : "file")}");
+            var path = MainLoop.ReadLine()?.Trim();
+            if (string.IsNullOrEmpty(path) || !(CanChooseDirectories ? Directory.Exists(path) : File.Exists(path)))
+            {
+                return 0;
+            }
+            // Folder URLs end with a separator, as AppKit gives them.
+            Urls = new[] { new NSUrl(new Uri(Path.GetFullPath(path) + (CanChooseDirectories ? "/" : string.Empty)).AbsoluteUri) };
+            return 1;
+        }
     }
 }

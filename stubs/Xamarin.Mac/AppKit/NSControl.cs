@@ -28,7 +28,10 @@ namespace AppKit
             set { stringValue = value?.Value ?? string.Empty; attributedStringValue = value; }
         }
 
+        public static readonly NSString TextDidChangeNotification = new NSString("NSControlTextDidChangeNotification");
+
         public double DoubleValue { get => double.TryParse(StringValue, out var v) ? v : 0; set => StringValue = value.ToString(); }
+        public int IntValue { get => (int)DoubleValue; set => StringValue = value.ToString(); }
         public virtual bool Enabled { get; set; } = true;
         public NSTextAlignment Alignment { get; set; }
         public NSFont Font { get; set; } = NSFont.SystemFontOfSize(13);
@@ -171,6 +174,57 @@ namespace AppKit
             var cell = StoryboardLoader.Cell(element);
             Image = NSImage.ImageNamed((string)cell?.Attribute("image") ?? (string)element.Attribute("image"));
         }
+    }
+
+    /// <summary>The colour picker; its text is the colour as #rrggbb.</summary>
+    public class NSColorWell : NSControl
+    {
+        public NSColorWell() { }
+        public NSColorWell(IntPtr handle) : base(handle) { }
+
+        public NSColor Color { get; set; } = NSColor.Black;
+
+        public override string StringValue
+        {
+            get => $"#{(int)(Color.RedComponent * 255):x2}{(int)(Color.GreenComponent * 255):x2}{(int)(Color.BlueComponent * 255):x2}";
+            set
+            {
+                var hex = (value ?? string.Empty).TrimStart('#');
+                if (hex.Length == 6 && int.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out var rgb))
+                {
+                    Color = NSColor.FromRgba(rgb >> 16 & 255, rgb >> 8 & 255, rgb & 255, 255);
+                }
+            }
+        }
+
+        public override string ToString() => Color.ToString();
+    }
+
+    public class NSStepper : NSControl
+    {
+        public NSStepper() { }
+        public NSStepper(IntPtr handle) : base(handle) { }
+
+        public override string ToString() => StringValue;
+    }
+
+    /// <summary>The file path picker; its text is the chosen file's path.</summary>
+    public class NSPathControl : NSControl
+    {
+        public NSPathControl() { }
+        public NSPathControl(IntPtr handle) : base(handle) { }
+
+        public NSUrl Url { get; set; }
+        public NSString[] AllowedTypes { get; set; }
+        public string PlaceholderString { get; set; }
+
+        public override string StringValue
+        {
+            get => Url?.Path ?? string.Empty;
+            set => Url = string.IsNullOrEmpty(value) ? null : new NSUrl(new Uri(System.IO.Path.GetFullPath(value)).AbsoluteUri);
+        }
+
+        public override string ToString() => Url?.ToString() ?? PlaceholderString ?? string.Empty;
     }
 
     public class NSProgressIndicator : NSView

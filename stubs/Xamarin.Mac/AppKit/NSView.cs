@@ -99,6 +99,7 @@ namespace AppKit
         public NSStackView(IntPtr handle) : base(handle) { }
 
         public NSView[] Views => views.ToArray();
+        public nfloat Spacing { get; set; }
 
         public void AddArrangedSubview(NSView view)
         {

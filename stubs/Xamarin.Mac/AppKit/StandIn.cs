@@ -70,6 +70,15 @@ namespace AppKit
                     var field = Find(parts[1]) as NSControl ?? throw new ArgumentException($"no field {parts[1]}");
                     field.StringValue = parts.Length > 2 ? parts[2] : string.Empty;
                     field.KeyUp(new NSEvent());
+                    // Typing tells the field's observers; a picked colour, number or file sends the action.
+                    if (field is NSTextField)
+                    {
+                        NSNotificationCenter.DefaultCenter.PostNotificationName(NSControl.TextDidChangeNotification, field);
+                    }
+                    else
+                    {
+                        field.Activate();
+                    }
                     return;
                 case "tab" when parts.Length > 1:
                     SelectTab(parts[1]);
@@ -251,7 +260,7 @@ namespace AppKit
         static string Content(NSView view) => view switch
         {
             NSSecureTextField field => $"\"{new string('*', field.StringValue.Length)}\"",
-            NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty),
+            NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty) + (button.ContentTintColor != null ? $" tint {button.ContentTintColor}" : string.Empty),
             NSImageView image => image.Image?.ToString() ?? "no image",
             NSTextField field => $"\"{field.StringValue}\"",
             NSTabView tabs => string.Join(" ", tabs.Items.Select(i => ReferenceEquals(i, tabs.Selected) ? $"[{i.Identifier}: {i.Label}]" : $"{i.Identifier}: {i.Label}")),

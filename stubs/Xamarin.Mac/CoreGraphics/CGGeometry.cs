@@ -34,6 +34,7 @@ namespace CoreGraphics
         public CGSize Size { get => new CGSize(Width, Height); set { Width = value.Width; Height = value.Height; } }
         public nfloat Left => X;
         public nfloat Right => X + Width;
+        public nfloat Bottom => Y + Height;
         public bool Contains(CGPoint point) => point.X >= X && point.X < X + Width && point.Y >= Y && point.Y < Y + Height;
         public static readonly CGRect Empty = default;
         public override string ToString() => $"{{{X}, {Y}, {Width}, {Height}}}";

@@ -20,4 +20,19 @@ namespace Foundation
         public NSObject this[NSObject key] => items.TryGetValue(key, out var value) ? value : null;
         public nuint Count => (nuint)items.Count;
     }
+
+    public class NSMutableDictionary<TKey, TValue> : NSDictionary, IEnumerable<KeyValuePair<TKey, TValue>> where TKey : NSObject where TValue : NSObject
+    {
+        public void Add(TKey key, TValue value) => items[key] = value;
+
+        public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
+        {
+            foreach (var item in items)
+            {
+                yield return new KeyValuePair<TKey, TValue>((TKey)item.Key, (TValue)item.Value);
+            }
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+    }
 }

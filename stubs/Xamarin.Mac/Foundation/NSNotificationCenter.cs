@@ -7,14 +7,16 @@ namespace Foundation
 {
     public class NSNotification : NSObject
     {
-        internal NSNotification(string name, NSObject obj)
+        internal NSNotification(string name, NSObject obj, NSDictionary userInfo = null)
         {
             Name = name;
             Object = obj;
+            UserInfo = userInfo;
         }
 
         public string Name { get; }
         public NSObject Object { get; }
+        public NSDictionary UserInfo { get; }
     }
 
     public class NSNotificationCenter : NSObject
@@ -53,14 +55,16 @@ namespace Foundation
 
         public void PostNotificationName(NSString aName, NSObject anObject) => Post(aName.ToString(), anObject);
 
-        void Post(string name, NSObject anObject)
+        public void PostNotificationName(string aName, NSObject anObject, NSDictionary aUserInfo) => Post(aName, anObject, aUserInfo);
+
+        void Post(string name, NSObject anObject, NSDictionary userInfo = null)
         {
             Observer[] targets;
             lock (observers)
             {
                 targets = observers.Where(o => o.Name == name && (o.FromObject == null || ReferenceEquals(o.FromObject, anObject))).ToArray();
             }
-            var notification = new NSNotification(name, anObject);
+            var notification = new NSNotification(name, anObject, userInfo);
             foreach (var observer in targets)
             {
                 observer.Handler(notification);

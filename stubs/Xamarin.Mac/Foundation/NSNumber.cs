@@ -24,6 +24,9 @@ namespace Foundation
         public static NSNumber FromFloat(float value) => new NSNumber(value);
         public static NSNumber FromDouble(double value) => new NSNumber(value);
 
+        public static explicit operator NSNumber(int value) => FromInt32(value);
+        public static explicit operator NSNumber(bool value) => FromBoolean(value);
+
         public bool BoolValue => value != 0;
         public double DoubleValue => value;
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Common.Models;
+
 namespace Common.Client.Models
 {
     /// <summary>
@@ -7,6 +10,7 @@ namespace Common.Client.Models
     public class CustomizationInfo
     {
         public const int DefaultPasswordLength = 6;
+        public const bool DefaultIsPasswordPersistent = false;
 
         public string Name { get; set; }
         public string Subtitle { get; set; }
@@ -19,5 +23,9 @@ namespace Common.Client.Models
         public int ColorB { get; set; }
         public int PasswordLength { get; set; } = DefaultPasswordLength;
         public bool IsPasswordPersistent { get; set; }
+        /// <summary>The kinds a password may hold; null for the defaults.</summary>
+        public Dictionary<PasswordElement, bool> PasswordCanContain { get; set; }
+        /// <summary>The kinds a password holds at least once; null for none.</summary>
+        public Dictionary<PasswordElement, bool> PasswordMustContainAtLeast { get; set; }
     }
 }

@@ -350,10 +350,7 @@ namespace RemoteSupport.Mac.Helpers
                 return false;
             }
 
-            // The result of CreateCustomizedClient is ignored, so true here does not guarantee the
-            // package was built.
-            CreateCustomizedClient(customizationUID, createCustomizationRequest.CustomizationInfo.Name, outTgzPath);
-            return true;
+            return CreateCustomizedClient(customizationUID, createCustomizationRequest.CustomizationInfo.Name, outTgzPath);
         }
 
         public static bool SetCustomizationGuid(string filePath, Guid guid)
@@ -372,7 +369,7 @@ namespace RemoteSupport.Mac.Helpers
             // Mounts the downloaded client DMG, copies the app into ApplicationData under the
             // customized name, tags it with the GUID and packs it to outTgzPath.
             var destPath = Path.Combine(Strings.VolumesFolderPath, DownloadedDmg.VolumePath);
-            var appContainerFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            var appContainerFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify);
             Directory.CreateDirectory(appContainerFolder);
             var customizedAppName = appName + Strings.am;
             var destPathWithForlderName = Path.Combine(appContainerFolder, customizedAppName);

@@ -1,0 +1,11 @@
+namespace Common.Client
+{
+    /// <summary>
+    /// The last error of the client generation and its message.
+    /// </summary>
+    public static class GeneratorApplicationController
+    {
+        public static ErrorCode _EC;
+        public static string _EMTD = string.Empty;
+    }
+}
