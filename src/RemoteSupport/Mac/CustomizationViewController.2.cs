@@ -181,7 +181,7 @@ namespace RemoteSupport.Mac
 				downloadClientWindowController.Window.SetFrameTopLeftPoint (origin);
 			}
 			catch (Exception ex) {
-				Serilog.Log.Error (ClientConstants.LogWindowReferenceIsNull, ex);
+				Serilog.Log.Error (ex, ClientConstants.LogWindowReferenceIsNull);
 			}
 
 			downloadClientWindowController.ShowWindow (this);
@@ -479,7 +479,7 @@ namespace RemoteSupport.Mac
 				File.WriteAllText (ExeCustomPayload.TempCustomInfosFilePath, jsonCustomInfo);
 			}
 			catch (Exception e){
-				Serilog.Log.Error (ClientConstants.LogCouldNotSaveCustomizationInFile, e);
+				Serilog.Log.Error (e, ClientConstants.LogCouldNotSaveCustomizationInFile);
 			}
 			
 			PerformSegue (downloadClientSegueIdentifier, this);

@@ -104,7 +104,7 @@ namespace RemoteSupport.Mac
             }
             catch (Exception e)
             {
-                Log.Error(LABEL_SETTING_WINDOW_POSITION, e);
+                Log.Error(e, LABEL_SETTING_WINDOW_POSITION);
             }
 
             // Mostra.
