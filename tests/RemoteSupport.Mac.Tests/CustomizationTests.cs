@@ -73,7 +73,7 @@ namespace RemoteSupport.Mac.Tests
             Assert.Matches("LogoImageView +image +image acme-logo", preview);
             Assert.Matches("loginButton +button +\"Log in\" tint rgba\\(16,32,48,1\\)", preview);
             Assert.Contains("[window closed] Remote Support ${RS_REMOTE_SUPPORT_ID} - Acme", preview);
-            Assert.Contains("== window \"Lite\"", preview);
+            Assert.Contains("(LiteMainWindow)", preview);
             Assert.Matches("LogoImageView +image +image Logo\n", output);
         }
 

@@ -12,6 +12,8 @@ namespace AppKit
         static BlockingCollection<Action> queue = new BlockingCollection<Action>();
         static BlockingCollection<string> lines = new BlockingCollection<string>();
         static bool inModal;
+        static bool waiting;
+        static bool endPending;
 
         internal static volatile bool Stopping;
 
@@ -85,19 +87,47 @@ namespace AppKit
         public static void EndInput()
         {
             lines.CompleteAdding();
-            queue.Add(TerminateAfterModal);
+            queue.Add(EndUnlessWaiting);
         }
 
-        /// <summary>Ends the program once no alert waits for input any more.</summary>
-        static void TerminateAfterModal()
+        static void EndUnlessWaiting()
         {
+            if (waiting)
+            {
+                endPending = true;
+                return;
+            }
+            // Once no alert waits for input any more.
             if (inModal)
             {
-                queue.Add(TerminateAfterModal);
+                queue.Add(EndUnlessWaiting);
             }
             else if (StandIn.ReadConsole)
             {
                 NSApplication.SharedApplication?.Terminate(null);
+            }
+        }
+
+        /// <summary>Runs queued work for that long before the next typed line is taken, as time passing before the user acts.</summary>
+        public static void Wait(TimeSpan time)
+        {
+            waiting = true;
+            try
+            {
+                var end = DateTime.UtcNow + time;
+                while (DateTime.UtcNow < end && !Stopping)
+                {
+                    RunOnce(50);
+                }
+            }
+            finally
+            {
+                waiting = false;
+                if (endPending)
+                {
+                    endPending = false;
+                    queue.Add(EndUnlessWaiting);
+                }
             }
         }
 
@@ -123,6 +153,8 @@ namespace AppKit
             finally
             {
                 inModal = false;
+                // Lines typed ahead while the alert was open run once it is closed.
+                queue.Add(RunTypedLines);
             }
         }
 
@@ -144,7 +176,7 @@ namespace AppKit
 
         static void RunTypedLines()
         {
-            while (!inModal && lines.TryTake(out var line))
+            while (!inModal && !waiting && lines.TryTake(out var line))
             {
                 StandIn.Execute(line);
             }
