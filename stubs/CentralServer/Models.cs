@@ -25,6 +25,7 @@ namespace CentralServer
     public sealed class User
     {
         public string UserName { get; set; } = string.Empty;
+        public string? Password { get; set; }
         public Subscription? Subscription { get; set; }
     }
 }

@@ -6,7 +6,7 @@ using System.Threading;
 namespace CentralServer
 {
     /// <summary>
-    /// Usage: CentralServer [--port 5080] [--advertise-version X]. Prints the base URL and serves
+    /// Usage: CentralServer [--port 5080] [--advertise-version X] [--installation GUID:KEY]. Prints the base URL and serves
     /// until Ctrl+C or SIGTERM; standard input is not read.
     /// </summary>
     public static class Program
@@ -15,6 +15,7 @@ namespace CentralServer
         {
             int port = 5080;
             string? version = null;
+            var installations = new System.Collections.Generic.Dictionary<Guid, string>();
             for (int i = 0; i < args.Length; i += 2)
             {
                 switch (i + 1 < args.Length ? args[i] : null)
@@ -25,8 +26,11 @@ namespace CentralServer
                     case "--advertise-version":
                         version = args[i + 1];
                         break;
+                    case "--installation" when args[i + 1].Split(':', 2) is [var guid, var key] && Guid.TryParse(guid, out var id):
+                        installations[id] = key;
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: CentralServer [--port 5080] [--advertise-version X]");
+                        Console.Error.WriteLine("Usage: CentralServer [--port 5080] [--advertise-version X] [--installation GUID:KEY]");
                         return 2;
                 }
             }
@@ -35,6 +39,8 @@ namespace CentralServer
             server.Log = Console.WriteLine;
             if (version != null)
                 server.AdvertiseVersion(version);
+            foreach (var (id, key) in installations)
+                server.AddInstallation(id, key);
             using var stop = new ManualResetEventSlim();
             Action<PosixSignalContext> onSignal = context => { context.Cancel = true; stop.Set(); };
             using var interrupt = PosixSignalRegistration.Create(PosixSignal.SIGINT, onSignal);

@@ -25,7 +25,18 @@ namespace CentralServer
     ///   POST /api/customizations            {customizationInfo, logoContent, logoExtension} -> {id}
     ///   GET  /api/customizations/{id}       -> customizationInfo
     ///   GET  /api/files/{name}              -> file bytes
-    ///   GET  /portal/{page}                 -> plain HTML page
+    ///   GET  /portal/{page}                 -> plain HTML page (POST too, for the error page)
+    /// Portal pages shown in the program's web views (HTML; a signature is the lowercase hex
+    /// HMAC-SHA256, under the installation's key, of the text named):
+    ///   POST /Applications/RemotePlatform/Devices[{customizationId}]/...   form signature, guid, expires;
+    ///        text "GET" + base URL + "/Applications/RemotePlatform/Devices" + guid + expires -> devices page
+    ///   POST /Client/Login/...              form bearer (the signature), uid (guid), timestamp;
+    ///        text "GET" + base URL + "/Client/Login" + uid + timestamp -> console page and session cookie
+    ///   POST /Client/Logout                 (console session cookie) form timestamp -> logged-out page
+    ///   GET  /Client/TwoFactor/Option       headers X-Signature, X-Guid, X-Timestamp;
+    ///        text "GET" + URL + guid + timestamp -> two-factor option page
+    ///   POST /Client/TwoFactor/Validation   form username, password -> code page
+    /// A wrong or stale (over 5 minutes) signature, or an unknown installation, gets 401.
     /// </summary>
     public sealed class Server : IDisposable
     {
@@ -38,9 +49,11 @@ namespace CentralServer
         private readonly Dictionary<string, string> _sessions = new();
         private readonly Dictionary<Guid, JObject> _customizations = new();
         private readonly Dictionary<string, byte[]> _files = new(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<Guid, string> _installations = new();
+        private readonly HashSet<string> _consoleSessions = new();
         private string? _advertisedVersion;
 
-        private sealed record Reply(int Status, string ContentType, byte[] Body);
+        private sealed record Reply(int Status, string ContentType, byte[] Body, string? SetCookie = null);
 
         private Server(HttpListener listener, int port)
         {
@@ -100,6 +113,24 @@ namespace CentralServer
                 if (!_users.TryGetValue(userName, out var user))
                     _users[userName] = user = new User { UserName = userName };
                 user.Subscription = new Subscription { Key = key, Users = users, Expiration = expiration.ToUniversalTime() };
+            }
+        }
+
+        /// <summary>Makes an installation known: the guid and key that the program reads from its settings.</summary>
+        public void AddInstallation(Guid guid, string key)
+        {
+            lock (_lock)
+                _installations[guid] = key;
+        }
+
+        /// <summary>Adds a user (or sets the password of a known one).</summary>
+        public void AddUser(string userName, string password)
+        {
+            lock (_lock)
+            {
+                if (!_users.TryGetValue(userName, out var user))
+                    _users[userName] = user = new User { UserName = userName };
+                user.Password = password;
             }
         }
 
@@ -173,7 +204,12 @@ namespace CentralServer
                     ("POST", ["api", "customizations"]) => CreateCustomization(ReadBody(request)),
                     ("GET", ["api", "customizations", var id]) => ReadCustomization(id),
                     ("GET", ["api", "files", var name]) => ReadFile(name),
-                    ("GET", ["portal", var page]) => Page(page),
+                    ("GET" or "POST", ["portal", var page]) => Page(page),
+                    ("POST", ["Applications", "RemotePlatform", var devices, ..]) when devices.StartsWith("Devices") => DevicesPage(request, devices["Devices".Length..]),
+                    ("POST", ["Client", "Login", ..]) => ConsoleLogin(request),
+                    ("POST", ["Client", "Logout"]) => ConsoleLogout(request.Cookies["console"]?.Value),
+                    ("GET", ["Client", "TwoFactor", "Option"]) => TwoFactorOption(request),
+                    ("POST", ["Client", "TwoFactor", "Validation"]) => TwoFactorValidation(ReadForm(request)),
                     _ => Error(404, "NotFound", $"No route for {request.HttpMethod} {request.Url.AbsolutePath}")
                 };
             }
@@ -190,6 +226,8 @@ namespace CentralServer
             {
                 context.Response.StatusCode = reply.Status;
                 context.Response.ContentType = reply.ContentType;
+                if (reply.SetCookie != null)
+                    context.Response.AppendHeader("Set-Cookie", reply.SetCookie);
                 context.Response.ContentLength64 = reply.Body.Length;
                 context.Response.OutputStream.Write(reply.Body);
                 context.Response.Close();
@@ -267,10 +305,82 @@ namespace CentralServer
                     : Error(404, "NotFound", "Unknown file " + name);
         }
 
-        private static Reply Page(string page)
+        private static Reply Page(string page) => Html(page, string.Empty);
+
+        /// <summary>The computers of this service, each with the connect button the program's script reads.</summary>
+        private Reply DevicesPage(HttpListenerRequest request, string rest)
         {
-            string title = WebUtility.HtmlEncode(page);
-            return new Reply(200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes($"<!DOCTYPE html><html><head><title>{title}</title></head><body><h1>{title}</h1></body></html>"));
+            var form = ReadForm(request);
+            string? guid = form["guid"], expires = form["expires"];
+            if (!IsSigned("GET" + Authority(request) + "/Applications/RemotePlatform/Devices" + guid + expires, guid, form["signature"], expires))
+                return Html("Signature refused", "The request is not signed by a known installation.", 401);
+            string customizationId = Guid.TryParse(rest.Trim('/').Split('/')[0], out var id) ? id.ToString() : string.Empty;
+            var items = new StringBuilder();
+            int count;
+            lock (_lock)
+            {
+                count = _computers.Count;
+                foreach (var computer in _computers.Values)
+                    items.Append($"<div class=\"remote-control-device-connection\"><span>{computer.RemoteSupportId}</span> <button class=\"remote-support-macintosh-button\" data-connectionkey=\"{computer.RemoteSupportId}\" data-customizationid=\"{customizationId}\">Connect</button></div>");
+            }
+            return Html($"Devices ({count})", $"<div class=\"card-body remote-support-macintosh-button-container\">{items}</div>");
+        }
+
+        /// <summary>Opens a console session for a signed login; its page posts settings as {key, value}.</summary>
+        private Reply ConsoleLogin(HttpListenerRequest request)
+        {
+            var form = ReadForm(request);
+            string? uid = form["uid"], timestamp = form["timestamp"];
+            if (!IsSigned("GET" + Authority(request) + "/Client/Login" + uid + timestamp, uid, form["bearer"], timestamp))
+                return Html("Signature refused", "The login is not signed by a known installation.", 401);
+            string session = Guid.NewGuid().ToString("N");
+            lock (_lock)
+                _consoleSessions.Add(session);
+            return Html("Administration console", "<button onclick=\"window.webkit.messageHandlers.RemoteSupportMacOSApplication.postMessage({key: 'AutoUpdate', value: 'false'})\">Turn off automatic updates</button>") with { SetCookie = $"console={session}; Path=/" };
+        }
+
+        private Reply ConsoleLogout(string? session)
+        {
+            lock (_lock)
+                return session != null && _consoleSessions.Remove(session)
+                    ? Html("Logged out", "The console session has ended.")
+                    : Html("Not logged in", "There is no console session.", 401);
+        }
+
+        private Reply TwoFactorOption(HttpListenerRequest request)
+        {
+            string? guid = request.Headers["X-Guid"], timestamp = request.Headers["X-Timestamp"];
+            if (!IsSigned("GET" + Authority(request) + request.Url!.PathAndQuery + guid + timestamp, guid, request.Headers["X-Signature"], timestamp))
+                return Html("Signature refused", "The request is not signed by a known installation.", 401);
+            return Html("Two-factor authentication", "<p>Protect your account with a code from your authenticator app.</p>");
+        }
+
+        /// <summary>For a known user name and password, the page where the code is typed; it hands {code, passwort} to the program.</summary>
+        private Reply TwoFactorValidation(System.Collections.Specialized.NameValueCollection form)
+        {
+            lock (_lock)
+                if (!_users.TryGetValue(form["username"] ?? string.Empty, out var user) || user.Password == null || user.Password != form["password"])
+                    return Html("Wrong user name or password", "The user name or the password is wrong.", 401);
+            return Html("Enter your code", "<input id=\"code\"> <button onclick=\"window.postMessage({code: document.getElementById('code').value, passwort: ''}, '*')\">Confirm</button>");
+        }
+
+        private bool IsSigned(string text, string? guid, string? signature, string? unixSeconds)
+        {
+            string? key;
+            lock (_lock)
+                key = Guid.TryParse(guid, out var id) ? _installations.GetValueOrDefault(id) : null;
+            if (key == null || signature == null || !long.TryParse(unixSeconds, out var time) || Math.Abs(DateTimeOffset.UtcNow.ToUnixTimeSeconds() - time) > 300)
+                return false;
+            string expected = Convert.ToHexString(HMACSHA256.HashData(Encoding.UTF8.GetBytes(key), Encoding.UTF8.GetBytes(text)));
+            return string.Equals(expected, signature, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static string Authority(HttpListenerRequest request) => request.Url!.GetLeftPart(UriPartial.Authority);
+
+        private static Reply Html(string title, string body, int status = 200)
+        {
+            string encoded = WebUtility.HtmlEncode(title);
+            return new Reply(status, "text/html; charset=utf-8", Encoding.UTF8.GetBytes($"<!DOCTYPE html><html><head><title>{encoded}</title></head><body><h1>{encoded}</h1>{body}</body></html>"));
         }
         #endregion
 
@@ -294,6 +404,12 @@ namespace CentralServer
             using var reader = new StreamReader(request.InputStream, request.ContentEncoding);
             string text = reader.ReadToEnd();
             return text.Length == 0 ? new JObject() : JObject.Parse(text);
+        }
+
+        private static System.Collections.Specialized.NameValueCollection ReadForm(HttpListenerRequest request)
+        {
+            using var reader = new StreamReader(request.InputStream, request.ContentEncoding);
+            return System.Web.HttpUtility.ParseQueryString(reader.ReadToEnd());
         }
 
         private static string? BearerToken(HttpListenerRequest request)

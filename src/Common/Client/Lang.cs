@@ -18,6 +18,9 @@ namespace Common.Client
 
         private static readonly Lazy<JObject> _texts = new Lazy<JObject>(Load);
 
+        /// <summary>The code of the language of the texts.</summary>
+        public static string Current => Path.GetFileNameWithoutExtension(EnglishFileName);
+
         /// <summary>The text of key, or the key itself when the translation file has none.</summary>
         public static string Translate(string key)
         {

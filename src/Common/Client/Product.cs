@@ -27,6 +27,10 @@ namespace Common.Client
 
         public static string CurrentVersion => typeof(Product).Assembly.GetName().Version.ToString(3);
 
+        /// <summary>Paths of the computers page of the web portal.</summary>
+        public const string VPNConnectComputersViewPath = "/Computers";
+        public const string VPNConnectDefaultViewPath = "/Index";
+
         public static string DefaultUrlBuyNow => GlobalSettings.ApiBaseUrl.TrimEnd('/') + "/portal/buy";
 
         public static string UrlBuyNow

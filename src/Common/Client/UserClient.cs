@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using CentralizedAPI.Requests;
 using CentralizedAPI.Responses;
+using Common.Client.Helpers;
 using Common.Client.Models;
 using Common.Client.Settings;
 using Foundation;
@@ -34,6 +35,9 @@ namespace Common.Client
 
         public static ClientUserInfoResponse userInfo { get; private set; }
         public static ClientComputerInfoResponse currentComputerInfo { get; private set; }
+
+        /// <summary>Whether the signed-in user's subscription, which the administration console is part of, is running.</summary>
+        public static bool HasAccessToAdministrationConsole => userInfo?.Subscription != null && userInfo.Subscription.Expiration > DateTime.UtcNow;
 
         /// <summary>Raised, on a background thread, when a refresh brings different user information.</summary>
         public static event Action OnUserStatusChanged;
@@ -184,6 +188,25 @@ namespace Common.Client
             {
                 NSNotificationCenter.DefaultCenter.PostNotificationName(new NSString("MyRSIdChanged"), null);
             }
+        }
+
+        /// <summary>
+        /// A request to url signed with this installation's key: X-Signature holds the HMAC-SHA256
+        /// of the method, the url, the installation's guid and the time (Unix seconds), joined
+        /// with no separators; X-Guid and X-Timestamp hold the guid and the time. A body is sent
+        /// as JSON.
+        /// </summary>
+        public static HttpRequestMessage CreateSignedMessage(HttpMethod method, string url, object body)
+        {
+            string guid = GlobalSettings.SignatureGuid.ToString();
+            string timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+            var request = new HttpRequestMessage(method, url);
+            request.Headers.Add("X-Signature", SignatureHelper.ComputeHmacSha256(method.Method + url + guid + timestamp, GlobalSettings.SignatureKey));
+            request.Headers.Add("X-Guid", guid);
+            request.Headers.Add("X-Timestamp", timestamp);
+            if (body != null)
+                request.Content = new StringContent(JsonConvert.SerializeObject(body, _jsonSettings), Encoding.UTF8, "application/json");
+            return request;
         }
 
         /// <summary>

@@ -11,6 +11,8 @@ namespace AppKit
 
     public enum NSCellStateValue { Mixed = -1, Off = 0, On = 1 }
 
+    public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
+
     public enum NSWindowButton { CloseButton = 0, MiniaturizeButton = 1, ZoomButton = 2 }
 
     [Flags]

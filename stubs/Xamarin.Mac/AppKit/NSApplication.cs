@@ -161,6 +161,7 @@ namespace AppKit
     {
         readonly System.Collections.Generic.List<NSButton> buttons = new System.Collections.Generic.List<NSButton>();
 
+        public NSAlertStyle AlertStyle { get; set; }
         public string MessageText { get; set; } = string.Empty;
         public string InformativeText { get; set; } = string.Empty;
         public NSWindow Window { get; } = new NSWindow();

@@ -29,6 +29,11 @@ namespace AppKit
         public virtual string ToolTip { get; set; }
         public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
         public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
+        public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutYAxisAnchor TopAnchor { get; } = new NSLayoutYAxisAnchor();
+        public NSLayoutYAxisAnchor BottomAnchor { get; } = new NSLayoutYAxisAnchor();
+        public NSLayoutGuide SafeAreaLayoutGuide { get; } = new NSLayoutGuide();
 
         /// <summary>The window whose content or title bar holds this view.</summary>
         public NSWindow Window => Superview != null ? Superview.Window : OwnerWindow;
@@ -83,6 +88,25 @@ namespace AppKit
     public class NSLayoutDimension : NSObject
     {
         public NSLayoutConstraint ConstraintEqualToConstant(nfloat constant) => new NSLayoutConstraint { Constant = constant };
+    }
+
+    /// <summary>Anchors make constraints; the stand-in does no layout.</summary>
+    public class NSLayoutXAxisAnchor : NSObject
+    {
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutXAxisAnchor anchor) => new NSLayoutConstraint();
+    }
+
+    public class NSLayoutYAxisAnchor : NSObject
+    {
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor) => new NSLayoutConstraint();
+    }
+
+    public class NSLayoutGuide : NSObject
+    {
+        public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutYAxisAnchor TopAnchor { get; } = new NSLayoutYAxisAnchor();
+        public NSLayoutYAxisAnchor BottomAnchor { get; } = new NSLayoutYAxisAnchor();
     }
 
     public class NSLayoutConstraint : NSObject

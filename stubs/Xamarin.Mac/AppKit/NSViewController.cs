@@ -14,7 +14,10 @@ namespace AppKit
         public NSViewController() { }
         public NSViewController(IntPtr handle) : base(handle) { }
         public NSViewController(NSCoder coder) : base(coder) { }
-        public NSViewController(string nibNameOrNull, NSBundle nibBundleOrNull) { }
+        public NSViewController(string nibNameOrNull, NSBundle nibBundleOrNull) { NibName = nibNameOrNull; }
+
+        /// <summary>The nib the view comes from: the stand-in reads it as the Main storyboard's scene of that identifier.</summary>
+        public string NibName { get; }
 
         internal StoryboardLoader.SceneObject Scene { get; set; }
 
@@ -55,6 +58,10 @@ namespace AppKit
 
         public virtual void LoadView()
         {
+            if (Scene == null && NibName != null)
+            {
+                Scene = NSStoryboard.FromName("Main", null).Loader.SceneForNib(this, NibName);
+            }
             if (Scene != null)
             {
                 view = Scene.Loader.LoadControllerView(this);

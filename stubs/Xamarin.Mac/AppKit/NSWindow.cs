@@ -110,6 +110,15 @@ namespace AppKit
 
         public NSButton StandardWindowButton(NSWindowButton button) => standardButtons[(int)button];
 
+        public void SetFrame(CGRect frameRect, bool display) => frame = frameRect;
+
+        /// <summary>Centres the window on the screen, a little above the middle as AppKit does.</summary>
+        public void Center()
+        {
+            var screen = NSScreen.MainScreen.VisibleFrame;
+            frame = new CGRect((screen.Width - frame.Width) / 2, (screen.Height - frame.Height) * 2 / 3, frame.Width, frame.Height);
+        }
+
         public void SetFrameTopLeftPoint(CGPoint point) => frame = new CGRect(point.X, point.Y - frame.Height, frame.Width, frame.Height);
 
         public void MakeKeyAndOrderFront(NSObject sender)

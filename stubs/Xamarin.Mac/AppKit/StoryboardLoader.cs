@@ -61,6 +61,19 @@ namespace AppKit
             return InstantiateController(element);
         }
 
+        /// <summary>The scene of that identifier, for a controller made from code that loads its view from a nib.</summary>
+        public SceneObject SceneForNib(NSViewController controller, string identifier)
+        {
+            var element = document.Descendants().FirstOrDefault(e => (string)e.Attribute("storyboardIdentifier") == identifier);
+            if (element == null)
+            {
+                return null;
+            }
+            var scene = new SceneObject { Loader = this, Element = element };
+            scene.Objects[(string)element.Attribute("id")] = controller;
+            return scene;
+        }
+
         public void LoadApplicationScene(NSApplication app)
         {
             var application = document.Descendants("application").First();

@@ -18,6 +18,8 @@ namespace Foundation
         }
 
         public NSObject this[NSObject key] => items.TryGetValue(key, out var value) ? value : null;
+        public NSObject[] Keys => new List<NSObject>(items.Keys).ToArray();
+        public bool TryGetValue(NSObject key, out NSObject value) => items.TryGetValue(key, out value);
         public nuint Count => (nuint)items.Count;
     }
 }

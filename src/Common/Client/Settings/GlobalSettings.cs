@@ -32,6 +32,20 @@ namespace Common.Client.Settings
             set => Set(nameof(SharerPassword), value);
         }
 
+        /// <summary>This installation's key, with which requests to the service are signed.</summary>
+        public static string SignatureKey
+        {
+            get => Get(nameof(SignatureKey), string.Empty);
+            set => Set(nameof(SignatureKey), value);
+        }
+
+        /// <summary>This installation's guid, which the service finds its key by.</summary>
+        public static Guid SignatureGuid
+        {
+            get => Get(nameof(SignatureGuid), Guid.Empty);
+            set => Set(nameof(SignatureGuid), value);
+        }
+
         public static string ApiBaseUrl
         {
             get

@@ -7,7 +7,6 @@ using Common.Client.Models;
 using Common.Client.Settings;
 using Foundation;
 using RemoteSupport.Mac.Delegates;
-using RemoteSupport.Mac.Extensions;
 using RemoteSupport.Mac.Views;
 using Serilog;
 using WebKit;
@@ -78,7 +77,7 @@ namespace RemoteSupport.Mac.Controllers
             base.ViewDidLoad();
 
             // WebKit Navigation Delegate
-            CustomNavigationDelegate navigationDelegate = new CustomNavigationDelegate();
+            var navigationDelegate = new Delegates.CustomNavigationDelegate();
             navigationDelegate.OnDecidePolicy = (navigationResponse) =>
             {
                 Log.Debug(string.Format("navigationResponse: {0}", navigationResponse.Response.Url));
@@ -192,13 +191,14 @@ namespace RemoteSupport.Mac.Controllers
         private void LoadComputers()
         {
             masterSignatureKey = GlobalSettings.SignatureKey;
-            // A missing key or guid only raises an alert and switches to the error page; LoadHtml
-            // still runs afterwards with whatever values were read.
+            // A missing key or guid raises an alert and leaves the error page shown; no devices
+            // request is sent.
             if (string.IsNullOrEmpty(masterSignatureKey))
             {
                 Log.Error("MASTER SIGNATURE KEY IS NULL OR EMPTY!");
 
                 ShowAlert("Application not installed properly: Missing Master Signature Key", true);
+                return;
             }
 
             masterSignatureGuid = GlobalSettings.SignatureGuid;
@@ -207,6 +207,7 @@ namespace RemoteSupport.Mac.Controllers
                 Log.Error("MASTER SIGNATURE GUID IS NULL OR EMPTY!");
 
                 ShowAlert("Application not installed properly: Missing Master Signature Guid", true);
+                return;
             }
 
             LoadHtml();

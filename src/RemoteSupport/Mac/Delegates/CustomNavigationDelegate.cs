@@ -1,4 +1,3 @@
-using Common.Client.Utils;
 using Serilog;
 using System;
 using Foundation;

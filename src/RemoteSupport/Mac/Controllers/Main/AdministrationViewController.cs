@@ -92,7 +92,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 		{
 			base.ViewDidLoad();
 
-			var navDelegate = new CustomNavigationDelegate();
+			var navDelegate = new Delegates.CustomNavigationDelegate();
 			navDelegate.OnDecidePolicy = SuccessfulLogin;
 
 			var config = new WKWebViewConfiguration();
@@ -217,14 +217,14 @@ namespace RemoteSupport.Mac.Controllers.Main
 
 		private void LoadFrames(string path = "")
 		{
-			// A missing key or guid raises an alert, but the request is still built and sent
-			// afterwards.
+			// A missing key or guid raises an alert, and no request is sent.
 			_signature = GlobalSettings.SignatureKey;
 			if (string.IsNullOrEmpty(_signature))
 			{
 				Log.Error("Error loading page! Key is empty, can't create signed request.");
 				ShowAlert("Can't create signed request cause the signature key is empty. Please restart the application.",
 				          true);
+				return;
 			}
 
 			_guid = GlobalSettings.SignatureGuid;
@@ -233,6 +233,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 				Log.Error("Error loading page! Guid is not set, can't create signed request.");
 				ShowAlert("Can't create signed request cause the signature guid is not set. Please restart the application.",
 				          true);
+				return;
 			}
 
 			var url           = K.ClientUrl;
