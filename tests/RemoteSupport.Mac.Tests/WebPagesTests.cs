@@ -27,12 +27,15 @@ namespace RemoteSupport.Mac.Tests
         readonly CentralServer.Server server = CentralServer.Server.Start();
         readonly StringWriter output = new StringWriter();
         readonly TextWriter previousOutput = StandIn.Output;
+        readonly bool previousReadConsole = StandIn.ReadConsole;
         readonly Guid guid = Guid.NewGuid();
 
         public WebPagesTests()
         {
             Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
+            NSApplication.Init();
             StandIn.Output = output;
+            StandIn.ReadConsole = false;
             StandIn.EndInput();
             server.AddInstallation(guid, "installation-key");
             GlobalSettings.SignatureKey = "installation-key";
@@ -45,6 +48,7 @@ namespace RemoteSupport.Mac.Tests
             GlobalSettings.SignatureGuid = Guid.Empty;
             Environment.SetEnvironmentVariable("RS_API_BASEURL", null);
             StandIn.Output = previousOutput;
+            StandIn.ReadConsole = previousReadConsole;
             server.Dispose();
         }
 
@@ -54,6 +58,9 @@ namespace RemoteSupport.Mac.Tests
             window.MakeKeyAndOrderFront(null);
             return window;
         }
+
+        /// <summary>Lets the main loop run the work queued on it.</summary>
+        static void RunMainLoop() => StandIn.Execute("wait 0.1");
 
         static WKWebView WebView(NSViewController controller) => controller.View.Subviews.OfType<WKWebView>().Single();
 
@@ -124,6 +131,7 @@ namespace RemoteSupport.Mac.Tests
         {
             var trial = new AdministrationViewController { IsUserInTrial = true };
             var window = Show(trial);
+            RunMainLoop();
             Assert.Contains("Trial version", window.Title);
             Assert.Contains("The administration console is part of a subscription.", output.ToString());
             Assert.Equal(server.BaseUrl + "/portal/admin?lang=en", WebView(trial).Url.AbsoluteString);
@@ -196,6 +204,7 @@ namespace RemoteSupport.Mac.Tests
             var contentController = WebView(twoFactor).Configuration.UserContentController;
             contentController.PostMessage(R.Str.TwoFaCodeEntered, message);
             contentController.PostMessage(R.Str.TwoFaCodeEntered, message);
+            RunMainLoop();
 
             Assert.Equal((1, "424242"), (calls, code));
             Assert.False(window.IsVisible);
@@ -209,9 +218,11 @@ namespace RemoteSupport.Mac.Tests
             var contentController = WebView(twoFactor).Configuration.UserContentController;
 
             contentController.PostMessage(R.Str.TwoFaHeightRequest, Message(("height", NSNumber.FromInt32(300)), ("scrollHeight", NSNumber.FromInt32(400))));
+            RunMainLoop();
             Assert.Equal(470, (double)window.Frame.Height);
 
             contentController.PostMessage(R.Str.TwoFaHeightRequest, Message(("height", NSNumber.FromInt32(300)), ("scrollHeight", NSNumber.FromInt32(5000))));
+            RunMainLoop();
             Assert.Equal((double)NSScreen.MainScreen.VisibleFrame.Height, (double)window.Frame.Height);
         }
     }
