@@ -158,14 +158,26 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
-        public void LogoutWithoutAConsoleSessionIsRefused()
+        public void AdministrationForAUserWithAccessLoadsTheSignedConsoleAndLogoutEndsIt()
         {
-            var console = new AdministrationViewController();
-            Show(console);
+            server.AddUser("ann@example.com", "secret");
+            server.GiveSubscription("ann@example.com", "KEY-1", 5, DateTime.UtcNow.AddDays(30));
+            Assert.True(UserClient.UserLoginAsync("ann@example.com", "secret").Result);
+            UserClient.RefreshUserInfoAsync().Wait();
+            try
+            {
+                var console = new AdministrationViewController();
+                Show(console);
+                Assert.Equal("Administration console", WebView(console).Title);
 
-            console.Logout();
-
-            Assert.Equal("Not logged in", WebView(console).Title);
+                console.Logout();
+                Assert.Equal("Logged out", WebView(console).Title);
+            }
+            finally
+            {
+                UserClient.LogoutAsync().Wait();
+                UserClient.RefreshUserInfoAsync().Wait();
+            }
         }
 
         [Fact]
