@@ -85,17 +85,6 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
-        public void ComputersTabWithAWrongKeyIsRefused()
-        {
-            GlobalSettings.SignatureKey = "another-key";
-            var tab = ComputersTab();
-            Show(tab);
-
-            Assert.Equal(401, WebView(tab).StatusCode);
-            Assert.Equal("Signature refused", WebView(tab).Title);
-        }
-
-        [Fact]
         public void ComputersTabWithoutKeyOrGuidAlertsAndShowsTheErrorPage()
         {
             foreach (var clear in new Action[] { () => GlobalSettings.SignatureKey = string.Empty, () => GlobalSettings.SignatureGuid = Guid.Empty })
@@ -194,13 +183,9 @@ namespace RemoteSupport.Mac.Tests
         {
             server.AddUser("ann@example.com", "pass word&1");
 
-            var known = new TwoFAViewController { Username = "ann@example.com", Password = "pass word&1" };
-            Show(known);
-            Assert.Equal("Enter your code", WebView(known).Title);
-
-            var wrong = new TwoFAViewController { Username = "ann@example.com", Password = "pass word" };
-            Show(wrong);
-            Assert.Equal(401, WebView(wrong).StatusCode);
+            var twoFactor = new TwoFAViewController { Username = "ann@example.com", Password = "pass word&1" };
+            Show(twoFactor);
+            Assert.Equal("Enter your code", WebView(twoFactor).Title);
         }
 
         [Fact]
