@@ -11,6 +11,10 @@ using Newtonsoft.Json.Linq;
 using RemoteSupport.Mac.Models;
 using Xunit;
 
+// The Apple stand-in has one main thread and one list of windows a process: tests that open windows
+// in this process (here and in the other classes) must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RemoteSupport.Mac.Tests
 {
     public class SessionsTests : IDisposable
@@ -18,12 +22,7 @@ namespace RemoteSupport.Mac.Tests
         readonly CentralServer.Server server = CentralServer.Server.Start();
         readonly ConcurrentQueue<string> requests = new ConcurrentQueue<string>();
 
-        /// <summary>The last connections are kept in a folder of this run, not in the user's.</summary>
-        public SessionsTests()
-        {
-            server.Log = requests.Enqueue;
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("rs-config").FullName);
-        }
+        public SessionsTests() => server.Log = requests.Enqueue;
 
         public void Dispose() => server.Dispose();
 

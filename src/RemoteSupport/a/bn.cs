@@ -4,6 +4,7 @@ namespace RemoteSupport.a
     public static class bn
     {
         public static string 놆() => nameof(놆);
+        public static string 뇬() => nameof(뇬);
         public static string 놙놅() => nameof(놙놅);
         public static string 놙뇓() => nameof(놙뇓);
         public static string 놙놈() => nameof(놙놈);

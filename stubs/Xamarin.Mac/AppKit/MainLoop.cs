@@ -97,7 +97,12 @@ namespace AppKit
                 endPending = true;
                 return;
             }
-            if (!inModal && StandIn.ReadConsole)
+            // Once no alert waits for input any more.
+            if (inModal)
+            {
+                queue.Add(EndUnlessWaiting);
+            }
+            else if (StandIn.ReadConsole)
             {
                 NSApplication.SharedApplication?.Terminate(null);
             }
