@@ -126,16 +126,26 @@ namespace RemoteSupport.Mac.Tests
         {
             server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-1));
             var id = OtherComputer();
-            var appDelegate = OpenMainWindow();
+            // The last connections go to a folder of this test, not to the user's.
+            var configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("rs-config").FullName);
+            try
+            {
+                var appDelegate = OpenMainWindow();
 
-            StandIn.Execute("set RemoteIdCombobox " + id);
-            StandIn.Execute("set PasswordTextField secret");
-            StandIn.Execute("click ConnectButton");
+                StandIn.Execute("set RemoteIdCombobox " + id);
+                StandIn.Execute("set PasswordTextField secret");
+                StandIn.Execute("click ConnectButton");
 
-            var viewer = appDelegate.viewerWindowControllersDictionary.Values.Single();
-            Assert.True(viewer.Window.IsVisible);
-            Assert.Equal(("127.0.0.1", 5443, id, "secret"), (viewer.Info.RelayHostname, viewer.Info.Port, viewer.Info.RoomId, viewer.Info.Password));
-            Assert.Equal(Formatted(id), LastConnections.GetLastConnections().First());
+                var viewer = appDelegate.viewerWindowControllersDictionary.Values.Single();
+                Assert.True(viewer.Window.IsVisible);
+                Assert.Equal(("127.0.0.1", 5443, id, "secret"), (viewer.Info.RelayHostname, viewer.Info.Port, viewer.Info.RoomId, viewer.Info.Password));
+                Assert.Equal(Formatted(id), LastConnections.GetLastConnections().First());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            }
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace RemoteSupport.Mac.Models
     /// </summary>
     public static class LastConnections
     {
-        private static readonly string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "RemoteSupport", "LastConnections.txt");
+        private static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "RemoteSupport", "LastConnections.txt");
 
         public static IEnumerable<string> GetLastConnections()
         {
