@@ -1,6 +1,7 @@
 // Stand-in for the maker's central web service: an in-memory HTTP/JSON service on 127.0.0.1.
 using System;
 using System.Collections.Generic;
+using System.Formats.Tar;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -20,6 +21,8 @@ namespace CentralServer
     /// one. Routes (JSON in camelCase, errors as {type, title}):
     ///   POST /api/computers                 {fingerprint, screenWidth, screenHeight} -> computer
     ///   GET  /api/users/me                  (Authorization: Bearer token) -> {userName, subscription}
+    ///   PUT  /api/users/me                  {subscription: {key}} -> refused: the licence server stand-in
+    ///                                       activates no key
     ///   POST /api/auth/logout               (Authorization: Bearer token) -> {}
     ///   GET  /api/version?current=X         -> {version, downloadUrl}
     ///   POST /api/customizations            {customizationInfo, logoContent, logoExtension} -> {id}
@@ -103,11 +106,18 @@ namespace CentralServer
             }
         }
 
-        /// <summary>Sets the version the update check offers; by default it offers the caller's own.</summary>
-        public void AdvertiseVersion(string version)
+        /// <summary>
+        /// Sets the version the update check offers (by default it offers the caller's own) and
+        /// puts its disk image among the files, unless withDiskImage is false.
+        /// </summary>
+        public void AdvertiseVersion(string version, bool withDiskImage = true)
         {
             lock (_lock)
+            {
                 _advertisedVersion = version;
+                if (withDiskImage)
+                    _files[DiskImageName(version)] = DiskImage(version);
+            }
         }
 
         /// <summary>Stores a customization and returns its new id; a logo becomes a file its LogoUrl points at.</summary>
@@ -168,6 +178,7 @@ namespace CentralServer
                 {
                     ("POST", ["api", "computers"]) => RegisterComputer(ReadBody(request)),
                     ("GET", ["api", "users", "me"]) => UserInfo(BearerToken(request)),
+                    ("PUT", ["api", "users", "me"]) => ChangeUserInfo(BearerToken(request), ReadBody(request)),
                     ("POST", ["api", "auth", "logout"]) => Logout(BearerToken(request)),
                     ("GET", ["api", "version"]) => VersionInfo(request.QueryString["current"]),
                     ("POST", ["api", "customizations"]) => CreateCustomization(ReadBody(request)),
@@ -224,6 +235,22 @@ namespace CentralServer
             }
         }
 
+        /// <summary>
+        /// Changes of the signed-in user. A subscription key goes to the licence server, whose
+        /// stand-in refuses every key.
+        /// </summary>
+        private Reply ChangeUserInfo(string? token, JObject body)
+        {
+            lock (_lock)
+            {
+                if (token == null || !_sessions.TryGetValue(token, out var userName) || !_users.TryGetValue(userName, out var user))
+                    return Error(401, "Unauthorized", "Nobody is signed in");
+                if (!string.IsNullOrEmpty((string?)body["subscription"]?["key"]))
+                    return Error(403, "LicenceRefused", "The licence server did not activate the key");
+                return Json(new { userName = user.UserName, subscription = user.Subscription });
+            }
+        }
+
         private Reply Logout(string? token)
         {
             lock (_lock)
@@ -239,7 +266,30 @@ namespace CentralServer
                 version = _advertisedVersion ?? current;
             if (string.IsNullOrEmpty(version))
                 return Error(400, "BadRequest", "current is required");
-            return Json(new { version, downloadUrl = $"{BaseUrl}/api/files/RemoteSupport-{version}.dmg" });
+            return Json(new { version, downloadUrl = $"{BaseUrl}/api/files/{DiskImageName(version)}" });
+        }
+
+        private static string DiskImageName(string version) => $"RemoteSupport-{version}.dmg";
+
+        /// <summary>
+        /// The disk image of a version, in the form the disk image tool stand-in (stubs/hdiutil)
+        /// mounts: a tar archive holding the application bundle RemoteSupport.app.
+        /// </summary>
+        private static byte[] DiskImage(string version)
+        {
+            using var image = new MemoryStream();
+            using (var writer = new TarWriter(image, TarEntryFormat.Pax, leaveOpen: true))
+            {
+                foreach (string folder in new[] { "RemoteSupport.app/", "RemoteSupport.app/Contents/", "RemoteSupport.app/Contents/MacOS/" })
+                    writer.WriteEntry(new PaxTarEntry(TarEntryType.Directory, folder) { Mode = (UnixFileMode)0x1ED });
+                var info = new PaxTarEntry(TarEntryType.RegularFile, "RemoteSupport.app/Contents/Info.plist")
+                {
+                    Mode = (UnixFileMode)0x1A4,
+                    DataStream = new MemoryStream(Encoding.UTF8.GetBytes($"<plist><dict><key>CFBundleShortVersionString</key><string>{WebUtility.HtmlEncode(version)}</string></dict></plist>\n"))
+                };
+                writer.WriteEntry(info);
+            }
+            return image.ToArray();
         }
 
         private Reply CreateCustomization(JObject body)

@@ -17,6 +17,9 @@ namespace Common.Client
 
         public const int TrialDurationDays = 14;
 
+        /// <summary>Posted when the language changed, so every screen shows its texts again.</summary>
+        public const string languageChangedNotificationString = ConfigManager.FinishConfiguration;
+
         public static string Name { get; set; } = DefaultName;
         public static string Subtitle { get; set; } = string.Empty;
         /// <summary>The customization's logo image, or null for the bundled one.</summary>

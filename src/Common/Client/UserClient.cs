@@ -33,6 +33,8 @@ namespace Common.Client
         private static string _sessionToken;
 
         public static ClientUserInfoResponse userInfo { get; private set; }
+        /// <summary>True while a user is signed in on this client.</summary>
+        public static bool IsLoggedIn => !string.IsNullOrEmpty(_sessionToken);
         public static ClientComputerInfoResponse currentComputerInfo { get; private set; }
 
         /// <summary>Raised, on a background thread, when a refresh brings different user information.</summary>
@@ -80,6 +82,23 @@ namespace Common.Client
             if (JsonConvert.SerializeObject(userInfo) != previous)
             {
                 OnUserStatusChanged?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// Sends changes of the signed-in user's information (a subscription key to activate, for
+        /// example); false when the service refuses them or cannot be reached.
+        /// </summary>
+        public static async Task<bool> ChangeUserInfoAsync(ClientUserInfoResponse changes)
+        {
+            try
+            {
+                return await SendAsync<JObject>(HttpMethod.Put, "/api/users/me", changes) != null;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "The service refused the changes of the user information");
+                return false;
             }
         }
 

@@ -44,7 +44,7 @@ namespace RemoteSupport.Mac
 			TabView.SelectAt(0);
 			SetButtonsLabels();
 			// Any language change posted under this name relabels the tabs.
-			notificationCenter.AddObserver((NSString)"LanguageChange", HandleLangChange);
+			notificationCenter.AddObserver((NSString)Constants.RELOADTRANSLATIONS, HandleLangChange);
 		}
 
 		void HandleLangChange(NSNotification notification)

@@ -5,6 +5,7 @@ using Common.Client;
 using Foundation;
 using RemoteSupport.Mac.Models;
 using Serilog;
+using Settings = Common.Client.Settings;
 
 namespace RemoteSupport.Mac
 {

@@ -8,7 +8,7 @@ namespace RemoteSupport.Mac
     /// Register exposes this name to Objective-C; interface files find it by this string.
     /// </summary>
     [Register("LicenseViewController")]
-    public class LicenseViewController : NSViewController
+    public partial class LicenseViewController : NSViewController
     {
     }
 }

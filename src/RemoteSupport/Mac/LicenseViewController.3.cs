@@ -6,7 +6,6 @@ using AppKit;
 using Common.Client;
 using CentralizedAPI.Responses;
 using Foundation;
-using RemoteSupport.Mac.Extensions;
 using RemoteSupport.Mac.Objects;
 using Serilog;
 using RemoteSupport.Mac.Components;
@@ -14,8 +13,7 @@ using RemoteSupport.Mac2.Enums;
 
 namespace RemoteSupport.Mac
 {
-    [Register("LicenseViewController")]
-    public class LicenseViewController : NSViewController
+    public partial class LicenseViewController : NSViewController
     {
         private readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
         /// <summary>

@@ -21,10 +21,10 @@ namespace RemoteSupport.Mac
         /// <summary>One level up: twice from Contents/MacOS gives the application bundle.</summary>
         public const string ContentsMacOSFolderName = "..";
         public const string am = ".app";
-        public const string VolumesFolderPath = "/Volumes";
+        public static readonly string VolumesFolderPath = Common.Client.Settings.GlobalSettings.VolumesFolderPath;
         public const string _bin_tar = "/bin/tar";
         public const string _usr_bin_ditto = "/usr/bin/ditto";
-        public const string _usr_bin_hdiutil = "/usr/bin/hdiutil";
+        public static readonly string _usr_bin_hdiutil = Common.Client.Settings.GlobalSettings.DiskImageToolPath;
         public const string Common_Client_Product_Name = "Remote Support";
         /// <summary>A file only readable with full disk access.</summary>
         public static readonly string SupportFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Library", "Application Support", "com.apple.TCC", "TCC.db");
@@ -44,6 +44,14 @@ namespace RemoteSupport.Mac
         public const string Section = "Download";
         public const string Downloading = "Downloading MacApp";
         public const string Waitdownload = "Please wait while the new version downloads...";
+        #endregion
+
+        #region Advanced tab labels (keys and default texts in the same section)
+        public const string General = "General";
+        public const string Unattended = "Unattended";
+        public const string ReportingTab = "Reporting";
+        public const string ComputerInformation = "Computer information";
+        public const string CustomizationTab = "Customization";
         #endregion
 
         #region Log messages

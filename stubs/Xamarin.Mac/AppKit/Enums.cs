@@ -9,6 +9,8 @@ namespace AppKit
 
     public enum NSCellImagePosition { NoImage = 0, ImageOnly = 1, ImageLeft = 2, ImageRight = 3, ImageBelow = 4, ImageAbove = 5, ImageOverlaps = 6, ImageLeading = 7, ImageTrailing = 8 }
 
+    public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
+
     public enum NSCellStateValue { Mixed = -1, Off = 0, On = 1 }
 
     public enum NSWindowButton { CloseButton = 0, MiniaturizeButton = 1, ZoomButton = 2 }

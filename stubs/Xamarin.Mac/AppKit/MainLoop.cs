@@ -85,13 +85,39 @@ namespace AppKit
         public static void EndInput()
         {
             lines.CompleteAdding();
-            queue.Add(() =>
+            queue.Add(EndIfInputEnded);
+        }
+
+        static void EndIfInputEnded()
+        {
+            if (!inModal && StandIn.ReadConsole)
             {
-                if (!inModal && StandIn.ReadConsole)
+                NSApplication.SharedApplication?.Terminate(null);
+            }
+        }
+
+        /// <summary>Runs queued work for a while, as the user waits; typed lines are kept for later.</summary>
+        public static void Wait(TimeSpan time)
+        {
+            var until = DateTime.UtcNow + time;
+            bool wasModal = inModal;
+            inModal = true;
+            try
+            {
+                while (DateTime.UtcNow < until && !Stopping)
                 {
-                    NSApplication.SharedApplication?.Terminate(null);
+                    RunOnce(50);
                 }
-            });
+            }
+            finally
+            {
+                inModal = wasModal;
+            }
+            queue.Add(RunTypedLines);
+            if (lines.IsCompleted)
+            {
+                queue.Add(EndIfInputEnded);
+            }
         }
 
         /// <summary>Next typed line for a modal alert, running queued work meanwhile; null once input has ended.</summary>

@@ -163,6 +163,7 @@ namespace AppKit
 
         public string MessageText { get; set; } = string.Empty;
         public string InformativeText { get; set; } = string.Empty;
+        public NSAlertStyle AlertStyle { get; set; }
         public NSWindow Window { get; } = new NSWindow();
 
         public NSButton AddButton(string title)

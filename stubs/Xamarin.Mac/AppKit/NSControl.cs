@@ -95,6 +95,7 @@ namespace AppKit
         public NSImageScale ImageScaling { get; set; }
         public NSCellImagePosition ImagePosition { get; set; }
         public bool ImageHugsTitle { get; set; }
+        public string KeyEquivalent { get; set; } = string.Empty;
         public virtual NSCellStateValue State { get => state; set => state = value; }
 
         public void Highlight(bool flag) { }
@@ -138,7 +139,7 @@ namespace AppKit
         public bool Selectable { get; set; }
         public bool Bordered { get; set; }
         public string PlaceholderString { get; set; }
-
+        public bool UsesSingleLineMode { get; set; }
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
         {
@@ -148,6 +149,53 @@ namespace AppKit
             Selectable = StoryboardLoader.IsYes(cell ?? element, "selectable");
             PlaceholderString = (string)(cell ?? element).Attribute("placeholderString");
         }
+    }
+
+    /// <summary>A field with a list of choices given by its data source.</summary>
+    public class NSComboBox : NSTextField
+    {
+        public static readonly NSString SelectionDidChangeNotification = new NSString("NSComboBoxSelectionDidChangeNotification");
+
+        public NSComboBox() { }
+        public NSComboBox(IntPtr handle) : base(handle) { }
+        public NSComboBox(NSCoder coder) : base(coder) { }
+
+        public NSComboBoxDataSource DataSource { get; set; }
+        public nint SelectedIndex { get; private set; } = -1;
+
+        public string[] Choices => Enumerable.Range(0, (int)(DataSource?.ItemCount(this) ?? 0))
+            .Select(i => DataSource.ObjectValueForItem(this, i)?.ToString() ?? string.Empty).ToArray();
+
+        public void SelectItem(nint index)
+        {
+            SelectedIndex = index;
+            StringValue = index >= 0 && DataSource != null ? DataSource.ObjectValueForItem(this, index)?.ToString() : string.Empty;
+        }
+
+        /// <summary>The user picks the choice of that text: it is selected and the selection change posted.</summary>
+        internal void Choose(string text)
+        {
+            int index = Array.IndexOf(Choices, text);
+            if (index < 0)
+            {
+                throw new ArgumentException($"no choice {text}");
+            }
+            SelectItem(index);
+            NSNotificationCenter.DefaultCenter.PostNotificationName(SelectionDidChangeNotification, this);
+        }
+    }
+
+    public abstract class NSComboBoxDataSource : NSObject
+    {
+        public virtual nint ItemCount(NSComboBox comboBox) => 0;
+        public virtual NSObject ObjectValueForItem(NSComboBox comboBox, nint index) => null;
+    }
+
+    public class NSPathControl : NSControl
+    {
+        public NSPathControl() { }
+        public NSPathControl(IntPtr handle) : base(handle) { }
+        public NSPathControl(NSCoder coder) : base(coder) { }
     }
 
     public class NSSecureTextField : NSTextField

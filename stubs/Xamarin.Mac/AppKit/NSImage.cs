@@ -35,6 +35,11 @@ namespace AppKit
                 return null;
             }
             var path = Path.Combine(NSBundle.MainBundle.ResourcePath, "Images", name + ".png");
+            if (!File.Exists(path) && name.StartsWith("NS", StringComparison.Ordinal))
+            {
+                // A system image (NSImageName): known by its name only.
+                return new NSImage(CGSize.Empty) { Name = name };
+            }
             return File.Exists(path) ? new NSImage(path) : null;
         }
 
@@ -56,5 +61,12 @@ namespace AppKit
         }
 
         public override string ToString() => TintColor == null ? $"image {Name}" : $"image {Name} tinted {TintColor}";
+    }
+
+    /// <summary>Names of system images.</summary>
+    public static class NSImageName
+    {
+        public const string StatusAvailable = "NSStatusAvailable";
+        public const string StatusUnavailable = "NSStatusUnavailable";
     }
 }

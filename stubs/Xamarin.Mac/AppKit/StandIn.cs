@@ -11,7 +11,7 @@ namespace AppKit
 {
     /// <summary>
     /// Prints each shown window with its controls and runs typed commands:
-    /// click NAME, set NAME TEXT, tab IDENTIFIER, windows, menu, quit.
+    /// click NAME, set NAME TEXT, tab IDENTIFIER, wait SECONDS, windows, menu, quit.
     /// </summary>
     public static class StandIn
     {
@@ -67,6 +67,11 @@ namespace AppKit
                     Click(Find(line.Substring(6).Trim()));
                     break;
                 case "set" when parts.Length > 1:
+                    if (Find(parts[1]) is NSComboBox comboBox)
+                    {
+                        comboBox.Choose(parts.Length > 2 ? parts[2] : string.Empty);
+                        break;
+                    }
                     var field = Find(parts[1]) as NSControl ?? throw new ArgumentException($"no field {parts[1]}");
                     field.StringValue = parts.Length > 2 ? parts[2] : string.Empty;
                     field.KeyUp(new NSEvent());
@@ -74,8 +79,11 @@ namespace AppKit
                 case "tab" when parts.Length > 1:
                     SelectTab(parts[1]);
                     break;
+                case "wait" when parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds):
+                    MainLoop.Wait(TimeSpan.FromSeconds(seconds));
+                    break;
                 default:
-                    Output.WriteLine("commands: click NAME | set NAME TEXT | tab IDENTIFIER | windows | menu | quit");
+                    Output.WriteLine("commands: click NAME | set NAME TEXT | tab IDENTIFIER | wait SECONDS | windows | menu | quit");
                     return;
             }
             var front = NSApplication.SharedApplication.KeyWindow;
@@ -240,6 +248,7 @@ namespace AppKit
         static string Kind(NSView view) => view switch
         {
             NSSecureTextField _ => "secure",
+            NSComboBox _ => "combo",
             NSTextField field => field.Editable ? "field" : "label",
             NSButton _ => "button",
             NSImageView _ => "image",
@@ -251,6 +260,7 @@ namespace AppKit
         static string Content(NSView view) => view switch
         {
             NSSecureTextField field => $"\"{new string('*', field.StringValue.Length)}\"",
+            NSComboBox combo => $"\"{combo.StringValue}\" of {string.Join(", ", combo.Choices)}",
             NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty),
             NSImageView image => image.Image?.ToString() ?? "no image",
             NSTextField field => $"\"{field.StringValue}\"",

@@ -131,6 +131,8 @@ namespace AppKit
                     }
                 }
                 Connect(scene.Element);
+                // As in AppKit, the controller owns its view's nib and is woken again once its outlets are set.
+                created.Add(controller);
                 foreach (var container in scene.Element.Descendants("containerView"))
                 {
                     foreach (var segue in Segues(container).Where(s => (string)s.Attribute("kind") == "embed"))

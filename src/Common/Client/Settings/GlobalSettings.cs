@@ -9,13 +9,20 @@ namespace Common.Client.Settings
     /// <summary>
     /// Settings kept in settings.json next to the program. The service address comes from the
     /// RS_API_BASEURL environment variable when set, else from the "Api.BaseUrl" setting, else
-    /// http://localhost:5080.
+    /// http://localhost:5080. The disk image tool and the folder it mounts volumes in are found
+    /// the same way (RS_HDIUTIL / "Tools.Hdiutil", RS_VOLUMES / "Tools.Volumes").
     /// </summary>
     public static class GlobalSettings
     {
         private const string ApiBaseUrlKey = "Api.BaseUrl";
         private const string ApiBaseUrlVariable = "RS_API_BASEURL";
         private const string DefaultApiBaseUrl = "http://localhost:5080";
+        private const string HdiutilKey = "Tools.Hdiutil";
+        private const string HdiutilVariable = "RS_HDIUTIL";
+        private const string DefaultHdiutil = "/usr/bin/hdiutil";
+        private const string VolumesKey = "Tools.Volumes";
+        private const string VolumesVariable = "RS_VOLUMES";
+        private const string DefaultVolumes = "/Volumes";
         private static readonly string SettingsFilePath = Path.Combine(AppContext.BaseDirectory, "settings.json");
         private static readonly object _lock = new object();
         private static JObject _values;
@@ -32,13 +39,18 @@ namespace Common.Client.Settings
             set => Set(nameof(SharerPassword), value);
         }
 
-        public static string ApiBaseUrl
+        public static string ApiBaseUrl => FromEnvironmentOrSettings(ApiBaseUrlVariable, ApiBaseUrlKey, DefaultApiBaseUrl);
+
+        /// <summary>The tool that mounts and unmounts disk images.</summary>
+        public static string DiskImageToolPath => FromEnvironmentOrSettings(HdiutilVariable, HdiutilKey, DefaultHdiutil);
+
+        /// <summary>The folder in which mounted disk images appear.</summary>
+        public static string VolumesFolderPath => FromEnvironmentOrSettings(VolumesVariable, VolumesKey, DefaultVolumes);
+
+        private static string FromEnvironmentOrSettings(string variable, string key, string defaultValue)
         {
-            get
-            {
-                string fromEnvironment = Environment.GetEnvironmentVariable(ApiBaseUrlVariable);
-                return !string.IsNullOrWhiteSpace(fromEnvironment) ? fromEnvironment : Get(ApiBaseUrlKey, DefaultApiBaseUrl);
-            }
+            string fromEnvironment = Environment.GetEnvironmentVariable(variable);
+            return !string.IsNullOrWhiteSpace(fromEnvironment) ? fromEnvironment : Get(key, defaultValue);
         }
 
         private static T Get<T>(string key, T defaultValue)
