@@ -114,7 +114,7 @@ namespace AppKit
                 inModal = wasModal;
             }
             queue.Add(RunTypedLines);
-            if (lines.IsCompleted)
+            if (lines.IsAddingCompleted)
             {
                 queue.Add(EndIfInputEnded);
             }

@@ -227,7 +227,8 @@ namespace AppKit
                     {
                         if (property.GetValue(owner) is NSObject value && !names.ContainsKey(value))
                         {
-                            names[value] = property.Name;
+                            // A name another controller's outlet already has is told apart by this controller's class.
+                            names[value] = names.ContainsValue(property.Name) ? $"{type.Name}.{property.Name}" : property.Name;
                         }
                     }
                     foreach (var field in type.GetFields(flags).Where(f => !f.Name.Contains('<')))
