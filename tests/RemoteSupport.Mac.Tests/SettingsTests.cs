@@ -24,7 +24,7 @@ namespace RemoteSupport.Mac.Tests
         {
             var output = ProgramRun.Start(server, "tab Advanced\nset ChangeLanguageComboBox Français\n", "--update-checked");
 
-            Assert.Matches("ChangeLanguageComboBox +combo +\"English\" of English, Français", output);
+            Assert.Matches("ChangeLanguageComboBox +combo +\"English\" \\[English, Français\\]", output);
             var after = output.Substring(output.LastIndexOf("== window", StringComparison.Ordinal));
             Assert.Matches("LanguageLabel +label +\"Langue\"", after);
             Assert.Matches("loginButton +button +\"Se connecter\"", after);
@@ -39,7 +39,7 @@ namespace RemoteSupport.Mac.Tests
 
             Assert.Matches("FeatureNotAvailableYetLabel +label +\"This feature is not available yet.\"", output);
             Assert.Matches("PasswordTextField +secure +\"\" hidden", output);
-            var after = output.Substring(output.IndexOf("Français\" of", StringComparison.Ordinal));
+            var after = output.Substring(output.IndexOf("Français\" [", StringComparison.Ordinal));
             Assert.Equal(3, Regex.Matches(after, "FeatureNotAvailableYetLabel +label +\"Cette fonction n'est pas encore disponible.\"").Count);
         }
 

@@ -12,6 +12,8 @@ namespace AppKit
         static BlockingCollection<Action> queue = new BlockingCollection<Action>();
         static BlockingCollection<string> lines = new BlockingCollection<string>();
         static bool inModal;
+        static bool waiting;
+        static bool endPending;
 
         internal static volatile bool Stopping;
 
@@ -85,38 +87,42 @@ namespace AppKit
         public static void EndInput()
         {
             lines.CompleteAdding();
-            queue.Add(EndIfInputEnded);
+            queue.Add(EndUnlessWaiting);
         }
 
-        static void EndIfInputEnded()
+        static void EndUnlessWaiting()
         {
+            if (waiting)
+            {
+                endPending = true;
+                return;
+            }
             if (!inModal && StandIn.ReadConsole)
             {
                 NSApplication.SharedApplication?.Terminate(null);
             }
         }
 
-        /// <summary>Runs queued work for a while, as the user waits; typed lines are kept for later.</summary>
+        /// <summary>Runs queued work for that long before the next typed line is taken, as time passing before the user acts.</summary>
         public static void Wait(TimeSpan time)
         {
-            var until = DateTime.UtcNow + time;
-            bool wasModal = inModal;
-            inModal = true;
+            waiting = true;
             try
             {
-                while (DateTime.UtcNow < until && !Stopping)
+                var end = DateTime.UtcNow + time;
+                while (DateTime.UtcNow < end && !Stopping)
                 {
                     RunOnce(50);
                 }
             }
             finally
             {
-                inModal = wasModal;
-            }
-            queue.Add(RunTypedLines);
-            if (lines.IsAddingCompleted)
-            {
-                queue.Add(EndIfInputEnded);
+                waiting = false;
+                if (endPending)
+                {
+                    endPending = false;
+                    queue.Add(EndUnlessWaiting);
+                }
             }
         }
 
@@ -163,7 +169,7 @@ namespace AppKit
 
         static void RunTypedLines()
         {
-            while (!inModal && lines.TryTake(out var line))
+            while (!inModal && !waiting && lines.TryTake(out var line))
             {
                 StandIn.Execute(line);
             }

@@ -151,51 +151,44 @@ namespace AppKit
         }
     }
 
-    /// <summary>A field with a list of choices given by its data source.</summary>
+    public class NSComboBoxDataSource : NSObject
+    {
+        public virtual nint ItemCount(NSComboBox comboBox) => 0;
+        public virtual NSObject ObjectValueForItem(NSComboBox comboBox, nint index) => null;
+    }
+
+    /// <summary>A combo box whose list comes from its data source; choosing an item posts SelectionDidChangeNotification.</summary>
     public class NSComboBox : NSTextField
     {
         public static readonly NSString SelectionDidChangeNotification = new NSString("NSComboBoxSelectionDidChangeNotification");
 
         public NSComboBox() { }
         public NSComboBox(IntPtr handle) : base(handle) { }
-        public NSComboBox(NSCoder coder) : base(coder) { }
 
         public NSComboBoxDataSource DataSource { get; set; }
         public nint SelectedIndex { get; private set; } = -1;
 
-        public string[] Choices => Enumerable.Range(0, (int)(DataSource?.ItemCount(this) ?? 0))
-            .Select(i => DataSource.ObjectValueForItem(this, i)?.ToString() ?? string.Empty).ToArray();
+        internal string[] Values => Enumerable.Range(0, (int)(DataSource?.ItemCount(this) ?? 0)).Select(i => DataSource.ObjectValueForItem(this, i)?.ToString()).ToArray();
 
         public void SelectItem(nint index)
         {
             SelectedIndex = index;
-            StringValue = index >= 0 && DataSource != null ? DataSource.ObjectValueForItem(this, index)?.ToString() : string.Empty;
-        }
-
-        /// <summary>The user picks the choice of that text: it is selected and the selection change posted.</summary>
-        internal void Choose(string text)
-        {
-            int index = Array.IndexOf(Choices, text);
-            if (index < 0)
-            {
-                throw new ArgumentException($"no choice {text}");
-            }
-            SelectItem(index);
+            StringValue = index >= 0 && index < Values.Length ? Values[index] : string.Empty;
             NSNotificationCenter.DefaultCenter.PostNotificationName(SelectionDidChangeNotification, this);
         }
-    }
 
-    public abstract class NSComboBoxDataSource : NSObject
-    {
-        public virtual nint ItemCount(NSComboBox comboBox) => 0;
-        public virtual NSObject ObjectValueForItem(NSComboBox comboBox, nint index) => null;
+        /// <summary>Chooses the item shown with that text, as a click in the list does.</summary>
+        internal void Choose(string text)
+        {
+            var index = Array.IndexOf(Values, text);
+            SelectItem(index >= 0 ? index : throw new ArgumentException($"no item {text}"));
+        }
     }
 
     public class NSPathControl : NSControl
     {
         public NSPathControl() { }
         public NSPathControl(IntPtr handle) : base(handle) { }
-        public NSPathControl(NSCoder coder) : base(coder) { }
     }
 
     public class NSSecureTextField : NSTextField

@@ -67,20 +67,20 @@ namespace AppKit
                     Click(Find(line.Substring(6).Trim()));
                     break;
                 case "set" when parts.Length > 1:
-                    if (Find(parts[1]) is NSComboBox comboBox)
+                    if (Find(parts[1]) is NSComboBox combo)
                     {
-                        comboBox.Choose(parts.Length > 2 ? parts[2] : string.Empty);
+                        combo.Choose(parts.Length > 2 ? parts[2] : string.Empty);
                         break;
                     }
                     var field = Find(parts[1]) as NSControl ?? throw new ArgumentException($"no field {parts[1]}");
                     field.StringValue = parts.Length > 2 ? parts[2] : string.Empty;
                     field.KeyUp(new NSEvent());
                     return;
-                case "tab" when parts.Length > 1:
-                    SelectTab(parts[1]);
-                    break;
                 case "wait" when parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds):
                     MainLoop.Wait(TimeSpan.FromSeconds(seconds));
+                    break;
+                case "tab" when parts.Length > 1:
+                    SelectTab(parts[1]);
                     break;
                 default:
                     Output.WriteLine("commands: click NAME | set NAME TEXT | tab IDENTIFIER | wait SECONDS | windows | menu | quit");
@@ -173,7 +173,7 @@ namespace AppKit
             return text.ToString();
         }
 
-        /// <summary>Title-bar views, then the content views depth first.</summary>
+        /// <summary>Title-bar views, then the content view and its views depth first.</summary>
         static IEnumerable<NSView> Views(NSWindow window)
         {
             foreach (var view in Walk(window.TitleBarView))
@@ -182,6 +182,7 @@ namespace AppKit
             }
             if (window.ContentView != null)
             {
+                yield return window.ContentView;
                 foreach (var view in Walk(window.ContentView))
                 {
                     yield return view;
@@ -261,7 +262,7 @@ namespace AppKit
         static string Content(NSView view) => view switch
         {
             NSSecureTextField field => $"\"{new string('*', field.StringValue.Length)}\"",
-            NSComboBox combo => $"\"{combo.StringValue}\" of {string.Join(", ", combo.Choices)}",
+            NSComboBox combo => $"\"{combo.StringValue}\" [{string.Join(", ", combo.Values)}]",
             NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty),
             NSImageView image => image.Image?.ToString() ?? "no image",
             NSTextField field => $"\"{field.StringValue}\"",

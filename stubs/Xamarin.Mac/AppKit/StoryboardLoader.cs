@@ -131,8 +131,6 @@ namespace AppKit
                     }
                 }
                 Connect(scene.Element);
-                // As in AppKit, the controller owns its view's nib and is woken again once its outlets are set.
-                created.Add(controller);
                 foreach (var container in scene.Element.Descendants("containerView"))
                 {
                     foreach (var segue in Segues(container).Where(s => (string)s.Attribute("kind") == "embed"))
@@ -143,6 +141,8 @@ namespace AppKit
                         ((NSView)current[(string)container.Attribute("id")]).AddSubview(child.View);
                     }
                 }
+                // As in AppKit, the controller that owns the view is woken too, once its outlets are set.
+                created.Add(controller);
             });
             return view;
         }

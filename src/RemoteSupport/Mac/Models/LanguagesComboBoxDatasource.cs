@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using AppKit;
@@ -8,8 +7,8 @@ using Foundation;
 namespace RemoteSupport.Mac.Models
 {
     /// <summary>
-    /// Lists the available languages by name in a combo box, in the order of their codes, and
-    /// gives back the language of a chosen item.
+    /// Lists the available languages by name in a combo box, in the order of the dictionary it
+    /// is given, and maps a chosen index back to its language.
     /// </summary>
     public class LanguagesComboBoxDatasource : NSComboBoxDataSource
     {
@@ -20,12 +19,19 @@ namespace RemoteSupport.Mac.Models
             _langs = availableLangs.Values.ToList();
         }
 
-        public override nint ItemCount(NSComboBox comboBox) => _langs.Count;
+        public override nint ItemCount(NSComboBox comboBox)
+        {
+            return _langs.Count;
+        }
 
-        public override NSObject ObjectValueForItem(NSComboBox comboBox, nint index) => new NSString(_langs[(int)index].Name);
+        public override NSObject ObjectValueForItem(NSComboBox comboBox, nint index)
+        {
+            return new NSString(_langs[(int)index].Name);
+        }
 
-        /// <summary>The language of the item at index; null when there is none.</summary>
-        public Lang LangValueForItem(NSComboBox comboBox, nint index) =>
-            index >= 0 && index < _langs.Count ? _langs[(int)index] : null;
+        public Lang LangValueForItem(NSComboBox comboBox, nint index)
+        {
+            return _langs[(int)index];
+        }
     }
 }
