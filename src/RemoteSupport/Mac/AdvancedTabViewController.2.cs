@@ -44,7 +44,7 @@ namespace RemoteSupport.Mac
 			TabView.SelectAt(0);
 			SetButtonsLabels();
 			// Any language change posted under this name relabels the tabs.
-			notificationCenter.AddObserver((NSString)Constants.RELOADTRANSLATIONS, HandleLangChange);
+			notificationCenter.AddObserver((NSString)Strings.nsnotification_LanguageChanged, HandleLangChange);
 		}
 
 		void HandleLangChange(NSNotification notification)
