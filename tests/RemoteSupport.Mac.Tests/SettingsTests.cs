@@ -91,6 +91,39 @@ namespace RemoteSupport.Mac.Tests
             Assert.Matches("SubscriptionExpiringDateButton +button +\"none\" hidden", output);
         }
 
+        const string LogIn = "click loginButton\nset EmailTextField ann@example.com\nset PasswordTextField secret1\nclick LogInButton\nwait 2\ntab Licenses\n";
+
+        [Fact]
+        public void LicencePageShowsTheSubscriptionOfTheSignedInUser()
+        {
+            server.AddUser("ann@example.com", "secret1");
+            server.GiveSubscription("ann@example.com", "ABCDE-12345-ABCDE-12345-ABCDE", 5, DateTime.UtcNow.AddDays(90));
+            var output = ProgramRun.Start(server, LogIn, "--update-checked");
+
+            Assert.Matches("SubscriptionStatusButton +button +\"\tSubscription for 5 users\t\" \\[image SubscriptionActive\\]", output);
+            Assert.Matches("SubscriptionExpiringDateButton +button +\"Your subscription expires on [^\"]+\" \\[image SubscriptionActive\\]", output);
+            Assert.Matches("SubscriptionKeyTextField +field +\"ABCDE-12345-ABCDE-12345-ABCDE\" disabled", output);
+
+            server.GiveSubscription("ann@example.com", "ABCDE-12345-ABCDE-12345-ABCDE", 5, DateTime.UtcNow.AddDays(-1));
+            output = ProgramRun.Start(server, LogIn, "--update-checked");
+            Assert.Matches("SubscriptionStatusButton +button +\"\tYour subscription for 5 users has expired.\nClick Buy now to renew it.\t\"", output);
+            Assert.DoesNotMatch("LicenseViewController.BuyNowButton[^\n]*hidden", output);
+        }
+
+        [Fact]
+        public void WellFormedLicenceKeyIsSentAndTheRefusalShown()
+        {
+            server.AddUser("ann@example.com", "secret1");
+            var requests = new List<string>();
+            server.Log = line => { lock (requests) requests.Add(line); };
+
+            var output = ProgramRun.Start(server, LogIn + "set SubscriptionKeyTextField abcde-12345-abcde-12345-abcde\nclick ActivateSubscriptionKeyButton\nwait 2\n", "--update-checked");
+
+            Assert.Contains("[alert] Remote Support\n  This subscription key is not valid:\nabcde-12345-abcde-12345-abcde\n", output);
+            lock (requests)
+                Assert.Contains("PUT /api/users/me -> 403", requests);
+        }
+
         [Fact]
         public void LicenceKeyIsCheckedBeforeItIsSent()
         {
