@@ -69,7 +69,7 @@ namespace RemoteSupport.Mac.Tests
         {
             Assert.Matches("UpdateButton +button +\"Update\" hidden", ProgramRun.Start(server, "tab Advanced\nwait 2\nwindows\n", "--update-checked"));
 
-            server.AdvertiseVersion("99.0.0", withDiskImage: false);
+            server.AdvertiseVersion("99.0.0");
             var output = ProgramRun.Start(server, "tab Advanced\nwait 2\nclick UpdateButton\n", "--update-checked");
 
             Assert.Matches("VersionAvailableLabel +label +\"Version available: new version 99.0.0\"", output);
@@ -88,7 +88,7 @@ namespace RemoteSupport.Mac.Tests
             server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-15));
             var output = ProgramRun.Start(server, "tab Licenses\n", "--update-checked");
             Assert.Matches("SubscriptionStatusButton +button +\"\tYour trial has expired.\n", output);
-            Assert.Matches("SubscriptionExpiringDateButton +button +\"none\" hidden", output);
+            Assert.Matches("SubscriptionExpiringDateButton +button +\"none\"[^\\n]* hidden", output);
         }
 
         const string LogIn = "click loginButton\nset EmailTextField ann@example.com\nset PasswordTextField secret1\nclick LogInButton\nwait 2\ntab Licenses\n";

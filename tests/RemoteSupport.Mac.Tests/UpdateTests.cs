@@ -11,57 +11,33 @@ namespace RemoteSupport.Mac.Tests
     public class UpdateTests : IDisposable
     {
         readonly CentralServer.Server server = CentralServer.Server.Start();
-        readonly string volumes = Path.Combine(Directory.CreateTempSubdirectory("rs-disks").FullName, "Volumes");
+        /// <summary>A version of this class's own, so that its disk image gets a volume of its own.</summary>
+        readonly string version = "99." + Environment.ProcessId % 1000 + "." + Random.Shared.Next(1000, 10000);
 
-        public void Dispose() => server.Dispose();
-
-        /// <summary>The disk image tool stand-in of the source tree, and the folder it mounts in.</summary>
-        void WithDiskImageTool(System.Diagnostics.ProcessStartInfo start)
+        public void Dispose()
         {
-            var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(folder.FullName, "stubs", "hdiutil", "hdiutil")))
-                folder = folder.Parent;
-            start.Environment["RS_HDIUTIL"] = Path.Combine(folder.FullName, "stubs", "hdiutil", "hdiutil");
-            start.Environment["RS_VOLUMES"] = volumes;
+            server.Dispose();
+            foreach (var volume in Directory.Exists("/Volumes") ? Directory.GetDirectories("/Volumes", "RemoteSupport-" + version + "*") : new string[0])
+                Directory.Delete(volume, true);
         }
 
-        [Fact]
-        public void DownloadWindowFetchesTheDiskImageAndPostsItsEnd()
+        /// <summary>The macOS tool stand-ins of the source tree.</summary>
+        static void WithHostTools(System.Diagnostics.ProcessStartInfo start)
         {
-            Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
-            bool? succeeded = null;
-            var done = new ManualResetEventSlim();
-            var observer = NSNotificationCenter.DefaultCenter.AddObserver(new NSString(NotificationsNames.VersionDmgDownloadFinished),
-                n => { succeeded = ((NSNumber)n.Object).BoolValue; done.Set(); });
-            try
-            {
-                foreach (var withDiskImage in new[] { false, true })
-                {
-                    server.AdvertiseVersion(withDiskImage ? "99.0.1" : "99.0.0", withDiskImage);
-                    done.Reset();
-                    var window = (NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("DownloadProgressWindowController");
-                    window.ShowWindow(null);
-
-                    Assert.True(done.Wait(20000));
-                    Assert.Equal(withDiskImage, succeeded);
-                }
-                Assert.EndsWith("RemoteSupport-99.0.1.dmg", DownloadProgressViewController.DownloadedDmgFilePath);
-                Assert.True(new FileInfo(DownloadProgressViewController.DownloadedDmgFilePath).Length > 0);
-            }
-            finally
-            {
-                NSNotificationCenter.DefaultCenter.RemoveObserver(observer);
-            }
+            var folder = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs", "HostTools")))
+                folder = folder.Parent;
+            start.Environment["RS_HOST_TOOLS"] = Path.Combine(folder.FullName, "stubs", "HostTools");
         }
 
         [Fact]
         public void UpdateWindowDownloadsMountsAndStartsTheNewVersion()
         {
-            server.AdvertiseVersion("99.0.0");
+            server.AdvertiseVersion(version);
 
-            var output = ProgramRun.Start(server, "wait 3\nwindows\n", WithDiskImageTool);
+            var output = ProgramRun.Start(server, "wait 3\nwindows\n", WithHostTools);
 
-            Assert.True(Directory.Exists(Path.Combine(volumes, "RemoteSupport-99.0.0", "RemoteSupport.app", "Contents")));
+            Assert.True(Directory.Exists(Path.Combine("/Volumes", "RemoteSupport-" + version, "Remote Support.app", "Contents")));
             // The helper that starts the new version is named by a hidden string: the update stops there.
             Assert.Matches("ProgressLabel +label +\"The new version could not be started.\"", output);
         }
@@ -83,13 +59,19 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void FailedDownloadOrMountShowsItsReason()
         {
-            server.AdvertiseVersion("99.0.0", withDiskImage: false);
-            Assert.Matches("ProgressLabel +label +\"The disk image could not be downloaded from [^\"]*RemoteSupport-99.0.0.dmg\"",
-                ProgramRun.Start(server, "wait 3\nwindows\n", WithDiskImageTool));
+            server.AdvertiseVersion(version);
+            // Without the stand-ins the macOS tool is looked for, which this machine lacks.
+            Assert.Matches("ProgressLabel +label +\"The new version's disk image could not be mounted.\"", ProgramRun.Start(server, "wait 5\nwindows\n"));
 
-            server.AdvertiseVersion("99.0.0");
-            Assert.Matches("ProgressLabel +label +\"The new version's disk image could not be mounted.\"",
-                ProgramRun.Start(server, "wait 3\nwindows\n", start => start.Environment["RS_HDIUTIL"] = "/nonexistent/hdiutil"));
+            var stopped = CentralServer.Server.Start();
+            stopped.Dispose();
+            Environment.SetEnvironmentVariable("RS_API_BASEURL", stopped.BaseUrl);
+            var window = (NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("UpdateProgressWindowController");
+            window.ShowWindow(null);
+            string shown = "";
+            for (int i = 0; i < 200 && !shown.Contains("The service gave no disk image"); i++, Thread.Sleep(100))
+                shown = StandIn.Describe(window.Window);
+            Assert.Matches("ProgressLabel +label +\"The service gave no disk image to download\"", shown);
         }
     }
 }

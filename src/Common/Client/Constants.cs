@@ -1,3 +1,5 @@
+using RemoteSupport.Mac;
+
 namespace Common.Client
 {
     /// <summary>
@@ -49,6 +51,23 @@ namespace Common.Client
         /// <summary>Put in place of the e-mail address in the reset token texts.</summary>
         public const string FORGOT_PASSWORD_EMAIL_KEY = "{email}";
         public const string BTN_TITLE_OK = "OK";
+        #endregion
+
+        #region Computers
+        /// <summary>Posted with the page's dictionary of connectionKey and customizationId.</summary>
+        public const string ConnectToComputerNotification = "ConnectToComputer";
+        public const string ApplicationStateChangedName = "ApplicationStateChanged";
+        public const string ApplicationStateChanged = "ComputersPageFailed";
+
+        /// <summary>The computers page path used when no customization is saved.</summary>
+        public const string DefaultUrl = "/Computers";
+        public const string RemoteMethodGet = "GET";
+
+        /// <summary>The folder and file where the customization helper saves the blob infos.</summary>
+        public static string ApplicationDataDirectory => Strings.CustomizationsPath;
+        public const string BlobInfosFilename = Strings.BlobInfosGenericJson;
+
+        public static string ErrorPageUrl => Api.BaseUrl + "/portal/error";
         #endregion
 
         #region Notification names

@@ -75,6 +75,15 @@ namespace AppKit
                     var field = Find(parts[1]) as NSControl ?? throw new ArgumentException($"no field {parts[1]}");
                     field.StringValue = parts.Length > 2 ? parts[2] : string.Empty;
                     field.KeyUp(new NSEvent());
+                    // Typing tells the field's observers; a picked colour, number or file sends the action.
+                    if (field is NSTextField)
+                    {
+                        NSNotificationCenter.DefaultCenter.PostNotificationName(NSControl.TextDidChangeNotification, field);
+                    }
+                    else
+                    {
+                        field.Activate();
+                    }
                     return;
                 case "wait" when parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds):
                     MainLoop.Wait(TimeSpan.FromSeconds(seconds));
@@ -273,7 +282,7 @@ namespace AppKit
         {
             NSSecureTextField field => $"\"{new string('*', field.StringValue.Length)}\"",
             NSComboBox combo => $"\"{combo.StringValue}\" [{string.Join(", ", combo.Values)}]",
-            NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty),
+            NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty) + (button.ContentTintColor != null ? $" tint {button.ContentTintColor}" : string.Empty),
             NSImageView image => image.Image?.ToString() ?? "no image",
             NSTextField field => $"\"{field.StringValue}\"",
             NSTabView tabs => string.Join(" ", tabs.Items.Select(i => ReferenceEquals(i, tabs.Selected) ? $"[{i.Identifier}: {i.Label}]" : $"{i.Identifier}: {i.Label}")),

@@ -24,8 +24,13 @@ namespace Foundation
         public static NSNumber FromFloat(float value) => new NSNumber(value);
         public static NSNumber FromDouble(double value) => new NSNumber(value);
 
+        public static explicit operator NSNumber(int value) => FromInt32(value);
+        public static explicit operator NSNumber(bool value) => FromBoolean(value);
+
         public bool BoolValue => value != 0;
         public double DoubleValue => value;
+        public int Int32Value => (int)value;
+        public float FloatValue => (float)value;
 
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);
         public override bool Equals(NSObject other) => other is NSNumber n && n.value == value;

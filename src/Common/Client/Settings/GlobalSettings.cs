@@ -9,20 +9,13 @@ namespace Common.Client.Settings
     /// <summary>
     /// Settings kept in settings.json next to the program. The service address comes from the
     /// RS_API_BASEURL environment variable when set, else from the "Api.BaseUrl" setting, else
-    /// http://localhost:5080. The disk image tool and the folder it mounts volumes in are found
-    /// the same way (RS_HDIUTIL / "Tools.Hdiutil", RS_VOLUMES / "Tools.Volumes").
+    /// http://localhost:5080.
     /// </summary>
     public static class GlobalSettings
     {
         private const string ApiBaseUrlKey = "Api.BaseUrl";
         private const string ApiBaseUrlVariable = "RS_API_BASEURL";
         private const string DefaultApiBaseUrl = "http://localhost:5080";
-        private const string HdiutilKey = "Tools.Hdiutil";
-        private const string HdiutilVariable = "RS_HDIUTIL";
-        private const string DefaultHdiutil = "/usr/bin/hdiutil";
-        private const string VolumesKey = "Tools.Volumes";
-        private const string VolumesVariable = "RS_VOLUMES";
-        private const string DefaultVolumes = "/Volumes";
         private static readonly string SettingsFilePath = Path.Combine(AppContext.BaseDirectory, "settings.json");
         private static readonly object _lock = new object();
         private static JObject _values;
@@ -39,18 +32,27 @@ namespace Common.Client.Settings
             set => Set(nameof(SharerPassword), value);
         }
 
-        public static string ApiBaseUrl => FromEnvironmentOrSettings(ApiBaseUrlVariable, ApiBaseUrlKey, DefaultApiBaseUrl);
-
-        /// <summary>The tool that mounts and unmounts disk images.</summary>
-        public static string DiskImageToolPath => FromEnvironmentOrSettings(HdiutilVariable, HdiutilKey, DefaultHdiutil);
-
-        /// <summary>The folder in which mounted disk images appear.</summary>
-        public static string VolumesFolderPath => FromEnvironmentOrSettings(VolumesVariable, VolumesKey, DefaultVolumes);
-
-        private static string FromEnvironmentOrSettings(string variable, string key, string defaultValue)
+        /// <summary>This installation's key, with which requests to the service are signed.</summary>
+        public static string SignatureKey
         {
-            string fromEnvironment = Environment.GetEnvironmentVariable(variable);
-            return !string.IsNullOrWhiteSpace(fromEnvironment) ? fromEnvironment : Get(key, defaultValue);
+            get => Get(nameof(SignatureKey), string.Empty);
+            set => Set(nameof(SignatureKey), value);
+        }
+
+        /// <summary>This installation's guid, which the service finds its key by.</summary>
+        public static Guid SignatureGuid
+        {
+            get => Get(nameof(SignatureGuid), Guid.Empty);
+            set => Set(nameof(SignatureGuid), value);
+        }
+
+        public static string ApiBaseUrl
+        {
+            get
+            {
+                string fromEnvironment = Environment.GetEnvironmentVariable(ApiBaseUrlVariable);
+                return !string.IsNullOrWhiteSpace(fromEnvironment) ? fromEnvironment : Get(ApiBaseUrlKey, DefaultApiBaseUrl);
+            }
         }
 
         private static T Get<T>(string key, T defaultValue)
