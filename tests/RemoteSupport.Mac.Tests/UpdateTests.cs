@@ -1,9 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Threading;
-using AppKit;
-using Foundation;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace RemoteSupport.Mac.Tests
@@ -63,15 +60,12 @@ namespace RemoteSupport.Mac.Tests
             // Without the stand-ins the macOS tool is looked for, which this machine lacks.
             Assert.Matches("ProgressLabel +label +\"The new version's disk image could not be mounted.\"", ProgramRun.Start(server, "wait 5\nwindows\n"));
 
-            var stopped = CentralServer.Server.Start();
-            stopped.Dispose();
-            Environment.SetEnvironmentVariable("RS_API_BASEURL", stopped.BaseUrl);
-            var window = (NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("UpdateProgressWindowController");
-            window.ShowWindow(null);
-            string shown = "";
-            for (int i = 0; i < 200 && !shown.Contains("The service gave no disk image"); i++, Thread.Sleep(100))
-                shown = StandIn.Describe(window.Window);
-            Assert.Matches("ProgressLabel +label +\"The service gave no disk image to download\"", shown);
+            // The service stops once it has offered the version, before Update is clicked.
+            var stopping = CentralServer.Server.Start();
+            stopping.AdvertiseVersion(version);
+            stopping.Log = line => { if (line.StartsWith("GET /api/version")) Task.Delay(500).ContinueWith(_ => stopping.Dispose()); };
+            Assert.Matches("ProgressLabel +label +\"The service gave no disk image to download\"",
+                ProgramRun.Start(stopping, "tab Advanced\nwait 3\nclick UpdateButton\nwait 3\nwindows\n", "--update-checked"));
         }
     }
 }
