@@ -4,7 +4,7 @@ namespace Common
 {
     /// <summary>
     /// Names of the older customization page: its notifications (the same as the newer page's),
-    /// storyboard scenes, log texts and confirmation dialog texts.
+    /// storyboard scenes, log texts and confirmation dialog texts; log texts of the licence page.
     /// </summary>
     public static class Constants
     {
@@ -26,6 +26,7 @@ namespace Common
         public const string LABEL_NOTIFICATION_OBJECT_NOT_VALID = "The notification came without the data it needs";
         public const string LABEL_WINDOW_CONTROLLER_NOT_AVAILABLE = "The preview window is not available";
         public const string LABEL_ENTER = "[ENTER]";
+        public const string LABEL_LICENSE_UPDATED = "The licence was updated";
         public const string LABEL_CONFIRMATIONDIALOG_BUTTON_OK = "Confirmation: OK";
         public const string LABEL_CONFIRMATIONDIALOG_BUTTON_CANCEL = "Confirmation: Cancel";
 

@@ -25,7 +25,9 @@ namespace CentralServer
     ///   POST /api/users                     {email, password, displayName, subscriptionKey} -> {}
     ///   POST /api/users/check               {email, password} -> {} or why they can't sign in
     ///   GET  /api/users/me                  (Authorization: Bearer token) -> {id, userName, displayName, subscription}
-    ///   PUT  /api/users/me                  (Authorization: Bearer token) {userName, displayName, password} -> {}
+    ///   PUT  /api/users/me                  (Authorization: Bearer token) {userName, displayName, password} -> {};
+    ///                                       a {subscription: {key}} is refused: the licence server stand-in
+    ///                                       activates no key
     ///   POST /api/auth/login                {email, password} -> {token}
     ///   POST /api/auth/logout               (Authorization: Bearer token) -> {}
     ///   POST /api/auth/reset-tokens         {email} -> {} (the token is "mailed": written to Log)
@@ -350,6 +352,9 @@ namespace CentralServer
             {
                 if (token == null || !_sessions.TryGetValue(token, out var userName))
                     return Error(401, "NotSignedIn", "Nobody is signed in.");
+                // A subscription key goes to the licence server, whose stand-in refuses every key.
+                if (!string.IsNullOrEmpty((string?)(body["subscription"] as JObject)?["key"]))
+                    return Error(403, "LicenceRefused", "The licence server did not activate the key.");
                 User user = _users[userName];
                 string email = (string?)body["userName"] ?? user.UserName;
                 if (!email.Contains('@'))

@@ -67,7 +67,7 @@ namespace RemoteSupport.Mac.Tests
             var logo = Path.Combine(folder, "acme-logo.png");
             File.WriteAllBytes(logo, new byte[] { 1 });
 
-            var output = ProgramRun.Start(server, $"tab Advanced\nset ProductNameTextField Acme\nset ColorWell #102030\nset LogoPathControlWidget {logo}\nwindows\nclick LiteModeRadioButton\n");
+            var output = ProgramRun.Start(server, $"tab Advanced\ntab Customization\nset ProductNameTextField Acme\nset ColorWell #102030\nset LogoPathControlWidget {logo}\nwindows\nclick LiteModeRadioButton\n");
 
             var preview = output.Substring(output.LastIndexOf("== window \"Remote Support ${RS_REMOTE_SUPPORT_ID} - Acme\""));
             Assert.Matches("LogoImageView +image +image acme-logo", preview);
@@ -80,7 +80,7 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void AdvancedPasswordDialogKeepsItsRulesAndSaveHandsTheChoicesOn()
         {
-            var output = ProgramRun.Start(server, "tab Advanced\nclick AdvancedPasswordButton\nclick CheckboxCanContainUppercase\nclick CheckboxCanContainNumbers\n"
+            var output = ProgramRun.Start(server, "tab Advanced\ntab Customization\nclick AdvancedPasswordButton\nclick CheckboxCanContainUppercase\nclick CheckboxCanContainNumbers\n"
                 + "click CheckboxMustContainSpecialChars\nclick CheckboxCanContainSpecialChars\nclick CheckboxPasswordPersistent\nclick ButtonSaveAdvancedPassword\nwindows\n");
 
             var steps = output.Split("== window \"Password\"");
@@ -112,7 +112,7 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void GenerateWritesTheBrandedClientWithTheIdTheServiceGave()
         {
-            var output = RunUntil($"tab Advanced\nset ProductNameTextField Acme\nclick AdvancedPasswordButton\nclick CheckboxMustContainSpecialChars\nclick ButtonSaveAdvancedPassword\nclick GenerateClientButton\n{folder}\n",
+            var output = RunUntil($"tab Advanced\ntab Customization\nset ProductNameTextField Acme\nclick AdvancedPasswordButton\nclick CheckboxMustContainSpecialChars\nclick ButtonSaveAdvancedPassword\nclick GenerateClientButton\n{folder}\n",
                 WithHostTools, "[open file]", "[alert]");
 
             var archive = Path.Combine(folder, "Acme.tgz");
@@ -130,7 +130,7 @@ namespace RemoteSupport.Mac.Tests
         public void GenerateShowsTheErrorWhenTheClientCannotBeBuilt()
         {
             // Without the hdiutil stand-in the client's disk image can't be mounted.
-            var output = RunUntil($"tab Advanced\nclick GenerateClientButton\n{folder}\n", null, "[open file]", "[alert]");
+            var output = RunUntil($"tab Advanced\ntab Customization\nclick GenerateClientButton\n{folder}\n", null, "[open file]", "[alert]");
 
             Assert.Contains("[alert] Please switch the language to English and try again.", output);
             Assert.Contains("The branded client could not be created.", output);
@@ -144,7 +144,7 @@ namespace RemoteSupport.Mac.Tests
             var id = server.AddCustomization(new { name = "Acme Help", subtitle = "Your IT", colorR = 16, colorG = 32, colorB = 48, isColorConfigured = true,
                 buyNowLink = server.BaseUrl + "/portal/acme", passwordLength = 9, fullMode = false }, new byte[] { 1 });
 
-            var output = StartInBundle(id, "click BuyNowButton\ntab Advanced\nwindows\n");
+            var output = StartInBundle(id, "click BuyNowButton\ntab Advanced\ntab Customization\nwindows\n");
 
             Assert.Contains("== window \"Acme Help\" (MainWindow)", output);
             Assert.Matches($"LogoImageView +image +image {id:N}", output);

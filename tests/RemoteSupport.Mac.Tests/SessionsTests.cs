@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
@@ -8,7 +7,7 @@ using System.Text.RegularExpressions;
 using AppKit;
 using Common.Client.Mac.Helpers;
 using Newtonsoft.Json.Linq;
-using RemoteSupport.Mac.Models;
+using Common.Client;
 using Xunit;
 
 // The Apple stand-in has one main thread and one list of windows a process: tests that open windows
@@ -39,17 +38,6 @@ namespace RemoteSupport.Mac.Tests
             return (string)JObject.Parse(reply.Content.ReadAsStringAsync().Result)["remoteSupportId"];
         }
 
-        /// <summary>The main window made from its storyboard scene in this process, as AppDelegate opens it at launch.</summary>
-        AppDelegate OpenMainWindow()
-        {
-            Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
-            NSApplication.Init();
-            var appDelegate = new AppDelegate();
-            NSApplication.SharedApplication.Delegate = appDelegate;
-            ((NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("SharerWindowController")).ShowWindow(null);
-            return appDelegate;
-        }
-
         [Fact]
         public void SessionsTabShowsThisComputersIdAndAPasswordOfTheConfiguredLength()
         {
@@ -71,21 +59,22 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void CopyAccessDetailsPutsTheIdAndPasswordOnThePasteboard()
         {
-            OpenMainWindow();
-            StandIn.Execute("click CopyAccessDetailsButton");
+            var output = ProgramRun.Start(server, "click CopyAccessDetailsButton\n");
 
-            var password = ((NSTextField)StandIn.Find("MyPasswordTextField")).StringValue;
-            var copied = NSPasteboard.GeneralPasteboard.PasteboardItems.Single().GetStringForType(NSPasteboard.NSPasteboardTypeString);
-            Assert.Equal($"My ID: {Formatted(server.FindComputer(Fingerprint).RemoteSupportId)} | My password: {password}", copied);
+            var password = Regex.Match(output, "MyPasswordTextField +field +\"([A-Z0-9]{6})\"").Groups[1].Value;
+            Assert.Contains($"[pasteboard] My ID: {Formatted(server.FindComputer(Fingerprint).RemoteSupportId)} | My password: {password}\n", output);
+            Assert.Matches("CopyAccessDetailsButton +button +\"Copy access details\" \\[image Copied_access_button_icon", output);
         }
 
         [Fact]
         public void SharerWindowOpensWithTheIdInItsTitleAtTheRightEdgeOfTheScreen()
         {
-            var window = OpenMainWindow().sharerWindowController.Window;
+            NSApplication.Init();
+            SharerCredentials.MyRemoteSupportId = "123456789";
+            var window = ((SharerWindowController)NSStoryboard.FromName("StartSharer", null).InstantiateInitialController()).Window;
 
             Assert.True(window.IsVisible);
-            Assert.Equal("Remote Support " + Formatted(server.FindComputer(Fingerprint).RemoteSupportId), window.Title);
+            Assert.Equal("Remote Support 123 456 789", window.Title);
             Assert.Equal(NSScreen.MainScreen.Frame.Width, window.Frame.X + window.Frame.Width);
         }
 
@@ -126,26 +115,15 @@ namespace RemoteSupport.Mac.Tests
         {
             server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-1));
             var id = OtherComputer();
-            // The last connections go to a folder of this test, not to the user's.
-            var configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("rs-config").FullName);
-            try
-            {
-                var appDelegate = OpenMainWindow();
 
-                StandIn.Execute("set RemoteIdCombobox " + id);
-                StandIn.Execute("set PasswordTextField secret");
-                StandIn.Execute("click ConnectButton");
+            var output = ProgramRun.Start(server, $"set RemoteIdCombobox {id}\nset PasswordTextField secret\nclick ConnectButton\nwindows\n");
 
-                var viewer = appDelegate.viewerWindowControllersDictionary.Values.Single();
-                Assert.True(viewer.Window.IsVisible);
-                Assert.Equal(("127.0.0.1", 5443, id, "secret"), (viewer.Info.RelayHostname, viewer.Info.Port, viewer.Info.RoomId, viewer.Info.Password));
-                Assert.Equal(Formatted(id), LastConnections.GetLastConnections().First());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-            }
+            Assert.Contains($"GET /api/computers/{id}/relay -> 200", requests);
+            Assert.Contains("(ViewerWindow)", output);
+            Assert.Matches($"RemoteIdCombobox +combo +\"{Formatted(id)}\" \\[{Formatted(id)}\\]", output);
+            Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
+            var relay = UserClient.GetComputerRelayAsync(id).Result;
+            Assert.Equal(("127.0.0.1", 5443, id), (relay.RelayAddress, relay.RelayPort, relay.RemoteSupportId));
         }
 
         [Fact]

@@ -34,6 +34,8 @@ namespace Common.Client
         private static string _sessionToken;
 
         public static ClientUserInfoResponse userInfo { get; private set; }
+        /// <summary>True while a user is signed in on this client.</summary>
+        public static bool IsLoggedIn => !string.IsNullOrEmpty(_sessionToken);
         public static ClientComputerInfoResponse currentComputerInfo { get; private set; }
 
         /// <summary>Whether the signed-in user's subscription, which the administration console is part of, is running.</summary>

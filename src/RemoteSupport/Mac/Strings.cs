@@ -48,6 +48,14 @@ namespace RemoteSupport.Mac
         public const string Waitdownload = "Please wait while the new version downloads...";
         #endregion
 
+        #region Advanced tab labels (keys and default texts in the same section)
+        public const string General = "General";
+        public const string Unattended = "Unattended";
+        public const string ReportingTab = "Reporting";
+        public const string ComputerInformation = "Computer information";
+        public const string CustomizationTab = "Customization";
+        #endregion
+
         #region Lite window texts (sections and default texts for Lang)
         public const string nib_LiteMainTabViewController_name = "LiteMainTabViewController";
         public const string lang_SessionsButton = "LoginView";

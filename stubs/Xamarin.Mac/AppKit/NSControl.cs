@@ -109,6 +109,7 @@ namespace AppKit
         public NSImageScale ImageScaling { get; set; }
         public NSCellImagePosition ImagePosition { get; set; }
         public bool ImageHugsTitle { get; set; }
+        public string KeyEquivalent { get; set; } = string.Empty;
         public virtual NSCellStateValue State { get => state; set => state = value; }
 
         public void Highlight(bool flag) { }
@@ -152,7 +153,7 @@ namespace AppKit
         public bool Selectable { get; set; }
         public bool Bordered { get; set; }
         public string PlaceholderString { get; set; }
-
+        public bool UsesSingleLineMode { get; set; }
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
         {

@@ -33,13 +33,14 @@ namespace AppKit
             }
         }
 
-        /// <summary>Adds an item for each object, holding its text as a string.</summary>
+        /// <summary>Adds an item for each object, holding its text as a string, and prints the text.</summary>
         public bool WriteObjects(INSPasteboardWriting[] objects)
         {
             lock (items)
             {
                 foreach (var obj in objects)
                 {
+                    StandIn.Output.WriteLine($"[pasteboard] {obj}");
                     var item = new NSPasteboardItem();
                     item.SetStringForType(obj.ToString(), NSPasteboardTypeString.ToString());
                     items.Add(item);

@@ -216,6 +216,7 @@ namespace AppKit
         static Dictionary<NSObject, string> Names(NSWindow window)
         {
             var names = new Dictionary<NSObject, string>(ReferenceEqualityComparer.Instance);
+            var ownerNames = new Dictionary<NSObject, string>(ReferenceEqualityComparer.Instance);
             var owners = new List<NSObject> { window.WindowController, window };
             void AddControllers(NSViewController controller)
             {
@@ -239,6 +240,7 @@ namespace AppKit
                         if (property.GetValue(owner) is NSObject value && !names.ContainsKey(value))
                         {
                             names[value] = property.Name;
+                            ownerNames[value] = type.Name;
                         }
                     }
                     foreach (var field in type.GetFields(flags).Where(f => !f.Name.Contains('<')))
@@ -246,8 +248,17 @@ namespace AppKit
                         if (field.GetValue(owner) is NSObject value && !names.ContainsKey(value))
                         {
                             names[value] = field.Name;
+                            ownerNames[value] = type.Name;
                         }
                     }
+                }
+            }
+            // Shown controls of the same name after the first are told apart by their controller's class.
+            foreach (var sameName in Views(window).Where(names.ContainsKey).GroupBy(v => names[v]).Where(g => g.Count() > 1).ToList())
+            {
+                foreach (var view in sameName.Skip(1))
+                {
+                    names[view] = $"{ownerNames[view]}.{names[view]}";
                 }
             }
             return names;
