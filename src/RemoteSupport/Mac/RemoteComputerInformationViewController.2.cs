@@ -5,7 +5,7 @@ using Foundation;
 namespace RemoteSupport.Mac
 {
 	[Register("RemoteComputerInformationViewController")]
-	public class RemoteComputerInformationViewController : NSViewController
+	public partial class RemoteComputerInformationViewController : NSViewController
 	{
 		#region Computed Properties
 		[Outlet]

@@ -46,6 +46,93 @@ namespace RemoteSupport.Mac
         public const string Waitdownload = "Please wait while the new version downloads...";
         #endregion
 
+        #region Viewer window: notification names (posted and observed on the window's own center)
+        public const string CaptureUACButtonChangedStateNotificationName = "CaptureUACButtonChangedState";
+        public const string CaptureUACButtonClickedName = "CaptureUACButtonClicked";
+        public const string ChangeViewerMonitorButtonClickedName = "ChangeViewerMonitorButtonClicked";
+        public const string ConnectedStatusChangedNotificationName = "ConnectedStatusChanged";
+        public const string EnableClipboardSynchronizationNotificationName = "EnableClipboardSynchronization";
+        public const string EnableP2PName = "EnableP2P";
+        public const string ScreenshotNotificationName = "Screenshot";
+        public const string SendCommandRequestedName = "SendCommandRequested";
+        public const string SendTextThroughClipboardName = "SendTextThroughClipboard";
+        public const string SharerOSChangedNotificationName = "SharerOSChanged";
+        public const string SniffGuiSettingName = "SniffGuiSetting";
+        public const string UpdateBandwidthSettingName = "UpdateBandwidthSetting";
+        public const string UploadFileRequestedName = "UploadFileRequested";
+        public const string VideoRecordingStateChangedNotificationName = "VideoRecordingStateChanged";
+        /// <summary>Panel name posted with Chat.ChatControllerRequestSwitchPanelNotificationName.</summary>
+        public const string InformationPanel = "InformationPanel";
+        #endregion
+
+        #region Viewer window: image names
+        public const string SettingsToolsWindowsImageName = "SettingsToolsWindows";
+        public const string SettingsToolsLinuxImageName = "SettingsToolsLinux";
+        public const string StopRecordingImageName = "StopRecording";
+        public const string ResumeRecordingImageName = "ResumeRecording";
+        public const string VideoRecordingImageName = "VideoRecording";
+        #endregion
+
+        #region Viewer window: translation keys (their own default texts)
+        public const string SendCommandToWindows = "Send Ctrl+Alt+Del";
+        public const string SendCommandToLinux = "Send Ctrl+Alt+Del to Linux";
+        public const string LockRemoteScreen = "Lock the remote screen";
+        public const string OpenWindowsTM = "Open the task manager";
+        public const string OpenWindowsFilesManager = "Open the file explorer";
+        public const string OpenControlPanel = "Open the control panel";
+        public const string UninstallApplications = "Uninstall applications";
+        public const string OpenWindowsProgramsAndFeatures = "Open programs and features";
+        public const string OpenWindowsAddRemovePage = "Open add or remove programs";
+        public const string DisableDevices = "Disable devices";
+        public const string OpenTerminal = "Open a terminal";
+        public const string FilterUac = "Filter UAC screens";
+        public const string CaptureUac = "Capture UAC screens";
+        public const string EnableP2P = "Peer-to-peer connection";
+        public const string TitleUsefulTools = "Useful tools";
+        public const string StartRecordingText = "Start recording";
+        public const string ScreenShotText = "Take a screenshot";
+        public const string StartOverRecordingText = "Record again";
+        public const string ResumeRecordingText = "Resume recording";
+        public const string CancelRecordingText = "Cancel recording";
+        public const string UploadFile = "Upload files";
+        public const string EnableClipboard = "Synchronize the clipboard";
+        public const string DisableClipboard = "Stop synchronizing the clipboard";
+        public const string OpenMenuText = "Send a command";
+        public const string ViewComputerInformationText = "Computer information";
+        public const string OpenChatText = "Open the chat";
+        public const string ExitChatText = "Close the chat";
+        public const string ExitComputerInformationText = "Close the computer information";
+
+        /// <summary>Translation sections.</summary>
+        public static class Categories
+        {
+            public const string Common = "Common";
+            public const string Viewer = "Viewer";
+        }
+
+        /// <summary>Settings menu: its section and keys.</summary>
+        public static class Settings
+        {
+            public const string Icb = "Settings";
+            public const string BasedOnBandWidth = "Video quality";
+            public const string High1440P = "High 1440p";
+            public const string High1080P = "High 1080p";
+            public const string High720P = "High 720p";
+            public const string Medium1440P = "Medium 1440p";
+            public const string Medium1080P = "Medium 1080p";
+            public const string Medium720P = "Medium 720p";
+            public const string CaptureUac = "Capture UAC screens";
+            public const string Title = "Settings";
+            public const string ChangeMonitor = "Change monitor";
+        }
+
+        public static class Chat
+        {
+            public const string ChatControllerRequestSwitchPanelNotificationName = "ChatControllerRequestSwitchPanel";
+            public const string ChatPanel = "ChatPanel";
+        }
+        #endregion
+
         #region Log messages
         public const string serilog_info_booting_customization_download = "The cached customization {CachedCustomizationId} is not {CustomizationId}; downloading it";
         public const string serilog_file_updated = "The customization file will be updated";

@@ -16,7 +16,7 @@ namespace RemoteSupport.Mac
     /// up; until then the mNc?. calls do nothing.
     /// </summary>
     [Register("ViewerSideMenuViewController")]
-    public class ViewerSideMenuViewController : NSViewController
+    public partial class ViewerSideMenuViewController : NSViewController
     {
         private NSNotificationCenter mNc;
         public bool IsSharerSystemUser
@@ -159,12 +159,9 @@ namespace RemoteSupport.Mac
             sendCommandMenu = new NSMenu("SendCommandMenu") { };
 
             var sendCommandWindowsMenuItem = new NSMenuItem(Lang.Translate(Strings.Categories.Common, Strings.SendCommandToWindows), SendCommandToWindows_Clicked) { Tag = (nint)OperatingSystemName.Windows };
-            // No Tag is set, so this item keeps Tag 0 and the OS filter never hides it.
-            var sendCommandLinuxMenuItem = new NSMenuItem(Lang.Translate(Strings.Categories.Common, Strings.SendCommandToLinux), SendCommandToLinux_Clicked);
+            var sendCommandLinuxMenuItem = new NSMenuItem(Lang.Translate(Strings.Categories.Common, Strings.SendCommandToLinux), SendCommandToLinux_Clicked) { Tag = (nint)OperatingSystemName.Linux };
             var lockScreenWindowsMenuItem = new NSMenuItem(Lang.Translate(Strings.Categories.Viewer, Strings.LockRemoteScreen), LockWindowsScreen_Clicked) { Tag = (nint)OperatingSystemName.Windows };
-            // This Linux lock item carries the Windows tag, so the OS filter hides it for a Linux
-            // sharer and shows it for a Windows sharer.
-            var lockScreenLinuxMenuItem = new NSMenuItem(Lang.Translate(Strings.Categories.Viewer, Strings.LockRemoteScreen), LockLinuxScreen_Clicked) { Tag = (nint)OperatingSystemName.Windows };
+            var lockScreenLinuxMenuItem = new NSMenuItem(Lang.Translate(Strings.Categories.Viewer, Strings.LockRemoteScreen), LockLinuxScreen_Clicked) { Tag = (nint)OperatingSystemName.Linux };
 
             sendCommandMenu.InsertItem(sendCommandWindowsMenuItem, 0);
             sendCommandMenu.InsertItem(sendCommandLinuxMenuItem, 1);

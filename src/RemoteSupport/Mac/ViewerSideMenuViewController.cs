@@ -12,89 +12,8 @@ namespace RemoteSupport.Mac
 	using Serilog;
 	using Timer = System.Threading.Timer;
 
-	[Register("ViewerSideMenuViewController")]
 	public partial class ViewerSideMenuViewController : NSViewController 
 	{
-		/// <summary>
-		/// Gets/Sets whether the user is using a system user or not.
-		/// </summary>
-		public bool IsSharerSystemUser 
-		{
-			get => this.isSharerSystemUser;
-			
-			set 
-			{
-				this.isSharerSystemUser = value; 
-			
-				// Mirrors the flag onto the elevated-screen button; the button is only touched
-				// when its state actually changes, so repeated values are cheap.
-				var state = value ? NSCellStateValue.On : NSCellStateValue.Off;
-				
-				// Setter may run on a notification thread, so the button update is queued to the
-				// main thread.
-				this.BeginInvokeOnMainThread(() =>
-				{
-					var button = this.CaptureUACScreensButton;
-
-					if (button.State != state)
-					{
-						button.State = state;
-						// Keeps the same image in both states so the toggle does not swap artwork.
-						button.AlternateImage = button.Image;
-						
-						// Once the remote user is a system user the button is disabled and stays
-						// disabled; setting false later does not re-enable it.
-						if (value)
-						{
-							button.Enabled = false;
-							// Keeps the disabled button looking normal instead of dimmed.
-							button.Cell.ImageDimsWhenDisabled = false;
-						}
-					}
-				});	
-			}
-		}
-
-		/// <summary>
-		/// Gets/Sets the operating system the user is using.
-		/// </summary>
-		public OperatingSystemName SharerOperatingSystem
-		{
-			get => this.sharerOperatingSystem;
-			set => this.sharerOperatingSystem = value;
-		}
-
-		/// <summary>
-		/// Gets the operating system logo.
-		/// </summary>
-		private NSImage OperatingSystemLogo
-		{
-			get
-			{
-				// Windows and any unrecognised system share the same logo; only MacOS gets its
-				// own.
-				if (OperatingSystemName.Windows.Equals(this.SharerOperatingSystem))
-				{
-					return NSImage.ImageNamed(a.bn.뇚녻());
-				}
-
-				if (OperatingSystemName.MacOS.Equals(this.SharerOperatingSystem))
-				{
-					return NSImage.ImageNamed(a.bn.뇚놝());
-				}
-
-				return NSImage.ImageNamed(a.bn.뇚녻());
-			}
-		}
-
-		/// <summary>
-		/// Gets the current recording state.
-		/// </summary>
-		public VideoRecordingState CurrentRecordingState
-		{
-			get => this.currentRecordingState;
-			private set => this.currentRecordingState = value;
-		}
 
 		/// <summary>
 		/// Runs on a thread-pool thread, so the toggle is marshalled to the main thread before
@@ -116,7 +35,7 @@ namespace RemoteSupport.Mac
 			}
 
 			this.RecordingButton.StateDontCare = false;
-			this.RecordingButton.IsBlinking = true;
+			this.RecordingButton.DisableHoverImageChange = true;
 
 			// Fires immediately, then every 1000 ms, flipping the button state each tick, so one
 			// on/off cycle takes two seconds.
@@ -138,7 +57,7 @@ namespace RemoteSupport.Mac
 			this.recordingTimer.Change(-1, -1);
 			
 			this.RecordingButton.StateDontCare = true;
-			this.RecordingButton.IsBlinking = false;
+			this.RecordingButton.DisableHoverImageChange = false;
 		}
 
 		private List<NSObject> observers = new List<NSObject>();
@@ -186,38 +105,12 @@ namespace RemoteSupport.Mac
 		
 		private Timer recordingTimer;
 
-		public ViewerSideMenuViewController(IntPtr handle) : base(handle)
-		{
-			this.Initialize(); 
-		}
-
-		[Export("initWithCoder:")]
-		public ViewerSideMenuViewController(NSCoder coder) : base(coder) 
-		{
-			this.Initialize(); 
-		}
-
-		public ViewerSideMenuViewController() : base(a.bn.뇚놕(), NSBundle.MainBundle)
-		{
-			this.Initialize(); 
-		}
-		
-		public override void ViewDidLoad() 
-		{
-			base.ViewDidLoad();
-			
-			this.View.WantsLayer = true;
-			
-			this.View.Layer.BackgroundColor = new CGColor(CGConstantColor.White);
-			
-			this.RefreshView();
-		}
 
 		private void OnRefreshRequested(NSNotification notification)
 		{
 			Log.Debug(a.bn.뇬());
 
-			this.InvokeOnMainThread(this.RefreshView);
+			this.InvokeOnMainThread(this.OnLanguageStringChanged);
 		}
 
 		private void OnPositionStateChanged(NSNotification notification)
@@ -289,71 +182,6 @@ namespace RemoteSupport.Mac
 			}
 		}
 
-		/// <summary>
-		/// Observers come from the hosting window's own notification center, not the default one;
-		/// without that window nothing is registered.
-		/// </summary>
-		public override void ViewDidAppear()
-		{
-			base.ViewDidAppear();
-
-			if (!(this.View.Window is SharerSideMenuWindow sharerSideMenuWindow))
-			{
-				Log.Error(a.bn.뇚놙());
-				
-				return;
-			}
-			
-			this.notificationCenter = sharerSideMenuWindow.NotificationCenter;
-
-			// Each observer token is kept so ViewDidDisappear can remove exactly these
-			// registrations.
-			this.observers.Add(
-				this.notificationCenter.AddObserver(
-					(NSString) a.bn.뇚뇨(),
-				this.OnSharerSystemUserChanged));
-			
-			this.observers.Add(
-				this.notificationCenter.AddObserver(
-					(NSString) a.bn.놼(),
-				this.OnRefreshRequested));
-			
-			this.observers.Add(
-				this.notificationCenter.AddObserver(
-					(NSString) a.bn.뇚놗(),
-				this.OnSharerOperatingSystemReceived));
-
-			this.observers.Add(
-				this.notificationCenter.AddObserver(
-					(NSString) a.bn.뇚뇎(),
-				this.OnPositionStateChanged));
-			
-			this.observers.Add(
-				this.notificationCenter.AddObserver(
-					(NSString) a.bn.녳뇜(),
-				this.OnChatStateChanged));
-		}
-
-		/// <summary>
-		/// Removes every observer added in ViewDidAppear and clears the list, so the next
-		/// appearance does not register duplicates.
-		/// </summary>
-		public override void ViewDidDisappear()
-		{
-			base.ViewDidDisappear();
-
-			if (this.notificationCenter == null)
-			{
-				return;
-			}
-
-			foreach (var observer in this.observers)
-			{
-				this.notificationCenter.RemoveObserver(observer);
-			}
-			
-			this.observers.Clear();
-		}
 
 		public void OnSharerSystemUserChanged(NSNotification notification)
 		{
@@ -586,28 +414,17 @@ namespace RemoteSupport.Mac
 			this.selectedQualityItem = s;
 		}
 
-		[Outlet] private IsCheckedButton CaptureUACScreensButton { get; set; }
 
-		[Outlet]
-		private NSButton ChangeMonitorButton { get; set; }
 		
-		[Outlet]
-		private NSButton ChatButton { get; set; }
 		
-		[Outlet]
-		private IsCheckedButton ComputerInformationButton { get; set; }
 
 		[Outlet] private IsCheckedButton DisplayButton { get; set; }
 		
 		[Outlet] private IsCheckedButton FullScreenButton { get; set; }
 		
-		[Outlet] private IsCheckedButton RecordingButton { get; set; }
 		
-		[Outlet] private IsCheckedButton SettingsButton { get; set; }
 		
-		[Outlet] private ViewerSideMenuView SideMenuView { get; set; }
 		
-		[Outlet] private IsCheckedButton TakeScreenShotButton { get; set; }
 
 		[Action("ActionsButtonClicked:")]
 		private void ActionsButtonClicked(NSObject sender)
@@ -626,16 +443,6 @@ namespace RemoteSupport.Mac
 			this.ActionsMenu.PopUpMenu(null, pos, this.SideMenuView);
 		}
 
-		[Action("CaptureUACScreensButtonClicked:")]
-		private void CaptureUACScreensButtonClicked(NSObject sender)
-		{
-			Log.Debug(a.bn.뇚놊());
-
-			// Turns the button off at once; any later on state comes from the system-user flag.
-			this.CaptureUACScreensButton.State = NSCellStateValue.Off;
-			this.notificationCenter?.PostNotificationName(a.bn.녳뇡(), null);
-		}
-
 		[Action("DisplayButtonClicked:")]
 		private void DisplayButtonClicked(NSObject sender)
 		{
@@ -648,107 +455,6 @@ namespace RemoteSupport.Mac
 			DisplayMenu.PopUpMenu(null, pos, this.SideMenuView);
 		}
 
-		[Action("RecordButtonClicked:")]
-		private void RecordButtonClicked(NSObject sender)
-		{
-			Log.Debug(a.bn.놙녳());
-
-			// Only Inactive starts an attempt; AttemptingToRecord and Ready toggle recording;
-			// stopping and in-progress clicks are ignored.
-			switch (this.CurrentRecordingState)
-			{
-				case VideoRecordingState.Inactive:
-					this.CurrentRecordingState = VideoRecordingState.AttemptingToRecord;
-					break;
-				case VideoRecordingState.AttemptingToRecord:
-					this.ToggleRecording();
-					break;
-				case VideoRecordingState.StoppingToRecord:
-					break;
-				case VideoRecordingState.Ready:
-					this.ToggleRecording();
-					break;
-				case VideoRecordingState.RecordingInProgress:
-					break;
-				default:
-					break;
-			}
-		}
-
-		[Action("SettingsButtonClicked:")]
-		private void SettingsButtonClicked(NSObject sender)
-		{
-			Log.Debug(a.bn.놙뇚());
-
-			if (!(sender is NSButton button)) 
-			{
-				return;
-			}
-			
-			var pos = new CGPoint(-SettingsMenu.Size.Width, button.Frame.Location.Y + button.Frame.Height);
-			SettingsMenu.PopUpMenu(null, pos, this.SideMenuView);
-		}
-
-		[Action("TakeScreenShotButtonClicked:")]
-		private void TakeScreenShotButtonClicked(NSObject sender)
-		{
-			Log.Debug(a.bn.놙놙());
-
-			this.notificationCenter?.PostNotificationName(a.bn.뇚녷(), null);
-		}
-
-		private void ReleaseDesignerOutlets()
-		{
-			if (this.CaptureUACScreensButton != null) {
-				this.CaptureUACScreensButton.Dispose ();
-				this.CaptureUACScreensButton = null;
-			}
-
-			if (this.ChangeMonitorButton != null) {
-				this.ChangeMonitorButton.Dispose ();
-				this.ChangeMonitorButton = null;
-			}
-
-			if (this.ChatButton != null) {
-				this.ChatButton.Dispose ();
-				this.ChatButton = null;
-			} 
-
-			if (this.ComputerInformationButton != null) {
-				this.ComputerInformationButton.Dispose ();
-				this.ComputerInformationButton = null;
-			}
-
-			if (this.DisplayButton != null) {
-				this.DisplayButton.Dispose ();
-				this.DisplayButton = null;
-			}
-
-			if (this.FullScreenButton != null) {
-				this.FullScreenButton.Dispose ();
-				this.FullScreenButton = null;
-			}
-
-			if (this.RecordingButton != null) {
-				this.RecordingButton.Dispose ();
-				this.RecordingButton = null;
-			}
-
-			if (this.SettingsButton != null) {
-				this.SettingsButton.Dispose ();
-				this.SettingsButton = null;
-			}
-
-			if (this.SideMenuView != null) {
-				this.SideMenuView.Dispose ();
-				this.SideMenuView = null;
-			}
-
-			if (this.TakeScreenShotButton != null) {
-				this.TakeScreenShotButton.Dispose ();
-				this.TakeScreenShotButton = null;
-			}
-		}
 		
 		private void ToggleRecordingButtonState()
 		{

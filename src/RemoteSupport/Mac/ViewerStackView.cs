@@ -1,5 +1,4 @@
 using AppKit;
-using Common.Client.Extensions;
 using Common.Client.Models;
 using Common.Client.Mac.Extensions;
 using Common.Client.Mac.Models;

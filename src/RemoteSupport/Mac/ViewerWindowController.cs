@@ -46,6 +46,24 @@ namespace RemoteSupport.Mac
             Window.Title = Product.Name;
 
             Window.Delegate = new CustomWindowDelegate();
+
+            Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.Chat.ChatControllerRequestSwitchPanelNotificationName), OnSwitchPanelRequested);
+        }
+
+        /// <summary>
+        /// Panels sit in containers named after them: the one asked for is shown, or hidden again
+        /// when it is already shown, and the others are hidden.
+        /// </summary>
+        private void OnSwitchPanelRequested(NSNotification notification)
+        {
+            foreach (var child in ContentViewController.ChildViewControllers)
+            {
+                var panel = child.View.Superview;
+                if (panel?.Identifier == Strings.Chat.ChatPanel || panel?.Identifier == Strings.InformationPanel)
+                {
+                    panel.Hidden = panel.Identifier != notification.Object?.ToString() || !panel.Hidden;
+                }
+            }
         }
 
         /// <summary>

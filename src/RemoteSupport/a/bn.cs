@@ -4,5 +4,36 @@ namespace RemoteSupport.a
     public static class bn
     {
         public static string 놆() => nameof(놆);
+        public static string 녳뇣() => nameof(녳뇣);
+        public static string 놙놑() => nameof(놙놑);
+        public static string 놙뇋() => nameof(놙뇋);
+        public static string 놙뇍() => nameof(놙뇍);
+        public static string 놰() => nameof(놰);
+        public static string 뇚놀() => nameof(뇚놀);
+        public static string 뇚놂() => nameof(뇚놂);
+        public static string 뇚놅() => nameof(뇚놅);
+        public static string 뇚놉() => nameof(뇚놉);
+        public static string 뇚놎() => nameof(뇚놎);
+        public static string 뇚놏() => nameof(뇚놏);
+        public static string 뇚놐() => nameof(뇚놐);
+        public static string 뇚놓() => nameof(뇚놓);
+        public static string 뇚놔() => nameof(뇚놔);
+        public static string 뇚놟() => nameof(뇚놟);
+        public static string 뇚놢() => nameof(뇚놢);
+        public static string 뇚놨() => nameof(뇚놨);
+        public static string 뇚놱() => nameof(뇚놱);
+        public static string 뇚놽() => nameof(뇚놽);
+        public static string 뇚뇀() => nameof(뇚뇀);
+        public static string 뇚뇃() => nameof(뇚뇃);
+        public static string 뇚뇉() => nameof(뇚뇉);
+        public static string 뇚뇋() => nameof(뇚뇋);
+        public static string 뇚뇍() => nameof(뇚뇍);
+        public static string 뇚뇐() => nameof(뇚뇐);
+        public static string 뇚뇓() => nameof(뇚뇓);
+        public static string 뇚뇗() => nameof(뇚뇗);
+        public static string 뇚뇜() => nameof(뇚뇜);
+        public static string 뇚뇡() => nameof(뇚뇡);
+        public static string 뇚뇢() => nameof(뇚뇢);
+        public static string 뇬() => nameof(뇬);
     }
 }

@@ -11,6 +11,24 @@ namespace AppKit
 
     public enum NSCellStateValue { Mixed = -1, Off = 0, On = 1 }
 
+    public enum NSEventType : ulong
+    {
+        LeftMouseDown = 1, LeftMouseUp = 2, RightMouseDown = 3, RightMouseUp = 4, MouseMoved = 5, LeftMouseDragged = 6,
+        RightMouseDragged = 7, MouseEntered = 8, MouseExited = 9, KeyDown = 10, KeyUp = 11, FlagsChanged = 12,
+        ScrollWheel = 22, OtherMouseDown = 25, OtherMouseUp = 26, OtherMouseDragged = 27
+    }
+
+    [Flags]
+    public enum NSEventModifierMask : ulong
+    {
+        AlphaShiftKeyMask = 1 << 16, ShiftKeyMask = 1 << 17, ControlKeyMask = 1 << 18, AlternateKeyMask = 1 << 19, CommandKeyMask = 1 << 20
+    }
+
+    public enum NSModalResponse : long { Cancel = 0, OK = 1 }
+
+    [Flags]
+    public enum NSDragOperation : ulong { None = 0, Copy = 1 }
+
     public enum NSWindowButton { CloseButton = 0, MiniaturizeButton = 1, ZoomButton = 2 }
 
     [Flags]

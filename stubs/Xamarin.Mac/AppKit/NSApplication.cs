@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using CoreGraphics;
 using Foundation;
 using ObjCRuntime;
 
@@ -18,7 +19,10 @@ namespace AppKit
 
     public class NSApplication : NSResponder
     {
-        public static NSApplication SharedApplication { get; private set; }
+        static NSApplication shared;
+
+        /// <summary>Made on first use when Init was not called; then work is run on the calling thread.</summary>
+        public static NSApplication SharedApplication { get => shared ??= new NSApplication(); private set => shared = value; }
 
         public NSApplicationDelegate Delegate { get; set; }
         public NSMenu MainMenu { get; set; }
@@ -118,15 +122,56 @@ namespace AppKit
     {
         public NSMenu() { }
         public NSMenu(IntPtr handle) : base(handle) { }
+        public NSMenu(string title) { Title = title; }
 
         public string Title { get; set; } = string.Empty;
         public NSMenuItem[] Items { get; set; } = new NSMenuItem[0];
+        public CGSize Size => new CGSize(200, 22 * Items.Length);
+
+        public void InsertItem(NSMenuItem newItem, nint index)
+        {
+            var items = new System.Collections.Generic.List<NSMenuItem>(Items);
+            items.Insert((int)index, newItem);
+            Items = items.ToArray();
+        }
+
+        public void AddItem(NSMenuItem newItem) => InsertItem(newItem, Items.Length);
+
+        public NSMenuItem ItemAt(nint index) => index >= 0 && index < Items.Length ? Items[index] : null;
+
+        /// <summary>
+        /// Prints the shown items, numbered, and chooses the one whose number is typed (an item with a submenu pops
+        /// that up); any other line, or the end of input, closes the menu.
+        /// </summary>
+        public bool PopUpMenu(NSMenuItem item, CGPoint location, NSView view)
+        {
+            var shown = Array.FindAll(Items, i => !i.Hidden);
+            StandIn.Output.WriteLine($"[menu] {Title}");
+            for (int i = 0; i < shown.Length; i++)
+            {
+                StandIn.Output.WriteLine($"  {i + 1}) {shown[i].Title}{(shown[i].State == NSCellStateValue.On ? " on" : string.Empty)}");
+            }
+            if (int.TryParse(MainLoop.ReadLine()?.Trim(), out var choice) && choice >= 1 && choice <= shown.Length)
+            {
+                var chosen = shown[choice - 1];
+                if (chosen.Submenu != null)
+                {
+                    return chosen.Submenu.PopUpMenu(null, location, view);
+                }
+                chosen.Activate();
+            }
+            return true;
+        }
     }
 
     public class NSMenuItem : NSObject
     {
+        EventHandler activated;
+
         public NSMenuItem() { }
         public NSMenuItem(IntPtr handle) : base(handle) { }
+        public NSMenuItem(string title) { Title = title ?? string.Empty; }
+        public NSMenuItem(string title, EventHandler handler) : this(title) { activated = handler; }
 
         public string Title { get; set; } = string.Empty;
         public NSMenu Submenu { get; set; }
@@ -134,6 +179,42 @@ namespace AppKit
         public NSObject Target { get; set; }
         public bool Hidden { get; set; }
         public bool Enabled { get; set; } = true;
+        public nint Tag { get; set; }
+        public NSCellStateValue State { get; set; }
+        public NSImage Image { get; set; }
+
+        internal void Activate()
+        {
+            activated?.Invoke(this, EventArgs.Empty);
+            if (Action != null)
+            {
+                NSApplication.SharedApplication.SendAction(Action, Target, this);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The open panel: prints itself and takes a line of paths typed (separated by "|"); an empty line or the end of
+    /// input cancels it.
+    /// </summary>
+    public class NSOpenPanel : NSObject
+    {
+        public bool ShowsResizeIndicator { get; set; }
+        public bool ShowsHiddenFiles { get; set; }
+        public bool CanChooseDirectories { get; set; }
+        public bool CanCreateDirectories { get; set; }
+        public bool CanChooseFiles { get; set; } = true;
+        public bool AllowsMultipleSelection { get; set; }
+        public NSUrl[] Urls { get; private set; } = new NSUrl[0];
+
+        public void BeginSheet(NSWindow window, Action<nint> resultHandler)
+        {
+            StandIn.Output.WriteLine("[open panel] type the paths of the files, separated by |");
+            var line = MainLoop.ReadLine();
+            var paths = (line ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            Urls = Array.ConvertAll(paths, p => new NSUrl(new Uri(System.IO.Path.GetFullPath(p)).AbsoluteUri));
+            resultHandler((nint)(long)(paths.Length > 0 ? NSModalResponse.OK : NSModalResponse.Cancel));
+        }
     }
 
     public class NSScreen : NSObject

@@ -73,6 +73,7 @@ namespace AppKit
     public class NSButtonCell : NSCell
     {
         public NSImage AlternateImage { get; set; }
+        public bool ImageDimsWhenDisabled { get; set; } = true;
     }
 
     public class NSButton : NSControl

@@ -26,6 +26,7 @@ namespace AppKit
         public string FilePath { get; }
         public CGSize Size { get; set; }
         public NSColor TintColor { get; set; }
+        public CGImage CGImage => Size.Width > 0 && Size.Height > 0 ? new CGImage((nint)Size.Width, (nint)Size.Height) : null;
 
         /// <summary>Finds an image shipped in the program's Resources/Images folder; null when there is none.</summary>
         public static NSImage ImageNamed(string name)

@@ -37,6 +37,8 @@ namespace AppKit
 
         public NSObject InstantiateControllerWithIdentifier(string identifier) => Loader.InstantiateWithIdentifier(identifier);
 
+        public NSObject InstantiateInitialController() => Loader.InstantiateInitial();
+
     }
 
     public class NSStoryboardSegue : NSObject

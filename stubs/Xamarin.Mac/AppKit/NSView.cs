@@ -29,6 +29,10 @@ namespace AppKit
         public virtual string ToolTip { get; set; }
         public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
         public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
+        public NSLayoutDimension WidthAnchor { get; } = new NSLayoutDimension();
+        public NSLayoutAnchor TopAnchor { get; } = new NSLayoutAnchor();
+        public NSLayoutAnchor BottomAnchor { get; } = new NSLayoutAnchor();
+        public NSLayoutAnchor TrailingAnchor { get; } = new NSLayoutAnchor();
 
         /// <summary>The window whose content or title bar holds this view.</summary>
         public NSWindow Window => Superview != null ? Superview.Window : OwnerWindow;
@@ -50,7 +54,15 @@ namespace AppKit
             Superview = null;
         }
 
+        public virtual void Layout() { }
+        public bool WantsLayer { get; set; }
+        public CoreAnimation.CALayer Layer { get; set; } = new CoreAnimation.CALayer();
         public void AddTrackingArea(NSTrackingArea area) { }
+        public void RegisterForDraggedTypes(string[] newTypes) { }
+        public virtual NSDragOperation DraggingEntered(NSDraggingInfo sender) => NSDragOperation.None;
+        public virtual void DraggingExited(NSDraggingInfo sender) { }
+        public virtual bool PerformDragOperation(NSDraggingInfo sender) => false;
+        public virtual void ConcludeDragOperation(NSDraggingInfo sender) { }
         public void AddCursorRect(CGRect rect, NSCursor cursor) { }
         public virtual void ResetCursorRects() { }
         public virtual void DrawRect(CGRect dirtyRect) { }
@@ -83,6 +95,14 @@ namespace AppKit
     public class NSLayoutDimension : NSObject
     {
         public NSLayoutConstraint ConstraintEqualToConstant(nfloat constant) => new NSLayoutConstraint { Constant = constant };
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutDimension anchor, nfloat multiplier) => new NSLayoutConstraint();
+    }
+
+    /// <summary>An edge of a view; constraints made from it are kept but not solved.</summary>
+    public class NSLayoutAnchor : NSObject
+    {
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutAnchor anchor) => new NSLayoutConstraint();
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutAnchor anchor, nfloat constant) => new NSLayoutConstraint { Constant = constant };
     }
 
     public class NSLayoutConstraint : NSObject
@@ -91,12 +111,22 @@ namespace AppKit
         public bool Active { get; set; }
     }
 
+    public class NSSplitView : NSView
+    {
+        public NSSplitView() { }
+        public NSSplitView(IntPtr handle) : base(handle) { }
+        public NSSplitView(NSCoder coder) : base(coder) { }
+
+        public virtual nfloat DividerThickness => 1;
+    }
+
     public class NSStackView : NSView
     {
         readonly List<NSView> views = new List<NSView>();
 
         public NSStackView() { }
         public NSStackView(IntPtr handle) : base(handle) { }
+        public NSStackView(NSCoder coder) : base(coder) { }
 
         public NSView[] Views => views.ToArray();
 

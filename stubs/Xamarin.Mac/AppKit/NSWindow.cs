@@ -95,6 +95,14 @@ namespace AppKit
             }
         }
 
+        public NSResponder FirstResponder { get; private set; }
+
+        public bool MakeFirstResponder(NSResponder aResponder)
+        {
+            FirstResponder = aResponder;
+            return true;
+        }
+
         public NSViewController ContentViewController
         {
             get => contentViewController;

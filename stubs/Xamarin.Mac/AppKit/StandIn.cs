@@ -152,7 +152,7 @@ namespace AppKit
             text.AppendLine($"== window \"{window.Title}\" ({window.GetType().Name})");
             foreach (var view in Views(window))
             {
-                if (view is NSControl || view is NSTabView || view is NSProgressIndicator || view.GetType().Namespace == "WebKit")
+                if (view is NSControl || view is NSTabView || view is NSProgressIndicator || view is NSTextView || view.GetType().Namespace == "WebKit")
                 {
                     var name = NameOf(view, names);
                     if (name == null && view.Superview == window.TitleBarView)
@@ -245,6 +245,7 @@ namespace AppKit
             NSImageView _ => "image",
             NSTabView _ => "tabs",
             NSProgressIndicator _ => "progress",
+            NSTextView _ => "text",
             _ => view.GetType().Name
         };
 
@@ -254,6 +255,7 @@ namespace AppKit
             NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty),
             NSImageView image => image.Image?.ToString() ?? "no image",
             NSTextField field => $"\"{field.StringValue}\"",
+            NSTextView text => $"\"{text.Value}\"",
             NSTabView tabs => string.Join(" ", tabs.Items.Select(i => ReferenceEquals(i, tabs.Selected) ? $"[{i.Identifier}: {i.Label}]" : $"{i.Identifier}: {i.Label}")),
             NSProgressIndicator progress => progress.Indeterminate ? (progress.Animating ? "running" : "stopped") : $"{progress.DoubleValue}",
             _ => view.ToString()

@@ -61,6 +61,13 @@ namespace AppKit
             return InstantiateController(element);
         }
 
+        public NSObject InstantiateInitial()
+        {
+            var id = (string)document.Root.Attribute("initialViewController")
+                ?? throw new ArgumentException($"Storyboard {storyboard.Name} has no initial controller");
+            return InstantiateController(elements[id]);
+        }
+
         public void LoadApplicationScene(NSApplication app)
         {
             var application = document.Descendants("application").First();

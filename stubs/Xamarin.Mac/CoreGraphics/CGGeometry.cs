@@ -8,6 +8,7 @@ namespace CoreGraphics
         public nfloat X { get; set; }
         public nfloat Y { get; set; }
         public static readonly CGPoint Empty = default;
+        public bool IsEmpty => X == 0 && Y == 0;
         public override string ToString() => $"{{{X}, {Y}}}";
     }
 
@@ -40,9 +41,20 @@ namespace CoreGraphics
     }
 
     /// <summary>A colour as red, green, blue and alpha components from 0 to 1.</summary>
+    /// <summary>A bitmap's size; the stand-in keeps no pixels.</summary>
+    public class CGImage
+    {
+        public CGImage(nint width, nint height) { Width = width; Height = height; }
+        public nint Width { get; }
+        public nint Height { get; }
+    }
+
+    public enum CGConstantColor { White, Black, Clear }
+
     public class CGColor
     {
         public CGColor(nfloat red, nfloat green, nfloat blue, nfloat alpha) { Components = new[] { red, green, blue, alpha }; }
+        public CGColor(CGConstantColor color) : this(1, 1, 1, color == CGConstantColor.Clear ? 0 : 1) { }
         public nfloat[] Components { get; }
         public nfloat Alpha => Components[3];
     }

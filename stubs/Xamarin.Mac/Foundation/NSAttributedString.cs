@@ -61,5 +61,10 @@ namespace Foundation
         {
             Value += str?.Value;
         }
+
+        public void SetString(NSAttributedString str)
+        {
+            Value = str?.Value ?? string.Empty;
+        }
     }
 }

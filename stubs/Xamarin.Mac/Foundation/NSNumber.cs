@@ -17,6 +17,11 @@ namespace Foundation
         readonly double value;
 
         NSNumber(double value) { this.value = value; }
+        public NSNumber(int value) : this((double)value) { }
+        public NSNumber(nint value) : this((double)value) { }
+
+        public static explicit operator NSNumber(byte value) => new NSNumber((int)value);
+        public static explicit operator NSNumber(nint value) => new NSNumber(value);
 
         public static NSNumber FromBoolean(bool value) => new NSNumber(value ? 1 : 0);
         public static NSNumber FromInt32(int value) => new NSNumber(value);
@@ -26,6 +31,7 @@ namespace Foundation
 
         public bool BoolValue => value != 0;
         public double DoubleValue => value;
+        public int Int32Value => (int)value;
 
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);
         public override bool Equals(NSObject other) => other is NSNumber n && n.value == value;

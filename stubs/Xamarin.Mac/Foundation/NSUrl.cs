@@ -14,6 +14,9 @@ namespace Foundation
         }
 
         public string AbsoluteString { get; }
+
+        /// <summary>Null when the string is no absolute URL.</summary>
+        public static NSUrl FromString(string s) => Uri.TryCreate(s, UriKind.Absolute, out _) ? new NSUrl(s) : null;
         public string Path => uri != null && uri.IsFile ? uri.LocalPath : uri?.AbsolutePath;
         public string Scheme => uri?.Scheme;
 

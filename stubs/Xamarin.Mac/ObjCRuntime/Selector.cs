@@ -9,4 +9,12 @@ namespace ObjCRuntime
 
         public override string ToString() => Name;
     }
+
+    /// <summary>An Objective-C class, by its name.</summary>
+    public class Class
+    {
+        public Class(string name) { Name = name; }
+
+        public string Name { get; }
+    }
 }

@@ -32,6 +32,12 @@ namespace Common.Client.Settings
             set => Set(nameof(SharerPassword), value);
         }
 
+        public static bool EnableP2P
+        {
+            get => Get(nameof(EnableP2P), false);
+            set => Set(nameof(EnableP2P), value);
+        }
+
         public static string ApiBaseUrl
         {
             get
