@@ -5,6 +5,7 @@ namespace 놆
 	using AppKit;
 	using Foundation;
 	using Serilog;
+	using 놆 = AppKit.NSButton;
 
 	[Register("ChatViewController")]
 	public partial class ChatViewController : NSViewController
@@ -88,7 +89,7 @@ namespace 놆
 				this.hq.놆(conversation, isMessageReceived);
 			}
 
-			var formattedAttributedMessage = 뇣.놆(this.UserName, conversation);
+			var formattedAttributedMessage = global::RemoteSupport.Mac.Helpers.ChatHelper.CreateLine(NSColor.Black, conversation.Text, conversation.Username);
 
 			void action()
 			{

@@ -26,7 +26,7 @@ namespace RemoteSupport.Mac.Tests
         {
             StandIn.Output = output;
             viewer = (ViewerWindowController)NSStoryboard.FromName("Main", null).InstantiateInitialController();
-            viewer.Info = new ConnectionInfo();
+            viewer.Info = new ConnectionInfo { DisplayName = "Ann" };
             viewer.ShowWindow(viewer);
             foreach (var name in new[] { Strings.SendCommandRequestedName, Strings.UpdateBandwidthSettingName, Strings.EnableP2PName,
                 Strings.EnableClipboardSynchronizationNotificationName, Strings.SendTextThroughClipboardName, Strings.ScreenshotNotificationName,
@@ -215,6 +215,22 @@ namespace RemoteSupport.Mac.Tests
 
             Assert.Equal("text     \"macOS 14, 16 GB\"", Line("RemoteComputerInformationTextView").Trim());
             Click("ComputerInformationButton");
+            Assert.EndsWith("hidden", Line("RemoteComputerInformationTextView"));
+        }
+
+        [Fact]
+        public void ChatButtonShowsTheChatWhereATypedMessageIsAppendedWithTimeAndUserAndHandedOn()
+        {
+            var chat = viewer.ContentViewController.ChildViewControllers.OfType<global::놆.ChatViewController>().Single();
+            var sent = new List<string>();
+            chat.MessageSent = (user, message) => sent.Add(user + ": " + message);
+            Click("ChatButton");
+            StandIn.Execute("set ChatMessageBar see https://example.com");
+            Click("SendMessageButton");
+
+            Assert.Matches("^text +\"\\d\\d:\\d\\d Ann: see https://example.com$", Line("ChatContent").Trim());
+            Assert.Equal(new[] { "Ann: see https://example.com" }, sent);
+            Assert.Equal("see https://example.com", chat.hq.Single().Message.Text);
             Assert.EndsWith("hidden", Line("RemoteComputerInformationTextView"));
         }
 

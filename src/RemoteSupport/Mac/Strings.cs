@@ -133,6 +133,25 @@ namespace RemoteSupport.Mac
         }
         #endregion
 
+        #region Chat lines (HTML read into an attributed string)
+        public const string NSDictionary_ChatLine_key = "DocumentType";
+        public const string NSDictionary_ChatLine_value = "NSHTML";
+        /// <summary>Time, then user name.</summary>
+        public const string _printfunc_f_s = "{0} {1}";
+        public const string chat_hour_format = "HH:mm";
+        public const string _strong_open_tag = "<strong>";
+        public const string _strong_close_tag = "</strong>";
+        public const string chat_username_message_separator = ": ";
+        public const string chat_end_of_line_separator = "<br>";
+        public const string chat_rgb = "rgb({0},{1},{2})";
+        /// <summary>Colour, font size in pixels, then the line.</summary>
+        public const string printf_span_color_font_message = "<span style=\"color:{0};font-size:{1}px\">{2}</span>";
+        public const string chat_http_url_regex = @"(https?://[^\s<]+)";
+        public const string http_a_tag_link = "<a href=\"$1\">$1</a>";
+        public const string chat_email_regex = @"(?<![/\w.+-])([\w.+-]+@[\w-]+\.[\w.-]+)";
+        public const string email_a_tag_link = "<a href=\"mailto:$1\">$1</a>";
+        #endregion
+
         #region Log messages
         public const string serilog_info_booting_customization_download = "The cached customization {CachedCustomizationId} is not {CustomizationId}; downloading it";
         public const string serilog_file_updated = "The customization file will be updated";

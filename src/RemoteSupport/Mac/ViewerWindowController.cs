@@ -59,6 +59,10 @@ namespace RemoteSupport.Mac
             foreach (var child in ContentViewController.ChildViewControllers)
             {
                 var panel = child.View.Superview;
+                if (child is 놆.ChatViewController chat)
+                {
+                    chat.UserName = Window.Info?.DisplayName;
+                }
                 if (panel?.Identifier == Strings.Chat.ChatPanel || panel?.Identifier == Strings.InformationPanel)
                 {
                     panel.Hidden = panel.Identifier != notification.Object?.ToString() || !panel.Hidden;

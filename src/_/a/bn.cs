@@ -14,5 +14,14 @@ namespace 놆.a
         public static string 녳뇦() => nameof(녳뇦);
         public static string 뇋놃() => nameof(뇋놃);
         public static string 뇋뇟() => nameof(뇋뇟);
+        public static string 녳녳() => nameof(녳녳);
+        public static string 녳놛() => nameof(녳놛);
+        public static string 녳놧() => nameof(녳놧);
+        public static string 녳놩() => nameof(녳놩);
+        public static string 녳놪() => nameof(녳놪);
+        public static string 녳뇈() => nameof(녳뇈);
+        public static string 녳뇚() => nameof(녳뇚);
+        public static string 녳뇪() => nameof(녳뇪);
+        public static string 뇂() => nameof(뇂);
     }
 }

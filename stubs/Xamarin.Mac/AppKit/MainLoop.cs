@@ -15,7 +15,7 @@ namespace AppKit
 
         internal static volatile bool Stopping;
 
-        static bool OnMainThread => mainThread == null || Thread.CurrentThread == mainThread;
+        internal static bool OnMainThread => mainThread == null || Thread.CurrentThread == mainThread;
 
         public static void Attach()
         {

@@ -30,6 +30,17 @@ namespace AppKit
         static NSColor Normalised(nfloat red, nfloat green, nfloat blue) =>
             new NSColor(nfloat.Min(red, 1), nfloat.Min(green, 1), nfloat.Min(blue, 1), 1);
 
+        /// <summary>Colours are kept as RGB, so every colour space gives the colour itself.</summary>
+        public NSColor UsingColorSpace(NSColorSpace space) => this;
+
+        public void GetRgba(out nfloat red, out nfloat green, out nfloat blue, out nfloat alpha)
+        {
+            red = RedComponent;
+            green = GreenComponent;
+            blue = BlueComponent;
+            alpha = AlphaComponent;
+        }
+
         public static NSColor Red { get; } = new NSColor(1, 0, 0, 1);
         public static NSColor Black { get; } = new NSColor(0, 0, 0, 1);
         public static NSColor Clear { get; } = new NSColor(0, 0, 0, 0);
@@ -39,5 +50,10 @@ namespace AppKit
         public override int GetHashCode() => (RedComponent, GreenComponent, BlueComponent, AlphaComponent).GetHashCode();
 
         public override string ToString() => $"rgba({(int)(RedComponent * 255)},{(int)(GreenComponent * 255)},{(int)(BlueComponent * 255)},{AlphaComponent:0.##})";
+    }
+
+    public class NSColorSpace : NSObject
+    {
+        public static NSColorSpace GenericRGBColorSpace { get; } = new NSColorSpace();
     }
 }

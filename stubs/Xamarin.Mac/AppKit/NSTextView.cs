@@ -17,6 +17,7 @@ namespace AppKit
         public NSTextView(NSCoder coder) : base(coder) { }
 
         public NSTextStorage TextStorage { get; } = new NSTextStorage();
+        public NSTextContainer TextContainer { get; } = new NSTextContainer();
 
         /// <summary>The text shown; setting it replaces the text storage's contents.</summary>
         public string Value
@@ -33,6 +34,12 @@ namespace AppKit
         public void ScrollRangeToVisible(NSRange range) { }
     }
 
+    public class NSTextContainer : NSObject
+    {
+        public CoreGraphics.CGSize ContainerSize { get; set; }
+        public bool WidthTracksTextView { get; set; }
+    }
+
     public class NSClipView : NSView
     {
         public NSClipView() { }
@@ -43,5 +50,7 @@ namespace AppKit
     {
         public NSScrollView() { }
         public NSScrollView(IntPtr handle) : base(handle) { }
+
+        public CoreGraphics.CGSize ContentSize => Frame.Size;
     }
 }

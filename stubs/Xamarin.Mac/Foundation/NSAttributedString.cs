@@ -22,6 +22,19 @@ namespace Foundation
 
         public NSAttributedString(string str) { Value = str ?? string.Empty; }
 
+        /// <summary>Reads HTML (options DocumentType = NSHTML) as its plain text: line breaks kept, tags dropped, entities decoded.</summary>
+        public NSAttributedString(NSData data, NSDictionary options, out NSDictionary docAttributes)
+        {
+            docAttributes = new NSDictionary();
+            var text = data.ToString();
+            if (options?[new NSString("DocumentType")]?.ToString() == "NSHTML")
+            {
+                text = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(
+                    System.Text.RegularExpressions.Regex.Replace(text, "<br\\s*/?>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase), "<[^>]*>", string.Empty));
+            }
+            Value = text;
+        }
+
         public NSAttributedString(string str, CTStringAttributes attributes) : this(str)
         {
             Attributes = attributes;

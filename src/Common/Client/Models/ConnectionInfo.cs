@@ -5,5 +5,7 @@ namespace Common.Client.Models
     /// </summary>
     public class ConnectionInfo
     {
+        /// <summary>The name this side shows to the other, as the chat's user name.</summary>
+        public string DisplayName { get; set; }
     }
 }

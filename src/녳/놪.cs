@@ -1,0 +1,17 @@
+namespace 녳
+{
+    /// <summary>
+    /// One chat message: who wrote it and its text.
+    /// </summary>
+    public class 놪
+    {
+        public 놪(string userName, string text)
+        {
+            Username = userName;
+            Text = text;
+        }
+
+        public string Username { get; }
+        public string Text { get; }
+    }
+}

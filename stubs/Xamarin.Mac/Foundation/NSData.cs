@@ -1,0 +1,43 @@
+// Stand-in for Apple's Foundation framework (Xamarin.Mac): data, user defaults and threads kept in memory.
+using System.Collections.Generic;
+using System.Text;
+
+namespace Foundation
+{
+    public enum NSStringEncoding : ulong { UTF8 = 4, Unicode = 10 }
+
+    public class NSData : NSObject
+    {
+        readonly string text;
+
+        NSData(string text) { this.text = text; }
+
+        public static NSData FromString(string s, NSStringEncoding encoding) => new NSData(s ?? string.Empty);
+
+        public override string ToString() => text;
+    }
+
+    public class NSUserDefaults : NSObject
+    {
+        readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        public static NSUserDefaults StandardUserDefaults { get; } = new NSUserDefaults();
+
+        public string StringForKey(string defaultName)
+        {
+            lock (values) return values.TryGetValue(defaultName, out var value) ? value : null;
+        }
+
+        public void SetString(string value, string defaultName)
+        {
+            lock (values) values[defaultName] = value;
+        }
+    }
+
+    public class NSThread : NSObject
+    {
+        public static NSThread Current => new NSThread();
+
+        public bool IsMainThread => AppKit.MainLoop.OnMainThread;
+    }
+}
