@@ -137,12 +137,37 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void UploadPostsTheFilesChosenInTheOpenPanel()
         {
-            Click("UploadFileButton", "/tmp/a.txt | /tmp/b.txt");
+            var second = TempFile(10);
+            Click("UploadFileButton", TempFile(10) + " | " + second);
             Click("UploadFileButton", "");
 
             var upload = posted.Single(p => p.Name == Strings.UploadFileRequestedName).Value as NSArray;
             Assert.Equal(2, (int)upload.Count);
-            Assert.Equal("/tmp/b.txt", upload.GetItem<NSUrl>(1).Path);
+            Assert.Equal(second, upload.GetItem<NSUrl>(1).Path);
+        }
+
+        [Fact]
+        public void UploadWindowShowsProgressClosesAtTheEndAndCancelStopsIt()
+        {
+            Click("UploadFileButton", TempFile(16 << 20));
+            Assert.True(SpinWait.SpinUntil(() => output.ToString().Contains("[window closed] Upload files"), 10000));
+
+            Click("UploadFileButton", TempFile(1 << 30));
+            var bar = (NSProgressIndicator)StandIn.Find("ProgressBar");
+            Click("CancelButton");
+            Thread.Sleep(500);
+            Assert.InRange(bar.DoubleValue, 0, 99);
+            Assert.False(bar.Window.IsVisible);
+        }
+
+        static string TempFile(long length)
+        {
+            var path = Path.GetTempFileName();
+            using (var file = File.OpenWrite(path))
+            {
+                file.SetLength(length);
+            }
+            return path;
         }
 
         [Fact]

@@ -82,7 +82,7 @@ namespace RemoteSupport.Mac
 		{
 			base.ViewDidAppear();
 
-			View.Window.Title = Resources.UploadFilesWindowTitle;
+			View.Window.Title = Resources.Strings.UploadFilesWindowTitle;
 		}
 
 		/// <summary>

@@ -4,6 +4,7 @@ using Common.Client.Models;
 using Foundation;
 using Serilog;
 using System;
+using System.Linq;
 
 namespace RemoteSupport.Mac
 {
@@ -48,6 +49,18 @@ namespace RemoteSupport.Mac
             Window.Delegate = new CustomWindowDelegate();
 
             Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.Chat.ChatControllerRequestSwitchPanelNotificationName), OnSwitchPanelRequested);
+            Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.UploadFileRequestedName), OnUploadFileRequested);
+        }
+
+        /// <summary>
+        /// Shows the upload window, which sends the chosen files and shows its progress.
+        /// </summary>
+        private void OnUploadFileRequested(NSNotification notification)
+        {
+            var urls = (NSArray)notification.Object;
+            var progress = (ProgressViewController)Storyboard.InstantiateControllerWithIdentifier(nameof(ProgressViewController));
+            progress.fileUploadManager = new FileUploadManager(Enumerable.Range(0, (int)urls.Count).Select(i => urls.GetItem<NSUrl>((nuint)i).Path).ToList());
+            ContentViewController.PresentViewControllerAsSheet(progress);
         }
 
         /// <summary>

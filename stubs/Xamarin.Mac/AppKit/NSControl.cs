@@ -185,5 +185,11 @@ namespace AppKit
         public bool Animating { get; private set; }
 
         public void StartAnimation(NSObject sender) => Animating = true;
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            Indeterminate = !StoryboardLoader.IsNo(element, "indeterminate");
+        }
     }
 }

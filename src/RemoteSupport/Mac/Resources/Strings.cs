@@ -8,5 +8,6 @@ namespace RemoteSupport.Mac.Resources
         public const string StartRecordingText = "Start recording";
         public const string StopRecordingText = "Stop recording";
         public const string ResumeRecordingText = "Resume recording";
+        public const string UploadFilesWindowTitle = "Upload files";
     }
 }
