@@ -259,7 +259,34 @@ namespace RemoteSupport.Mac.Tests
             Assert.EndsWith("hidden", Line("RemoteComputerInformationTextView"));
         }
 
-        string Line(string name) =>
-            StandIn.Describe(viewer.Window).Split('\n').Select(l => l.Trim()).First(l => l.StartsWith(name + " ")).Substring(name.Length);
+        [Fact]
+        public void HudShowsTheFiguresOfItsInputsOnceASecond()
+        {
+            var hud = (HUDWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("HUDWindowController");
+            var figures = (HUDViewController)hud.ContentViewController;
+            var upload = new FileUploadManager(new List<string> { TempFile(3 << 20) });
+            figures.UploadDownloadInfo = upload;
+            figures.Latency = new Latency();
+            figures.Latency.AddLatency(TimeSpan.FromMilliseconds(22));
+            figures.Latency.AddLatency(TimeSpan.FromMilliseconds(40));
+            figures.RelayAddress = "relay.example";
+            figures.NbFrames = 42;
+            upload.StartUploading();
+            hud.ShowWindow(hud);
+            Assert.Equal("label    \"\"", Line("RelayLabel", hud.Window));
+
+            Thread.Sleep(2500);
+            Assert.Equal("label    \"Relay: relay.example\"", Line("RelayLabel", hud.Window));
+            Assert.Equal("label    \"Latency: 31 ms\"", Line("LatencyLabel", hud.Window));
+            Assert.Equal("label    \"Frames: 42\"", Line("FPSLabel", hud.Window));
+            Assert.Equal("label    \"Uploaded: 3 MB\"", Line("DataUploadedLabel", hud.Window));
+            Assert.Equal("label    \"Downloaded: 0 B\"", Line("DataDownloadedLabel", hud.Window));
+            Assert.Matches("Upload speed: [0-9.]+ (MB|KB)", Line("AverageDataUploadedLabel", hud.Window));
+            Assert.Equal("label    \"Direct connection: False\"", Line("DirectConnectionLabel", hud.Window));
+            hud.Close();
+        }
+
+        string Line(string name, NSWindow window = null) =>
+            StandIn.Describe(window ?? viewer.Window).Split('\n').Select(l => l.Trim()).First(l => l.StartsWith(name + " ")).Substring(name.Length).Trim();
     }
 }

@@ -25,6 +25,7 @@ namespace AppKit
         public static NSColor FromRgba(int red, int green, int blue, int alpha) => new NSColor(red / 255f, green / 255f, blue / 255f, alpha / 255f);
         public static NSColor FromRgba(nfloat red, nfloat green, nfloat blue, nfloat alpha) => new NSColor(red, green, blue, alpha);
         public static NSColor FromCalibratedRgb(nfloat red, nfloat green, nfloat blue) => Normalised(red, green, blue);
+        public static NSColor FromCalibratedWhite(nfloat white, nfloat alpha) => new NSColor(white, white, white, alpha);
 
         /// <summary>Components above 1 are clamped, as AppKit does.</summary>
         static NSColor Normalised(nfloat red, nfloat green, nfloat blue) =>

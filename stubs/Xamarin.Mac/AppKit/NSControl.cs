@@ -151,6 +151,13 @@ namespace AppKit
         }
     }
 
+    /// <summary>The stand-in draws no cells: a text field cell is kept as the text field that shows it.</summary>
+    public class NSTextFieldCell : NSTextField
+    {
+        public NSTextFieldCell() { }
+        public NSTextFieldCell(IntPtr handle) : base(handle) { }
+    }
+
     public class NSSecureTextField : NSTextField
     {
         public NSSecureTextField() { }

@@ -92,19 +92,23 @@ namespace AppKit
         {
             var scene = new SceneObject { Loader = this, Element = element };
             NSObject controller = null;
-            WithScope(scene.Objects, () => controller = Create(element));
-            switch (controller)
+            // The scene is set before AwakeFromNib, which may already ask for the window or view.
+            WithScope(scene.Objects, () =>
             {
-                case NSViewController viewController:
-                    viewController.Scene = scene;
-                    viewController.Storyboard = storyboard;
-                    viewController.Title ??= (string)element.Attribute("title");
-                    break;
-                case NSWindowController windowController:
-                    windowController.Scene = scene;
-                    windowController.Storyboard = storyboard;
-                    break;
-            }
+                controller = Create(element);
+                switch (controller)
+                {
+                    case NSViewController viewController:
+                        viewController.Scene = scene;
+                        viewController.Storyboard = storyboard;
+                        viewController.Title ??= (string)element.Attribute("title");
+                        break;
+                    case NSWindowController windowController:
+                        windowController.Scene = scene;
+                        windowController.Storyboard = storyboard;
+                        break;
+                }
+            });
             return controller;
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Common.Client.Interfaces;
 using Serilog;
 
 namespace Common.Client.Models
@@ -12,7 +13,7 @@ namespace Common.Client.Models
     /// Sends files to the remote computer in chunks on a background thread, reporting the share of
     /// all their bytes sent so far; Cancel stops it before the next chunk.
     /// </summary>
-    public class FileUploadManager
+    public class FileUploadManager : IUploadDownloadInfo
     {
         private const int ChunkSize = 64 * 1024;
         private readonly CancellationTokenSource cancellation = new CancellationTokenSource();
@@ -20,6 +21,12 @@ namespace Common.Client.Models
         public List<string> filesPathToUpload;
 
         public event EventHandler<FileUploadProgressEventArgs> OnProgress;
+
+        public long NbBytesUploaded => Interlocked.Read(ref sent);
+
+        public long NbBytesDownloaded => 0;
+
+        private long sent;
 
         public FileUploadManager(List<string> filesPathToUpload)
         {
@@ -34,7 +41,6 @@ namespace Common.Client.Models
                 try
                 {
                     long total = filesPathToUpload.Sum(path => new FileInfo(path).Length);
-                    long sent = 0;
                     var buffer = new byte[ChunkSize];
                     foreach (var path in filesPathToUpload)
                     {
@@ -43,7 +49,7 @@ namespace Common.Client.Models
                         while ((read = file.Read(buffer, 0, buffer.Length)) > 0)
                         {
                             token.ThrowIfCancellationRequested();
-                            sent += read;
+                            Interlocked.Add(ref sent, read);
                             OnProgress?.Invoke(this, new FileUploadProgressEventArgs { Percentage = 100.0 * sent / total });
                         }
                     }
