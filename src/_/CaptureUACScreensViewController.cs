@@ -3,6 +3,7 @@ using AppKit;
 using 놆.a;
 using Serilog;
 using Foundation;
+using 놫 = AppKit.NSButton;
 
 namespace 놆
 {

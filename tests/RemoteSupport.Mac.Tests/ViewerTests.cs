@@ -123,14 +123,30 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
-        public void ScreenshotMonitorAndCaptureRequestsArePosted()
+        public void ScreenshotAndMonitorRequestsArePosted()
         {
             Click("TakeScreenShotButton");
             Click("ChangeMonitorButton");
-            Click("CaptureUACScreensButton");
 
             Assert.Single(Values(Strings.ScreenshotNotificationName));
             Assert.Single(Values(Strings.ChangeViewerMonitorButtonClickedName));
+        }
+
+        [Fact]
+        public void CaptureButtonOpensTheCredentialsScreenWhichChecksWhatIsTyped()
+        {
+            Click("CaptureUACScreensButton");
+            var screen = (global::놆.CaptureUACScreensViewController)NSApplication.SharedApplication.KeyWindow.ContentViewController;
+            var entered = new List<string>();
+            screen.CredentialsEntered = (user, password) => entered.Add(user + "/" + password);
+            Click("RestartAsAdminButton");
+            Assert.Equal("label    \"Enter the administrator's user name and password.\"", Line("ErrorLabel", screen.View.Window));
+
+            StandIn.Execute("set AdminUsernameTextField admin");
+            StandIn.Execute("set AdminPasswordTextField secret");
+            Click("RestartAsAdminButton");
+            Assert.Equal(new[] { "admin/secret" }, entered);
+            Assert.False(screen.View.Window.IsVisible);
             Assert.Single(Values(Strings.CaptureUACButtonClickedName));
         }
 

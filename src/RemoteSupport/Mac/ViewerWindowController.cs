@@ -50,6 +50,8 @@ namespace RemoteSupport.Mac
 
             Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.Chat.ChatControllerRequestSwitchPanelNotificationName), OnSwitchPanelRequested);
             Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.UploadFileRequestedName), OnUploadFileRequested);
+            Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.CaptureUACButtonClickedName), notification =>
+                ContentViewController.PresentViewControllerAsSheet((NSViewController)Storyboard.InstantiateControllerWithIdentifier("CaptureUACScreensViewController")));
         }
 
         /// <summary>

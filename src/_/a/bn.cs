@@ -23,5 +23,7 @@ namespace 놆.a
         public static string 녳뇚() => nameof(녳뇚);
         public static string 녳뇪() => nameof(녳뇪);
         public static string 뇂() => nameof(뇂);
+        public static string 뇋녻() => nameof(뇋녻);
+        public static string 뇋놧() => nameof(뇋놧);
     }
 }
