@@ -35,5 +35,8 @@ namespace RemoteSupport.a
         public static string 뇚뇡() => nameof(뇚뇡);
         public static string 뇚뇢() => nameof(뇚뇢);
         public static string 뇬() => nameof(뇬);
+        public static string 녳() => nameof(녳);
+        public static string 뇚() => nameof(뇚);
+        public static string 놙() => nameof(놙);
     }
 }
