@@ -81,6 +81,19 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
+        public void SharerSystemUserDisablesTheCaptureButtonForGoodAndOtherValuesAreIgnored()
+        {
+            Center.PostNotificationName(Strings.CaptureUACButtonChangedStateNotificationName, null);
+            Center.PostNotificationName(Strings.SharerOSChangedNotificationName, new NSString("Plan9"));
+            Assert.DoesNotMatch("^button .*( on| disabled)", Line("CaptureUACScreensButton"));
+            Assert.EndsWith("hidden", Line("SettingToolsButton"));
+
+            Center.PostNotificationName(Strings.CaptureUACButtonChangedStateNotificationName, NSNumber.FromBoolean(true));
+            Center.PostNotificationName(Strings.CaptureUACButtonChangedStateNotificationName, NSNumber.FromBoolean(false));
+            Assert.EndsWith(" disabled", Line("CaptureUACScreensButton"));
+        }
+
+        [Fact]
         public void VideoQualityPostsTheTagAndMovesTheCheckMark()
         {
             Click("SettingsButton", "1", "3");
