@@ -15,7 +15,7 @@ namespace RemoteSupport.Mac.Tests
     /// <summary>
     /// The viewer window, opened as the program opens it: the Main storyboard's initial controller with a ConnectionInfo.
     /// </summary>
-    [Collection("Viewer")]
+    [Collection("AppKit in this process")]
     public class ViewerTests : IDisposable
     {
         readonly StringWriter output = new StringWriter();

@@ -25,5 +25,9 @@ namespace 놆.a
         public static string 뇂() => nameof(뇂);
         public static string 뇋녻() => nameof(뇋녻);
         public static string 뇋놧() => nameof(뇋놧);
+        public static string 높() => nameof(높);
+        public static string 뇅() => nameof(뇅);
+        public static string 놃() => nameof(놃);
+        public static string 뇟() => nameof(뇟);
     }
 }

@@ -12,8 +12,13 @@ namespace AppKit
         static BlockingCollection<Action> queue = new BlockingCollection<Action>();
         static BlockingCollection<string> lines = new BlockingCollection<string>();
         static bool inModal;
+        static bool waiting;
+        static bool endPending;
 
         internal static volatile bool Stopping;
+
+        /// <summary>Whether the program's loop turns (from NSApplication.Main on); without it, work sent to the main thread runs at once.</summary>
+        internal static volatile bool running;
 
         internal static bool OnMainThread => mainThread == null || Thread.CurrentThread == mainThread;
 
@@ -28,7 +33,7 @@ namespace AppKit
         /// <summary>Runs the action on the main thread and waits for it, as AppKit's InvokeOnMainThread does.</summary>
         public static void Invoke(Action action)
         {
-            if (OnMainThread || Stopping)
+            if (OnMainThread || Stopping || !running)
             {
                 action();
                 return;
@@ -52,7 +57,7 @@ namespace AppKit
 
         public static void BeginInvoke(Action action)
         {
-            if (mainThread == null)
+            if (mainThread == null || !running)
             {
                 action();
                 return;
@@ -71,6 +76,7 @@ namespace AppKit
             {
                 RunOnce(100);
             }
+            running = false;
         }
 
         public static void Stop() => Stopping = true;
@@ -85,13 +91,43 @@ namespace AppKit
         public static void EndInput()
         {
             lines.CompleteAdding();
-            queue.Add(() =>
+            queue.Add(EndUnlessWaiting);
+        }
+
+        static void EndUnlessWaiting()
+        {
+            if (waiting)
             {
-                if (!inModal && StandIn.ReadConsole)
+                endPending = true;
+                return;
+            }
+            if (!inModal && StandIn.ReadConsole)
+            {
+                NSApplication.SharedApplication?.Terminate(null);
+            }
+        }
+
+        /// <summary>Runs queued work for that long before the next typed line is taken, as time passing before the user acts.</summary>
+        public static void Wait(TimeSpan time)
+        {
+            waiting = true;
+            try
+            {
+                var end = DateTime.UtcNow + time;
+                while (DateTime.UtcNow < end && !Stopping)
                 {
-                    NSApplication.SharedApplication?.Terminate(null);
+                    RunOnce(50);
                 }
-            });
+            }
+            finally
+            {
+                waiting = false;
+                if (endPending)
+                {
+                    endPending = false;
+                    queue.Add(EndUnlessWaiting);
+                }
+            }
         }
 
         /// <summary>Next typed line for a modal alert, running queued work meanwhile; null once input has ended.</summary>
@@ -116,6 +152,8 @@ namespace AppKit
             finally
             {
                 inModal = false;
+                // Lines typed ahead while the alert was open run once it is closed.
+                queue.Add(RunTypedLines);
             }
         }
 
@@ -137,7 +175,7 @@ namespace AppKit
 
         static void RunTypedLines()
         {
-            while (!inModal && lines.TryTake(out var line))
+            while (!inModal && !waiting && lines.TryTake(out var line))
             {
                 StandIn.Execute(line);
             }

@@ -43,6 +43,7 @@ namespace AppKit
         public static void Main(string[] args)
         {
             StoryboardLoader.ProgramAssembly ??= Assembly.GetCallingAssembly();
+            MainLoop.running = true;
             var storyboard = NSStoryboard.FromName("Main", null);
             storyboard.Loader.LoadApplicationScene(SharedApplication);
             SharedApplication.Delegate?.DidFinishLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification", SharedApplication));
@@ -244,6 +245,7 @@ namespace AppKit
 
         public string MessageText { get; set; } = string.Empty;
         public string InformativeText { get; set; } = string.Empty;
+        public NSAlertStyle AlertStyle { get; set; }
         public NSWindow Window { get; } = new NSWindow();
 
         public NSButton AddButton(string title)
