@@ -1,8 +1,11 @@
+using RemoteSupport.Mac;
+
 namespace Common.Client
 {
     /// <summary>
-    /// Names shared by the client's screens: nib and class names, notification names, the
-    /// sections and keys of the translation file, and log texts.
+    /// Names shared by the client's screens: nib and class names, storyboard names and
+    /// identifiers, notification names, the sections and keys of the translation file, and log
+    /// texts.
     /// </summary>
     public static class Constants
     {
@@ -48,6 +51,64 @@ namespace Common.Client
         /// <summary>Put in place of the e-mail address in the reset token texts.</summary>
         public const string FORGOT_PASSWORD_EMAIL_KEY = "{email}";
         public const string BTN_TITLE_OK = "OK";
+        #endregion
+
+        #region Computers
+        /// <summary>Posted with the page's dictionary of connectionKey and customizationId.</summary>
+        public const string ConnectToComputerNotification = "ConnectToComputer";
+        public const string ApplicationStateChangedName = "ApplicationStateChanged";
+        public const string ApplicationStateChanged = "ComputersPageFailed";
+
+        /// <summary>The computers page path used when no customization is saved.</summary>
+        public const string DefaultUrl = "/Computers";
+        public const string RemoteMethodGet = "GET";
+
+        /// <summary>The folder and file where the customization helper saves the blob infos.</summary>
+        public static string ApplicationDataDirectory => Strings.CustomizationsPath;
+        public const string BlobInfosFilename = Strings.BlobInfosGenericJson;
+
+        public static string ErrorPageUrl => Api.BaseUrl + "/portal/error";
+        #endregion
+
+        #region Notification names
+        /// <summary>The language changed: every screen shows its texts again.</summary>
+        public const string RELOADTRANSLATIONS = ConfigManager.FinishConfiguration;
+        public const string SelectedLanguageChangedName = ConfigManager.FinishConfiguration;
+        /// <summary>Posted by the application delegate when the application becomes active or inactive.</summary>
+        public const string ApplicationDidBecomeActiveName = "ApplicationIsActive";
+        #endregion
+
+        #region Storyboards and identifiers
+        public const string MainStoryBoardName = "Main";
+        /// <summary>The update window, which downloads, mounts and starts the new version.</summary>
+        public const string UpdateWindowControllerIdentifier = "UpdateProgressWindowController";
+        #endregion
+
+        #region Permissions page (translation section, keys and the product name placeholder)
+        public const string Permissions = "Permissions";
+        public const string Placeholder = "{product}";
+        public const string WindowTitle = "Review system access";
+        public const string AllowedPermitted = "Allowed";
+        public const string NotAllowedForPermitted = "Not allowed";
+        public const string PermissionInquiryLabelText = "{product} needs your permission to share this screen and take remote control.";
+        public const string PermissionsWarningLabelText = "Without these permissions {product} cannot show or control this computer.";
+        public const string ScreenRecordingLabelText = "Screen recording";
+        public const string AccessibilityLabelText = "Accessibility";
+        public const string FullDiskAccessLabelText = "Full disk access";
+        public const string SessionRecordingDescriptionLabelText = "Lets {product} show this screen to your supporter.";
+        public const string AccessibilityDescriptionLabelText = "Lets {product} move the mouse and type for your supporter.";
+        public const string FullDiskAccessDescriptionLabelText = "Lets {product} send and receive files.";
+        public const string OpenScreenRecordingButtonTitle = "Open screen recording settings";
+        public const string OpenAccessibilityButtonTitle = "Open accessibility settings";
+        public const string OpenFullDiskAccessButtonTitle = "Open full disk access settings";
+        #endregion
+
+        #region Log texts
+        public const string LanguageChange = "The language changed";
+        public const string DidBecomeActiveNotificationWasReceived = "The application became active";
+        public const string AccessibilityPreferencesButtonClicked = "Open accessibility settings clicked";
+        public const string FullDiskAccessButtonClicked = "Open full disk access settings clicked";
+        public const string ScreenRecordingPreferencesButtonClicked = "Open screen recording settings clicked";
         #endregion
     }
 }

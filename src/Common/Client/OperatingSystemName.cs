@@ -1,8 +1,8 @@
 namespace Common.Client
 {
     /// <summary>
-    /// Operating system of a computer. The values are non-zero, so a menu item tagged 0 applies to
-    /// every system.
+    /// The operating system of a computer or of the client made for it. The values are non-zero,
+    /// so a menu item tagged 0 applies to every system.
     /// </summary>
     public enum OperatingSystemName
     {

@@ -30,9 +30,11 @@ namespace AppKit
         public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
         public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
         public NSLayoutDimension WidthAnchor { get; } = new NSLayoutDimension();
-        public NSLayoutAnchor TopAnchor { get; } = new NSLayoutAnchor();
-        public NSLayoutAnchor BottomAnchor { get; } = new NSLayoutAnchor();
-        public NSLayoutAnchor TrailingAnchor { get; } = new NSLayoutAnchor();
+        public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutYAxisAnchor TopAnchor { get; } = new NSLayoutYAxisAnchor();
+        public NSLayoutYAxisAnchor BottomAnchor { get; } = new NSLayoutYAxisAnchor();
+        public NSLayoutGuide SafeAreaLayoutGuide { get; } = new NSLayoutGuide();
 
         /// <summary>The window whose content or title bar holds this view.</summary>
         public NSWindow Window => Superview != null ? Superview.Window : OwnerWindow;
@@ -98,11 +100,24 @@ namespace AppKit
         public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutDimension anchor, nfloat multiplier) => new NSLayoutConstraint();
     }
 
-    /// <summary>An edge of a view; constraints made from it are kept but not solved.</summary>
-    public class NSLayoutAnchor : NSObject
+    /// <summary>Anchors make constraints; the stand-in does no layout.</summary>
+    public class NSLayoutXAxisAnchor : NSObject
     {
-        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutAnchor anchor) => new NSLayoutConstraint();
-        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutAnchor anchor, nfloat constant) => new NSLayoutConstraint { Constant = constant };
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutXAxisAnchor anchor) => new NSLayoutConstraint();
+    }
+
+    public class NSLayoutYAxisAnchor : NSObject
+    {
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor) => new NSLayoutConstraint();
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor, nfloat constant) => new NSLayoutConstraint { Constant = constant };
+    }
+
+    public class NSLayoutGuide : NSObject
+    {
+        public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();
+        public NSLayoutYAxisAnchor TopAnchor { get; } = new NSLayoutYAxisAnchor();
+        public NSLayoutYAxisAnchor BottomAnchor { get; } = new NSLayoutYAxisAnchor();
     }
 
     public class NSLayoutConstraint : NSObject
@@ -129,6 +144,7 @@ namespace AppKit
         public NSStackView(NSCoder coder) : base(coder) { }
 
         public NSView[] Views => views.ToArray();
+        public nfloat Spacing { get; set; }
 
         public void AddArrangedSubview(NSView view)
         {

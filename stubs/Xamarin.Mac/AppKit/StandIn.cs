@@ -75,6 +75,15 @@ namespace AppKit
                     var field = Find(parts[1]) as NSControl ?? throw new ArgumentException($"no field {parts[1]}");
                     field.StringValue = parts.Length > 2 ? parts[2] : string.Empty;
                     field.KeyUp(new NSEvent());
+                    // Typing tells the field's observers; a picked colour, number or file sends the action.
+                    if (field is NSTextField)
+                    {
+                        NSNotificationCenter.DefaultCenter.PostNotificationName(NSControl.TextDidChangeNotification, field);
+                    }
+                    else
+                    {
+                        field.Activate();
+                    }
                     return;
                 case "wait" when parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds):
                     MainLoop.Wait(TimeSpan.FromSeconds(seconds));
@@ -206,6 +215,7 @@ namespace AppKit
         static Dictionary<NSObject, string> Names(NSWindow window)
         {
             var names = new Dictionary<NSObject, string>(ReferenceEqualityComparer.Instance);
+            var ownerNames = new Dictionary<NSObject, string>(ReferenceEqualityComparer.Instance);
             var owners = new List<NSObject> { window.WindowController, window };
             void AddControllers(NSViewController controller)
             {
@@ -229,6 +239,7 @@ namespace AppKit
                         if (property.GetValue(owner) is NSObject value && !names.ContainsKey(value))
                         {
                             names[value] = property.Name;
+                            ownerNames[value] = type.Name;
                         }
                     }
                     foreach (var field in type.GetFields(flags).Where(f => !f.Name.Contains('<')))
@@ -236,8 +247,17 @@ namespace AppKit
                         if (field.GetValue(owner) is NSObject value && !names.ContainsKey(value))
                         {
                             names[value] = field.Name;
+                            ownerNames[value] = type.Name;
                         }
                     }
+                }
+            }
+            // Shown controls of the same name after the first are told apart by their controller's class.
+            foreach (var sameName in Views(window).Where(names.ContainsKey).GroupBy(v => names[v]).Where(g => g.Count() > 1).ToList())
+            {
+                foreach (var view in sameName.Skip(1))
+                {
+                    names[view] = $"{ownerNames[view]}.{names[view]}";
                 }
             }
             return names;
@@ -263,7 +283,7 @@ namespace AppKit
         {
             NSSecureTextField field => $"\"{new string('*', field.StringValue.Length)}\"",
             NSComboBox combo => $"\"{combo.StringValue}\" [{string.Join(", ", combo.Values)}]",
-            NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty),
+            NSButton button => $"\"{button.Title}\"" + (button.Image != null ? $" [{button.Image}]" : string.Empty) + (button.ContentTintColor != null ? $" tint {button.ContentTintColor}" : string.Empty),
             NSImageView image => image.Image?.ToString() ?? "no image",
             NSTextField field => $"\"{field.StringValue}\"",
             NSTextView text => $"\"{text.Value}\"",

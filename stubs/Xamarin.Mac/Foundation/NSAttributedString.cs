@@ -22,11 +22,11 @@ namespace Foundation
 
         public NSAttributedString(string str) { Value = str ?? string.Empty; }
 
-        /// <summary>Reads HTML (options DocumentType = NSHTML) as its plain text: line breaks kept, tags dropped, entities decoded.</summary>
+        /// <summary>Reads UTF-16 HTML (options DocumentType = NSHTML) as its plain text: line breaks kept, tags dropped, entities decoded.</summary>
         public NSAttributedString(NSData data, NSDictionary options, out NSDictionary docAttributes)
         {
             docAttributes = new NSDictionary();
-            var text = data.ToString();
+            var text = System.Text.Encoding.Unicode.GetString(data.ToArray());
             if (options?[new NSString("DocumentType")]?.ToString() == "NSHTML")
             {
                 text = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(

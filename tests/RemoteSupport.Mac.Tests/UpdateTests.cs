@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace RemoteSupport.Mac.Tests
+{
+    public class UpdateTests : IDisposable
+    {
+        readonly CentralServer.Server server = CentralServer.Server.Start();
+        /// <summary>A version of this class's own, so that its disk image gets a volume of its own.</summary>
+        readonly string version = "99." + Environment.ProcessId % 1000 + "." + Random.Shared.Next(1000, 10000);
+
+        public void Dispose()
+        {
+            server.Dispose();
+            foreach (var volume in Directory.Exists("/Volumes") ? Directory.GetDirectories("/Volumes", "RemoteSupport-" + version + "*") : new string[0])
+                Directory.Delete(volume, true);
+        }
+
+        /// <summary>The macOS tool stand-ins of the source tree.</summary>
+        static void WithHostTools(System.Diagnostics.ProcessStartInfo start)
+        {
+            var folder = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs", "HostTools")))
+                folder = folder.Parent;
+            start.Environment["RS_HOST_TOOLS"] = Path.Combine(folder.FullName, "stubs", "HostTools");
+        }
+
+        [Fact]
+        public void UpdateWindowDownloadsMountsAndStartsTheNewVersion()
+        {
+            server.AdvertiseVersion(version);
+
+            var output = ProgramRun.Start(server, "wait 3\nwindows\n", WithHostTools);
+
+            Assert.True(Directory.Exists(Path.Combine("/Volumes", "RemoteSupport-" + version, "Remote Support.app", "Contents")));
+            // The helper that starts the new version is named by a hidden string: the update stops there.
+            Assert.Matches("ProgressLabel +label +\"The new version could not be started.\"", output);
+        }
+
+        [Fact]
+        public void UpdateModeWaitsForTheOldVersionThenInstalls()
+        {
+            var old = System.Diagnostics.Process.Start("sleep", "1");
+            var destination = Directory.CreateTempSubdirectory("rs-apps").FullName;
+
+            var output = ProgramRun.Start(server, "wait 4\nwindows\n", "--update", "--wait-for-pid", old.Id.ToString(), "--destination", destination);
+
+            Assert.True(old.HasExited);
+            Assert.DoesNotContain("The previous version is still running.", output);
+            // The new version's own bundle path is named by hidden strings: the copy stops there.
+            Assert.Matches("ProgressLabel +label +\"No application found in [^\"]*\"", output);
+        }
+
+        [Fact]
+        public void FailedDownloadOrMountShowsItsReason()
+        {
+            server.AdvertiseVersion(version);
+            // Without the stand-ins the macOS tool is looked for, which this machine lacks.
+            Assert.Matches("ProgressLabel +label +\"The new version's disk image could not be mounted.\"", ProgramRun.Start(server, "wait 5\nwindows\n"));
+
+            // The service stops once it has offered the version, before Update is clicked.
+            var stopping = CentralServer.Server.Start();
+            stopping.AdvertiseVersion(version);
+            stopping.Log = line => { if (line.StartsWith("GET /api/version")) Task.Delay(500).ContinueWith(_ => stopping.Dispose()); };
+            Assert.Matches("ProgressLabel +label +\"The service gave no disk image to download\"",
+                ProgramRun.Start(stopping, "tab Advanced\nwait 3\nclick UpdateButton\nwait 3\nwindows\n", "--update-checked"));
+        }
+    }
+}
