@@ -24,6 +24,7 @@ namespace RemoteSupport.Mac.Tests
 
         public ViewerTests()
         {
+            NSApplication.Init();
             StandIn.Output = output;
             viewer = (ViewerWindowController)NSStoryboard.FromName("Main", null).InstantiateInitialController();
             viewer.Info = new ConnectionInfo { DisplayName = "Ann" };
