@@ -152,7 +152,7 @@ namespace RemoteSupport.Mac
             {
                 // Exceptions are logged and turned into a failed drop so that none escape into
                 // AppKit.
-                Log.Error("[ChatView]", ex);
+                Log.Error(ex, "[ChatView]");
                 return false;
             }
         }

@@ -167,7 +167,7 @@ namespace RemoteSupport.Mac
             }
             catch (Exception ex)
             {
-                Log.Error("[ViewerWindow]", ex);
+                Log.Error(ex, "[ViewerWindow]");
                 return false;
             }
         }
