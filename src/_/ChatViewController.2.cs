@@ -3,8 +3,8 @@ namespace 놆
 	using System.Collections.Generic;
 
 	/// <summary>
-	/// The part of the chat screen that the obfuscated build leaves out: its set-up, and the list that
-	/// every message shown is handed on to.
+	/// The part of the chat screen that the obfuscated build leaves out: its set-up, the list that
+	/// every message shown is handed on to, and sending with Return.
 	/// </summary>
 	public partial class ChatViewController
 	{
@@ -15,6 +15,18 @@ namespace 놆
 
 		private void 놆()
 		{
+		}
+
+		/// <summary>
+		/// Return in the message bar sends the message, as the send button does.
+		/// </summary>
+		public override void ViewDidLoad()
+		{
+			base.ViewDidLoad();
+			if (this.ChatMessageBar is global::RemoteSupport.Mac.ChatMessageBarTextField messageBar)
+			{
+				messageBar.OnEnter = this.SendMessage;
+			}
 		}
 
 		public class Conversation : List<(global::녳.놪 Message, bool IsReceived)>

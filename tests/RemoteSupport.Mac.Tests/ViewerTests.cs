@@ -284,8 +284,11 @@ namespace RemoteSupport.Mac.Tests
             Click("SendMessageButton");
 
             Assert.Matches("^text +\"\\d\\d:\\d\\d Ann: see https://example.com$", Line("ChatContent").Trim());
-            Assert.Equal(new[] { "Ann: see https://example.com" }, sent);
-            Assert.Equal("see https://example.com", chat.hq.Single().Message.Text);
+            StandIn.Execute("set ChatMessageBar and mail ann@example.com");
+            ((NSResponder)StandIn.Find("ChatMessageBar")).KeyUp(NSEvent.KeyEvent(NSEventType.KeyUp, CGPoint.Empty, 0, 0, 0, null, "\r", "\r", false, 36));
+
+            Assert.Equal(new[] { "Ann: see https://example.com", "Ann: and mail ann@example.com" }, sent);
+            Assert.Equal("see https://example.com", chat.hq.First().Message.Text);
             Assert.EndsWith("hidden", Line("RemoteComputerInformationTextView"));
         }
 
