@@ -189,7 +189,7 @@ namespace RemoteSupport.Mac.Tests
             session.Send("set ConfirmPasswordTextField new1");
             session.Send("click SaveButton");
 
-            session.Poll("PUT /api/users/me -> 200", () => string.Join("\n", requests));
+            session.Poll("PUT /api/users/me -> 200\nGET /api/users/me -> 200", () => string.Join("\n", requests));
             var user = server.FindUser("ann@example.com");
             Assert.Equal(("Annie", "new1"), (user.DisplayName, user.Password));
         }

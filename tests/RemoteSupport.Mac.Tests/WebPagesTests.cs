@@ -87,7 +87,7 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void ComputersTabWithoutKeyOrGuidAlertsAndShowsTheErrorPage()
         {
-            foreach (var clear in new Action[] { () => GlobalSettings.SignatureKey = string.Empty, () => GlobalSettings.SignatureGuid = Guid.Empty })
+            foreach (var (clear, missing) in new (Action, string)[] { (() => GlobalSettings.SignatureKey = string.Empty, "Key"), (() => GlobalSettings.SignatureGuid = Guid.Empty, "Guid") })
             {
                 GlobalSettings.SignatureKey = "installation-key";
                 GlobalSettings.SignatureGuid = guid;
@@ -95,7 +95,7 @@ namespace RemoteSupport.Mac.Tests
                 var tab = ComputersTab();
                 Show(tab);
 
-                Assert.Contains("Application not installed properly: Missing Master Signature", output.ToString());
+                Assert.Contains("Application not installed properly: Missing Master Signature " + missing, output.ToString());
                 Assert.Equal(Constants.ErrorPageUrl, WebView(tab).Url.AbsoluteString);
             }
         }

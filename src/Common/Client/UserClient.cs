@@ -271,10 +271,7 @@ namespace Common.Client
         {
             try
             {
-                using var request = new HttpRequestMessage(method, GlobalSettings.ApiBaseUrl.TrimEnd('/') + path);
-                if (!string.IsNullOrEmpty(_sessionToken))
-                    request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", _sessionToken);
-                request.Content = new StringContent(JsonConvert.SerializeObject(body, _jsonSettings), Encoding.UTF8, "application/json");
+                using var request = CreateRequest(method, path, body);
                 using var response = await _httpClient.SendAsync(request);
                 if (response.IsSuccessStatusCode)
                     return null;
@@ -294,16 +291,22 @@ namespace Common.Client
         /// </summary>
         private static async Task<T> SendAsync<T>(HttpMethod method, string path, object body)
         {
-            using var request = new HttpRequestMessage(method, GlobalSettings.ApiBaseUrl.TrimEnd('/') + path);
-            if (!string.IsNullOrEmpty(_sessionToken))
-                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", _sessionToken);
-            if (body != null)
-                request.Content = new StringContent(JsonConvert.SerializeObject(body, _jsonSettings), Encoding.UTF8, "application/json");
+            using var request = CreateRequest(method, path, body);
             using var response = await _httpClient.SendAsync(request);
             if (response.StatusCode == HttpStatusCode.NotFound)
                 return default;
             response.EnsureSuccessStatusCode();
             return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
+        }
+
+        private static HttpRequestMessage CreateRequest(HttpMethod method, string path, object body)
+        {
+            var request = new HttpRequestMessage(method, GlobalSettings.ApiBaseUrl.TrimEnd('/') + path);
+            if (!string.IsNullOrEmpty(_sessionToken))
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", _sessionToken);
+            if (body != null)
+                request.Content = new StringContent(JsonConvert.SerializeObject(body, _jsonSettings), Encoding.UTF8, "application/json");
+            return request;
         }
     }
 }

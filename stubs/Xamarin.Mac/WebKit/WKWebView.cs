@@ -38,22 +38,16 @@ namespace WebKit
     {
         public WKUserScript(NSString source, WKUserScriptInjectionTime injectionTime, bool isForMainFrameOnly)
         {
-            Source = source;
         }
-
-        public NSString Source { get; }
     }
 
     public class WKUserContentController : NSObject
     {
         readonly Dictionary<string, IWKScriptMessageHandler> handlers = new Dictionary<string, IWKScriptMessageHandler>();
-        readonly List<WKUserScript> scripts = new List<WKUserScript>();
-
-        public WKUserScript[] UserScripts => scripts.ToArray();
 
         public void AddScriptMessageHandler(IWKScriptMessageHandler scriptMessageHandler, string name) => handlers[name] = scriptMessageHandler;
 
-        public void AddUserScript(WKUserScript userScript) => scripts.Add(userScript);
+        public void AddUserScript(WKUserScript userScript) { }
 
         /// <summary>
         /// What a page's window.webkit.messageHandlers[name].postMessage(body) does: calls the handler of that name.
