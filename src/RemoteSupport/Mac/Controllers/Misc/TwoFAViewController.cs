@@ -238,10 +238,10 @@ namespace RemoteSupport.Mac.Controllers.Misc
 		}
 
 		/// <summary>
-		/// The first argument is the height reported by the page and the second is its scroll
-		/// height, the height its content needs.
+		/// The first argument is the height reported by the page and the second is the scroll
+		/// height, the height the page's content needs.
 		/// </summary>
-		private void ResizeViewToMatchNewHeight(NSNumber height, NSNumber scrollHeight)
+		private void ResizeViewToMatchNewHeight(NSNumber scrollHeight, NSNumber floatValue)
 		{
 			if (View == null || View.Window == null)
 			{
@@ -249,13 +249,13 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			}
 			var position = View.Window.Frame.Location;
 			var width = View.Window.Frame.Size.Width;
-			var windowHeight = View.Window.Frame.Size.Height;
+			var height = View.Window.Frame.Size.Height;
 			// The new height is the scroll height + 70, capped at the visible screen height; for
 			// example 400 + 70 = 470.
-			var newHeight = (nfloat)Math.Min(NSScreen.MainScreen.VisibleFrame.Height, scrollHeight.Int32Value + 70);
+			var newHeight = (nfloat)Math.Min(NSScreen.MainScreen.VisibleFrame.Height, floatValue.Int32Value + 70);
 			// The bottom edge is moved down by the height gain, which keeps the window's top edge
 			// fixed in AppKit's bottom-left coordinates.
-			var posY = View.Window.Frame.Location.Y - (newHeight-windowHeight);
+			var posY = View.Window.Frame.Location.Y - (newHeight-height);
 			View.Window.SetFrame(new CGRect(new CGPoint(position.X, posY), new CGSize(width, newHeight)), true);
 		}
 	}
