@@ -30,7 +30,6 @@ namespace Foundation
         public bool BoolValue => value != 0;
         public double DoubleValue => value;
         public int Int32Value => (int)value;
-        public float FloatValue => (float)value;
 
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);
         public override bool Equals(NSObject other) => other is NSNumber n && n.value == value;
