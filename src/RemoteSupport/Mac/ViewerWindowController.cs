@@ -4,6 +4,7 @@ using Common.Client.Models;
 using Foundation;
 using Serilog;
 using System;
+using System.Linq;
 
 namespace RemoteSupport.Mac
 {
@@ -46,6 +47,42 @@ namespace RemoteSupport.Mac
             Window.Title = Product.Name;
 
             Window.Delegate = new CustomWindowDelegate();
+
+            Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.Chat.ChatControllerRequestSwitchPanelNotificationName), OnSwitchPanelRequested);
+            Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.UploadFileRequestedName), OnUploadFileRequested);
+            Window.ViewerNotificationCenter.AddObserver(new NSString(Strings.CaptureUACButtonClickedName), notification =>
+                ContentViewController.PresentViewControllerAsSheet((NSViewController)Storyboard.InstantiateControllerWithIdentifier("CaptureUACScreensViewController")));
+        }
+
+        /// <summary>
+        /// Shows the upload window, which sends the chosen files and shows its progress.
+        /// </summary>
+        private void OnUploadFileRequested(NSNotification notification)
+        {
+            var urls = (NSArray)notification.Object;
+            var progress = (ProgressViewController)Storyboard.InstantiateControllerWithIdentifier(nameof(ProgressViewController));
+            progress.fileUploadManager = new FileUploadManager(Enumerable.Range(0, (int)urls.Count).Select(i => urls.GetItem<NSUrl>((nuint)i).Path).ToList());
+            ContentViewController.PresentViewControllerAsSheet(progress);
+        }
+
+        /// <summary>
+        /// Panels sit in containers named after them: the one asked for is shown, or hidden again
+        /// when it is already shown, and the others are hidden.
+        /// </summary>
+        private void OnSwitchPanelRequested(NSNotification notification)
+        {
+            foreach (var child in ContentViewController.ChildViewControllers)
+            {
+                var panel = child.View.Superview;
+                if (child is 놆.ChatViewController chat)
+                {
+                    chat.UserName = Window.Info?.DisplayName;
+                }
+                if (panel?.Identifier == Strings.Chat.ChatPanel || panel?.Identifier == Strings.InformationPanel)
+                {
+                    panel.Hidden = panel.Identifier != notification.Object?.ToString() || !panel.Hidden;
+                }
+            }
         }
 
         /// <summary>

@@ -87,6 +87,7 @@ namespace AppKit
     public class NSButtonCell : NSCell
     {
         public NSImage AlternateImage { get; set; }
+        public bool ImageDimsWhenDisabled { get; set; } = true;
     }
 
     public class NSButton : NSControl
@@ -163,6 +164,13 @@ namespace AppKit
             Selectable = StoryboardLoader.IsYes(cell ?? element, "selectable");
             PlaceholderString = (string)(cell ?? element).Attribute("placeholderString");
         }
+    }
+
+    /// <summary>The stand-in draws no cells: a text field cell is kept as the text field that shows it.</summary>
+    public class NSTextFieldCell : NSTextField
+    {
+        public NSTextFieldCell() { }
+        public NSTextFieldCell(IntPtr handle) : base(handle) { }
     }
 
     public class NSComboBoxDataSource : NSObject
@@ -284,5 +292,11 @@ namespace AppKit
         public bool Animating { get; private set; }
 
         public void StartAnimation(NSObject sender) => Animating = true;
+
+        internal override void LoadArchived(StoryboardLoader loader, XElement element)
+        {
+            base.LoadArchived(loader, element);
+            Indeterminate = !StoryboardLoader.IsNo(element, "indeterminate");
+        }
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for Apple's AppKit framework (Xamarin.Mac): the pasteboard keeps its strings in memory; dragging hands over one.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Foundation;
+using ObjCRuntime;
 
 namespace AppKit
 {
@@ -19,6 +21,9 @@ namespace AppKit
 
         readonly List<NSPasteboardItem> items = new List<NSPasteboardItem>();
 
+        /// <summary>Rises each time the contents are cleared.</summary>
+        public nint ChangeCount { get; private set; }
+
         public NSPasteboardItem[] PasteboardItems
         {
             get { lock (items) return items.ToArray(); }
@@ -29,24 +34,42 @@ namespace AppKit
             lock (items)
             {
                 items.Clear();
-                return 0;
+                return ++ChangeCount;
+            }
+        }
+
+        public bool SetStringForType(string str, string dataType)
+        {
+            lock (items)
+            {
+                var item = new NSPasteboardItem();
+                item.SetStringForType(str, dataType);
+                items.Add(item);
+                return true;
             }
         }
 
         /// <summary>Adds an item for each object, holding its text as a string, and prints the text.</summary>
         public bool WriteObjects(INSPasteboardWriting[] objects)
         {
-            lock (items)
+            foreach (var obj in objects)
             {
-                foreach (var obj in objects)
-                {
-                    StandIn.Output.WriteLine($"[pasteboard] {obj}");
-                    var item = new NSPasteboardItem();
-                    item.SetStringForType(obj.ToString(), NSPasteboardTypeString.ToString());
-                    items.Add(item);
-                }
-                return true;
+                StandIn.Output.WriteLine($"[pasteboard] {obj}");
+                SetStringForType(obj.ToString(), NSPasteboardTypeString.ToString());
             }
+            return true;
+        }
+
+        /// <summary>Only strings can be read: the class asked for must be NSString.</summary>
+        public bool CanReadObjectForClasses(Class[] classArray, NSDictionary options) => ReadObjectsForClasses(classArray, options).Length > 0;
+
+        public NSObject[] ReadObjectsForClasses(Class[] classArray, NSDictionary options)
+        {
+            if (!classArray.Any(c => c.Name == nameof(NSString)))
+            {
+                return new NSObject[0];
+            }
+            return PasteboardItems.Select(i => i.GetStringForType(NSPasteboardTypeString.ToString())).Where(s => s != null).Select(s => (NSObject)new NSString(s)).ToArray();
         }
     }
 

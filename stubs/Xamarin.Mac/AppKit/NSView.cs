@@ -29,6 +29,7 @@ namespace AppKit
         public virtual string ToolTip { get; set; }
         public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
         public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
+        public NSLayoutDimension WidthAnchor { get; } = new NSLayoutDimension();
         public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
         public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();
         public NSLayoutYAxisAnchor TopAnchor { get; } = new NSLayoutYAxisAnchor();
@@ -56,10 +57,14 @@ namespace AppKit
         }
 
         public virtual void Layout() { }
+        public bool WantsLayer { get; set; }
+        public CoreAnimation.CALayer Layer { get; set; } = new CoreAnimation.CALayer();
         public void AddTrackingArea(NSTrackingArea area) { }
         public void RegisterForDraggedTypes(string[] newTypes) { }
         public virtual NSDragOperation DraggingEntered(NSDraggingInfo sender) => NSDragOperation.None;
+        public virtual void DraggingExited(NSDraggingInfo sender) { }
         public virtual bool PerformDragOperation(NSDraggingInfo sender) => false;
+        public virtual void ConcludeDragOperation(NSDraggingInfo sender) { }
         public void AddCursorRect(CGRect rect, NSCursor cursor) { }
         public virtual void ResetCursorRects() { }
         public virtual void DrawRect(CGRect dirtyRect) { }
@@ -92,6 +97,7 @@ namespace AppKit
     public class NSLayoutDimension : NSObject
     {
         public NSLayoutConstraint ConstraintEqualToConstant(nfloat constant) => new NSLayoutConstraint { Constant = constant };
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutDimension anchor, nfloat multiplier) => new NSLayoutConstraint();
     }
 
     /// <summary>Anchors make constraints; the stand-in does no layout.</summary>
@@ -103,6 +109,7 @@ namespace AppKit
     public class NSLayoutYAxisAnchor : NSObject
     {
         public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor) => new NSLayoutConstraint();
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor, nfloat constant) => new NSLayoutConstraint { Constant = constant };
     }
 
     public class NSLayoutGuide : NSObject
@@ -119,12 +126,22 @@ namespace AppKit
         public bool Active { get; set; }
     }
 
+    public class NSSplitView : NSView
+    {
+        public NSSplitView() { }
+        public NSSplitView(IntPtr handle) : base(handle) { }
+        public NSSplitView(NSCoder coder) : base(coder) { }
+
+        public virtual nfloat DividerThickness => 1;
+    }
+
     public class NSStackView : NSView
     {
         readonly List<NSView> views = new List<NSView>();
 
         public NSStackView() { }
         public NSStackView(IntPtr handle) : base(handle) { }
+        public NSStackView(NSCoder coder) : base(coder) { }
 
         public NSView[] Views => views.ToArray();
         public nfloat Spacing { get; set; }

@@ -95,6 +95,14 @@ namespace AppKit
             }
         }
 
+        public NSResponder FirstResponder { get; private set; }
+
+        public bool MakeFirstResponder(NSResponder aResponder)
+        {
+            FirstResponder = aResponder;
+            return true;
+        }
+
         public NSViewController ContentViewController
         {
             get => contentViewController;
@@ -109,14 +117,6 @@ namespace AppKit
         internal NSView TitleBarView => titleBarView;
 
         public NSButton StandardWindowButton(NSWindowButton button) => standardButtons[(int)button];
-
-        public NSResponder FirstResponder { get; private set; }
-
-        public bool MakeFirstResponder(NSResponder aResponder)
-        {
-            FirstResponder = aResponder;
-            return true;
-        }
 
         public void SetFrame(CGRect frameRect, bool display) => frame = frameRect;
 

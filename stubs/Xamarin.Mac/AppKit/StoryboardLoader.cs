@@ -105,23 +105,27 @@ namespace AppKit
         {
             var scene = new SceneObject { Loader = this, Element = element };
             NSObject controller = null;
-            WithScope(scene.Objects, () => controller = Create(element));
-            switch (controller)
+            // The scene is set before AwakeFromNib, which may already ask for the window or view.
+            WithScope(scene.Objects, () =>
             {
-                case NSViewController viewController:
-                    viewController.Scene = scene;
-                    viewController.Storyboard = storyboard;
-                    viewController.Title ??= (string)element.Attribute("title");
-                    break;
-                case NSWindowController windowController:
-                    windowController.Scene = scene;
-                    windowController.Storyboard = storyboard;
-                    // As when AppKit loads it, a window marked visible at launch is shown once made.
-                    if (IsYes(element.Element("window"), "visibleAtLaunch"))
-                    {
-                        windowController.ShowWindow(null);
-                    }
-                    break;
+                controller = Create(element);
+                switch (controller)
+                {
+                    case NSViewController viewController:
+                        viewController.Scene = scene;
+                        viewController.Storyboard = storyboard;
+                        viewController.Title ??= (string)element.Attribute("title");
+                        break;
+                    case NSWindowController windowController:
+                        windowController.Scene = scene;
+                        windowController.Storyboard = storyboard;
+                        break;
+                }
+            });
+            // As when AppKit loads it, a window marked visible at launch is shown once made.
+            if (controller is NSWindowController shown && IsYes(element.Element("window"), "visibleAtLaunch"))
+            {
+                shown.ShowWindow(null);
             }
             return controller;
         }

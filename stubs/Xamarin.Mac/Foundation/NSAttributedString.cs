@@ -22,6 +22,19 @@ namespace Foundation
 
         public NSAttributedString(string str) { Value = str ?? string.Empty; }
 
+        /// <summary>Reads UTF-16 HTML (options DocumentType = NSHTML) as its plain text: line breaks kept, tags dropped, entities decoded.</summary>
+        public NSAttributedString(NSData data, NSDictionary options, out NSDictionary docAttributes)
+        {
+            docAttributes = new NSDictionary();
+            var text = System.Text.Encoding.Unicode.GetString(data.ToArray());
+            if (options?[new NSString("DocumentType")]?.ToString() == "NSHTML")
+            {
+                text = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(
+                    System.Text.RegularExpressions.Regex.Replace(text, "<br\\s*/?>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase), "<[^>]*>", string.Empty));
+            }
+            Value = text;
+        }
+
         public NSAttributedString(string str, CTStringAttributes attributes) : this(str)
         {
             Attributes = attributes;
@@ -60,6 +73,11 @@ namespace Foundation
         public void Append(NSAttributedString str)
         {
             Value += str?.Value;
+        }
+
+        public void SetString(NSAttributedString str)
+        {
+            Value = str?.Value ?? string.Empty;
         }
     }
 }

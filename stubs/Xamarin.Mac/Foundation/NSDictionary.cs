@@ -19,9 +19,28 @@ namespace Foundation
 
         public NSObject this[NSObject key] => items.TryGetValue(key, out var value) ? value : null;
         public NSObject this[string key] => items.TryGetValue(new NSString(key), out var value) ? value : null;
+        public NSObject this[NSString key] => this[(NSObject)key];
         public NSObject[] Keys => new List<NSObject>(items.Keys).ToArray();
         public bool TryGetValue(NSObject key, out NSObject value) => items.TryGetValue(key, out value);
         public nuint Count => (nuint)items.Count;
+    }
+
+    public class NSArray : NSObject
+    {
+        readonly NSObject[] items;
+
+        NSArray(NSObject[] items) { this.items = items; }
+
+        public static NSArray FromNSObjects(params NSObject[] items) => new NSArray((NSObject[])items.Clone());
+
+        public nuint Count => (nuint)items.Length;
+
+        public T GetItem<T>(nuint index) where T : NSObject => (T)items[(int)index];
+    }
+
+    /// <summary>Nothing is autoreleased in the stand-in; the pool only marks a scope.</summary>
+    public class NSAutoreleasePool : NSObject
+    {
     }
 
     public class NSMutableDictionary<TKey, TValue> : NSDictionary, IEnumerable<KeyValuePair<TKey, TValue>> where TKey : NSObject where TValue : NSObject
