@@ -129,8 +129,14 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void GenerateShowsTheErrorWhenTheClientCannotBeBuilt()
         {
+            var requests = new System.Collections.Generic.List<string>();
+            server.Log = line => { lock (requests) requests.Add(line); };
             // Without the hdiutil stand-in the client's disk image can't be mounted.
             var output = RunUntil($"tab Advanced\ntab Customization\nclick GenerateClientButton\n{folder}\n", null, "[open file]", "[alert]");
+
+            // The download window fetched the disk image from the service; the alert is the page's answer to its end.
+            lock (requests)
+                Assert.Contains(requests, line => line.StartsWith("GET /api/files/RemoteSupport-") && line.EndsWith(".dmg -> 200"));
 
             Assert.Contains("[alert] Please switch the language to English and try again.", output);
             Assert.Contains("The branded client could not be created.", output);

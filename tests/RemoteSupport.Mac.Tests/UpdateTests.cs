@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -31,12 +32,14 @@ namespace RemoteSupport.Mac.Tests
         public void UpdateWindowDownloadsMountsAndStartsTheNewVersion()
         {
             server.AdvertiseVersion(version);
+            // The service holds the disk image back a while, so that the download step stays on the label.
+            server.Log = line => { if (line.StartsWith("GET /api/files")) Thread.Sleep(3000); };
 
-            var output = ProgramRun.Start(server, "wait 3\nwindows\n", WithHostTools);
+            var output = ProgramRun.Start(server, "wait 2\nwait 5\n", WithHostTools);
 
             Assert.True(Directory.Exists(Path.Combine("/Volumes", "RemoteSupport-" + version, "Remote Support.app", "Contents")));
             // The helper that starts the new version is named by a hidden string: the update stops there.
-            Assert.Matches("ProgressLabel +label +\"The new version could not be started.\"", output);
+            Assert.Matches("ProgressLabel +label +\"Downloading the new version...\"[\\s\\S]*ProgressLabel +label +\"The new version could not be started.\"", output);
         }
 
         [Fact]
