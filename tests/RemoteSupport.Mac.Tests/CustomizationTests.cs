@@ -26,7 +26,7 @@ namespace RemoteSupport.Mac.Tests
         }
 
         /// <summary>The stand-ins of the macOS tools (hdiutil, tar) in stubs/HostTools.</summary>
-        static void WithHostTools(ProcessStartInfo start)
+        internal static void WithHostTools(ProcessStartInfo start)
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
             while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "HostTools")))

@@ -19,15 +19,6 @@ namespace RemoteSupport.Mac.Tests
                 Directory.Delete(volume, true);
         }
 
-        /// <summary>The macOS tool stand-ins of the source tree.</summary>
-        static void WithHostTools(System.Diagnostics.ProcessStartInfo start)
-        {
-            var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs", "HostTools")))
-                folder = folder.Parent;
-            start.Environment["RS_HOST_TOOLS"] = Path.Combine(folder.FullName, "stubs", "HostTools");
-        }
-
         [Fact]
         public void UpdateWindowDownloadsMountsAndStartsTheNewVersion()
         {
@@ -35,7 +26,7 @@ namespace RemoteSupport.Mac.Tests
             // The service holds the disk image back a while, so that the download step stays on the label.
             server.Log = line => { if (line.StartsWith("GET /api/files")) Thread.Sleep(3000); };
 
-            var output = ProgramRun.Start(server, "wait 2\nwait 5\n", WithHostTools);
+            var output = ProgramRun.Start(server, "wait 2\nwait 5\n", CustomizationTests.WithHostTools);
 
             Assert.True(Directory.Exists(Path.Combine("/Volumes", "RemoteSupport-" + version, "Remote Support.app", "Contents")));
             // The helper that starts the new version is named by a hidden string: the update stops there.
