@@ -47,6 +47,7 @@ namespace 놆
 					ReportProgress(error);
 					return;
 				}
+				ReportProgress("Mounting the new version...");
 				if (!DownloadedDmg.ClientDmgMount(dmgFilePath, out string mountedPath))
 				{
 					ReportProgress("The new version's disk image could not be mounted.");

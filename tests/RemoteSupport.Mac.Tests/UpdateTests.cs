@@ -23,14 +23,24 @@ namespace RemoteSupport.Mac.Tests
         public void UpdateWindowDownloadsMountsAndStartsTheNewVersion()
         {
             server.AdvertiseVersion(version);
-            // The service holds the disk image back a while, so that the download step stays on the label.
+            // The service holds the disk image back a while, and the mount takes a while, so that each step stays on the label.
             server.Log = line => { if (line.StartsWith("GET /api/files")) Thread.Sleep(3000); };
+            var tools = Directory.CreateTempSubdirectory("rs-tools").FullName;
+            Action<System.Diagnostics.ProcessStartInfo> slowMount = start =>
+            {
+                CustomizationTests.WithHostTools(start);
+                File.WriteAllText(Path.Combine(tools, "hdiutil"), $"#!/bin/sh\nsleep 3\nexec '{start.Environment["RS_HOST_TOOLS"]}/hdiutil' \"$@\"\n");
+                File.SetUnixFileMode(Path.Combine(tools, "hdiutil"), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+                start.Environment["RS_HOST_TOOLS"] = tools;
+            };
 
-            var output = ProgramRun.Start(server, "wait 2\nwait 5\n", CustomizationTests.WithHostTools);
+            var output = ProgramRun.Start(server, "wait 2\nwait 3\nwait 5\n", slowMount);
+            Directory.Delete(tools, true);
 
             Assert.True(Directory.Exists(Path.Combine("/Volumes", "RemoteSupport-" + version, "Remote Support.app", "Contents")));
             // The helper that starts the new version is named by a hidden string: the update stops there.
-            Assert.Matches("ProgressLabel +label +\"Downloading the new version...\"[\\s\\S]*ProgressLabel +label +\"The new version could not be started.\"", output);
+            Assert.Matches("ProgressLabel +label +\"Downloading the new version...\"[\\s\\S]*ProgressLabel +label +\"Mounting the new version...\"[\\s\\S]*"
+                + "ProgressLabel +label +\"The new version could not be started.\"", output);
         }
 
         [Fact]
