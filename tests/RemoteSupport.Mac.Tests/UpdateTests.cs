@@ -55,6 +55,11 @@ namespace RemoteSupport.Mac.Tests
             Assert.DoesNotContain("The previous version is still running.", output);
             // The new version's own bundle path is named by hidden strings: the copy stops there.
             Assert.Matches("ProgressLabel +label +\"No application found in [^\"]*\"", output);
+
+            var running = System.Diagnostics.Process.Start("sleep", "60");
+            output = ProgramRun.Start(server, "wait 7\n", "--update", "--wait-for-pid", running.Id.ToString(), "--destination", destination);
+            running.Kill();
+            Assert.Matches("ProgressLabel +label +\"The previous version is still running.\"", output);
         }
 
         [Fact]
