@@ -7,6 +7,7 @@ using Xunit;
 
 namespace RemoteSupport.Mac.Tests
 {
+    [Collection("AppKit in this process")]
     public class LiteTests : IDisposable
     {
         readonly CentralServer.Server server = CentralServer.Server.Start();

@@ -17,7 +17,10 @@ namespace AppKit
 
         internal static volatile bool Stopping;
 
-        static bool OnMainThread => mainThread == null || Thread.CurrentThread == mainThread;
+        /// <summary>Whether the program's loop turns (from NSApplication.Main on); without it, work sent to the main thread runs at once.</summary>
+        internal static volatile bool running;
+
+        internal static bool OnMainThread => mainThread == null || Thread.CurrentThread == mainThread;
 
         public static void Attach()
         {
@@ -30,7 +33,7 @@ namespace AppKit
         /// <summary>Runs the action on the main thread and waits for it, as AppKit's InvokeOnMainThread does.</summary>
         public static void Invoke(Action action)
         {
-            if (OnMainThread || Stopping)
+            if (OnMainThread || Stopping || !running)
             {
                 action();
                 return;
@@ -54,7 +57,7 @@ namespace AppKit
 
         public static void BeginInvoke(Action action)
         {
-            if (mainThread == null)
+            if (mainThread == null || !running)
             {
                 action();
                 return;
@@ -73,6 +76,7 @@ namespace AppKit
             {
                 RunOnce(100);
             }
+            running = false;
         }
 
         public static void Stop() => Stopping = true;

@@ -61,6 +61,13 @@ namespace AppKit
             return InstantiateController(element);
         }
 
+        public NSObject InstantiateInitial()
+        {
+            var id = (string)document.Root.Attribute("initialViewController")
+                ?? throw new ArgumentException($"Storyboard {storyboard.Name} has no initial controller");
+            return InstantiateController(elements[id]);
+        }
+
         /// <summary>The scene of that identifier, for a controller made from code that loads its view from a nib.</summary>
         public SceneObject SceneForNib(NSViewController controller, string identifier)
         {
@@ -98,19 +105,23 @@ namespace AppKit
         {
             var scene = new SceneObject { Loader = this, Element = element };
             NSObject controller = null;
-            WithScope(scene.Objects, () => controller = Create(element));
-            switch (controller)
+            // The scene is set before AwakeFromNib, which may already ask for the window or view.
+            WithScope(scene.Objects, () =>
             {
-                case NSViewController viewController:
-                    viewController.Scene = scene;
-                    viewController.Storyboard = storyboard;
-                    viewController.Title ??= (string)element.Attribute("title");
-                    break;
-                case NSWindowController windowController:
-                    windowController.Scene = scene;
-                    windowController.Storyboard = storyboard;
-                    break;
-            }
+                controller = Create(element);
+                switch (controller)
+                {
+                    case NSViewController viewController:
+                        viewController.Scene = scene;
+                        viewController.Storyboard = storyboard;
+                        viewController.Title ??= (string)element.Attribute("title");
+                        break;
+                    case NSWindowController windowController:
+                        windowController.Scene = scene;
+                        windowController.Storyboard = storyboard;
+                        break;
+                }
+            });
             return controller;
         }
 

@@ -23,6 +23,24 @@ namespace Foundation
         public nuint Count => (nuint)items.Count;
     }
 
+    public class NSArray : NSObject
+    {
+        readonly NSObject[] items;
+
+        NSArray(NSObject[] items) { this.items = items; }
+
+        public static NSArray FromNSObjects(params NSObject[] items) => new NSArray((NSObject[])items.Clone());
+
+        public nuint Count => (nuint)items.Length;
+
+        public T GetItem<T>(nuint index) where T : NSObject => (T)items[(int)index];
+    }
+
+    /// <summary>Nothing is autoreleased in the stand-in; the pool only marks a scope.</summary>
+    public class NSAutoreleasePool : NSObject
+    {
+    }
+
     public class NSMutableDictionary<TKey, TValue> : NSDictionary, IEnumerable<KeyValuePair<TKey, TValue>> where TKey : NSObject where TValue : NSObject
     {
         public void Add(TKey key, TValue value) => items[key] = value;

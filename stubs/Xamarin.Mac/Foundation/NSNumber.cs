@@ -17,6 +17,11 @@ namespace Foundation
         readonly double value;
 
         NSNumber(double value) { this.value = value; }
+        public NSNumber(int value) : this((double)value) { }
+        public NSNumber(nint value) : this((double)value) { }
+
+        public static explicit operator NSNumber(byte value) => new NSNumber((int)value);
+        public static explicit operator NSNumber(nint value) => new NSNumber(value);
 
         public static NSNumber FromBoolean(bool value) => new NSNumber(value ? 1 : 0);
         public static NSNumber FromInt32(int value) => new NSNumber(value);
