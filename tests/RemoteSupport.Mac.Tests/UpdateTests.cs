@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -18,25 +19,28 @@ namespace RemoteSupport.Mac.Tests
                 Directory.Delete(volume, true);
         }
 
-        /// <summary>The macOS tool stand-ins of the source tree.</summary>
-        static void WithHostTools(System.Diagnostics.ProcessStartInfo start)
-        {
-            var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs", "HostTools")))
-                folder = folder.Parent;
-            start.Environment["RS_HOST_TOOLS"] = Path.Combine(folder.FullName, "stubs", "HostTools");
-        }
-
         [Fact]
         public void UpdateWindowDownloadsMountsAndStartsTheNewVersion()
         {
             server.AdvertiseVersion(version);
+            // The service holds the disk image back a while, and the mount takes a while, so that each step stays on the label.
+            server.Log = line => { if (line.StartsWith("GET /api/files")) Thread.Sleep(3000); };
+            var tools = Directory.CreateTempSubdirectory("rs-tools").FullName;
+            Action<System.Diagnostics.ProcessStartInfo> slowMount = start =>
+            {
+                CustomizationTests.WithHostTools(start);
+                File.WriteAllText(Path.Combine(tools, "hdiutil"), $"#!/bin/sh\nsleep 3\nexec '{start.Environment["RS_HOST_TOOLS"]}/hdiutil' \"$@\"\n");
+                File.SetUnixFileMode(Path.Combine(tools, "hdiutil"), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+                start.Environment["RS_HOST_TOOLS"] = tools;
+            };
 
-            var output = ProgramRun.Start(server, "wait 3\nwindows\n", WithHostTools);
+            var output = ProgramRun.Start(server, "wait 2\nwait 3\nwait 5\n", slowMount);
+            Directory.Delete(tools, true);
 
             Assert.True(Directory.Exists(Path.Combine("/Volumes", "RemoteSupport-" + version, "Remote Support.app", "Contents")));
             // The helper that starts the new version is named by a hidden string: the update stops there.
-            Assert.Matches("ProgressLabel +label +\"The new version could not be started.\"", output);
+            Assert.Matches("ProgressLabel +label +\"Downloading the new version...\"[\\s\\S]*ProgressLabel +label +\"Mounting the new version...\"[\\s\\S]*"
+                + "ProgressLabel +label +\"The new version could not be started.\"", output);
         }
 
         [Fact]
@@ -51,6 +55,11 @@ namespace RemoteSupport.Mac.Tests
             Assert.DoesNotContain("The previous version is still running.", output);
             // The new version's own bundle path is named by hidden strings: the copy stops there.
             Assert.Matches("ProgressLabel +label +\"No application found in [^\"]*\"", output);
+
+            var running = System.Diagnostics.Process.Start("sleep", "60");
+            output = ProgramRun.Start(server, "wait 7\n", "--update", "--wait-for-pid", running.Id.ToString(), "--destination", destination);
+            running.Kill();
+            Assert.Matches("ProgressLabel +label +\"The previous version is still running.\"", output);
         }
 
         [Fact]
