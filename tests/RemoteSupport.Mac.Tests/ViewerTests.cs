@@ -308,7 +308,9 @@ namespace RemoteSupport.Mac.Tests
             hud.ShowWindow(hud);
             Assert.Equal("label    \"\"", Line("RelayLabel", hud.Window));
 
-            Thread.Sleep(2500);
+            var shown = DateTime.Now.AddSeconds(15);
+            while (Line("RelayLabel", hud.Window) == "label    \"\"" && DateTime.Now < shown)
+                Thread.Sleep(100);
             Assert.Equal("label    \"Relay: relay.example\"", Line("RelayLabel", hud.Window));
             Assert.Equal("label    \"Latency: 31 ms\"", Line("LatencyLabel", hud.Window));
             Assert.Equal("label    \"Frames: 42\"", Line("FPSLabel", hud.Window));
