@@ -8,8 +8,6 @@ namespace Common
     /// </summary>
     public static class Constants
     {
-        public const string NOTIFICATIONCENTER_KEY_MAINWINDOW_FRAME_CHANGED = NotificationMessages.MAIN_WINDOW_MOVED;
-        public const string NOTIFICATIONCENTER_KEY_PRODUCTNAME = "ProductNameChanged";
         public const string NOTIFICATIONCENTER_KEY_PASS_PRODUCT_NAME = NotificationMessages.DOWNLOAD_CLIENT_NAME_MODIFIED;
         public const string NOTIFICATIONCENTER_KEY_PASS_SUBTITLE = NotificationMessages.DOWNLOAD_CLIENT_SUBTITLE_MODIFIED;
         public const string NOTIFICATIONCENTER_KEY_PASS_COLORWELLCOLOR = NotificationMessages.DOWNLOAD_CLIENT_COLOR_MODIFIED;

@@ -19,10 +19,15 @@ namespace RemoteSupport.Mac.Tests
         readonly CentralServer.Server server = CentralServer.Server.Start();
         readonly string folder = Directory.CreateTempSubdirectory("rs-custom").FullName;
 
+        /// <summary>A version of this class's own, so that the disk image the generation mounts gets a volume of its own.</summary>
+        readonly string version = "98." + Environment.ProcessId % 1000 + "." + Random.Shared.Next(1000, 10000);
+
         public void Dispose()
         {
             server.Dispose();
             Directory.Delete(folder, true);
+            foreach (var volume in Directory.Exists("/Volumes") ? Directory.GetDirectories("/Volumes", "RemoteSupport-" + version + "*") : new string[0])
+                Directory.Delete(volume, true);
         }
 
         /// <summary>The stand-ins of the macOS tools (hdiutil, tar) in stubs/HostTools.</summary>
@@ -67,11 +72,13 @@ namespace RemoteSupport.Mac.Tests
             var logo = Path.Combine(folder, "acme-logo.png");
             File.WriteAllBytes(logo, new byte[] { 1 });
 
-            var output = ProgramRun.Start(server, $"tab Advanced\ntab Customization\nset ProductNameTextField Acme\nset ColorWell #102030\nset LogoPathControlWidget {logo}\nwindows\nclick LiteModeRadioButton\n");
+            var output = ProgramRun.Start(server, $"tab Advanced\ntab Customization\nset ProductNameTextField Acme\nset SubtitleTextField Your IT\nset ColorWell #102030\nset LogoPathControlWidget {logo}\nset CharactersStepper 9\nwindows\nclick LiteModeRadioButton\n");
 
             var preview = output.Substring(output.LastIndexOf("== window \"Remote Support ${RS_REMOTE_SUPPORT_ID} - Acme\""));
             Assert.Matches("LogoImageView +image +image acme-logo", preview);
             Assert.Matches("loginButton +button +\"Log in\" tint rgba\\(16,32,48,1\\)", preview);
+            Assert.Matches("SubtitleLabel +label +\"Your IT\"", preview);
+            Assert.Matches("MyPasswordTextField +label +\"\\w{9}\"", preview);
             Assert.Contains("[window closed] Remote Support ${RS_REMOTE_SUPPORT_ID} - Acme", preview);
             Assert.Contains("(LiteMainWindow)", preview);
             Assert.Matches("LogoImageView +image +image Logo\n", output);
@@ -112,8 +119,9 @@ namespace RemoteSupport.Mac.Tests
         [Fact]
         public void GenerateWritesTheBrandedClientWithTheIdTheServiceGave()
         {
+            server.AdvertiseVersion(version);
             var output = RunUntil($"tab Advanced\ntab Customization\nset ProductNameTextField Acme\nclick AdvancedPasswordButton\nclick CheckboxMustContainSpecialChars\nclick ButtonSaveAdvancedPassword\nclick GenerateClientButton\n{folder}\n",
-                WithHostTools, "[open file]", "[alert]");
+                start => { WithHostTools(start); start.ArgumentList.Add("--update-checked"); start.Environment["TMPDIR"] = folder; }, "[open file]", "[alert]");
 
             var archive = Path.Combine(folder, "Acme.tgz");
             Assert.Contains("[open file] " + archive, output);

@@ -309,7 +309,8 @@ namespace RemoteSupport.Mac.Tests
             Assert.Equal("label    \"\"", Line("RelayLabel", hud.Window));
 
             var shown = DateTime.Now.AddSeconds(15);
-            while (Line("RelayLabel", hud.Window) == "label    \"\"" && DateTime.Now < shown)
+            // The speed is sampled by a timer of its own, which may tick after the first refresh.
+            while (!System.Text.RegularExpressions.Regex.IsMatch(Line("AverageDataUploadedLabel", hud.Window), "[0-9.]+ (MB|KB)") && DateTime.Now < shown)
                 Thread.Sleep(100);
             Assert.Equal("label    \"Relay: relay.example\"", Line("RelayLabel", hud.Window));
             Assert.Equal("label    \"Latency: 31 ms\"", Line("LatencyLabel", hud.Window));
