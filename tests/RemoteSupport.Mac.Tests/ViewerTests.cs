@@ -309,8 +309,9 @@ namespace RemoteSupport.Mac.Tests
             Assert.Equal("label    \"\"", Line("RelayLabel", hud.Window));
 
             var shown = DateTime.Now.AddSeconds(15);
-            while (Line("RelayLabel", hud.Window) == "label    \"\"" && DateTime.Now < shown)
+            while (!Line("AverageDataUploadedLabel", hud.Window).Contains("KB\"") && !Line("AverageDataUploadedLabel", hud.Window).Contains("MB\"") && DateTime.Now < shown)
                 Thread.Sleep(100);
+            Thread.Sleep(200);
             Assert.Equal("label    \"Relay: relay.example\"", Line("RelayLabel", hud.Window));
             Assert.Equal("label    \"Latency: 31 ms\"", Line("LatencyLabel", hud.Window));
             Assert.Equal("label    \"Frames: 42\"", Line("FPSLabel", hud.Window));
