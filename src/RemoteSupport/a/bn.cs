@@ -49,5 +49,17 @@ namespace RemoteSupport.a
         public static string 놙놱() => nameof(놙놱);
         public static string 놙놊() => nameof(놙놊);
         public static string 놙녴() => nameof(놙녴);
+        public static string 놙놐() => nameof(놙놐);
+        public static string 놙놔() => nameof(놙놔);
+        public static string 놙뇗() => nameof(놙뇗);
+        public static string 놙놟() => nameof(놙놟);
+        public static string 녳뇪() => nameof(녳뇪);
+        public static string 놙놶() => nameof(놙놶);
+        public static string 놙뇇() => nameof(놙뇇);
+        public static string 녳뇫() => nameof(녳뇫);
+        public static string 놙뇙() => nameof(놙뇙);
+        public static string 놙녰() => nameof(놙녰);
+        public static string 놙놦() => nameof(놙놦);
+        public static string 놙녹() => nameof(놙녹);
     }
 }
