@@ -17,6 +17,7 @@ namespace RemoteSupport.Mac.Tests
             server.Dispose();
             foreach (var volume in Directory.Exists("/Volumes") ? Directory.GetDirectories("/Volumes", "RemoteSupport-" + version + "*") : new string[0])
                 Directory.Delete(volume, true);
+            File.Delete(Path.Combine(Path.GetTempPath(), "RemoteSupport-" + version + ".dmg"));
         }
 
         [Fact]
