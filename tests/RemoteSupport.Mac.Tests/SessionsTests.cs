@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
@@ -8,6 +9,7 @@ using AppKit;
 using Common.Client.Mac.Helpers;
 using Newtonsoft.Json.Linq;
 using Common.Client;
+using RemoteSupport.Mac.Models;
 using Xunit;
 
 // The Apple stand-in has one main thread and one list of windows a process: tests that open windows
@@ -111,19 +113,36 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
-        public void ConnectOpensAViewerWindowOnTheRelayOfTheIdAndRemembersTheId()
+        public void ConnectOpensARegisteredViewerWindowOnTheRelayOfTheIdAndRemembersTheId()
         {
             server.StartTrial(Fingerprint, DateTime.UtcNow.AddDays(-1));
             var id = OtherComputer();
-
-            var output = ProgramRun.Start(server, $"set RemoteIdCombobox {id}\nset PasswordTextField secret\nclick ConnectButton\nwindows\n");
-
-            Assert.Contains($"GET /api/computers/{id}/relay -> 200", requests);
-            Assert.Contains("(ViewerWindow)", output);
-            Assert.Matches($"RemoteIdCombobox +combo +\"{Formatted(id)}\" \\[{Formatted(id)}\\]", output);
+            var config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("rs-config").FullName);
             Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
-            var relay = UserClient.GetComputerRelayAsync(id).Result;
-            Assert.Equal(("127.0.0.1", 5443, id), (relay.RelayAddress, relay.RelayPort, relay.RemoteSupportId));
+            NSApplication.Init();
+            var app = new AppDelegate();
+            NSApplication.SharedApplication.Delegate = app;
+            try
+            {
+                ((NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("SharerWindowController")).ShowWindow(null);
+                foreach (var command in new[] { $"set RemoteIdCombobox {id}", "set PasswordTextField secret", "click ConnectButton" })
+                    StandIn.Execute(command);
+
+                Assert.Contains($"GET /api/computers/{id}/relay -> 200", requests);
+                var (guid, viewer) = app.viewerWindowControllersDictionary.Single();
+                Assert.Equal(guid, viewer.Window.ControllerGuid);
+                Assert.Equal(("127.0.0.1", 5443, id, "secret"), (viewer.Window.Info.RelayHostname, viewer.Window.Info.Port, viewer.Window.Info.RoomId, viewer.Window.Info.Password));
+                Assert.Same(viewer.Window, NSApplication.SharedApplication.KeyWindow);
+                Assert.Matches("PictureBoxView +image[\\s\\S]*ChatContent +text[^\n]*hidden\n[\\s\\S]*RemoteComputerInformationTextView[^\n]*hidden\n[\\s\\S]*SendCommandButton +button[\\s\\S]*ChatButton +button", StandIn.Describe(viewer.Window));
+                StandIn.Execute("click ChatButton");
+                Assert.Matches("ChatContent +text +\"\"\n", StandIn.Describe(viewer.Window));
+                Assert.Equal(new[] { Formatted(id) }, LastConnections.GetLastConnections());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            }
         }
 
         [Fact]
