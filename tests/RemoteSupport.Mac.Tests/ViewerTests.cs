@@ -184,9 +184,11 @@ namespace RemoteSupport.Mac.Tests
 
             Click("UploadFileButton", TempFile(1 << 30));
             var bar = (NSProgressIndicator)StandIn.Find("ProgressBar");
+            var upload = ((ProgressViewController)bar.Window.ContentViewController).fileUploadManager;
             Click("CancelButton");
-            Thread.Sleep(500);
-            Assert.InRange(bar.DoubleValue, 0, 99);
+            var sent = upload.NbBytesUploaded;
+            Thread.Sleep(300);
+            Assert.InRange(upload.NbBytesUploaded, sent, Math.Min(sent + (64 << 10), (1L << 30) - 1));
             Assert.False(bar.Window.IsVisible);
         }
 
