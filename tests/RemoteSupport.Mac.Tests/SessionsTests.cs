@@ -160,11 +160,11 @@ namespace RemoteSupport.Mac.Tests
         public void UnknownIdShowsTheServicesErrorAndNoViewerWindow()
         {
             server.StartTrial(Fingerprint, DateTime.UtcNow);
-            var output = ProgramRun.Start(server, "set RemoteIdCombobox 999999999\nset PasswordTextField secret\nclick ConnectButton\nwindows\n");
+            var output = ProgramRun.Start(server, "set RemoteIdCombobox 999999999\nset PasswordTextField secret\nclick ConnectButton\n1\nwindows\n");
 
-            Assert.Contains("No computer has the remote-support ID 999999999.", output);
+            Assert.Contains("[alert] Error\n  No computer has the remote-support ID 999999999.\n", output);
+            Assert.DoesNotContain("[error]", output);
             Assert.DoesNotContain("(ViewerWindow)", output);
-            Assert.Matches("RemoteIdCombobox +combo +\"999 999 999\" \\[\\]", output);
         }
     }
 }

@@ -166,7 +166,8 @@ namespace Common.Client
         /// </summary>
         public static async Task<ClientComputerRelayResponse> GetComputerRelayAsync(string remoteSupportId)
         {
-            using var response = await _httpClient.GetAsync(GlobalSettings.ApiBaseUrl.TrimEnd('/') + "/api/computers/" + Uri.EscapeDataString(remoteSupportId) + "/relay");
+            using var request = CreateRequest(HttpMethod.Get, "/api/computers/" + Uri.EscapeDataString(remoteSupportId) + "/relay", null);
+            using var response = await _httpClient.SendAsync(request);
             string content = await response.Content.ReadAsStringAsync();
             if (!response.IsSuccessStatusCode)
             {

@@ -143,8 +143,17 @@ namespace RemoteSupport.Mac
         private void GetRelayAndJoinRoom(string remoteId, string password)
         {
             var task = Task.Run(() => UserClient.GetComputerRelayAsync(remoteId));
-            // Waits for the relay lookup to finish. A null response ends here, so no viewer window
-            // is opened.
+            // Waits for the relay lookup to finish. The service's error, or a null response, ends
+            // here, so no viewer window is opened.
+            try
+            {
+                task.Wait();
+            }
+            catch (AggregateException e)
+            {
+                ShowError(e.InnerException.Message);
+                return;
+            }
             var response = task.Result;
 
             if (response == null)
@@ -198,14 +207,7 @@ namespace RemoteSupport.Mac
             if (!remoteIdIsValid || string.IsNullOrEmpty(password))
             {
                 Log.Error("Remote ID or password is invalid.");
-                var alert = new NSAlert()
-                {
-                    AlertStyle = NSAlertStyle.Critical,
-                    InformativeText = !remoteIdIsValid ? Lang.Translate("RemoteComputerAccessViewController", "00079 Invalid remote ID.") : Lang.Translate("RemoteComputerAccessViewController", "00140 Incorrect password."),
-                    MessageText = Lang.Translate("Common", "00080 Error"),
-                };
-                alert.AddButton("00024 OK");
-                alert.RunModal();
+                ShowError(!remoteIdIsValid ? Lang.Translate("RemoteComputerAccessViewController", "00079 Invalid remote ID.") : Lang.Translate("RemoteComputerAccessViewController", "00140 Incorrect password."));
 
                 return false;
             }
@@ -214,6 +216,18 @@ namespace RemoteSupport.Mac
             remoteId = remoteId.Replace(" ", "");
 
             return true;
+        }
+
+        private static void ShowError(string text)
+        {
+            var alert = new NSAlert()
+            {
+                AlertStyle = NSAlertStyle.Critical,
+                InformativeText = text,
+                MessageText = Lang.Translate("Common", "00080 Error"),
+            };
+            alert.AddButton("00024 OK");
+            alert.RunModal();
         }
 
         private void LanguageChanged(NSNotification notification)
