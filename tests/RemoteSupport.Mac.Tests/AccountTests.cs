@@ -235,17 +235,7 @@ namespace RemoteSupport.Mac.Tests
 
             public Session(CentralServer.Server server)
             {
-                var start = new ProcessStartInfo("dotnet")
-                {
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true,
-                    UseShellExecute = false,
-                };
-                start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "RemoteSupport.Mac.dll"));
-                start.Environment["RS_API_BASEURL"] = server.BaseUrl;
-                start.Environment["HOME"] = Directory.CreateTempSubdirectory("rs-home").FullName;
-                process = Process.Start(start);
+                process = Process.Start(ProgramRun.StartInfo(server));
                 process.OutputDataReceived += (_, e) => { lock (output) output.Append(e.Data).Append('\n'); };
                 process.ErrorDataReceived += (_, e) => { };
                 process.BeginOutputReadLine();

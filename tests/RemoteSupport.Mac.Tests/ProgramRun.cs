@@ -13,9 +13,9 @@ namespace RemoteSupport.Mac.Tests
         public static string Start(CentralServer.Server server, string commands, params string[] args) =>
             Start(server, commands, null, args);
 
-        public static string Start(CentralServer.Server server, string commands, Action<ProcessStartInfo> setUp, params string[] args)
+        /// <summary>The program's process, pointed at the service, with a home folder of its own.</summary>
+        public static ProcessStartInfo StartInfo(CentralServer.Server server)
         {
-            var home = Directory.CreateTempSubdirectory("rs-home").FullName;
             var start = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardInput = true,
@@ -24,12 +24,18 @@ namespace RemoteSupport.Mac.Tests
                 UseShellExecute = false,
             };
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "RemoteSupport.Mac.dll"));
+            start.Environment["RS_API_BASEURL"] = server.BaseUrl;
+            start.Environment["HOME"] = Directory.CreateTempSubdirectory("rs-home").FullName;
+            return start;
+        }
+
+        public static string Start(CentralServer.Server server, string commands, Action<ProcessStartInfo> setUp, params string[] args)
+        {
+            var start = StartInfo(server);
             foreach (var arg in args)
             {
                 start.ArgumentList.Add(arg);
             }
-            start.Environment["RS_API_BASEURL"] = server.BaseUrl;
-            start.Environment["HOME"] = home;
             setUp?.Invoke(start);
             using var process = Process.Start(start);
             var output = process.StandardOutput.ReadToEndAsync();
