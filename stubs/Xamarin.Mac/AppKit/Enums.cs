@@ -44,11 +44,7 @@ namespace AppKit
     {
         MouseEnteredAndExited = 0x01,
         MouseMoved = 0x02,
-        CursorUpdate = 0x04,
-        ActiveWhenFirstResponder = 0x10,
         ActiveInKeyWindow = 0x20,
-        ActiveInActiveApp = 0x40,
-        ActiveAlways = 0x80,
         InVisibleRect = 0x200
     }
 

@@ -151,7 +151,6 @@ namespace AppKit
         public NSColor TextColor { get; set; } = NSColor.Black;
         public NSColor BackgroundColor { get; set; }
         public bool Editable { get; set; }
-        public bool Selectable { get; set; }
         public bool Bordered { get; set; }
         public string PlaceholderString { get; set; }
         public bool UsesSingleLineMode { get; set; }
@@ -161,7 +160,6 @@ namespace AppKit
             base.LoadArchived(loader, element);
             var cell = StoryboardLoader.Cell(element);
             Editable = StoryboardLoader.IsYes(cell ?? element, "editable");
-            Selectable = StoryboardLoader.IsYes(cell ?? element, "selectable");
             PlaceholderString = (string)(cell ?? element).Attribute("placeholderString");
         }
     }

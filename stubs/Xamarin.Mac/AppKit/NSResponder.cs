@@ -64,22 +64,16 @@ namespace AppKit
     {
         public NSTrackingArea(CGRect rect, NSTrackingAreaOptions options, NSObject owner, NSDictionary userInfo)
         {
-            Rect = rect;
-            Options = options;
         }
-
-        public CGRect Rect { get; }
-        public NSTrackingAreaOptions Options { get; }
     }
 
     public class NSFont : NSObject
     {
-        NSFont(nfloat size, bool bold) { PointSize = size; Bold = bold; }
+        NSFont(nfloat size) { PointSize = size; }
 
         public nfloat PointSize { get; }
-        public bool Bold { get; }
 
-        public static NSFont SystemFontOfSize(nfloat fontSize) => new NSFont(fontSize, false);
-        public static NSFont BoldSystemFontOfSize(nfloat fontSize) => new NSFont(fontSize, true);
+        public static NSFont SystemFontOfSize(nfloat fontSize) => new NSFont(fontSize);
+        public static NSFont BoldSystemFontOfSize(nfloat fontSize) => new NSFont(fontSize);
     }
 }

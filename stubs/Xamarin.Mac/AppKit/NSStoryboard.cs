@@ -43,17 +43,14 @@ namespace AppKit
 
     public class NSStoryboardSegue : NSObject
     {
-        public NSStoryboardSegue(string identifier, NSObject sourceController, NSObject destinationController)
+        public NSStoryboardSegue(string identifier, NSObject destinationController)
         {
             Identifier = identifier;
-            SourceController = sourceController;
             DestinationController = destinationController;
         }
 
         public string Identifier { get; }
-        public NSObject SourceController { get; }
         public NSObject DestinationController { get; }
 
-        public virtual void Perform() { }
     }
 }

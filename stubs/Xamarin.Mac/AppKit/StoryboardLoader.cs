@@ -165,7 +165,7 @@ namespace AppKit
                     foreach (var segue in Segues(container).Where(s => (string)s.Attribute("kind") == "embed"))
                     {
                         var child = (NSViewController)InstantiateController(elements[(string)segue.Attribute("destination")]);
-                        controller.PrepareForSegue(new NSStoryboardSegue((string)segue.Attribute("identifier"), controller, child), controller);
+                        controller.PrepareForSegue(new NSStoryboardSegue((string)segue.Attribute("identifier"), child), controller);
                         controller.AddChildViewController(child);
                         ((NSView)current[(string)container.Attribute("id")]).AddSubview(child.View);
                     }
@@ -212,7 +212,7 @@ namespace AppKit
                 return;
             }
             var destination = InstantiateController(elements[(string)segueElement.Attribute("destination")]);
-            source.PrepareForSegue(new NSStoryboardSegue(identifier, source, destination), sender);
+            source.PrepareForSegue(new NSStoryboardSegue(identifier, destination), sender);
             switch (destination)
             {
                 case NSWindowController windowController:

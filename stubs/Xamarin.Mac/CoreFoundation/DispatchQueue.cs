@@ -8,8 +8,6 @@ namespace CoreFoundation
     {
         public static DispatchQueue MainQueue { get; } = new DispatchQueue();
 
-        public void DispatchAsync(Action action) => AppKit.MainLoop.BeginInvoke(action);
-
         /// <summary>Runs the action on the main loop once the time has come.</summary>
         public void DispatchAfter(DispatchTime when, Action action) =>
             Task.Delay(when.Time - DateTime.UtcNow is var wait && wait > TimeSpan.Zero ? wait : TimeSpan.Zero).ContinueWith(_ => AppKit.MainLoop.BeginInvoke(action));

@@ -6,9 +6,7 @@ namespace CoreText
     public enum CTUnderlineStyle
     {
         None = 0,
-        Single = 1,
-        Thick = 2,
-        Double = 9
+        Single = 1
     }
 
     public class CTStringAttributes

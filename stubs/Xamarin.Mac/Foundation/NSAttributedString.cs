@@ -37,11 +37,9 @@ namespace Foundation
 
         public NSAttributedString(string str, CTStringAttributes attributes) : this(str)
         {
-            Attributes = attributes;
         }
 
         public string Value { get; protected set; }
-        public CTStringAttributes Attributes { get; }
         public nint Length => Value.Length;
 
 

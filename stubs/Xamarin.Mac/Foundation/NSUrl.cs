@@ -18,7 +18,6 @@ namespace Foundation
         /// <summary>Null when the string is no absolute URL.</summary>
         public static NSUrl FromString(string s) => Uri.TryCreate(s, UriKind.Absolute, out _) ? new NSUrl(s) : null;
         public string Path => uri != null && uri.IsFile ? uri.LocalPath : uri?.AbsolutePath;
-        public string Scheme => uri?.Scheme;
 
         public override string ToString() => AbsoluteString;
     }

@@ -53,10 +53,8 @@ namespace Foundation
 
     public enum NSUrlSessionAuthChallengeDisposition
     {
-        UseCredential,
         PerformDefaultHandling,
-        CancelAuthenticationChallenge,
-        RejectProtectionSpace
+        CancelAuthenticationChallenge
     }
 
     public class NSUrlProtectionSpace : NSObject

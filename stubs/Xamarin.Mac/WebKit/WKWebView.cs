@@ -30,7 +30,6 @@ namespace WebKit
 
     public enum WKUserScriptInjectionTime
     {
-        AtDocumentStart,
         AtDocumentEnd
     }
 
