@@ -3,18 +3,18 @@ using System;
 
 namespace AppKit
 {
-    public enum NSTextAlignment { Left = 0, Right = 1, Center = 2, Justified = 3, Natural = 4 }
+    public enum NSTextAlignment { Left = 0, Right = 1, Center = 2 }
 
-    public enum NSImageScale { ProportionallyDown = 0, AxesIndependently = 1, None = 2, ProportionallyUpOrDown = 3 }
+    public enum NSImageScale { ProportionallyDown = 0, None = 2 }
 
-    public enum NSCellImagePosition { NoImage = 0, ImageOnly = 1, ImageLeft = 2, ImageRight = 3, ImageBelow = 4, ImageAbove = 5, ImageOverlaps = 6, ImageLeading = 7, ImageTrailing = 8 }
+    public enum NSCellImagePosition { ImageLeft = 2, ImageAbove = 5 }
 
-    public enum NSCellStateValue { Mixed = -1, Off = 0, On = 1 }
+    public enum NSCellStateValue { Off = 0, On = 1 }
 
     public enum NSEventType : ulong
     {
         LeftMouseDown = 1, LeftMouseUp = 2, RightMouseDown = 3, RightMouseUp = 4, MouseMoved = 5, LeftMouseDragged = 6,
-        RightMouseDragged = 7, MouseEntered = 8, MouseExited = 9, KeyDown = 10, KeyUp = 11, FlagsChanged = 12,
+        RightMouseDragged = 7, KeyDown = 10, KeyUp = 11, FlagsChanged = 12,
         ScrollWheel = 22, OtherMouseDown = 25, OtherMouseUp = 26, OtherMouseDragged = 27
     }
 
@@ -31,13 +31,13 @@ namespace AppKit
 
     public enum NSAlertStyle { Warning = 0, Informational = 1, Critical = 2 }
 
-    public enum NSAlertButtonReturn { First = 1000, Second = 1001, Third = 1002 }
+    public enum NSAlertButtonReturn { Second = 1001 }
 
-    public enum NSBorderType { NoBorder = 0, LineBorder = 1, BezelBorder = 2, GrooveBorder = 3 }
+    public enum NSBorderType { LineBorder = 1 }
 
-    public enum NSBoxType { NSBoxPrimary = 0, NSBoxSeparator = 2, NSBoxCustom = 4 }
+    public enum NSBoxType { NSBoxCustom = 4 }
 
-    public enum NSWindowButton { CloseButton = 0, MiniaturizeButton = 1, ZoomButton = 2 }
+    public enum NSWindowButton { CloseButton = 0 }
 
     [Flags]
     public enum NSTrackingAreaOptions
@@ -51,11 +51,11 @@ namespace AppKit
 
 
     [Flags]
-    public enum NSWindowStyle { Borderless = 0, Titled = 1, Closable = 2, Miniaturizable = 4, Resizable = 8 }
+    public enum NSWindowStyle { Borderless = 0, Titled = 1, Closable = 2, Resizable = 8 }
 
-    public enum NSBackingStore { Retained = 0, Nonretained = 1, Buffered = 2 }
+    public enum NSBackingStore { Buffered = 2 }
 
-    public enum NSWindowTitleVisibility { Visible = 0, Hidden = 1 }
+    public enum NSWindowTitleVisibility { Hidden = 1 }
 
-    public enum NSWindowLevel { Normal = 0, Floating = 3, ModalPanel = 8, PopUpMenu = 101, ScreenSaver = 1000 }
+    public enum NSWindowLevel { Floating = 3, PopUpMenu = 101 }
 }

@@ -22,7 +22,7 @@ namespace AppKit
         NSViewController contentViewController;
         NSView contentView = new NSView();
         readonly NSView titleBarView = new NSView();
-        readonly NSButton[] standardButtons = { new NSButton(), new NSButton(), new NSButton() };
+        readonly NSButton[] standardButtons = { new NSButton() };
         CGRect frame = new CGRect(0, 0, 480, 270);
 
         public NSWindow()

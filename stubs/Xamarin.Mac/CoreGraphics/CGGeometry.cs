@@ -50,7 +50,7 @@ namespace CoreGraphics
         public nint Height { get; }
     }
 
-    public enum CGConstantColor { White, Black, Clear }
+    public enum CGConstantColor { Clear }
 
     public class CGColor
     {

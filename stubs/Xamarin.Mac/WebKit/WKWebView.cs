@@ -70,7 +70,6 @@ namespace WebKit
 
     public enum WKNavigationResponsePolicy
     {
-        Cancel,
         Allow
     }
 
