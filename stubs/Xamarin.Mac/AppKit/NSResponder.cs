@@ -39,7 +39,6 @@ namespace AppKit
         public CGPoint LocationInWindow { get; private set; }
         public NSEventModifierMask ModifierFlags { get; private set; }
         public ushort KeyCode { get; private set; }
-        public string Characters { get; private set; } = string.Empty;
         public string CharactersIgnoringModifiers { get; private set; } = string.Empty;
         public nfloat DeltaY { get; private set; }
         public bool IsDirectionInvertedFromDevice { get; private set; }
@@ -48,7 +47,7 @@ namespace AppKit
             new NSEvent { Type = type, LocationInWindow = location, ModifierFlags = flags };
 
         public static NSEvent KeyEvent(NSEventType type, CGPoint location, NSEventModifierMask flags, double time, nint wNum, NSObject context, string keys, string ukeys, bool isARepeat, ushort code) =>
-            new NSEvent { Type = type, LocationInWindow = location, ModifierFlags = flags, Characters = keys, CharactersIgnoringModifiers = ukeys, KeyCode = code };
+            new NSEvent { Type = type, LocationInWindow = location, ModifierFlags = flags, CharactersIgnoringModifiers = ukeys, KeyCode = code };
 
         /// <summary>A scroll-wheel event with its vertical delta.</summary>
         public static NSEvent ScrollEvent(CGPoint location, NSEventModifierMask flags, nfloat deltaY) =>

@@ -50,11 +50,9 @@ namespace AppKit
             {
                 return;
             }
-            Owner?.WillSelect(this, tabViewItem);
             var previous = Selected;
             Selected = tabViewItem;
             Owner?.ShowSelected(previous, tabViewItem);
-            Owner?.DidSelect(this, tabViewItem);
         }
     }
 
@@ -70,8 +68,6 @@ namespace AppKit
         public NSTabViewItem[] TabViewItems => ((NSTabView)View).Items;
 
         public virtual bool ShouldSelectTabViewItem(NSTabView tabView, NSTabViewItem item) => true;
-        public virtual void WillSelect(NSTabView tabView, NSTabViewItem item) { }
-        public virtual void DidSelect(NSTabView tabView, NSTabViewItem item) { }
 
         public override void LoadView()
         {

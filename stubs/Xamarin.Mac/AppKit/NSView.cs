@@ -96,7 +96,7 @@ namespace AppKit
 
     public class NSLayoutDimension : NSObject
     {
-        public NSLayoutConstraint ConstraintEqualToConstant(nfloat constant) => new NSLayoutConstraint { Constant = constant };
+        public NSLayoutConstraint ConstraintEqualToConstant(nfloat constant) => new NSLayoutConstraint();
         public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutDimension anchor, nfloat multiplier) => new NSLayoutConstraint();
     }
 
@@ -109,7 +109,7 @@ namespace AppKit
     public class NSLayoutYAxisAnchor : NSObject
     {
         public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor) => new NSLayoutConstraint();
-        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor, nfloat constant) => new NSLayoutConstraint { Constant = constant };
+        public NSLayoutConstraint ConstraintEqualToAnchor(NSLayoutYAxisAnchor anchor, nfloat constant) => new NSLayoutConstraint();
     }
 
     public class NSLayoutGuide : NSObject
@@ -122,7 +122,6 @@ namespace AppKit
 
     public class NSLayoutConstraint : NSObject
     {
-        public nfloat Constant { get; set; }
         public bool Active { get; set; }
     }
 

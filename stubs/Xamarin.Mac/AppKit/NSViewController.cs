@@ -75,7 +75,6 @@ namespace AppKit
         public virtual void ViewDidLoad() { }
         public virtual void ViewWillAppear() { }
         public virtual void ViewDidAppear() { }
-        public virtual void ViewWillDisappear() { }
         public virtual void ViewDidDisappear() { }
 
         public void AddChildViewController(NSViewController childViewController)
@@ -92,8 +91,6 @@ namespace AppKit
         }
 
         public virtual void PrepareForSegue(NSStoryboardSegue segue, NSObject sender) { }
-
-        public virtual bool ShouldPerformSegue(string identifier, NSObject sender) => true;
 
         /// <summary>Runs the segue of that identifier found in this controller's scene.</summary>
         public virtual void PerformSegue(string identifier, NSObject sender)

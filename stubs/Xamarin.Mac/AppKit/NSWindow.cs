@@ -201,7 +201,6 @@ namespace AppKit
 
         public static void Disappear(NSViewController controller)
         {
-            controller.ViewWillDisappear();
             foreach (var child in Shown(controller))
             {
                 Disappear(child);

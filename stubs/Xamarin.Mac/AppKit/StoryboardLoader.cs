@@ -207,10 +207,6 @@ namespace AppKit
         {
             var segueElement = Segues(scene.Element, true).FirstOrDefault(s => (string)s.Attribute("identifier") == identifier)
                 ?? throw new ArgumentException($"{source.GetType().Name} has no segue {identifier}");
-            if (!source.ShouldPerformSegue(identifier, sender))
-            {
-                return;
-            }
             var destination = InstantiateController(elements[(string)segueElement.Attribute("destination")]);
             source.PrepareForSegue(new NSStoryboardSegue(identifier, destination), sender);
             switch (destination)
