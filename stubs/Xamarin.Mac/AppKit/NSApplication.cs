@@ -29,8 +29,6 @@ namespace AppKit
         public NSMenu MainMenu { get; set; }
 
         public NSWindow KeyWindow => NSWindow.Visible.LastOrDefault();
-        public NSWindow MainWindow => KeyWindow;
-        public NSWindow[] Windows => NSWindow.Visible.ToArray();
 
         /// <summary>Makes the shared application and takes the calling thread as the main thread.</summary>
         public static void Init()
@@ -180,7 +178,6 @@ namespace AppKit
         public Selector Action { get; set; }
         public NSObject Target { get; set; }
         public bool Hidden { get; set; }
-        public bool Enabled { get; set; } = true;
         public nint Tag { get; set; }
         public NSCellStateValue State { get; set; }
         public NSImage Image { get; set; }

@@ -17,13 +17,11 @@ namespace AppKit
             {
                 throw new FileNotFoundException("Image not found", fileName);
             }
-            FilePath = fileName;
             Name = Path.GetFileNameWithoutExtension(fileName);
             Size = ReadPngSize(fileName);
         }
 
         public string Name { get; set; }
-        public string FilePath { get; }
         public CGSize Size { get; set; }
         public NSColor TintColor { get; set; }
         public CGImage CGImage => Size.Width > 0 && Size.Height > 0 ? new CGImage((nint)Size.Width, (nint)Size.Height) : null;

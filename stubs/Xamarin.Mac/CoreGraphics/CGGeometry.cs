@@ -33,7 +33,6 @@ namespace CoreGraphics
         public nfloat Height { get; set; }
         public CGPoint Location { get => new CGPoint(X, Y); set { X = value.X; Y = value.Y; } }
         public CGSize Size { get => new CGSize(Width, Height); set { Width = value.Width; Height = value.Height; } }
-        public nfloat Left => X;
         public nfloat Right => X + Width;
         public nfloat Bottom => Y + Height;
         public bool Contains(CGPoint point) => point.X >= X && point.X < X + Width && point.Y >= Y && point.Y < Y + Height;
@@ -54,9 +53,7 @@ namespace CoreGraphics
 
     public class CGColor
     {
-        public CGColor(nfloat red, nfloat green, nfloat blue, nfloat alpha) { Components = new[] { red, green, blue, alpha }; }
-        public CGColor(CGConstantColor color) : this(1, 1, 1, color == CGConstantColor.Clear ? 0 : 1) { }
-        public nfloat[] Components { get; }
-        public nfloat Alpha => Components[3];
+        public CGColor(nfloat red, nfloat green, nfloat blue, nfloat alpha) { }
+        public CGColor(CGConstantColor color) { }
     }
 }

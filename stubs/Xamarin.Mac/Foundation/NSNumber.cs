@@ -33,7 +33,6 @@ namespace Foundation
         public static explicit operator NSNumber(bool value) => FromBoolean(value);
 
         public bool BoolValue => value != 0;
-        public double DoubleValue => value;
         public int Int32Value => (int)value;
 
         public static explicit operator int(NSNumber number) => (int)number.value;

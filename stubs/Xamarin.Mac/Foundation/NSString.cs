@@ -9,10 +9,6 @@ namespace Foundation
 
         public NSString(string str) { value = str ?? string.Empty; }
 
-        public static readonly NSString Empty = new NSString(string.Empty);
-
-        public nint Length => value.Length;
-
         public static implicit operator string(NSString str) => str?.value;
         public static explicit operator NSString(string str) => str == null ? null : new NSString(str);
 

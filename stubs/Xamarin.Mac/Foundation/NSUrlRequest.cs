@@ -20,7 +20,6 @@ namespace Foundation
         public static NSData FromString(string s, NSStringEncoding encoding) =>
             new NSData((encoding == NSStringEncoding.Unicode ? Encoding.Unicode : Encoding.UTF8).GetBytes(s ?? string.Empty));
 
-        public nuint Length => (nuint)bytes.Length;
         public byte[] ToArray() => (byte[])bytes.Clone();
     }
 
@@ -41,14 +40,12 @@ namespace Foundation
 
     public class NSUrlResponse : NSObject
     {
-        public NSUrlResponse(NSUrl url, int statusCode)
+        public NSUrlResponse(NSUrl url)
         {
             Url = url;
-            StatusCode = statusCode;
         }
 
         public NSUrl Url { get; }
-        public int StatusCode { get; }
     }
 
     public enum NSUrlSessionAuthChallengeDisposition

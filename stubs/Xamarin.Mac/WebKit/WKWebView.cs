@@ -142,7 +142,7 @@ namespace WebKit
             }
             var url = new NSUrl(response.RequestMessage?.RequestUri?.ToString() ?? request.Url.AbsoluteString);
             var policy = WKNavigationResponsePolicy.Allow;
-            NavigationDelegate?.DecidePolicy(this, new WKNavigationResponse(new NSUrlResponse(url, (int)response.StatusCode)), p => policy = p);
+            NavigationDelegate?.DecidePolicy(this, new WKNavigationResponse(new NSUrlResponse(url)), p => policy = p);
             if (policy == WKNavigationResponsePolicy.Allow)
             {
                 Url = url;
