@@ -211,7 +211,6 @@ namespace AppKit
         public bool OpenUrl(NSUrl url)
         {
             StandIn.Output.WriteLine($"[open url] {url}");
-            StandIn.OpenedUrls.Add(url.AbsoluteString);
             return true;
         }
 

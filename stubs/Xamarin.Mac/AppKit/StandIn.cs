@@ -20,8 +20,6 @@ namespace AppKit
         /// <summary>Whether the main loop reads commands from standard input; tests send theirs with Type.</summary>
         public static bool ReadConsole { get; set; } = true;
 
-        public static List<string> OpenedUrls { get; } = new List<string>();
-
         public static void Type(string line) => MainLoop.Type(line);
 
         public static void EndInput() => MainLoop.EndInput();

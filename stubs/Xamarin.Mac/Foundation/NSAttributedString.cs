@@ -1,5 +1,4 @@
-// Stand-in for Apple's Foundation framework (Xamarin.Mac): text with its attributes kept in memory.
-using System.Collections.Generic;
+// Stand-in for Apple's Foundation framework (Xamarin.Mac): text kept in memory; its attributes are dropped.
 using CoreText;
 
 namespace Foundation
@@ -18,8 +17,6 @@ namespace Foundation
 
     public class NSAttributedString : NSObject
     {
-        internal readonly Dictionary<string, NSObject> attributes = new Dictionary<string, NSObject>();
-
         public NSAttributedString(string str) { Value = str ?? string.Empty; }
 
         /// <summary>Reads UTF-16 HTML (options DocumentType = NSHTML) as its plain text: line breaks kept, tags dropped, entities decoded.</summary>
@@ -42,7 +39,6 @@ namespace Foundation
         public string Value { get; protected set; }
         public nint Length => Value.Length;
 
-
         public override string ToString() => Value;
     }
 
@@ -54,18 +50,10 @@ namespace Foundation
 
         public NSMutableAttributedString(NSAttributedString other) : base(other?.Value)
         {
-            if (other != null)
-            {
-                foreach (var pair in other.attributes)
-                {
-                    attributes[pair.Key] = pair.Value;
-                }
-            }
         }
 
         public void AddAttribute(NSString attributeName, NSObject value, NSRange range)
         {
-            attributes[attributeName.ToString()] = value;
         }
 
         public void Append(NSAttributedString str)
