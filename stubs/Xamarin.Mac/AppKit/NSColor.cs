@@ -23,7 +23,6 @@ namespace AppKit
 
         public static NSColor FromRgba(byte red, byte green, byte blue, byte alpha) => new NSColor(red / 255f, green / 255f, blue / 255f, alpha / 255f);
         public static NSColor FromRgba(int red, int green, int blue, int alpha) => new NSColor(red / 255f, green / 255f, blue / 255f, alpha / 255f);
-        public static NSColor FromRgba(nfloat red, nfloat green, nfloat blue, nfloat alpha) => new NSColor(red, green, blue, alpha);
         public static NSColor FromCalibratedRgb(nfloat red, nfloat green, nfloat blue) => Normalised(red, green, blue);
         public static NSColor FromCalibratedWhite(nfloat white, nfloat alpha) => new NSColor(white, white, white, alpha);
 

@@ -78,13 +78,7 @@ namespace AppKit
         public NSRange SelectedRange { get; set; }
     }
 
-    public class NSCell : NSObject
-    {
-        public NSImage Image { get; set; }
-        public string Title { get; set; }
-    }
-
-    public class NSButtonCell : NSCell
+    public class NSButtonCell : NSObject
     {
         public NSImage AlternateImage { get; set; }
         public bool ImageDimsWhenDisabled { get; set; } = true;
@@ -152,7 +146,6 @@ namespace AppKit
         public NSColor BackgroundColor { get; set; }
         public bool Editable { get; set; }
         public bool Bordered { get; set; }
-        public string PlaceholderString { get; set; }
         public bool UsesSingleLineMode { get; set; }
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
@@ -160,7 +153,6 @@ namespace AppKit
             base.LoadArchived(loader, element);
             var cell = StoryboardLoader.Cell(element);
             Editable = StoryboardLoader.IsYes(cell ?? element, "editable");
-            PlaceholderString = (string)(cell ?? element).Attribute("placeholderString");
         }
     }
 
@@ -218,7 +210,6 @@ namespace AppKit
         public NSImageView(NSCoder coder) : base(coder) { }
 
         public NSImage Image { get; set; }
-        public NSImageScale ImageScaling { get; set; }
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
         {

@@ -91,8 +91,6 @@ namespace AppKit
     /// <summary>What is dragged onto a view: its pasteboard.</summary>
     public class NSDraggingInfo : NSObject
     {
-        public NSDraggingInfo(NSPasteboard pasteboard) { DraggingPasteboard = pasteboard; }
-
         public NSPasteboard DraggingPasteboard { get; }
     }
 }

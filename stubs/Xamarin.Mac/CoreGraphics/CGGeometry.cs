@@ -36,7 +36,6 @@ namespace CoreGraphics
         public nfloat Right => X + Width;
         public nfloat Bottom => Y + Height;
         public bool Contains(CGPoint point) => point.X >= X && point.X < X + Width && point.Y >= Y && point.Y < Y + Height;
-        public static readonly CGRect Empty = default;
         public override string ToString() => $"{{{X}, {Y}, {Width}, {Height}}}";
     }
 

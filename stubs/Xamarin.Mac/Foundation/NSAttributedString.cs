@@ -5,9 +5,8 @@ namespace Foundation
 {
     public struct NSRange
     {
-        public NSRange(nint location, nint length) { Location = location; Length = length; }
+        public NSRange(nint location, nint length) { Location = location; }
         public nint Location;
-        public nint Length;
     }
 
     public static class NSStringAttributeKey

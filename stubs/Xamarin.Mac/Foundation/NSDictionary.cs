@@ -22,7 +22,6 @@ namespace Foundation
         public NSObject this[NSString key] => this[(NSObject)key];
         public NSObject[] Keys => new List<NSObject>(items.Keys).ToArray();
         public bool TryGetValue(NSObject key, out NSObject value) => items.TryGetValue(key, out value);
-        public nuint Count => (nuint)items.Count;
     }
 
     public class NSArray : NSObject
