@@ -25,7 +25,7 @@ namespace RemoteSupport.Mac.Tests
         public ViewerTests()
         {
             NSApplication.Init();
-            StandIn.Output = output;
+            StandIn.Output = TextWriter.Synchronized(output);
             viewer = (ViewerWindowController)NSStoryboard.FromName("Main", null).InstantiateInitialController();
             viewer.Info = new ConnectionInfo { DisplayName = "Ann" };
             viewer.ShowWindow(viewer);
@@ -101,7 +101,7 @@ namespace RemoteSupport.Mac.Tests
             Click("SettingsButton", "1", "3");
 
             Assert.Equal(new[] { "55", "55" }, Values(Strings.UpdateBandwidthSettingName));
-            var lastShown = output.ToString().Split("[menu] SettingsVideoQualityMenu").Last();
+            var lastShown = Printed().Split("[menu] SettingsVideoQualityMenu").Last();
             Assert.Contains("  3) High 720p on\n", lastShown);
             Assert.DoesNotContain("  1) High 1440p on\n", lastShown);
         }
@@ -180,7 +180,7 @@ namespace RemoteSupport.Mac.Tests
         public void UploadWindowShowsProgressClosesAtTheEndAndCancelStopsIt()
         {
             Click("UploadFileButton", TempFile(16 << 20));
-            Assert.True(SpinWait.SpinUntil(() => output.ToString().Contains("[window closed] Upload files"), 10000));
+            Assert.True(SpinWait.SpinUntil(() => Printed().Contains("[window closed] Upload files"), 10000));
 
             Click("UploadFileButton", TempFile(1 << 30));
             var bar = (NSProgressIndicator)StandIn.Find("ProgressBar");
@@ -190,6 +190,13 @@ namespace RemoteSupport.Mac.Tests
             Thread.Sleep(300);
             Assert.InRange(upload.NbBytesUploaded, sent, Math.Min(sent + (64 << 10), (1L << 30) - 1));
             Assert.False(bar.Window.IsVisible);
+        }
+
+        /// <summary>What the stand-in printed so far, read under the lock its writes take.</summary>
+        string Printed()
+        {
+            lock (StandIn.Output)
+                return output.ToString();
         }
 
         static string TempFile(long length)
