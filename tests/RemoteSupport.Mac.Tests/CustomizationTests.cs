@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
+using AppKit;
 using Common.Client.Helpers;
 using Common.Wrappers.File;
 using Newtonsoft.Json.Linq;
@@ -85,6 +86,27 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
+        public void PageAppearingWhileNoWindowIsKeyPutsThePreviewBesideItsOwnWindow()
+        {
+            Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
+            NSApplication.Init();
+            var main = (NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("SharerWindowController");
+            main.ShowWindow(null);
+            StandIn.Execute("tab Advanced");
+            StandIn.Execute("tab Customization");
+            var page = (CustomizationViewController)((NSButton)StandIn.Find("GenerateClientButton")).Target;
+            // The application is not active: none of its windows is key.
+            while (NSApplication.SharedApplication.KeyWindow is NSWindow shown)
+                shown.Close();
+
+            page.ViewDidAppear();
+
+            var preview = NSApplication.SharedApplication.KeyWindow;
+            Assert.NotSame(main.Window, preview);
+            Assert.Equal(main.Window.Frame.Right + 10, preview.Frame.X);
+        }
+
+        [Fact]
         public void AdvancedPasswordDialogKeepsItsRulesAndSaveHandsTheChoicesOn()
         {
             var output = ProgramRun.Start(server, "tab Advanced\ntab Customization\nclick AdvancedPasswordButton\nclick CheckboxCanContainUppercase\nclick CheckboxCanContainNumbers\n"
@@ -99,6 +121,21 @@ namespace RemoteSupport.Mac.Tests
             Assert.DoesNotMatch("CheckboxMustContainSpecialChars[^\\n]* on", steps[6]);
             Assert.Contains("[window closed] Password", output);
             Assert.Matches("PersistentCheck +button +\"Keep the same password\" on", steps.Last());
+        }
+
+        [Fact]
+        public void AdvancedPasswordDialogOpensWithItsDefaultsWhenTheSavedChoicesAreNull()
+        {
+            var config = Path.Combine(folder, "config");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(config, "RemoteSupport", "CustomClient")).FullName, "customization-infos.json"), "null");
+
+            var output = ProgramRun.Start(server, "tab Advanced\ntab Customization\nclick AdvancedPasswordButton\n", start => start.Environment["XDG_CONFIG_HOME"] = config);
+
+            Assert.Contains("== window \"Password\"", output);
+            var dialog = output.Substring(output.LastIndexOf("== window \"Password\""));
+            Assert.Matches("CheckboxCanContainLowercase +button +\"Lowercase\"\n", dialog);
+            Assert.Matches("CheckboxCanContainNumbers +button +\"Numbers\" on", dialog);
+            Assert.Matches("LabelPreviewContent +label +\"\\w{6}\"", dialog);
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace remotesupport.mac
 	/// <summary>
 	/// View registered under this name for the password window.
 	/// </summary>
-	[Register("AdvancedPasswordView")]
+	[Register("remotesupport_mac_AdvancedPasswordView")]
 	public class AdvancedPasswordView : NSView
 	{
 		public AdvancedPasswordView(IntPtr handle)

@@ -36,6 +36,11 @@ namespace RemoteSupport.Mac
         /// Like the dictionaries above, this is set only on Save and is false until then.
         /// </summary>
         internal bool CheckboxPasswordPersistentState;
+        /// <summary>
+        /// The Activated handlers of the "can contain" boxes, kept so that a click can detach and
+        /// attach the same handler around a state it sets in code.
+        /// </summary>
+        private EventHandler canContainLowercaseHandler, canContainUppercaseHandler, canContainNumbersHandler, canContainSpecialCharsHandler;
 
         /// <summary>
         /// Order matters: the labels are translated first, then the settings are loaded, then the
@@ -57,7 +62,7 @@ namespace RemoteSupport.Mac
             // "must contain" box starts off.
             CheckboxCanContainLowercase.State = (Settings?.PasswordCanContain?[PasswordElement.CharsLower]).ToNSCellState(false.ToNSCellState());
             CheckboxCanContainUppercase.State = (Settings?.PasswordCanContain?[PasswordElement.CharsUpper]).ToNSCellState(true.ToNSCellState());
-            CheckboxCanContainNumbers.State = (Settings.PasswordCanContain?[PasswordElement.Numbers]).ToNSCellState(true.ToNSCellState());
+            CheckboxCanContainNumbers.State = (Settings?.PasswordCanContain?[PasswordElement.Numbers]).ToNSCellState(true.ToNSCellState());
             CheckboxCanContainSpecialChars.State = (Settings?.PasswordCanContain?[PasswordElement.SpecialChars]).ToNSCellState(false.ToNSCellState());
             CheckboxMustContainLowercase.State = (Settings?.PasswordMustContainAtLeast?[PasswordElement.CharsLower]).ToNSCellState(false.ToNSCellState());
             CheckboxMustContainUppercase.State = (Settings?.PasswordMustContainAtLeast?[PasswordElement.CharsUpper]).ToNSCellState(false.ToNSCellState());
@@ -72,10 +77,10 @@ namespace RemoteSupport.Mac
 
             // The lambdas drop the event args because each handler reads every box's state
             // directly rather than the sender.
-            CheckboxCanContainLowercase.Activated += (s, e) => CheckboxCanContainLowercase_Click(s);
-            CheckboxCanContainUppercase.Activated += (s, e) => CheckboxCanContainUppercase_Click(s);
-            CheckboxCanContainNumbers.Activated += (s, e) => CheckboxCanContainNumbers_Click(s);
-            CheckboxCanContainSpecialChars.Activated += (s, e) => CheckboxCanContainSpecialChars_Click(s);
+            CheckboxCanContainLowercase.Activated += canContainLowercaseHandler = (s, e) => CheckboxCanContainLowercase_Click(s);
+            CheckboxCanContainUppercase.Activated += canContainUppercaseHandler = (s, e) => CheckboxCanContainUppercase_Click(s);
+            CheckboxCanContainNumbers.Activated += canContainNumbersHandler = (s, e) => CheckboxCanContainNumbers_Click(s);
+            CheckboxCanContainSpecialChars.Activated += canContainSpecialCharsHandler = (s, e) => CheckboxCanContainSpecialChars_Click(s);
             CheckboxMustContainLowercase.Activated += (s, e) => CheckboxMustContainLowercase_Click(s);
             CheckboxMustContainUppercase.Activated += (s, e) => CheckboxMustContainUppercase_Click(s);
             CheckboxMustContainNumbers.Activated += (s, e) => CheckboxMustContainNumbers_Click(s);
@@ -103,11 +108,12 @@ namespace RemoteSupport.Mac
         }
 
         /// <summary>
-        /// The length always comes from Settings, and only the character rules come from the boxes.
+        /// The length always comes from Settings (its default when Settings is null), and only the
+        /// character rules come from the boxes.
         /// Save passes the same eight flags, in the same order, as can-contain then must-contain
         /// for lowercase, uppercase, numbers and special chars.
         /// </summary>
-        private string GeneratePreview() => Password.Generate(Settings.PasswordLength, CheckboxCanContainLowercase.State.ToBool(),
+        private string GeneratePreview() => Password.Generate(Settings?.PasswordLength ?? CustomizationInfo.DefaultPasswordLength, CheckboxCanContainLowercase.State.ToBool(),
                                                                CheckboxCanContainUppercase.State.ToBool(),
                                                                CheckboxCanContainNumbers.State.ToBool(),
                                                                CheckboxCanContainSpecialChars.State.ToBool(),
@@ -125,11 +131,11 @@ namespace RemoteSupport.Mac
             if (!CheckboxCanContainLowercase.State.ToBool() && !CheckboxCanContainUppercase.State.ToBool() && !CheckboxCanContainNumbers.State.ToBool() && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 // Sets CheckboxCanContainLowercase state to true
-                CheckboxCanContainLowercase.Activated -= new System.EventHandler((s, e) => CheckboxCanContainLowercase_Click(s));
+                CheckboxCanContainLowercase.Activated -= canContainLowercaseHandler;
                 // Turning off the last "can contain" box is undone, so the allowed set is never
                 // empty. For example, with only lowercase on, unchecking it leaves it checked.
                 CheckboxCanContainLowercase.State = true.ToNSCellState();
-                CheckboxCanContainLowercase.Activated += new System.EventHandler((s, e) => CheckboxCanContainLowercase_Click(s));
+                CheckboxCanContainLowercase.Activated += canContainLowercaseHandler;
             }
             // Checks if "CheckboxCanContainLowercase" state is false
             if (!CheckboxCanContainLowercase.State.ToBool())
@@ -150,10 +156,10 @@ namespace RemoteSupport.Mac
             if (!CheckboxCanContainLowercase.State.ToBool() && !CheckboxCanContainUppercase.State.ToBool() && !CheckboxCanContainNumbers.State.ToBool() && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 // Sets CheckboxCanContainUppercase state to true
-                CheckboxCanContainUppercase.Activated -= new System.EventHandler((s, e) => CheckboxCanContainUppercase_Click(s));
+                CheckboxCanContainUppercase.Activated -= canContainUppercaseHandler;
                 // Re-checks uppercase when it was the only allowed kind left.
                 CheckboxCanContainUppercase.State = true.ToNSCellState();
-                CheckboxCanContainUppercase.Activated += new System.EventHandler((s, e) => CheckboxCanContainUppercase_Click(s));
+                CheckboxCanContainUppercase.Activated += canContainUppercaseHandler;
             }
             // Checks if "CheckboxCanContainUppercase" state is false
             if (!CheckboxCanContainUppercase.State.ToBool())
@@ -174,10 +180,10 @@ namespace RemoteSupport.Mac
             if (!CheckboxCanContainLowercase.State.ToBool() && !CheckboxCanContainUppercase.State.ToBool() && !CheckboxCanContainNumbers.State.ToBool() && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 // Sets CheckboxCanContainNumbers state to true
-                CheckboxCanContainNumbers.Activated -= new System.EventHandler((s, e) => CheckboxCanContainNumbers_Click(s));
+                CheckboxCanContainNumbers.Activated -= canContainNumbersHandler;
                 // Re-checks numbers when they were the only allowed kind left.
                 CheckboxCanContainNumbers.State = true.ToNSCellState();
-                CheckboxCanContainNumbers.Activated += new System.EventHandler((s, e) => CheckboxCanContainNumbers_Click(s));
+                CheckboxCanContainNumbers.Activated += canContainNumbersHandler;
             }
             // Checks if "CheckboxCanContainNumbers" state is false
             if (!CheckboxCanContainNumbers.State.ToBool())
@@ -198,10 +204,10 @@ namespace RemoteSupport.Mac
             if (!CheckboxCanContainLowercase.State.ToBool() && !CheckboxCanContainUppercase.State.ToBool() && !CheckboxCanContainNumbers.State.ToBool() && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 // Sets CheckboxCanContainSpecialChars state to true
-                CheckboxCanContainSpecialChars.Activated -= new System.EventHandler((s, e) => CheckboxCanContainSpecialChars_Click(s));
+                CheckboxCanContainSpecialChars.Activated -= canContainSpecialCharsHandler;
                 // Re-checks special characters when they were the only allowed kind left.
                 CheckboxCanContainSpecialChars.State = true.ToNSCellState();
-                CheckboxCanContainSpecialChars.Activated += new System.EventHandler((s, e) => CheckboxCanContainSpecialChars_Click(s));
+                CheckboxCanContainSpecialChars.Activated += canContainSpecialCharsHandler;
             }
             // Checks if "CheckboxCanContainSpecialChars" state is false
             if (!CheckboxCanContainSpecialChars.State.ToBool())
@@ -223,10 +229,10 @@ namespace RemoteSupport.Mac
             if (CheckboxMustContainLowercase.State.ToBool() && !CheckboxCanContainLowercase.State.ToBool())
             {
                 // Sets CheckboxCanContainLowercase state to true
-                CheckboxCanContainLowercase.Activated -= new System.EventHandler((s, e) => CheckboxCanContainLowercase_Click(s));
+                CheckboxCanContainLowercase.Activated -= canContainLowercaseHandler;
                 // Lowercase is required, so it must be allowed too.
                 CheckboxCanContainLowercase.State = true.ToNSCellState();
-                CheckboxCanContainLowercase.Activated += new System.EventHandler((s, e) => CheckboxCanContainLowercase_Click(s));
+                CheckboxCanContainLowercase.Activated += canContainLowercaseHandler;
             }
             // Sets LabelPreviewContent stringValue to generated password
             LabelPreviewContent.StringValue = GeneratePreview();
@@ -241,10 +247,10 @@ namespace RemoteSupport.Mac
             if (CheckboxMustContainUppercase.State.ToBool() && !CheckboxCanContainUppercase.State.ToBool())
             {
                 // Sets CheckboxCanContainUppercase state to true
-                CheckboxCanContainUppercase.Activated -= new System.EventHandler((s, e) => CheckboxCanContainUppercase_Click(s));
+                CheckboxCanContainUppercase.Activated -= canContainUppercaseHandler;
                 // Uppercase is required, so it must be allowed too.
                 CheckboxCanContainUppercase.State = true.ToNSCellState();
-                CheckboxCanContainUppercase.Activated += new System.EventHandler((s, e) => CheckboxCanContainUppercase_Click(s));
+                CheckboxCanContainUppercase.Activated += canContainUppercaseHandler;
             }
             // Sets LabelPreviewContent stringValue to generated password
             LabelPreviewContent.StringValue = GeneratePreview();
@@ -259,10 +265,10 @@ namespace RemoteSupport.Mac
             if (CheckboxMustContainNumbers.State.ToBool() && !CheckboxCanContainNumbers.State.ToBool())
             {
                 // Sets CheckboxCanContainNumbers state to true
-                CheckboxCanContainNumbers.Activated -= new System.EventHandler((s, e) => CheckboxCanContainNumbers_Click(s));
+                CheckboxCanContainNumbers.Activated -= canContainNumbersHandler;
                 // Numbers are required, so they must be allowed too.
                 CheckboxCanContainNumbers.State = true.ToNSCellState();
-                CheckboxCanContainNumbers.Activated += new System.EventHandler((s, e) => CheckboxCanContainNumbers_Click(s));
+                CheckboxCanContainNumbers.Activated += canContainNumbersHandler;
             }
             // Sets LabelPreviewContent stringValue to generated password
             LabelPreviewContent.StringValue = GeneratePreview();
@@ -277,10 +283,10 @@ namespace RemoteSupport.Mac
             if (CheckboxMustContainSpecialChars.State.ToBool() && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 // Sets CheckboxCanContainSpecialChars state to true
-                CheckboxCanContainSpecialChars.Activated -= new System.EventHandler((s, e) => CheckboxCanContainSpecialChars_Click(s));
+                CheckboxCanContainSpecialChars.Activated -= canContainSpecialCharsHandler;
                 // Special characters are required, so they must be allowed too.
                 CheckboxCanContainSpecialChars.State = true.ToNSCellState();
-                CheckboxCanContainSpecialChars.Activated += new System.EventHandler((s, e) => CheckboxCanContainSpecialChars_Click(s));
+                CheckboxCanContainSpecialChars.Activated += canContainSpecialCharsHandler;
             }
             // Sets LabelPreviewContent stringValue to generated password
             LabelPreviewContent.StringValue = GeneratePreview();

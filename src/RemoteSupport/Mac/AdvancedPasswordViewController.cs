@@ -169,9 +169,9 @@ namespace RemoteSupport.Mac
             {
                 // The Activated handler is swapped around the programmatic State change. Setting
                 // State in code does not itself raise Activated.
-                CheckboxCanContainLowercase.Activated -= CanContainLowercaseDetached;
+                CheckboxCanContainLowercase.Activated -= canContainLowercaseHandler;
                 CheckboxCanContainLowercase.State = NSCellStateValue.On;
-                CheckboxCanContainLowercase.Activated += CanContainLowercaseAttached;
+                CheckboxCanContainLowercase.Activated += canContainLowercaseHandler;
             }
 
             // requirement => can contain gets unchecked => must contain also gets unchecked
@@ -199,9 +199,9 @@ namespace RemoteSupport.Mac
                 && !놩.놆(CheckboxCanContainNumbers.State)
                 && !놩.놆(CheckboxCanContainSpecialChars.State))
             {
-                CheckboxCanContainUppercase.Activated -= CanContainUppercaseDetached;
+                CheckboxCanContainUppercase.Activated -= canContainUppercaseHandler;
                 CheckboxCanContainUppercase.State = NSCellStateValue.On;
-                CheckboxCanContainUppercase.Activated += CanContainUppercaseAttached;
+                CheckboxCanContainUppercase.Activated += canContainUppercaseHandler;
             }
 
             // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
@@ -226,9 +226,9 @@ namespace RemoteSupport.Mac
                 && !놩.놆(CheckboxCanContainNumbers.State)
                 && !놩.놆(CheckboxCanContainSpecialChars.State))
             {
-                CheckboxCanContainNumbers.Activated -= CanContainNumbersDetached;
+                CheckboxCanContainNumbers.Activated -= canContainNumbersHandler;
                 CheckboxCanContainNumbers.State = NSCellStateValue.On;
-                CheckboxCanContainNumbers.Activated += CanContainNumbersAttached;
+                CheckboxCanContainNumbers.Activated += canContainNumbersHandler;
             }
 
             // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
@@ -253,9 +253,9 @@ namespace RemoteSupport.Mac
                 && !놩.놆(CheckboxCanContainNumbers.State)
                 && !놩.놆(CheckboxCanContainSpecialChars.State))
             {
-                CheckboxCanContainSpecialChars.Activated -= CanContainSpecialCharsDetached;
+                CheckboxCanContainSpecialChars.Activated -= canContainSpecialCharsHandler;
                 CheckboxCanContainSpecialChars.State = NSCellStateValue.On;
-                CheckboxCanContainSpecialChars.Activated += CanContainSpecialCharsAttached;
+                CheckboxCanContainSpecialChars.Activated += canContainSpecialCharsHandler;
             }
 
             // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
@@ -278,9 +278,9 @@ namespace RemoteSupport.Mac
             if (놩.놆(CheckboxMustContainLowercase.State)
                 && !놩.놆(CheckboxCanContainLowercase.State))
             {
-                CheckboxCanContainLowercase.Activated -= CanContainLowercaseDetachedByRequirement;
+                CheckboxCanContainLowercase.Activated -= canContainLowercaseHandler;
                 CheckboxCanContainLowercase.State = NSCellStateValue.On;
-                CheckboxCanContainLowercase.Activated += CanContainLowercaseAttachedByRequirement;
+                CheckboxCanContainLowercase.Activated += canContainLowercaseHandler;
             }
 
             // Update AdvancedPasswordPreview Label
@@ -297,9 +297,9 @@ namespace RemoteSupport.Mac
             if (놩.놆(CheckboxMustContainUppercase.State)
                 && !놩.놆(CheckboxCanContainUppercase.State))
             {
-                CheckboxCanContainUppercase.Activated -= CanContainUppercaseDetachedByRequirement;
+                CheckboxCanContainUppercase.Activated -= canContainUppercaseHandler;
                 CheckboxCanContainUppercase.State = NSCellStateValue.On;
-                CheckboxCanContainUppercase.Activated += CanContainUppercaseAttachedByRequirement;
+                CheckboxCanContainUppercase.Activated += canContainUppercaseHandler;
             }
 
             // Update AdvancedPasswordPreview Label
@@ -316,9 +316,9 @@ namespace RemoteSupport.Mac
             if (놩.놆(CheckboxMustContainNumbers.State)
                 && !놩.놆(CheckboxCanContainNumbers.State))
             {
-                CheckboxCanContainNumbers.Activated -= CanContainNumbersDetachedByRequirement;
+                CheckboxCanContainNumbers.Activated -= canContainNumbersHandler;
                 CheckboxCanContainNumbers.State = NSCellStateValue.On;
-                CheckboxCanContainNumbers.Activated += CanContainNumbersAttachedByRequirement;
+                CheckboxCanContainNumbers.Activated += canContainNumbersHandler;
             }
 
             // Update AdvancedPasswordPreview Label
@@ -335,9 +335,9 @@ namespace RemoteSupport.Mac
             if (놩.놆(CheckboxMustContainSpecialChars.State)
                 && !놩.놆(CheckboxCanContainSpecialChars.State))
             {
-                CheckboxCanContainSpecialChars.Activated -= CanContainSpecialCharsDetachedByRequirement;
+                CheckboxCanContainSpecialChars.Activated -= canContainSpecialCharsHandler;
                 CheckboxCanContainSpecialChars.State = NSCellStateValue.On;
-                CheckboxCanContainSpecialChars.Activated += CanContainSpecialCharsAttachedByRequirement;
+                CheckboxCanContainSpecialChars.Activated += canContainSpecialCharsHandler;
             }
 
             // Update AdvancedPasswordPreview Label

@@ -9,7 +9,7 @@ namespace remotesupport.mac
 	/// <summary>
 	/// Window registered under this name for the password prompt.
 	/// </summary>
-	[Register("AdvancedPasswordWindow")]
+	[Register("remotesupport_mac_AdvancedPasswordWindow")]
 	public class AdvancedPasswordWindow : NSWindow
 	{
 		public AdvancedPasswordWindow(IntPtr handle)

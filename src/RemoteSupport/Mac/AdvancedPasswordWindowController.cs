@@ -9,7 +9,7 @@ namespace remotesupport.mac
 	/// <summary>
 	/// Window controller registered under this name for the password window.
 	/// </summary>
-	[Register("AdvancedPasswordWindowController")]
+	[Register("remotesupport_mac_AdvancedPasswordWindowController")]
 	public class AdvancedPasswordWindowController : NSWindowController
 	{
 		public AdvancedPasswordWindowController(IntPtr handle)

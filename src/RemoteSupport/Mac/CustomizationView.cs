@@ -9,7 +9,7 @@ namespace remotesupport.mac
 	/// <summary>
 	/// View registered under this name for the customization tab.
 	/// </summary>
-	[Register("CustomizationView")]
+	[Register("remotesupport_mac_CustomizationView")]
 	public class CustomizationView : NSView
 	{
 		public CustomizationView(IntPtr handle)

@@ -114,10 +114,10 @@ namespace RemoteSupport.Mac
 			notificationCenter.AddObserver ((NSString) Translations.AdvancedPasswordClosed, HandleAdvancedPasswordClosed);
 
 			// Choices saved by an earlier generation take priority over the default customization
-			// info.
+			// info, which also stands in for a saved file that holds null.
 			customizationInfo = File.Exists (ExeCustomPayload.TempCustomInfosFilePath)
 				? JsonConvert.DeserializeObject<CustomizationInfo> (
-					File.ReadAllText (ExeCustomPayload.TempCustomInfosFilePath))
+					File.ReadAllText (ExeCustomPayload.TempCustomInfosFilePath)) ?? CustomizationHelper.Info
 				: CustomizationHelper.Info;
 			
 			// The colour well always starts from the main colour rather than the saved R, G and B
@@ -158,9 +158,9 @@ namespace RemoteSupport.Mac
 				downloadClientWindowController = null;
 			}
 
-			// The popup is positioned against the current key window; its Frame is read without a
-			// null check.
-			var parentWindow = NSApplication.SharedApplication.KeyWindow;
+			// The popup is positioned against the current key window, or this page's own window when
+			// the application has none.
+			var parentWindow = NSApplication.SharedApplication.KeyWindow ?? View.Window;
 
 			// We read the storyboard and we store the associated NSWindowController.
 			var storyboard = NSStoryboard.FromName (Dependency.RemoteSupportMacStoryboard, null);

@@ -81,8 +81,8 @@ namespace RemoteSupport.Mac
                 _NSWindowController = null;
             }
 
-            // L'oggetto NSWindow attualmente in primo piano.
-            NSWindow nsw = NSApplication.SharedApplication.KeyWindow;
+            // L'oggetto NSWindow attualmente in primo piano, o in sua mancanza quello di questa pagina.
+            NSWindow nsw = NSApplication.SharedApplication.KeyWindow ?? View.Window;
 
             // L'oggetto NSStoryboard che contiene il controller.
             NSStoryboard nss = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);

@@ -99,7 +99,6 @@ namespace RemoteSupport.Mac.Helpers
             if (emptyGuid.Equals(CurrentCustomizationId))
             {
                 Log.Information(Strings.serilog_file_not_customized);
-                _customizationLoaded.Set();
                 Info = new CustomizationInfo
                 {
                     LogoUrl = string.Empty,
@@ -112,6 +111,7 @@ namespace RemoteSupport.Mac.Helpers
                     ColorB = ArgbColor.MainColor.Blue,
                     IsColorConfigured = true
                 };
+                _customizationLoaded.Set();
             }
             else
             {
