@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using AppKit;
+using Foundation;
 using Xunit;
 
 namespace RemoteSupport.Mac.Tests
@@ -211,6 +214,32 @@ namespace RemoteSupport.Mac.Tests
             session.Send("1");
             Assert.DoesNotContain(requests, r => r.StartsWith("PUT"));
         }
+
+        [Fact]
+        public void YourInformationPageTakesNoUserChangeOnceDisposed()
+        {
+            Environment.SetEnvironmentVariable("RS_API_BASEURL", server.BaseUrl);
+            NSApplication.Init();
+            var window = (NSWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("SharerWindowController");
+            window.ShowWindow(null);
+            StandIn.Execute("tab Account");
+            StandIn.Execute("tab EditYourInformation");
+            var page = Controllers(window.ContentViewController).OfType<Controllers.EditYourInformationViewController>().Single();
+            var field = (NSTextField)StandIn.Find("DisplayNameTextField");
+
+            field.StringValue = "typed";
+            NSNotificationCenter.DefaultCenter.PostNotificationName(ga.ht.aW(), null);
+            Assert.Equal("", field.StringValue);
+
+            window.Close();
+            page.Dispose();
+            field.StringValue = "typed";
+            NSNotificationCenter.DefaultCenter.PostNotificationName(ga.ht.aW(), null);
+            Assert.Equal("typed", field.StringValue);
+        }
+
+        static IEnumerable<NSViewController> Controllers(NSViewController controller) =>
+            controller.ChildViewControllers.SelectMany(Controllers).Prepend(controller);
 
         [Fact]
         public void LogOutFromTheTopBarClearsTheUserAndShowsTheSessionsTab()

@@ -16,6 +16,7 @@ namespace RemoteSupport.Mac.Controllers
     public class EditYourInformationViewController : NSViewController
     {
         readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
+        NSObject languageObserver, userInfoObserver;
 
         #region Constructors
 
@@ -78,8 +79,21 @@ namespace RemoteSupport.Mac.Controllers
             // already shows current text.
             UpdateLanguage();
             UpdateUser();
-            notificationCenter.AddObserver((NSString)ht.j(), LanguageHasChangedNotificationCalled);
-            notificationCenter.AddObserver((NSString)ht.aW(), UserInfoHasChangedNotificationCalled);
+            languageObserver = notificationCenter.AddObserver((NSString)ht.j(), LanguageHasChangedNotificationCalled);
+            userInfoObserver = notificationCenter.AddObserver((NSString)ht.aW(), UserInfoHasChangedNotificationCalled);
+        }
+
+        /// <summary>
+        /// The observers hold this controller, so they are removed when it is disposed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && languageObserver != null)
+            {
+                notificationCenter.RemoveObserver(languageObserver);
+                notificationCenter.RemoveObserver(userInfoObserver);
+            }
+            base.Dispose(disposing);
         }
         
         #endregion
