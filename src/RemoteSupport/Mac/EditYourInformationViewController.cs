@@ -16,6 +16,8 @@ namespace RemoteSupport.Mac
         /// </summary>
         private readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
 
+        private NSObject refreshObserver, userUpdatedObserver;
+
         public EditYourInformationViewController (IntPtr handle) : base(handle)
         {
             Initialize();
@@ -68,9 +70,22 @@ namespace RemoteSupport.Mac
             // The form is filled once on load, before any update notification can arrive.
             LoadUserInformation();
 
-            notificationCenter.AddObserver((NSString) StringTable.RefreshNotificationName(), notification => OnRefreshNotification(notification));
+            refreshObserver = notificationCenter.AddObserver((NSString) StringTable.RefreshNotificationName(), notification => OnRefreshNotification(notification));
             // Without this observer, edits made elsewhere would not show until the view reloads.
-            notificationCenter.AddObserver((NSString) StringTable.UserUpdatedNotificationName(), notification => OnUserUpdatedNotification(notification));
+            userUpdatedObserver = notificationCenter.AddObserver((NSString) StringTable.UserUpdatedNotificationName(), notification => OnUserUpdatedNotification(notification));
+        }
+
+        /// <summary>
+        /// The observers hold this controller, so they are removed when it is disposed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && refreshObserver != null)
+            {
+                notificationCenter.RemoveObserver(refreshObserver);
+                notificationCenter.RemoveObserver(userUpdatedObserver);
+            }
+            base.Dispose(disposing);
         }
 
         #endregion //Override Methods

@@ -16,6 +16,8 @@ namespace RemoteSupport.Mac
         /// </summary>
         private readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
 
+        private NSObject refreshObserver;
+
         public ForgotPasswordViewController (IntPtr handle) : base(handle)
         {
             Initialize();
@@ -62,7 +64,19 @@ namespace RemoteSupport.Mac
             // The view is populated before it starts listening for refreshes.
             UpdateView();
             // Each call to ViewDidLoad adds another observer.
-            notificationCenter.AddObserver((NSString) StringTable.RefreshNotificationName(), notification => OnRefreshNotification(notification));
+            refreshObserver = notificationCenter.AddObserver((NSString) StringTable.RefreshNotificationName(), notification => OnRefreshNotification(notification));
+        }
+
+        /// <summary>
+        /// The observer holds this controller, so it is removed when the controller is disposed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && refreshObserver != null)
+            {
+                notificationCenter.RemoveObserver(refreshObserver);
+            }
+            base.Dispose(disposing);
         }
 
         #endregion
