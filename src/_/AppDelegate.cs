@@ -15,12 +15,13 @@ namespace 놆
 		public bool IsLaunchFinished = false;
 		public bool StateFlag = false;
 		private NSMenu topMainMenu;
+		private NSObject reloadObserver;
 
 		public AppDelegate()
 		{
 			// Registered in the constructor and removed in WillTerminate, so the reload observer
 			// lives for the whole app session.
-			this.notificationCenter.AddObserver((NSString)a.bn.뇊(), new Action<NSNotification>(this.OnReloadNotification));
+			this.reloadObserver = this.notificationCenter.AddObserver((NSString)a.bn.뇊(), new Action<NSNotification>(this.OnReloadNotification));
 		}
 
 		private void OnReloadNotification(NSNotification notification)
@@ -56,7 +57,7 @@ namespace 놆
 		/// </summary>
 		private static void StartHelperProcess()
 		{
-			var process = new System.Diagnostics.Process();
+			using var process = new System.Diagnostics.Process();
 
 			process.StartInfo.FileName = a.bn.뇠();
 			process.StartInfo.Arguments = string.Format(a.bn.놩(), System.Diagnostics.Process.GetCurrentProcess().Id);
@@ -66,7 +67,7 @@ namespace 놆
 
 		public override void WillTerminate(NSNotification notification)
 		{
-			this.notificationCenter.RemoveObserver((NSString)a.bn.뇊());
+			this.notificationCenter.RemoveObserver(this.reloadObserver);
 		}
 
 		/// <summary>

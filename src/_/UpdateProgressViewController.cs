@@ -100,7 +100,7 @@ namespace 놆
 			try
 			{
 				Log.Information(string.Format(bn.뇋뇅(), firstArgument, secondArgument));
-				var process = new Process();
+				using var process = new Process();
 				process.StartInfo.FileName = bn.녳뇦();
 				process.StartInfo.Arguments = string.Format(bn.뇋놃(), firstArgument, secondArgument);
 				process.StartInfo.UseShellExecute = false;

@@ -162,6 +162,14 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
+        public void MissingFullDiskAccessProbeFileCountsAsNotAllowed()
+        {
+            Assert.False(File.Exists(Strings.SupportFilePath));
+
+            Assert.False(PermissionHelper.FullDiskAccessStatusAllowed);
+        }
+
+        [Fact]
         public void PermissionChangePostsTheNotificationTheMainWindowWaitsFor()
         {
             var posted = new List<string>();

@@ -25,13 +25,14 @@ namespace RemoteSupport.Mac
         public SharerWindowController? sharerWindowController { get; set; } = null;
         public Dictionary<Guid, ViewerWindowController> viewerWindowControllersDictionary { get; set; } = new Dictionary<Guid, ViewerWindowController>();
         private readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
+        private readonly NSObject virtualKeyObserver;
         public bool isLaunchFinished = false;
         public bool isOem = false;
         [Outlet]
         private NSMenu? TopMainMenu { get; set; }
         public AppDelegate()
         {
-            notificationCenter.AddObserver(new NSString("VirtualKeyDictionaryUpdated"), VirtualKeyDictionaryUpdated);
+            virtualKeyObserver = notificationCenter.AddObserver(new NSString("VirtualKeyDictionaryUpdated"), VirtualKeyDictionaryUpdated);
         }
 
         private void VirtualKeyDictionaryUpdated(NSNotification obj)
@@ -127,9 +128,9 @@ namespace RemoteSupport.Mac
         /// </summary>
         void StartLaunchAgentIfNeeded()
         {
-            Process? p = new Process();
+            using Process? p = new Process();
             p.StartInfo.FileName = "/bin/sh";
-            p.StartInfo.Arguments = $"-c \"launchctl bootstrap gui/`id -u` /Applications/MelvoVo\\ Remote\\ Support.app/Contents/Library/LaunchAgents/MelvoVo-RemoteSupport-Viewer.plist & launchctl kickstart -p gui/`id -u`/MelvoVo-RemoteSupport-Viewer\" {Process.GetCurrentProcess().Id}";
+            p.StartInfo.Arguments = $"-c \"launchctl bootstrap gui/`id -u` /Applications/MelvoVo\\ Remote\\ Support.app/Contents/Library/LaunchAgents/MelvoVo-RemoteSupport-Viewer.plist ; launchctl kickstart -p gui/`id -u`/MelvoVo-RemoteSupport-Viewer\" {Process.GetCurrentProcess().Id}";
             p.StartInfo.UseShellExecute = false;
             p.Start();
         }
@@ -137,7 +138,7 @@ namespace RemoteSupport.Mac
         public override void WillTerminate(NSNotification notification)
         {
             // Only the keyboard mapping observer is removed here.
-            notificationCenter.RemoveObserver(new NSString("VirtualKeyDictionaryUpdated"));
+            notificationCenter.RemoveObserver(virtualKeyObserver);
         }
 
         public override bool ApplicationShouldTerminateAfterLastWindowClosed(NSApplication sender)

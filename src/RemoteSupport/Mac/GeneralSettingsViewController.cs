@@ -119,7 +119,7 @@ namespace RemoteSupport.Mac
 		void SetText()
 		{
 			LanguageLabel.StringValue = Lang.Translate("mac_general_language_label");
-			YourVersionLabel.StringValue = Lang.Translate("mac_general_version_available") + " " + Product.CurrentVersion;
+			YourVersionLabel.StringValue = Lang.Translate(Strings.Section, Strings.YourVersionIs) + Strings.ColonSpace + Product.CurrentVersion;
 			AutomaticUpdateCheckbox.Title = Lang.Translate("mac_general_install_new_updates_automatically");
 
             VersionAvailableLabel.StringValue = Lang.Translate("mac_general_version_available");

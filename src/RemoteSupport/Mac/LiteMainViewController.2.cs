@@ -102,10 +102,15 @@ namespace RemoteSupport.Mac
 
 		void HandleLangChange(NSNotification notification)
 		{
+			if (SharerStatusLabel == null)
+			{
+				return;
+			}
+
 			// Keeps showing the error state after a language change if an error was last reported.
-			SharerStatusLabel.StringValue = sharerErrorMessage == string.Empty
+			InvokeOnMainThread(() => SharerStatusLabel.StringValue = sharerErrorMessage == string.Empty
 				? Lang.Translate(Strings.Section, Strings.SessionStatus)
-				: Lang.Translate(Strings.ErrorSection, Strings.SessionStatusError) + sharerErrorMessage;
+				: Lang.Translate(Strings.ErrorSection, Strings.SessionStatusError) + sharerErrorMessage);
 		}
 
 		void UpdateSharerLabelText()

@@ -74,8 +74,8 @@ namespace RemoteSupport.Mac
         }
 
         /// <summary>
-        /// Full disk access is inferred from whether a protected file can be read. Only
-        /// UnauthorizedAccessException means denied; any other exception propagates to the caller.
+        /// Full disk access is inferred from whether a protected file can be read. A refused or
+        /// missing file, or any other I/O error, means denied; any other exception propagates.
         /// </summary>
         private static bool HasFullDiskAccess()
         {
@@ -83,7 +83,7 @@ namespace RemoteSupport.Mac
             {
                 var allFilesInHome = File.ReadAllText(a.bn.놙뇜());
             }
-            catch (UnauthorizedAccessException)
+            catch (Exception e) when (e is UnauthorizedAccessException || e is IOException)
             {
                 return false;
             }

@@ -7,7 +7,7 @@ namespace RemoteSupport.Mac.Processes {
         internal static string RunWithOutput(string arguments, string command) {
             string output = string.Empty;
             try {
-                var process = new System.Diagnostics.Process() {
+                using var process = new System.Diagnostics.Process() {
                     StartInfo = new System.Diagnostics.ProcessStartInfo() {
                         FileName = a.bn.놙놅(), Arguments = string.Format(a.bn.놙뇓(), command, arguments), UseShellExecute = false, RedirectStandardOutput = true
                     }
@@ -44,7 +44,7 @@ namespace RemoteSupport.Mac.Processes {
                 return false;
             }
             try {
-                var process = new System.Diagnostics.Process() {
+                using var process = new System.Diagnostics.Process() {
                     StartInfo = new System.Diagnostics.ProcessStartInfo() {
                         FileName = a.bn.놙놅(), Arguments = string.Format(a.bn.놙놈(), command, arguments, path), UseShellExecute = false
                     }
@@ -71,7 +71,7 @@ namespace RemoteSupport.Mac.Processes {
                 return false;
             }
             try {
-                var process = new System.Diagnostics.Process() {
+                using var process = new System.Diagnostics.Process() {
                     StartInfo = new System.Diagnostics.ProcessStartInfo() {
                         FileName = a.bn.놙놅(), Arguments = string.Format(a.bn.놙놾(), command, path), UseShellExecute = false
                     }
