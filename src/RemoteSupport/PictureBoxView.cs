@@ -26,7 +26,7 @@ namespace RemoteSupport
         private CoreGraphics.CGRect _imageViewInnerFrame;
 
         private CoreGraphics.CGPoint _lastMouseMovePt;
-        private readonly NSNotificationCenter _localNotificationCenter = null; 
+        private readonly NSNotificationCenter _localNotificationCenter = NSNotificationCenter.DefaultCenter;
         public NSView FirstResponderDefaultView;
         private NSEventType _lastMouseActionAction;
         private DateTime _lastMouseMove;

@@ -4,12 +4,12 @@ namespace 놆
 
 	/// <summary>
 	/// The part of the chat screen that the obfuscated build leaves out: its set-up, the list that
-	/// every message shown is handed on to, and sending with Return.
+	/// messages are forwarded to, and sending with Return.
 	/// </summary>
 	public partial class ChatViewController
 	{
 		/// <summary>
-		/// Each message shown, with whether it was received, in the order shown.
+		/// Each message forwarded (sendToServer), with whether it was received, in the order forwarded.
 		/// </summary>
 		public readonly Conversation hq = new Conversation();
 

@@ -127,9 +127,8 @@ namespace 놆
 				return;
 			}
 
-			// The range runs from the last character for endOfDocument characters, past the end of
-			// the text; for a length of 10 it is (9, 10).
-			this.ChatContent.ScrollRangeToVisible(new NSRange(endOfDocument - 1, endOfDocument));
+			// The range is the last character; for a length of 10 it is (9, 1).
+			this.ChatContent.ScrollRangeToVisible(new NSRange(endOfDocument - 1, 1));
 		}
 
 		private void SendMessage()
@@ -144,7 +143,7 @@ namespace 놆
 			// Listeners are told first, then the message is shown locally without a second send,
 			// and the field is cleared last.
 			this.MessageSent?.Invoke(this.UserName, this.ChatMessageBar.StringValue);
-			this.AppendMessage(new global::녳.놪(this.UserName, this.ChatMessageBar.StringValue), isMessageReceived: false);
+			this.AppendMessage(new global::녳.놪(this.UserName, this.ChatMessageBar.StringValue), isMessageReceived: false, sendToServer: false);
 			this.ChatMessageBar.StringValue = a.bn.뇂();
 		}
 

@@ -130,6 +130,19 @@ namespace RemoteSupport.Mac.Tests
             Assert.Equal(new[] { "copied while on" }, Values(Strings.SendTextThroughClipboardName));
         }
 
+        [Fact]
+        public void ClipboardIsNoLongerReadOnceTheViewerWindowIsClosed()
+        {
+            Click("ClipboardSynchronizationButton");
+            Copy("copied while shown");
+            Assert.True(SpinWait.SpinUntil(() => Values(Strings.SendTextThroughClipboardName).Length > 0, 5000));
+            viewer.Close();
+            Copy("copied after closing");
+            Thread.Sleep(2500);
+
+            Assert.Equal(new[] { "copied while shown" }, Values(Strings.SendTextThroughClipboardName));
+        }
+
         static void Copy(string text)
         {
             NSPasteboard.GeneralPasteboard.ClearContents();
@@ -297,8 +310,32 @@ namespace RemoteSupport.Mac.Tests
             ((NSResponder)StandIn.Find("ChatMessageBar")).KeyUp(NSEvent.KeyEvent(NSEventType.KeyUp, CGPoint.Empty, 0, 0, 0, null, "\r", "\r", false, 36));
 
             Assert.Equal(new[] { "Ann: see https://example.com", "Ann: and mail ann@example.com" }, sent);
-            Assert.Equal("see https://example.com", chat.hq.First().Message.Text);
+            Assert.Empty(chat.hq);
             Assert.EndsWith("hidden", Line("RemoteComputerInformationTextView"));
+        }
+
+        [Fact]
+        public void ChatShowsMarkupInAMessageAsPlainText()
+        {
+            Click("ChatButton");
+            StandIn.Execute("set ChatMessageBar a <b>bold</b><br>line");
+            Click("SendMessageButton");
+
+            Assert.Matches("^text +\"\\d\\d:\\d\\d Ann: a <b>bold</b><br>line$", Line("ChatContent").Trim());
+        }
+
+        [Fact]
+        public void ASentChatMessageGoesToItsListenersOnlyAndIsNotForwardedASecondTime()
+        {
+            var chat = viewer.ContentViewController.ChildViewControllers.OfType<global::놆.ChatViewController>().Single();
+            var sent = new List<string>();
+            chat.MessageSent = (user, message) => sent.Add(message);
+            Click("ChatButton");
+            StandIn.Execute("set ChatMessageBar hello");
+            Click("SendMessageButton");
+
+            Assert.Equal(new[] { "hello" }, sent);
+            Assert.Empty(chat.hq);
         }
 
         [Fact]

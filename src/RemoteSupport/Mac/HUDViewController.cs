@@ -69,7 +69,7 @@ namespace RemoteSupport.Mac
 		void Initialize ()
 		{
 			// Both timers start one second after construction and fire every second on thread-pool
-			// threads, not the main thread.
+			// threads, not the main thread, until the view disappears.
 			this._updateTimer = new Timer(this.UpdateTimerFunc, true,  TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
 			this._updateSpeedTimer = new Timer(this.UpdateSpeedTimerFunc, true, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
 		}
@@ -116,6 +116,22 @@ namespace RemoteSupport.Mac
 			base.ViewDidLoad ();
 
 			// Do any additional setup after loading the view.
+		}
+
+		public override void ViewDidAppear()
+		{
+			base.ViewDidAppear();
+			// The timers stopped when the view disappeared start again one second after it is shown.
+			this._updateTimer.Change(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
+			this._updateSpeedTimer.Change(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
+		}
+
+		public override void ViewDidDisappear()
+		{
+			base.ViewDidDisappear();
+			// Both timers stop while the view is not shown, e.g. once the HUD window is closed.
+			this._updateTimer.Change(Timeout.Infinite, Timeout.Infinite);
+			this._updateSpeedTimer.Change(Timeout.Infinite, Timeout.Infinite);
 		}
 
 		private void UpdateHUD()

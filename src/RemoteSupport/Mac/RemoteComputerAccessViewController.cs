@@ -162,9 +162,9 @@ namespace RemoteSupport.Mac
                 return;
             }
 
-            // The display name falls back to the Username environment variable. With a profile
+            // The display name falls back to the user's login name. With a profile
             // display name it becomes "Name (own ID)".
-            var displayName = Environment.GetEnvironmentVariable("Username");
+            var displayName = Environment.UserName;
             if (!string.IsNullOrEmpty(UserClient.userInfo.DisplayName))
             {
                 displayName = UserClient.userInfo.DisplayName + " (" + SharerCredentials.MyRemoteSupportId + ")";

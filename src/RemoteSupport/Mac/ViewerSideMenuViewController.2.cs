@@ -230,7 +230,7 @@ namespace RemoteSupport.Mac
             settingToolsMenu.InsertItem(openTerminalLinuxMenuItem, 7);
 
             // Polls the general pasteboard every 1000 ms from the moment the controller is built,
-            // before any view exists; each tick hops to the main thread.
+            // before any view exists, until the view disappears; each tick hops to the main thread.
             mTimeElapsedTimer = new System.Threading.Timer(OnTimerTick_ElapsedTime, null, 0, 1000);
         }
 
@@ -309,6 +309,8 @@ namespace RemoteSupport.Mac
         public override void ViewDidAppear()
         {
             base.ViewDidAppear();
+            // Pasteboard polling starts again each time the menu is shown.
+            mTimeElapsedTimer.Change(0, 1000);
 
             // Without a ViewerWindow host mNc stays null, so every action in this toolbar does
             // nothing.
@@ -331,6 +333,8 @@ namespace RemoteSupport.Mac
         public override void ViewDidDisappear()
         {
             base.ViewDidDisappear();
+            // Pasteboard polling stops while the menu is not shown, e.g. once its window is closed.
+            mTimeElapsedTimer.Change(-1, -1);
             // If the view appeared outside a viewer window no observers were added, so there is
             // nothing to remove.
             if (mNc == null)

@@ -392,8 +392,8 @@ namespace RemoteSupport.Mac
 
 			this.notificationCenter?.PostNotificationName(a.bn.뇚뇃(), (NSNumber) s.Tag);
 
-			s.State = NSCellStateValue.On;
 			this.selectedMonitorItem.State = NSCellStateValue.Off;
+			s.State = NSCellStateValue.On;
 			this.selectedMonitorItem = s;
 		}
 
@@ -409,8 +409,8 @@ namespace RemoteSupport.Mac
 
 			this.notificationCenter?.PostNotificationName(a.bn.뇚놂(), (NSNumber) s.Tag);
 
-			s.State = NSCellStateValue.On;
 			this.selectedQualityItem.State = NSCellStateValue.Off;
+			s.State = NSCellStateValue.On;
 			this.selectedQualityItem = s;
 		}
 

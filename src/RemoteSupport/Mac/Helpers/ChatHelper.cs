@@ -3,6 +3,7 @@ using Common.Client.Mac.Extensions;
 using Foundation;
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Text.RegularExpressions;
 
 namespace RemoteSupport.Mac.Helpers
@@ -40,15 +41,15 @@ namespace RemoteSupport.Mac.Helpers
         {
             string preResult = string.Empty;
             string metric = Strings._printfunc_f_s;
-            string nameSection = string.Format(metric, DateTime.Now.ToString(Strings.chat_hour_format), username);
+            string nameSection = string.Format(metric, DateTime.Now.ToString(Strings.chat_hour_format), WebUtility.HtmlEncode(username));
             if (!string.IsNullOrEmpty(username) && BoldPreference.UsernameOnly.Equals(boldPreference))
             {
                 nameSection = Strings._strong_open_tag + nameSection + Strings._strong_close_tag;
             }
-            string messageSection = content;
+            string messageSection = WebUtility.HtmlEncode(content);
             if (!string.IsNullOrEmpty(content) && BoldPreference.ContentOnly.Equals(boldPreference))
             {
-                messageSection = Strings._strong_open_tag + content + Strings._strong_close_tag;
+                messageSection = Strings._strong_open_tag + messageSection + Strings._strong_close_tag;
             }
             if (!string.IsNullOrEmpty(username))
             {

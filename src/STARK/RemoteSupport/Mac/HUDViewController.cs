@@ -97,5 +97,21 @@ namespace STARK.RemoteSupport.Mac
 		{
 			base.ViewDidLoad();
 		}
+
+		public override void ViewDidAppear()
+		{
+			base.ViewDidAppear();
+			// The timers stopped when the view disappeared start again one second after it is shown.
+			_timer.Change(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
+			_speedTimer.Change(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
+		}
+
+		public override void ViewDidDisappear()
+		{
+			base.ViewDidDisappear();
+			// Both timers stop while the view is not shown, e.g. once the HUD window is closed.
+			_timer.Change(Timeout.Infinite, Timeout.Infinite);
+			_speedTimer.Change(Timeout.Infinite, Timeout.Infinite);
+		}
 	}
 }
