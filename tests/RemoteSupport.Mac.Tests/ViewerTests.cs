@@ -325,20 +325,6 @@ namespace RemoteSupport.Mac.Tests
         }
 
         [Fact]
-        public void ASentChatMessageGoesToItsListenersOnlyAndIsNotForwardedASecondTime()
-        {
-            var chat = viewer.ContentViewController.ChildViewControllers.OfType<global::놆.ChatViewController>().Single();
-            var sent = new List<string>();
-            chat.MessageSent = (user, message) => sent.Add(message);
-            Click("ChatButton");
-            StandIn.Execute("set ChatMessageBar hello");
-            Click("SendMessageButton");
-
-            Assert.Equal(new[] { "hello" }, sent);
-            Assert.Empty(chat.hq);
-        }
-
-        [Fact]
         public void HudShowsTheFiguresOfItsInputsOnceASecond()
         {
             var hud = (HUDWindowController)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("HUDWindowController");

@@ -9,7 +9,7 @@ namespace remotesupport.mac
 	/// <summary>
 	/// Draws a custom box with a three-point line border, used as a separator.
 	/// </summary>
-	[Register("SessionsSeparator")]
+	[Register("remotesupport_mac_SessionsSeparator")]
 	public class SessionsSeparator : NSBox
 	{
 		public SessionsSeparator(IntPtr handle)
