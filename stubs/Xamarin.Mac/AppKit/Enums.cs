@@ -48,8 +48,6 @@ namespace AppKit
         InVisibleRect = 0x200
     }
 
-
-
     [Flags]
     public enum NSWindowStyle { Borderless = 0, Titled = 1, Closable = 2, Resizable = 8 }
 

@@ -62,7 +62,6 @@ namespace AppKit
             MainLoop.Stop();
         }
 
-
         /// <summary>
         /// Calls the method exported under the selector on the target, or on the first object of the sender's
         /// responder chain that has one: its views' controllers, the window, its delegate and controller, the application and its delegate.
@@ -268,7 +267,6 @@ namespace AppKit
             // AppKit numbers the buttons' responses from 1000 (NSAlertFirstButtonReturn).
             return 1000 + choice - 1;
         }
-
     }
 
     /// <summary>

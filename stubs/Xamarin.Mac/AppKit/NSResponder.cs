@@ -11,7 +11,6 @@ namespace AppKit
         public NSResponder(IntPtr handle) : base(handle) { }
         public NSResponder(NSCoder coder) : base(coder) { }
 
-
         public virtual void KeyUp(NSEvent theEvent) { }
         public virtual void KeyDown(NSEvent theEvent) { }
         public virtual void FlagsChanged(NSEvent theEvent) { }

@@ -38,7 +38,6 @@ namespace AppKit
         public NSObject InstantiateControllerWithIdentifier(string identifier) => Loader.InstantiateWithIdentifier(identifier);
 
         public NSObject InstantiateInitialController() => Loader.InstantiateInitial();
-
     }
 
     public class NSStoryboardSegue : NSObject
@@ -51,6 +50,5 @@ namespace AppKit
 
         public string Identifier { get; }
         public NSObject DestinationController { get; }
-
     }
 }

@@ -152,13 +152,11 @@ namespace AppKit
             views.Add(view);
         }
 
-
         public void RemoveView(NSView view)
         {
             views.Remove(view);
             view.RemoveFromSuperview();
         }
-
 
         internal override void LoadArchived(StoryboardLoader loader, XElement element)
         {

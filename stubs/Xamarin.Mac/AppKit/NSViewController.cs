@@ -112,6 +112,5 @@ namespace AppKit
             window.ContentViewController = viewController;
             window.MakeKeyAndOrderFront(this);
         }
-
     }
 }

@@ -144,8 +144,6 @@ namespace AppKit
             }
         }
 
-
-
         public virtual void Close()
         {
             if (!IsVisible)
