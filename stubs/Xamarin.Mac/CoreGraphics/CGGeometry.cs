@@ -39,7 +39,6 @@ namespace CoreGraphics
         public override string ToString() => $"{{{X}, {Y}, {Width}, {Height}}}";
     }
 
-    /// <summary>A colour as red, green, blue and alpha components from 0 to 1.</summary>
     /// <summary>A bitmap's size; the stand-in keeps no pixels.</summary>
     public class CGImage
     {
@@ -50,6 +49,7 @@ namespace CoreGraphics
 
     public enum CGConstantColor { Clear }
 
+    /// <summary>A colour as red, green, blue and alpha components from 0 to 1.</summary>
     public class CGColor
     {
         public CGColor(nfloat red, nfloat green, nfloat blue, nfloat alpha) { }
