@@ -290,7 +290,7 @@ namespace AppKit
             StandIn.Output.WriteLine("[open panel] type the paths of the files, separated by |");
             var paths = (MainLoop.ReadLine() ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
             Urls = Array.ConvertAll(paths, p => new NSUrl(new Uri(Path.GetFullPath(p)).AbsoluteUri));
-            resultHandler((nint)(long)(paths.Length > 0 ? NSModalResponse.OK : NSModalResponse.Cancel));
+            resultHandler((nint)(paths.Length > 0 ? NSModalResponse.OK : NSModalResponse.Cancel));
         }
 
         /// <summary>1 (OK) with the chosen path in Urls, else 0 (Cancel).</summary>
@@ -300,11 +300,11 @@ namespace AppKit
             var path = MainLoop.ReadLine()?.Trim();
             if (string.IsNullOrEmpty(path) || !(CanChooseDirectories ? Directory.Exists(path) : File.Exists(path)))
             {
-                return 0;
+                return (nint)NSModalResponse.Cancel;
             }
             // Folder URLs end with a separator, as AppKit gives them.
             Urls = new[] { new NSUrl(new Uri(Path.GetFullPath(path) + (CanChooseDirectories ? "/" : string.Empty)).AbsoluteUri) };
-            return 1;
+            return (nint)NSModalResponse.OK;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Foundation
         public NSNumber(int value) : this((double)value) { }
         public NSNumber(nint value) : this((double)value) { }
 
-        public static explicit operator NSNumber(byte value) => new NSNumber((int)value);
+        public static explicit operator NSNumber(byte value) => new NSNumber(value);
         public static explicit operator NSNumber(nint value) => new NSNumber(value);
 
         public static NSNumber FromBoolean(bool value) => new NSNumber(value ? 1 : 0);
