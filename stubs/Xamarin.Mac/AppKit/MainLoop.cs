@@ -18,7 +18,7 @@ namespace AppKit
         internal static volatile bool Stopping;
 
         /// <summary>Whether the program's loop turns (from NSApplication.Main on); without it, work sent to the main thread runs at once.</summary>
-        internal static volatile bool running;
+        internal static volatile bool Running;
 
         internal static bool OnMainThread => mainThread == null || Thread.CurrentThread == mainThread;
 
@@ -33,7 +33,7 @@ namespace AppKit
         /// <summary>Runs the action on the main thread and waits for it, as AppKit's InvokeOnMainThread does.</summary>
         public static void Invoke(Action action)
         {
-            if (OnMainThread || Stopping || !running)
+            if (OnMainThread || Stopping || !Running)
             {
                 action();
                 return;
@@ -57,7 +57,7 @@ namespace AppKit
 
         public static void BeginInvoke(Action action)
         {
-            if (mainThread == null || !running)
+            if (mainThread == null || !Running)
             {
                 action();
                 return;
@@ -76,7 +76,7 @@ namespace AppKit
             {
                 RunOnce(100);
             }
-            running = false;
+            Running = false;
         }
 
         public static void Stop() => Stopping = true;

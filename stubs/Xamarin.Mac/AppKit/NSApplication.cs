@@ -42,7 +42,7 @@ namespace AppKit
         public static void Main(string[] args)
         {
             StoryboardLoader.ProgramAssembly ??= Assembly.GetCallingAssembly();
-            MainLoop.running = true;
+            MainLoop.Running = true;
             var storyboard = NSStoryboard.FromName("Main", null);
             storyboard.Loader.LoadApplicationScene(SharedApplication);
             SharedApplication.Delegate?.DidFinishLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification", SharedApplication));
