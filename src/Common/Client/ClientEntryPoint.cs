@@ -6,21 +6,21 @@ namespace Common.Client
     /// </summary>
     public static class ClientEntryPoint
     {
-        public const string mM = "Statistics";
-        public const string cx = "Relay";
-        public const string cE = "Latency";
-        public const string cF = "ms";
-        public const string cH = "Frames";
-        public const string cG = "Downloaded";
-        public const string cI = "Uploaded";
-        public const string cJ = "Download speed";
-        public const string cK = "Upload speed";
-        public const string cL = "Direct connection";
-        public const string bW = ": ";
-        public const string bY = ": ";
+        public const string SectionName = "Statistics";
+        public const string RelayKey = "Relay";
+        public const string LatencyKey = "Latency";
+        public const string LatencyUnitKey = "ms";
+        public const string FramesKey = "Frames";
+        public const string DownloadedKey = "Downloaded";
+        public const string UploadedKey = "Uploaded";
+        public const string DownloadSpeedKey = "Download speed";
+        public const string UploadSpeedKey = "Upload speed";
+        public const string DirectConnectionKey = "Direct connection";
+        public const string LabelSeparator = ": ";
+        public const string DataLabelSeparator = ": ";
         /// <summary>Label, average latency, unit.</summary>
-        public const string cy = "{0}: {1} {2}";
+        public const string LatencyFormat = "{0}: {1} {2}";
         /// <summary>Label, yes or no.</summary>
-        public const string cz = "{0}: {1}";
+        public const string DirectConnectionFormat = "{0}: {1}";
     }
 }

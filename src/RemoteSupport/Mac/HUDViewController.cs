@@ -143,23 +143,23 @@ namespace RemoteSupport.Mac
 				relayConnected = this.receivingDirectMessageStatusGetter.IsReceivingDirectMessages;
 			}
 
-			this.RelayLabel!.StringValue = Lang.Translate(ClientEntryPoint.mM, ClientEntryPoint.cx) + ClientEntryPoint.bW + this.RelayAddress;
+			this.RelayLabel!.StringValue = Lang.Translate(ClientEntryPoint.SectionName, ClientEntryPoint.RelayKey) + ClientEntryPoint.LabelSeparator + this.RelayAddress;
 
-			this.LatencyLabel!.StringValue = string.Format(ClientEntryPoint.cy, Lang.Translate(ClientEntryPoint.mM,ClientEntryPoint.cE), this.Latency!.GetAverageLatency(), Lang.Translate(ClientEntryPoint.mM,ClientEntryPoint.cF));
+			this.LatencyLabel!.StringValue = string.Format(ClientEntryPoint.LatencyFormat, Lang.Translate(ClientEntryPoint.SectionName,ClientEntryPoint.LatencyKey), this.Latency!.GetAverageLatency(), Lang.Translate(ClientEntryPoint.SectionName,ClientEntryPoint.LatencyUnitKey));
 
-			this.FPSLabel!.StringValue = Lang.Translate(ClientEntryPoint.mM,ClientEntryPoint.cH) + ClientEntryPoint.bW + this.NbFrames;
+			this.FPSLabel!.StringValue = Lang.Translate(ClientEntryPoint.SectionName,ClientEntryPoint.FramesKey) + ClientEntryPoint.LabelSeparator + this.NbFrames;
 
-			this.DataDownloadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.mM,ClientEntryPoint.cG) + ClientEntryPoint.bY + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString(this.UploadDownloadInfo?.NbBytesDownloaded ?? 0);
+			this.DataDownloadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.SectionName,ClientEntryPoint.DownloadedKey) + ClientEntryPoint.DataLabelSeparator + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString(this.UploadDownloadInfo?.NbBytesDownloaded ?? 0);
 
-			this.DataUploadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.mM, ClientEntryPoint.cI) + ClientEntryPoint.bY + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString(this.UploadDownloadInfo?.NbBytesUploaded ?? 0);
+			this.DataUploadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.SectionName, ClientEntryPoint.UploadedKey) + ClientEntryPoint.DataLabelSeparator + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString(this.UploadDownloadInfo?.NbBytesUploaded ?? 0);
 
 			// DefaultIfEmpty makes an empty queue average to 0 instead of Average throwing on an
 			// empty sequence.
-			this.AverageDataDownloadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.mM, ClientEntryPoint.cJ) + ClientEntryPoint.bY + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString((long)this._downloadSpeedList.DefaultIfEmpty().Average());
+			this.AverageDataDownloadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.SectionName, ClientEntryPoint.DownloadSpeedKey) + ClientEntryPoint.DataLabelSeparator + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString((long)this._downloadSpeedList.DefaultIfEmpty().Average());
 
-			this.AverageDataUploadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.mM, ClientEntryPoint.cK) + ClientEntryPoint.bY + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString((long)this._uploadSpeedList.DefaultIfEmpty().Average());
+			this.AverageDataUploadedLabel!.StringValue = Lang.Translate(ClientEntryPoint.SectionName, ClientEntryPoint.UploadSpeedKey) + ClientEntryPoint.DataLabelSeparator + Common.Client.Helpers.ConvertHelper.ConvertNbBytesIntoReadableString((long)this._uploadSpeedList.DefaultIfEmpty().Average());
 
-			this.DirectConnectionLabel!.StringValue = string.Format(ClientEntryPoint.cz, Lang.Translate(ClientEntryPoint.mM, ClientEntryPoint.cL), relayConnected);
+			this.DirectConnectionLabel!.StringValue = string.Format(ClientEntryPoint.DirectConnectionFormat, Lang.Translate(ClientEntryPoint.SectionName, ClientEntryPoint.DirectConnectionKey), relayConnected);
 		}
 	}
 }
