@@ -5,7 +5,7 @@ namespace Common.Client
     /// </summary>
     public static class GeneratorApplicationController
     {
-        public static ErrorCode _EC;
-        public static string _EMTD = string.Empty;
+        public static ErrorCode LastErrorCode;
+        public static string LastErrorMessage = string.Empty;
     }
 }

@@ -183,8 +183,8 @@ namespace RemoteSupport.Mac
         /// </summary>
         private void UpdateUIAccordingToGlobalVariables()
         {
-            _lastErrorCode = GeneratorApplicationController._EC;
-            _lastExceptionMessage = GeneratorApplicationController._EMTD;
+            _lastErrorCode = GeneratorApplicationController.LastErrorCode;
+            _lastExceptionMessage = GeneratorApplicationController.LastErrorMessage;
         }
 
         /// <summary>
@@ -221,9 +221,9 @@ namespace RemoteSupport.Mac
                         // asked for the process to be cancelled.
                         if (cancelProcess)
                         {
-                            GeneratorApplicationController._EC = ErrorCode.USER_NOT_CONFIRM_PROPERTIES;
+                            GeneratorApplicationController.LastErrorCode = ErrorCode.USER_NOT_CONFIRM_PROPERTIES;
 
-                            GeneratorApplicationController._EMTD = exceptionMessage;
+                            GeneratorApplicationController.LastErrorMessage = exceptionMessage;
                         }
 
                         Log.Debug(LABEL_CONFIRMATIONDIALOG_BUTTON_CANCEL);
@@ -234,9 +234,9 @@ namespace RemoteSupport.Mac
                     // the same cancellation as the Cancel button.
                     if (cancelProcess)
                     {
-                        GeneratorApplicationController._EC = ErrorCode.USER_NOT_CONFIRM_PROPERTIES;
+                        GeneratorApplicationController.LastErrorCode = ErrorCode.USER_NOT_CONFIRM_PROPERTIES;
 
-                        GeneratorApplicationController._EMTD = exceptionMessage;
+                        GeneratorApplicationController.LastErrorMessage = exceptionMessage;
                     }
 
                     Log.Debug(LABEL_CONFIRMATIONDIALOG_BUTTON_CANCEL);
