@@ -8,7 +8,7 @@ namespace Common.Client
     {
         public const string LanguageChanged = "SyncUITranslations";
         public const string AdvancedPasswordClosed = "AdvancedPasswordClosed";
-        public const string RecvLngUpd = "Language change received";
+        public const string LanguageChangeReceived = "Language change received";
 
         public const string SystemPwMaintenance = "System password maintenance";
         public const string PwCanContain = "Passwords can contain";

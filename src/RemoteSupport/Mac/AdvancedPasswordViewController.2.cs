@@ -88,7 +88,7 @@ namespace RemoteSupport.Mac
             // Language changes can be posted from any thread, so the label update is moved to the
             // main thread before it touches AppKit controls.
             _observer.AddObserver((NSString)Translations.LanguageChanged, _ => {
-                Log.Debug(Translations.RecvLngUpd);
+                Log.Debug(Translations.LanguageChangeReceived);
                 InvokeOnMainThread(() => SetTranslations());
             });
         }
