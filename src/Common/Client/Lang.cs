@@ -57,17 +57,17 @@ namespace Common.Client
         }
 
         /// <summary>
-        /// The text of key, or of the entry named second inside the section key. When neither
-        /// exists, second is returned, so it serves as the default text.
+        /// The text of key, or of the entry named keyInSection inside the section key. When neither
+        /// exists, keyInSection is returned, so it serves as the default text.
         /// </summary>
-        public static string Translate(string key, string second)
+        public static string Translate(string key, string keyInSection)
         {
             JToken entry = key == null || !AvailableLangs.TryGetValue(Current, out Lang lang) ? null : lang._texts[key];
             if (entry is JObject section)
             {
-                entry = second == null ? null : section[second];
+                entry = keyInSection == null ? null : section[keyInSection];
             }
-            return entry?.Type == JTokenType.String ? (string)entry : second;
+            return entry?.Type == JTokenType.String ? (string)entry : keyInSection;
         }
 
         private static Dictionary<string, Lang> LoadAll()
