@@ -3,17 +3,17 @@ namespace 놆
 	using System.Collections.Generic;
 
 	/// <summary>
-	/// The part of the chat screen that the obfuscated build leaves out: its set-up, the list that
-	/// messages are forwarded to, and sending with Return.
+	/// The rest of the chat screen: its set-up, the list that messages are forwarded to, and
+	/// sending with Return.
 	/// </summary>
 	public partial class ChatViewController
 	{
 		/// <summary>
 		/// Each message forwarded (sendToServer), with whether it was received, in the order forwarded.
 		/// </summary>
-		public readonly Conversation hq = new Conversation();
+		public readonly Conversation SentToServer = new Conversation();
 
-		private void 놆()
+		private void Initialize()
 		{
 		}
 
@@ -29,9 +29,9 @@ namespace 놆
 			}
 		}
 
-		public class Conversation : List<(global::녳.놪 Message, bool IsReceived)>
+		public class Conversation : List<(global::녳.ChatMessage Message, bool IsReceived)>
 		{
-			public void 놆(global::녳.놪 message, bool isMessageReceived) => Add((message, isMessageReceived));
+			public void Add(global::녳.ChatMessage message, bool isMessageReceived) => Add((message, isMessageReceived));
 		}
 	}
 }

@@ -5,7 +5,6 @@ namespace 놆
 	using AppKit;
 	using Foundation;
 	using Serilog;
-	using 놆 = AppKit.NSButton;
 
 	[Register("ChatViewController")]
 	public partial class ChatViewController : NSViewController
@@ -18,7 +17,7 @@ namespace 놆
 		public Action<List<NSUrl>> FilesDropped;
 		public Action<bool> StatusChanged;
 		public MessageSentHandler MessageSent = null;
-		private 놆 translateButton;
+		private NSButton translateButton;
 
 		public ChatViewController(IntPtr handle)
 			: base(handle)
@@ -27,7 +26,7 @@ namespace 놆
 			// key gives false. The parameterless constructor skips this, so it starts off.
 			this.isTranslationEnabled = a.bn.녳녳().Equals(NSUserDefaults.StandardUserDefaults.StringForKey(a.bn.녳뇚()));
 			this.syncRoot = new object();
-			this.놆();
+			this.Initialize();
 		}
 
 		[Export("initWithCoder:")]
@@ -36,14 +35,14 @@ namespace 놆
 		{
 			this.isTranslationEnabled = a.bn.녳녳().Equals(NSUserDefaults.StandardUserDefaults.StringForKey(a.bn.녳뇚()));
 			this.syncRoot = new object();
-			this.놆();
+			this.Initialize();
 		}
 
 		public ChatViewController()
 			: base(a.bn.녳놩(), NSBundle.MainBundle)
 		{
 			this.syncRoot = new object();
-			this.놆();
+			this.Initialize();
 		}
 
 		/// <summary>
@@ -65,11 +64,11 @@ namespace 놆
 		/// Serialises appends from several threads so messages keep their order in the server call
 		/// and the text view.
 		/// </summary>
-		public void AddMessage(global::녳.놪 conversation, bool isMessageReceived, bool sendToServer = true)
+		public void AddMessage(global::녳.ChatMessage message, bool isMessageReceived, bool sendToServer = true)
 		{
 			lock (this.syncRoot)
 			{
-				this.AppendMessage(conversation, isMessageReceived, sendToServer);
+				this.AppendMessage(message, isMessageReceived, sendToServer);
 			}
 		}
 
@@ -77,19 +76,19 @@ namespace 놆
 		/// Runs without the lock, so SendMessage can call it on the UI thread. When sendToServer is
 		/// true, the message is forwarded before it is shown locally.
 		/// </summary>
-		internal void AppendMessage(global::녳.놪 conversation, bool isMessageReceived, bool sendToServer = true)
+		internal void AppendMessage(global::녳.ChatMessage message, bool isMessageReceived, bool sendToServer = true)
 		{
 			Log.Debug(string.Format(a.bn.녳놧(),
 									DateTime.Now.ToString(a.bn.녳뇪()),
-									conversation.Username,
-									conversation.Text));
+									message.Username,
+									message.Text));
 
 			if (sendToServer)
 			{
-				this.hq.놆(conversation, isMessageReceived);
+				this.SentToServer.Add(message, isMessageReceived);
 			}
 
-			var formattedAttributedMessage = global::RemoteSupport.Mac.Helpers.ChatHelper.CreateLine(NSColor.Black, conversation.Text, conversation.Username);
+			var formattedAttributedMessage = global::RemoteSupport.Mac.Helpers.ChatHelper.CreateLine(NSColor.Black, message.Text, message.Username);
 
 			void action()
 			{
@@ -143,7 +142,7 @@ namespace 놆
 			// Listeners are told first, then the message is shown locally without a second send,
 			// and the field is cleared last.
 			this.MessageSent?.Invoke(this.UserName, this.ChatMessageBar.StringValue);
-			this.AppendMessage(new global::녳.놪(this.UserName, this.ChatMessageBar.StringValue), isMessageReceived: false, sendToServer: false);
+			this.AppendMessage(new global::녳.ChatMessage(this.UserName, this.ChatMessageBar.StringValue), isMessageReceived: false, sendToServer: false);
 			this.ChatMessageBar.StringValue = a.bn.뇂();
 		}
 
@@ -190,7 +189,7 @@ namespace 놆
 
 		[Outlet] private NSTextView ChatContent { get => this.chatContent; set => this.chatContent = value; }
 		[Outlet] private NSTextField ChatMessageBar { get => this.chatMessageBar; set => this.chatMessageBar = value; }
-		[Outlet] private 놆 TranslateButton { get => this.translateButton; set => this.translateButton = value; }
+		[Outlet] private NSButton TranslateButton { get => this.translateButton; set => this.translateButton = value; }
 
 		public delegate void MessageSentHandler(string userName, string message);
 	}

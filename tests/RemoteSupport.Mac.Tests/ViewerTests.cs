@@ -310,7 +310,7 @@ namespace RemoteSupport.Mac.Tests
             ((NSResponder)StandIn.Find("ChatMessageBar")).KeyUp(NSEvent.KeyEvent(NSEventType.KeyUp, CGPoint.Empty, 0, 0, 0, null, "\r", "\r", false, 36));
 
             Assert.Equal(new[] { "Ann: see https://example.com", "Ann: and mail ann@example.com" }, sent);
-            Assert.Empty(chat.hq);
+            Assert.Empty(chat.SentToServer);
             Assert.EndsWith("hidden", Line("RemoteComputerInformationTextView"));
         }
 

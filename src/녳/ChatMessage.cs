@@ -3,9 +3,9 @@ namespace 녳
     /// <summary>
     /// One chat message: who wrote it and its text.
     /// </summary>
-    public class 놪
+    public class ChatMessage
     {
-        public 놪(string userName, string text)
+        public ChatMessage(string userName, string text)
         {
             Username = userName;
             Text = text;
