@@ -1,12 +1,11 @@
 namespace 놆
 {
 	/// <summary>
-	/// The part of the administrator credentials screen that the obfuscated build leaves out: its
-	/// set-up and the check of what was typed.
+	/// The rest of the administrator credentials screen: its set-up and the check of what was typed.
 	/// </summary>
 	public partial class CaptureUACScreensViewController
 	{
-		private void 녳()
+		private void SetUpView()
 		{
 		}
 
@@ -14,7 +13,7 @@ namespace 놆
 		/// Both a user name and a password are needed, unless the sharer's user is to be asked for
 		/// them.
 		/// </summary>
-		private bool 놆(out string error)
+		private bool ValidateCredentials(out string error)
 		{
 			error = AskUser || (AdminUsername.Length > 0 && AdminPassword.Length > 0) ? null : "Enter the administrator's user name and password.";
 			return error == null;

@@ -3,7 +3,6 @@ using AppKit;
 using 놆.a;
 using Serilog;
 using Foundation;
-using 놫 = AppKit.NSButton;
 
 namespace 놆
 {
@@ -56,13 +55,13 @@ namespace 놆
 		}
 
 		/// <summary>
-		/// Outlets are connected once the view has loaded, so the one-letter setup call has to run
-		/// after base.ViewDidLoad.
+		/// Outlets are connected once the view has loaded, so SetUpView has to run after
+		/// base.ViewDidLoad.
 		/// </summary>
 		public override void ViewDidLoad ()
 		{
 			base.ViewDidLoad ();
-			녳();
+			SetUpView();
 		}
 
 		[Outlet]
@@ -90,7 +89,7 @@ namespace 놆
 		private NSTextField ErrorLabel { get; set; }
 
 		[Outlet]
-		private 놫 RestartAsAdminButton { get; set; }
+		private NSButton RestartAsAdminButton { get; set; }
 
         [Action("AskUserForCredentialsButtonClicked:")]
         void AskUserForCredentialsButtonClicked(Foundation.NSObject sender)
@@ -119,7 +118,7 @@ namespace 놆
             AskUser = AskUserForCredentialsButton.State.Equals(NSCellStateValue.On);
             // When validation fails, the error is shown and the window stays open. The handler is
             // not invoked.
-            if (!놆(out string error))
+            if (!ValidateCredentials(out string error))
             {
                 ErrorLabel.StringValue = error;
                 return;

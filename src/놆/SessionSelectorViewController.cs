@@ -113,7 +113,7 @@ namespace 놆
 		{}
 
         [Outlet]
-        private 놫 ConnectButton { get; set; }
+        private NSButton ConnectButton { get; set; }
 
         [Outlet]
         private NSTableView TableView { get; set; }
