@@ -14,7 +14,7 @@ namespace 놆
 		/// version (step UpdateApp) waits for the old one to quit, copies itself there, starts the
 		/// copy and cleans up. Each then quits; on a failure the window stays with the reason.
 		/// </summary>
-		private void 녳()
+		private void PerformUpdate()
 		{
 			string error;
 			if (CurrentStep == UpdateStep.UpdateApp)

@@ -45,7 +45,7 @@ namespace 놆
 			base.ViewDidLoad ();
 			// Paths are resolved from the current directory, so this must run before anything
 			// changes Environment.CurrentDirectory.
-			놿.놆(5);
+			PreviousVersion.WaitForExit(5);
             appBundlePath = Path.GetFullPath(Path.Combine(Environment.CurrentDirectory, bn.놑뇥(), bn.놑뇥()));
             targetAppPath = Path.Combine(bn.놑뇭(), AppBundleName);
             ProgressBar.UsesThreadedAnimation = true;
@@ -86,7 +86,7 @@ namespace 놆
 
 		public static void CleanUp()
 		{
-			뇠.놆(out string output);
+			NewVersionDiskImage.Unmount(out string output);
 			DeleteSupportFolder();
 		}
 
@@ -142,7 +142,7 @@ namespace 놆
 
         private void RunUpdate()
         {
-			녳();
+			PerformUpdate();
         }
 
         private void QuitOnMainThread()

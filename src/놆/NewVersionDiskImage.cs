@@ -8,13 +8,13 @@ namespace 놆
     /// <summary>
     /// Unmounts the disk image the new version came in.
     /// </summary>
-    public static class 뇠
+    public static class NewVersionDiskImage
     {
         /// <summary>
         /// Detaches the volume mounted by DownloadedDmg; true when there is none. output holds
         /// what the tool wrote.
         /// </summary>
-        public static bool 놆(out string output)
+        public static bool Unmount(out string output)
         {
             output = string.Empty;
             if (string.IsNullOrEmpty(DownloadedDmg.VolumePath))

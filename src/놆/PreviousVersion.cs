@@ -8,13 +8,13 @@ namespace 놆
     /// Lets the application that started the update quit before this one works on the
     /// application bundles.
     /// </summary>
-    public static class 놿
+    public static class PreviousVersion
     {
         /// <summary>
         /// Waits at most the given number of seconds for the process UpdateProgressViewController.ProcessId
         /// to exit; returns at once when no such process is set or running.
         /// </summary>
-        public static void 놆(int seconds)
+        public static void WaitForExit(int seconds)
         {
             int processId = UpdateProgressViewController.ProcessId;
             if (processId <= 0 || processId == Environment.ProcessId)
