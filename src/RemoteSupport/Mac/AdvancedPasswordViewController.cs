@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using AppKit;
 using Foundation;
+using RemoteSupport.Mac.Helpers;
 using Serilog;
 
 namespace RemoteSupport.Mac
@@ -162,10 +163,10 @@ namespace RemoteSupport.Mac
         private void CanContainLowercaseChanged(object sender)
         {
             // Enabeling a password type when none of the single elements is checked, automatically activated lowercase chars
-            if (!놩.놆(CheckboxCanContainLowercase.State)
-                && !놩.놆(CheckboxCanContainUppercase.State)
-                && !놩.놆(CheckboxCanContainNumbers.State)
-                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            if (!CheckboxCanContainLowercase.State.ToBool()
+                && !CheckboxCanContainUppercase.State.ToBool()
+                && !CheckboxCanContainNumbers.State.ToBool()
+                && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 // The Activated handler is swapped around the programmatic State change. Setting
                 // State in code does not itself raise Activated.
@@ -175,7 +176,7 @@ namespace RemoteSupport.Mac
             }
 
             // requirement => can contain gets unchecked => must contain also gets unchecked
-            if (!놩.놆(CheckboxCanContainLowercase.State))
+            if (!CheckboxCanContainLowercase.State.ToBool())
             {
                 // Clearing "must" here does not re-enter MustContainLowercaseChanged, because only
                 // Activated calls that handler.
@@ -194,10 +195,10 @@ namespace RemoteSupport.Mac
         private void CanContainUppercaseChanged(object sender)
         {
             // Enabeling a password type when none of the single elements is checked, automatically activated uppercase chars
-            if (!놩.놆(CheckboxCanContainLowercase.State)
-                && !놩.놆(CheckboxCanContainUppercase.State)
-                && !놩.놆(CheckboxCanContainNumbers.State)
-                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            if (!CheckboxCanContainLowercase.State.ToBool()
+                && !CheckboxCanContainUppercase.State.ToBool()
+                && !CheckboxCanContainNumbers.State.ToBool()
+                && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 CheckboxCanContainUppercase.Activated -= canContainUppercaseHandler;
                 CheckboxCanContainUppercase.State = NSCellStateValue.On;
@@ -205,7 +206,7 @@ namespace RemoteSupport.Mac
             }
 
             // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
-            if (!놩.놆(CheckboxCanContainUppercase.State))
+            if (!CheckboxCanContainUppercase.State.ToBool())
             {
                 CheckboxMustContainUppercase.State = NSCellStateValue.Off;
             }
@@ -221,10 +222,10 @@ namespace RemoteSupport.Mac
         private void CanContainNumbersChanged(object sender)
         {
             // Enabeling a password type when none of the single elements is checked, automatically activated numbers
-            if (!놩.놆(CheckboxCanContainLowercase.State)
-                && !놩.놆(CheckboxCanContainUppercase.State)
-                && !놩.놆(CheckboxCanContainNumbers.State)
-                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            if (!CheckboxCanContainLowercase.State.ToBool()
+                && !CheckboxCanContainUppercase.State.ToBool()
+                && !CheckboxCanContainNumbers.State.ToBool()
+                && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 CheckboxCanContainNumbers.Activated -= canContainNumbersHandler;
                 CheckboxCanContainNumbers.State = NSCellStateValue.On;
@@ -232,7 +233,7 @@ namespace RemoteSupport.Mac
             }
 
             // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
-            if (!놩.놆(CheckboxCanContainNumbers.State))
+            if (!CheckboxCanContainNumbers.State.ToBool())
             {
                 CheckboxMustContainNumbers.State = NSCellStateValue.Off;
             }
@@ -248,10 +249,10 @@ namespace RemoteSupport.Mac
         private void CanContainSpecialCharsChanged(object sender)
         {
             // Enabeling a password type when none of the single elements is checked, automatically activated special chars
-            if (!놩.놆(CheckboxCanContainLowercase.State)
-                && !놩.놆(CheckboxCanContainUppercase.State)
-                && !놩.놆(CheckboxCanContainNumbers.State)
-                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            if (!CheckboxCanContainLowercase.State.ToBool()
+                && !CheckboxCanContainUppercase.State.ToBool()
+                && !CheckboxCanContainNumbers.State.ToBool()
+                && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 CheckboxCanContainSpecialChars.Activated -= canContainSpecialCharsHandler;
                 CheckboxCanContainSpecialChars.State = NSCellStateValue.On;
@@ -259,7 +260,7 @@ namespace RemoteSupport.Mac
             }
 
             // requirement could not be longer satisfied => must contain also gets unchecked => should have been disabled
-            if (!놩.놆(CheckboxCanContainSpecialChars.State))
+            if (!CheckboxCanContainSpecialChars.State.ToBool())
             {
                 CheckboxMustContainSpecialChars.State = NSCellStateValue.Off;
             }
@@ -275,8 +276,8 @@ namespace RemoteSupport.Mac
         private void MustContainLowercaseChanged(object sender)
         {
             // Enable lowercase password element as much as passwords must be contain this
-            if (놩.놆(CheckboxMustContainLowercase.State)
-                && !놩.놆(CheckboxCanContainLowercase.State))
+            if (CheckboxMustContainLowercase.State.ToBool()
+                && !CheckboxCanContainLowercase.State.ToBool())
             {
                 CheckboxCanContainLowercase.Activated -= canContainLowercaseHandler;
                 CheckboxCanContainLowercase.State = NSCellStateValue.On;
@@ -294,8 +295,8 @@ namespace RemoteSupport.Mac
         private void MustContainUppercaseChanged(object sender)
         {
             // Enable uppercase password element as much as passwords must be contain this
-            if (놩.놆(CheckboxMustContainUppercase.State)
-                && !놩.놆(CheckboxCanContainUppercase.State))
+            if (CheckboxMustContainUppercase.State.ToBool()
+                && !CheckboxCanContainUppercase.State.ToBool())
             {
                 CheckboxCanContainUppercase.Activated -= canContainUppercaseHandler;
                 CheckboxCanContainUppercase.State = NSCellStateValue.On;
@@ -313,8 +314,8 @@ namespace RemoteSupport.Mac
         private void MustContainNumbersChanged(object sender)
         {
             // Enable number password element as much as passwords must be contain this
-            if (놩.놆(CheckboxMustContainNumbers.State)
-                && !놩.놆(CheckboxCanContainNumbers.State))
+            if (CheckboxMustContainNumbers.State.ToBool()
+                && !CheckboxCanContainNumbers.State.ToBool())
             {
                 CheckboxCanContainNumbers.Activated -= canContainNumbersHandler;
                 CheckboxCanContainNumbers.State = NSCellStateValue.On;
@@ -332,8 +333,8 @@ namespace RemoteSupport.Mac
         private void MustContainSpecialCharsChanged(object sender)
         {
             // Enable specialChar password element as much as passwords must be contain this
-            if (놩.놆(CheckboxMustContainSpecialChars.State)
-                && !놩.놆(CheckboxCanContainSpecialChars.State))
+            if (CheckboxMustContainSpecialChars.State.ToBool()
+                && !CheckboxCanContainSpecialChars.State.ToBool())
             {
                 CheckboxCanContainSpecialChars.Activated -= canContainSpecialCharsHandler;
                 CheckboxCanContainSpecialChars.State = NSCellStateValue.On;
