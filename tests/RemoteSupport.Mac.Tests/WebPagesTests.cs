@@ -137,7 +137,7 @@ namespace RemoteSupport.Mac.Tests
             var console = new AdministrationViewController();
             Show(console);
             NSDictionary posted = null;
-            var observer = Observe(K.SettingsChangedNotification, n => posted = (NSDictionary)n.Object);
+            var observer = Observe(WebPortalKeys.SettingsChangedNotification, n => posted = (NSDictionary)n.Object);
 
             var message = Message(("key", new NSString("AutoUpdate")), ("value", new NSString("false")));
             WebView(console).Configuration.UserContentController.PostMessage("RemoteSupportMacOSApplication", message);
@@ -199,8 +199,8 @@ namespace RemoteSupport.Mac.Tests
 
             var message = Message(("code", new NSString("424242")), ("passwort", new NSString("")));
             var contentController = WebView(twoFactor).Configuration.UserContentController;
-            contentController.PostMessage(R.Str.TwoFaCodeEntered, message);
-            contentController.PostMessage(R.Str.TwoFaCodeEntered, message);
+            contentController.PostMessage(WebPortalResources.Str.TwoFaCodeEntered, message);
+            contentController.PostMessage(WebPortalResources.Str.TwoFaCodeEntered, message);
             RunMainLoop();
 
             Assert.Equal((1, "424242"), (calls, code));
@@ -214,11 +214,11 @@ namespace RemoteSupport.Mac.Tests
             var window = Show(twoFactor);
             var contentController = WebView(twoFactor).Configuration.UserContentController;
 
-            contentController.PostMessage(R.Str.TwoFaHeightRequest, Message(("height", NSNumber.FromInt32(300)), ("scrollHeight", NSNumber.FromInt32(400))));
+            contentController.PostMessage(WebPortalResources.Str.TwoFaHeightRequest, Message(("height", NSNumber.FromInt32(300)), ("scrollHeight", NSNumber.FromInt32(400))));
             RunMainLoop();
             Assert.Equal(470, (double)window.Frame.Height);
 
-            contentController.PostMessage(R.Str.TwoFaHeightRequest, Message(("height", NSNumber.FromInt32(300)), ("scrollHeight", NSNumber.FromInt32(5000))));
+            contentController.PostMessage(WebPortalResources.Str.TwoFaHeightRequest, Message(("height", NSNumber.FromInt32(300)), ("scrollHeight", NSNumber.FromInt32(5000))));
             RunMainLoop();
             Assert.Equal((double)NSScreen.MainScreen.VisibleFrame.Height, (double)window.Frame.Height);
         }

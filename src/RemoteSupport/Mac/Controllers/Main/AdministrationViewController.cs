@@ -45,7 +45,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 			Initialize();
 		}
 
-		public AdministrationViewController() : base(R.Nib.AdministrationViewController, NSBundle.MainBundle)
+		public AdministrationViewController() : base(WebPortalResources.Nib.AdministrationViewController, NSBundle.MainBundle)
 		{
 			Initialize();
 		}
@@ -68,8 +68,8 @@ namespace RemoteSupport.Mac.Controllers.Main
 				// The message is forwarded only when the body is a dictionary holding both a key
 				// and a value, and both are strings.
 				if (messageBody != null &&
-				    messageBody.TryGetValue(new NSString(K.Key), out var key) &&
-				    messageBody.TryGetValue(new NSString(K.Value), out var value))
+				    messageBody.TryGetValue(new NSString(WebPortalKeys.Key), out var key) &&
+				    messageBody.TryGetValue(new NSString(WebPortalKeys.Value), out var value))
 				{
 					var keyString = key as NSString;
 					if (keyString != null)
@@ -80,7 +80,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 							Log.Debug("Web App sent Message. Key: {0}, Value: {1}", keyString, valueString);
 							// The whole dictionary is posted, so observers of the settings
 							// notification read the key and value entries themselves.
-							_notificationCenter.PostNotificationName(K.SettingsChangedNotification,
+							_notificationCenter.PostNotificationName(WebPortalKeys.SettingsChangedNotification,
 							                                         messageBody);
 						}
 					}
@@ -134,9 +134,9 @@ namespace RemoteSupport.Mac.Controllers.Main
 						AlertStyle      = NSAlertStyle.Informational,
 						InformativeText = Lang.Translate("Popup", "PopupScreenAdminOnlyTrialInfotext")
 						                      .Replace("\\r", Environment.NewLine),
-						MessageText = Product.Name + " - " + Lang.Translate(K.Popup, R.Str.TrialVersion)
+						MessageText = Product.Name + " - " + Lang.Translate(WebPortalKeys.Popup, WebPortalResources.Str.TrialVersion)
 					};
-					alert.AddButton(R.Str.Ok);
+					alert.AddButton(WebPortalResources.Str.Ok);
 					alert.RunModal();
 				});
 
@@ -158,11 +158,11 @@ namespace RemoteSupport.Mac.Controllers.Main
 			}
 
 			View.Window.Center();
-			View.Window.Title = Product.Name + R.Str.Administration + Product.CurrentVersion;
+			View.Window.Title = Product.Name + WebPortalResources.Str.Administration + Product.CurrentVersion;
 
 			if (IsUserInTrial == true)
 			{
-				View.Window.Title += R.Str.Hyphen + Lang.Translate(K.Popup, R.Str.TrialVersion);
+				View.Window.Title += WebPortalResources.Str.Hyphen + Lang.Translate(WebPortalKeys.Popup, WebPortalResources.Str.TrialVersion);
 			}
 
 			// An existing window delegate is never replaced, so the close callback is attached
@@ -185,7 +185,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 
 		void SuccessfulLogin(WKNavigationResponse navigationResponse)
 		{
-			Log.Debug(string.Format(K.CallbackUrl, navigationResponse.Response.Url));
+			Log.Debug(string.Format(WebPortalKeys.CallbackUrl, navigationResponse.Response.Url));
 		}
 
 		public void Logout()
@@ -193,11 +193,11 @@ namespace RemoteSupport.Mac.Controllers.Main
 			// Seconds since the Unix epoch in UTC, truncated to uint; for example 1970-01-01
 			// 00:01:40 UTC gives 100.
 			uint unixTime = (uint)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
-			Log.Debug(R.Str.Logout);
-			Log.Debug(string.Format(R.Str.LogoutTimestamp, unixTime));
+			Log.Debug(WebPortalResources.Str.Logout);
+			Log.Debug(string.Format(WebPortalResources.Str.LogoutTimestamp, unixTime));
 			// The timestamp goes in the POST body, so the body-length header is added by the
 			// request builder.
-			LoadFrames(Api.BaseUrl + Api.WebPortal.LogoutUrl, WebRequestMethods.Http.Post, K.TimestampBody + unixTime.ToString(), null);
+			LoadFrames(Api.BaseUrl + Api.WebPortal.LogoutUrl, WebRequestMethods.Http.Post, WebPortalKeys.TimestampBody + unixTime.ToString(), null);
 		}
 
 		/// <summary>
@@ -208,10 +208,10 @@ namespace RemoteSupport.Mac.Controllers.Main
 			var alert = new NSAlert()
 			{
 				AlertStyle      = NSAlertStyle.Critical,
-				InformativeText = R.Str.CriticalErrorOccuredInformativeText + Environment.NewLine + message,
+				InformativeText = WebPortalResources.Str.CriticalErrorOccuredInformativeText + Environment.NewLine + message,
 				MessageText     = Product.Name
 			};
-			alert.AddButton(R.Str.Ok);
+			alert.AddButton(WebPortalResources.Str.Ok);
 			alert.RunModal();
 		}
 
@@ -236,23 +236,23 @@ namespace RemoteSupport.Mac.Controllers.Main
 				return;
 			}
 
-			var url           = K.ClientUrl;
+			var url           = WebPortalKeys.ClientUrl;
 			var currentCustom = CustomizationHelper.CurrentCustomizationId;
 			// A non-empty customization id switches to the customized client URL format.
 			if (!Guid.Empty.Equals(currentCustom))
 			{
-				url = string.Format(K.ClientUrlCustomization, CustomizationHelper.CurrentCustomizationId);
+				url = string.Format(WebPortalKeys.ClientUrlCustomization, CustomizationHelper.CurrentCustomizationId);
 			}
 
 			// The path is always joined with a slash, so an empty path still ends the URL with
 			// one.
 			if (string.IsNullOrEmpty(url))
 			{
-				url = K.Slash + path;
+				url = WebPortalKeys.Slash + path;
 			}
 			else
 			{
-				url = url + K.Slash + path;
+				url = url + WebPortalKeys.Slash + path;
 			}
 
 			// The same timestamp value must go into both the signed string and the token, or the
@@ -260,19 +260,19 @@ namespace RemoteSupport.Mac.Controllers.Main
 			uint unixTime         = (uint)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
 			// The HMAC-SHA256 input is the GET marker, base URL, login path, guid and timestamp
 			// joined with no separators, keyed by the signature key.
-			var  signatureCreator = SignatureHelper.ComputeHmacSha256(K.Get + Api.BaseUrl + K.ClientLoginPath
+			var  signatureCreator = SignatureHelper.ComputeHmacSha256(WebPortalKeys.Get + Api.BaseUrl + WebPortalKeys.ClientLoginPath
 			                                                               + _guid.ToString() + unixTime.ToString(),
 			                                                          _signature);
 
-			string token = K.BearerString + signatureCreator
-			                              + K.UidString + _guid.ToString()
-			                              + K.TimestampString + unixTime.ToString();
+			string token = WebPortalKeys.BearerString + signatureCreator
+			                              + WebPortalKeys.UidString + _guid.ToString()
+			                              + WebPortalKeys.TimestampString + unixTime.ToString();
 
-			Log.Debug(R.Str.Loadurl + url);
+			Log.Debug(WebPortalResources.Str.Loadurl + url);
 			// The token itself is masked in the log.
-			Log.Debug(R.Str.Sendheader + "***");
+			Log.Debug(WebPortalResources.Str.Sendheader + "***");
 			// The token is sent as the POST body rather than as a header.
-			LoadFrames(Api.BaseUrl + K.ClientLoginPath + url, WebRequestMethods.Http.Post, token, null);
+			LoadFrames(Api.BaseUrl + WebPortalKeys.ClientLoginPath + url, WebRequestMethods.Http.Post, token, null);
 		}
 
 		private void LoadFrames(string url, string method, string body = null, Dictionary<string, string> headers = null)
@@ -283,14 +283,14 @@ namespace RemoteSupport.Mac.Controllers.Main
 			var headerDictionary = new Dictionary<string, string>();
 			// Accept-Language is always set first, and any caller header with the same name
 			// overrides it.
-			headerDictionary.Add(R.Str.AcceptLanguage, R.Str.Lang);
+			headerDictionary.Add(WebPortalResources.Str.AcceptLanguage, WebPortalResources.Str.Lang);
 			if (body != null)
 			{
 				request.Body = NSData.FromString(body, NSStringEncoding.UTF8);
 				// The length counts UTF-8 bytes, not characters; for example "é" is 1 character
 				// but 2 bytes.
 				int postLength = Encoding.UTF8.GetBytes(body).Length;
-				headerDictionary.Add(R.Str.ContentLength, postLength.ToString());
+				headerDictionary.Add(WebPortalResources.Str.ContentLength, postLength.ToString());
 			}
 
 			if (headers != null)

@@ -47,7 +47,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			Initialize();
 		}
 
-		public TwoFAViewController() : base(R.Nib.TwoFAViewController, NSBundle.MainBundle)
+		public TwoFAViewController() : base(WebPortalResources.Nib.TwoFAViewController, NSBundle.MainBundle)
 		{
 			Initialize();
 		}
@@ -64,7 +64,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 		{
 			// Code messages and height messages come in on two separately registered handlers, so
 			// both are checked by name.
-			if (message != null && message.Name == R.Str.TwoFaCodeEntered)
+			if (message != null && message.Name == WebPortalResources.Str.TwoFaCodeEntered)
 			{
 				var messageBody = message.Body as NSDictionary;
 				if (messageBody != null
@@ -91,11 +91,11 @@ namespace RemoteSupport.Mac.Controllers.Misc
 				}
 			}
 
-			if (message != null && message.Name == R.Str.TwoFaHeightRequest)
+			if (message != null && message.Name == WebPortalResources.Str.TwoFaHeightRequest)
 			{
 				var messageBody = message.Body as NSDictionary;
 				if (messageBody != null
-				    && messageBody.TryGetValue(new NSString(K.Height), out var height)
+				    && messageBody.TryGetValue(new NSString(WebPortalKeys.Height), out var height)
 				    && messageBody.TryGetValue(new NSString("scrollHeight"), out var scrollHeight))
 				{
 					var heightNumber = height as NSNumber;
@@ -123,9 +123,9 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			navDelegate.OnDecidePolicy = SuccessfulLogin;
 
 			// The page background is set to RGB 236,236,236 by a script injected at document end.
-			var backgroundColor = string.Format(R.Str.JsBackgroundColorFormat, 236, 236, 236);
-			var source          = R.Str.JsInjectStylePrefix + backgroundColor + R.Str.JsInjectStyleSuffix;
-			source += R.Str.JavascriptParentFrameCommunication;
+			var backgroundColor = string.Format(WebPortalResources.Str.JsBackgroundColorFormat, 236, 236, 236);
+			var source          = WebPortalResources.Str.JsInjectStylePrefix + backgroundColor + WebPortalResources.Str.JsInjectStyleSuffix;
+			source += WebPortalResources.Str.JavascriptParentFrameCommunication;
 
 			var userScript =
 				new WKUserScript(
@@ -134,8 +134,8 @@ namespace RemoteSupport.Mac.Controllers.Misc
 
 			var config                = new WKWebViewConfiguration();
 			var userContentController = new WKUserContentController();
-			userContentController.AddScriptMessageHandler(this, R.Str.TwoFaCodeEntered);
-			userContentController.AddScriptMessageHandler(this, R.Str.TwoFaHeightRequest);
+			userContentController.AddScriptMessageHandler(this, WebPortalResources.Str.TwoFaCodeEntered);
+			userContentController.AddScriptMessageHandler(this, WebPortalResources.Str.TwoFaHeightRequest);
 			userContentController.AddUserScript(userScript);
 			config.UserContentController = userContentController;
 			_webView                     = new WKWebView(View.Frame, config);
@@ -182,7 +182,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 
 		void SuccessfulLogin(WKNavigationResponse navigationResponse)
 		{
-			Log.Debug(string.Format(K.CallbackUrl, navigationResponse.Response.Url));
+			Log.Debug(string.Format(WebPortalKeys.CallbackUrl, navigationResponse.Response.Url));
 		}
 
 		private void LoadFrames(string url, string method, string body = null, Dictionary<string, string> headers = null)
@@ -191,12 +191,12 @@ namespace RemoteSupport.Mac.Controllers.Misc
 
 			request.HttpMethod = method;
 			var headerDictionary = new Dictionary<string, string>();
-			headerDictionary.Add(R.Str.AcceptLanguage, R.Str.Lang);
+			headerDictionary.Add(WebPortalResources.Str.AcceptLanguage, WebPortalResources.Str.Lang);
 			if (body != null)
 			{
 				request.Body = NSData.FromString(body, NSStringEncoding.UTF8);
 				int postLength = Encoding.UTF8.GetBytes(body).Length;
-				headerDictionary.Add(R.Str.ContentLength, postLength.ToString());
+				headerDictionary.Add(WebPortalResources.Str.ContentLength, postLength.ToString());
 			}
 
 			if (headers != null)
@@ -227,7 +227,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			{
 				string url = Api.BaseUrl + Api.WebPortal.ClientTwoFaValidation;
 				LoadFrames(url, WebRequestMethods.Http.Post,
-				           R.Str.TwoFaUserNameBody + WebUtility.UrlEncode(Username) + R.Str.AndPasswordBody +
+				           WebPortalResources.Str.TwoFaUserNameBody + WebUtility.UrlEncode(Username) + WebPortalResources.Str.AndPasswordBody +
 				           WebUtility.UrlEncode(Password), null);
 			}
 		}

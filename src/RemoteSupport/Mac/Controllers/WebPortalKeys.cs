@@ -4,7 +4,7 @@ namespace RemoteSupport.Mac.Controllers
 	/// Keys, paths and request parts of the web portal screens (administration console, two-factor
 	/// step).
 	/// </summary>
-	public static class K
+	public static class WebPortalKeys
 	{
 		public const string Key   = "key";
 		public const string Value = "value";

@@ -3,7 +3,7 @@ namespace RemoteSupport.Mac.Controllers
 	/// <summary>
 	/// Nib names and texts of the web portal screens (administration console, two-factor step).
 	/// </summary>
-	public static class R
+	public static class WebPortalResources
 	{
 		public static class Nib
 		{
