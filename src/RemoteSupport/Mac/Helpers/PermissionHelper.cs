@@ -123,11 +123,9 @@ namespace RemoteSupport.Mac.Helpers
 
         public static void OpenAccessibilityPreference()
         {
-            // The arrays are swapped by name: optionsKeys holds the value true and optionsVals
-            // holds the key, matching the objects-then-keys argument order below.
-            var optionsVals = new NSObject[] { NSObject.FromObject(Strings.NsoptionKey_trusted_prompt) };
-            var optionsKeys = new NSObject[] { NSObject.FromObject(true) };
-            NSDictionary options = NSDictionary.FromObjectsAndKeys(optionsKeys, optionsVals);
+            var optionsKeys = new NSObject[] { NSObject.FromObject(Strings.NsoptionKey_trusted_prompt) };
+            var optionsVals = new NSObject[] { NSObject.FromObject(true) };
+            NSDictionary options = NSDictionary.FromObjectsAndKeys(optionsVals, optionsKeys);
 
             // Called with the prompt option so macOS shows its accessibility dialog; the result is
             // ignored and the state is picked up by the next poll.

@@ -241,7 +241,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 		/// The first argument is the height reported by the page and the second is the scroll
 		/// height, the height the page's content needs.
 		/// </summary>
-		private void ResizeViewToMatchNewHeight(NSNumber scrollHeight, NSNumber floatValue)
+		private void ResizeViewToMatchNewHeight(NSNumber pageHeight, NSNumber scrollHeight)
 		{
 			if (View == null || View.Window == null)
 			{
@@ -252,7 +252,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			var height = View.Window.Frame.Size.Height;
 			// The new height is the scroll height + 70, capped at the visible screen height; for
 			// example 400 + 70 = 470.
-			var newHeight = (nfloat)Math.Min(NSScreen.MainScreen.VisibleFrame.Height, floatValue.Int32Value + 70);
+			var newHeight = (nfloat)Math.Min(NSScreen.MainScreen.VisibleFrame.Height, scrollHeight.Int32Value + 70);
 			// The bottom edge is moved down by the height gain, which keeps the window's top edge
 			// fixed in AppKit's bottom-left coordinates.
 			var posY = View.Window.Frame.Location.Y - (newHeight-height);
