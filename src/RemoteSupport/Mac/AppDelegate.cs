@@ -76,7 +76,7 @@ namespace RemoteSupport.Mac
                 Log.Information("New customization Id specified: {CustomizationId}", CustomizationHelper.CurrentCustomizationId);
                 if (CustomizationHelper.Info != null)
                 {
-                    CustomizationHelper.InstallDmg(CustomizationHelper.Info);
+                    CustomizationHelper.ApplyCustomization(CustomizationHelper.Info);
                 }
             }
 

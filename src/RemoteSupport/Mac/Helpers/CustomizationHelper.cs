@@ -181,7 +181,7 @@ namespace RemoteSupport.Mac.Helpers
         /// Applies customization to Product globals; the logo is downloaded once into
         /// CustomizationsPath and reused from disk afterwards.
         /// </summary>
-        internal static void InstallDmg(CustomizationInfo customizationInfo)
+        internal static void ApplyCustomization(CustomizationInfo customizationInfo)
         {
             #region Image Inject
             if (!string.IsNullOrEmpty(customizationInfo?.LogoUrl))
@@ -257,7 +257,7 @@ namespace RemoteSupport.Mac.Helpers
         /// Packs the app into a .tgz with tar; a pre-existing output file is deleted first so its
         /// existence afterwards indicates the tar succeeded, since the exit code is not checked.
         /// </summary>
-        private static bool ClearExtendedAttributes(string filepath, string destPath)
+        private static bool PackIntoTgz(string filepath, string destPath)
         {
             string fullPath = Path.GetFullPath(destPath);
             try
@@ -300,7 +300,7 @@ namespace RemoteSupport.Mac.Helpers
         /// Copies with ditto after removing destPath entirely; ditto's exit code is ignored, so
         /// true means only that no exception was thrown.
         /// </summary>
-        private static bool Unzip(string filepath, string destPath)
+        private static bool CopyWithDitto(string filepath, string destPath)
         {
             try
             {
@@ -374,7 +374,7 @@ namespace RemoteSupport.Mac.Helpers
             var customizedAppName = appName + Strings.am;
             var destPathWithForlderName = Path.Combine(appContainerFolder, customizedAppName);
             // Short-circuit order: each step runs only if the previous one succeeded.
-            bool success = DownloadedDmg.CopyFilesApp(destPath, destPathWithForlderName, out var error) && SetCustomizationGuid(destPathWithForlderName, customizedGuid) && ClearExtendedAttributes(destPathWithForlderName, outTgzPath);
+            bool success = DownloadedDmg.CopyFilesApp(destPath, destPathWithForlderName, out var error) && SetCustomizationGuid(destPathWithForlderName, customizedGuid) && PackIntoTgz(destPathWithForlderName, outTgzPath);
             // The temporary app copy is removed whether or not packaging succeeded.
             if (Directory.Exists(destPathWithForlderName))
                 Directory.Delete(destPathWithForlderName, true);
