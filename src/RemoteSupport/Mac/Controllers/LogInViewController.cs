@@ -127,8 +127,8 @@ namespace RemoteSupport.Mac.Controllers
 					wrong.AddButton("Register");
 					// RunModal returns 1000 for the first added button and 1001 for the second, so
 					// 1001 means "Register" was chosen here.
-					nint r1 = wrong.RunModal();
-					if (r1 == 1001)
+					nint response = wrong.RunModal();
+					if (response == (nint)NSAlertButtonReturn.Second)
 					{
 						// The posted object names the view the "SwitchToRegister" observer should
 						// show. The same values are posted by the button actions below.
@@ -145,10 +145,10 @@ namespace RemoteSupport.Mac.Controllers
 					};
 					wrong.AddButton("PasswordChangeRequest");
 					wrong.AddButton(Lang.Translate("LoginView", "ForgotPassword"));
-					nint r1 = wrong.RunModal();
+					nint response = wrong.RunModal();
 					// 1001 is the second button, the translated ForgotPassword one. The first
 					// button only closes the alert.
-					if (r1 == 1001)
+					if (response == (nint)NSAlertButtonReturn.Second)
 					{
 						notificationCenter.PostNotificationName("SwitchToRegister", (NSString)"ForgotPassword");
 					}

@@ -177,7 +177,7 @@ namespace RemoteSupport.Mac.Controllers
                     // RunModal returns an nint. The second button added to the alert maps to
                     // NSAlertButtonReturn.Second, so the order of the AddButton calls decides
                     // which choice means "register".
-                    var registerPressed = result == (nint)((int)NSAlertButtonReturn.Second);
+                    var registerPressed = result == (nint)NSAlertButtonReturn.Second;
                     if (registerPressed) _notificationCenter.PostNotificationName(DidReceiveNavigationRequestNotification, (NSString)KeyRegister);
                 }
                 else
@@ -193,7 +193,7 @@ namespace RemoteSupport.Mac.Controllers
                     alert.AddButton(Lang.Translate(TranslationCategory, KeyRegisterAccount));
 
                     var result = alert.RunModal();
-                    var registerPressed = result == (nint)((int)NSAlertButtonReturn.Second);
+                    var registerPressed = result == (nint)NSAlertButtonReturn.Second;
                     if (registerPressed) _notificationCenter.PostNotificationName(DidReceiveNavigationRequestNotification, (NSString)KeyRegisterAccount);
                 }
             }
@@ -232,7 +232,7 @@ namespace RemoteSupport.Mac.Controllers
                     alert.AddButton(KeyLogin);
 
                     var result = alert.RunModal();
-                    var loginPressed = result == (nint)((int)NSAlertButtonReturn.Second);
+                    var loginPressed = result == (nint)NSAlertButtonReturn.Second;
                     if (loginPressed) _notificationCenter.PostNotificationName(DidReceiveNavigationRequestNotification, (NSString)KeyLogin);
                 }
                 else
@@ -248,7 +248,7 @@ namespace RemoteSupport.Mac.Controllers
 
                     alert.AddButton(KeyOk);
 
-                    var result = alert.RunModal();
+                    alert.RunModal();
                 }
             }
         }
@@ -276,7 +276,7 @@ namespace RemoteSupport.Mac.Controllers
 
                 alert.AddButton(KeyOk);
 
-                var result = alert.RunModal();
+                alert.RunModal();
             }
             else
             {
