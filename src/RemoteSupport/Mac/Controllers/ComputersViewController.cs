@@ -88,7 +88,7 @@ namespace RemoteSupport.Mac.Controllers
             WKUserContentController userContentController = new WKUserContentController();
             // The handler name must match Name and the name the injected script posts to,
             // otherwise clicks never reach DidReceiveScriptMessage.
-            userContentController.AddScriptMessageHandler(this, "RemoteSupportMacOSApplication");
+            userContentController.AddScriptMessageHandler(this, Name);
 
             
             // The page background is painted the same light grey as the window, so the web view
@@ -250,7 +250,6 @@ namespace RemoteSupport.Mac.Controllers
             // The POST body carries the HMAC-SHA256 signature, the guid and the expiry, the same
             // values that went into the signed text.
             string body = "signature=" + signature + "&guid=" + masterSignatureGuid.ToString() + "&expires=" + expiresAt.ToString();
-            var data = UTF8Encoding.UTF8.GetBytes(body);
 
             Log.Debug("url: " + url);
             Log.Debug("body: " + body);
