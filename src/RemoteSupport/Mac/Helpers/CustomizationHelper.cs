@@ -69,7 +69,7 @@ namespace RemoteSupport.Mac.Helpers
             if (File.Exists(_blobInfosJsonPath))
             {
                 var info = JsonConvert.DeserializeObject<BlobInfos>(File.ReadAllText(_blobInfosJsonPath));
-                if (info != null && info != null)
+                if (info != null)
                 {
                     if (CurrentCustomizationId != info.CustomizationId)
                     {
@@ -93,10 +93,9 @@ namespace RemoteSupport.Mac.Helpers
                 return;
             }
 
-            Guid emptyGuid = Guid.Empty;
             // An empty GUID means an uncustomized build: default product branding is applied and
             // no request is made.
-            if (emptyGuid.Equals(CurrentCustomizationId))
+            if (Guid.Empty.Equals(CurrentCustomizationId))
             {
                 Log.Information(Strings.serilog_file_not_customized);
                 Info = new CustomizationInfo
@@ -342,8 +341,7 @@ namespace RemoteSupport.Mac.Helpers
             Guid customizationUID = Task.Run(async () =>
             {
                 ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
-                var result = await UserClient.CreateCustomization(createCustomizationRequest);
-                return result;
+                return await UserClient.CreateCustomization(createCustomizationRequest);
             }).Result;
             if (customizationUID == Guid.Empty)
             {
