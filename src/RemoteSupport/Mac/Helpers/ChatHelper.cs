@@ -40,8 +40,8 @@ namespace RemoteSupport.Mac.Helpers
         public static NSAttributedString CreateLine(NSColor color, string content, string username = "", BoldPreference boldPreference = BoldPreference.None, int pxFontWidth = 12)
         {
             string preResult = string.Empty;
-            string metric = Strings._printfunc_f_s;
-            string nameSection = string.Format(metric, DateTime.Now.ToString(Strings.chat_hour_format), WebUtility.HtmlEncode(username));
+            string nameFormat = Strings._printfunc_f_s;
+            string nameSection = string.Format(nameFormat, DateTime.Now.ToString(Strings.chat_hour_format), WebUtility.HtmlEncode(username));
             if (!string.IsNullOrEmpty(username) && BoldPreference.UsernameOnly.Equals(boldPreference))
             {
                 nameSection = Strings._strong_open_tag + nameSection + Strings._strong_close_tag;
@@ -86,7 +86,6 @@ namespace RemoteSupport.Mac.Helpers
         {
             string regexURL = Strings.chat_http_url_regex;
             string replaceURL = Strings.http_a_tag_link;
-            MatchCollection mcURL = Regex.Matches(inputText, regexURL);
             // The email pass runs on the output of the URL pass, so the email pattern must not
             // match inside tags already inserted.
             string transformedText = Regex.Replace(inputText, regexURL, replaceURL);
