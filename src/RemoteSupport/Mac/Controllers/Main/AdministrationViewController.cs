@@ -93,7 +93,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 			base.ViewDidLoad();
 
 			var navDelegate = new Delegates.CustomNavigationDelegate();
-			navDelegate.OnDecidePolicy = SuccessfulLogin;
+			navDelegate.OnDecidePolicy = LogNavigationResponse;
 
 			var config = new WKWebViewConfiguration();
 			var userContentController = new WKUserContentController();
@@ -183,7 +183,7 @@ namespace RemoteSupport.Mac.Controllers.Main
 			base.ViewDidAppear();
 		}
 
-		void SuccessfulLogin(WKNavigationResponse navigationResponse)
+		void LogNavigationResponse(WKNavigationResponse navigationResponse)
 		{
 			Log.Debug(string.Format(WebPortalKeys.CallbackUrl, navigationResponse.Response.Url));
 		}

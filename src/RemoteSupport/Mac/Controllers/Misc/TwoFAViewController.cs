@@ -120,7 +120,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			base.ViewDidLoad();
 
 			var navDelegate = new Delegates.CustomNavigationDelegate();
-			navDelegate.OnDecidePolicy = SuccessfulLogin;
+			navDelegate.OnDecidePolicy = LogNavigationResponse;
 
 			// The page background is set to RGB 236,236,236 by a script injected at document end.
 			var backgroundColor = string.Format(WebPortalResources.Str.JsBackgroundColorFormat, 236, 236, 236);
@@ -180,7 +180,7 @@ namespace RemoteSupport.Mac.Controllers.Misc
 			base.ViewDidAppear();
 		}
 
-		void SuccessfulLogin(WKNavigationResponse navigationResponse)
+		void LogNavigationResponse(WKNavigationResponse navigationResponse)
 		{
 			Log.Debug(string.Format(WebPortalKeys.CallbackUrl, navigationResponse.Response.Url));
 		}
