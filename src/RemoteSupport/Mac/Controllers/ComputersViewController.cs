@@ -55,7 +55,7 @@ namespace RemoteSupport.Mac.Controllers
         { 
             if (message?.Name == Name)
             { 
-                if (message.Body is NSDictionary npsDictionary && npsDictionary.TryGetValue(new NSString("connectionKey"), out NSObject connectionKeyNsObject) && npsDictionary.TryGetValue(new NSString("customizationId"), out NSObject customizationIdNsObject))
+                if (message.Body is NSDictionary messageBody && messageBody.TryGetValue(new NSString("connectionKey"), out NSObject connectionKeyNsObject) && messageBody.TryGetValue(new NSString("customizationId"), out NSObject customizationIdNsObject))
                 { 
                     if (connectionKeyNsObject is NSString connectionKeyString)
                     {
@@ -65,7 +65,7 @@ namespace RemoteSupport.Mac.Controllers
                             // The whole dictionary is forwarded, so listeners of
                             // ConnectToComputerNotification read connectionKey and customizationId
                             // from it.
-                            notificationCenter.PostNotificationName(Constants.ConnectToComputerNotification, npsDictionary);
+                            notificationCenter.PostNotificationName(Constants.ConnectToComputerNotification, messageBody);
                         }
                     }
                 }
