@@ -21,16 +21,10 @@ namespace RemoteSupport.Mac
 
         #endregion
 
-        /// <summary>Puts the labels in the current language.</summary>
-        private void 놆() => SetTranslations();
-
-        /// <summary>A preview password following the boxes.</summary>
-        private string 녳() => GeneratePreview();
-
         private void NotificationReceived(Foundation.NSNotification notification)
         {
             Log.Debug(a.bn.뇬());
-            InvokeOnMainThread(놆);
+            InvokeOnMainThread(SetTranslations);
         }
 
         private void CanContainLowercaseActivated(object arg1, EventArgs arg2)
@@ -183,7 +177,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -211,7 +205,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -238,7 +232,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -265,7 +259,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -284,7 +278,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -303,7 +297,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -322,7 +316,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -341,7 +335,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
     }
 }
