@@ -128,11 +128,11 @@ namespace RemoteSupport.Mac
         /// </summary>
         void StartLaunchAgentIfNeeded()
         {
-            using Process? p = new Process();
-            p.StartInfo.FileName = "/bin/sh";
-            p.StartInfo.Arguments = $"-c \"launchctl bootstrap gui/`id -u` /Applications/MelvoVo\\ Remote\\ Support.app/Contents/Library/LaunchAgents/MelvoVo-RemoteSupport-Viewer.plist ; launchctl kickstart -p gui/`id -u`/MelvoVo-RemoteSupport-Viewer\" {Process.GetCurrentProcess().Id}";
-            p.StartInfo.UseShellExecute = false;
-            p.Start();
+            using Process? process = new Process();
+            process.StartInfo.FileName = "/bin/sh";
+            process.StartInfo.Arguments = $"-c \"launchctl bootstrap gui/`id -u` /Applications/MelvoVo\\ Remote\\ Support.app/Contents/Library/LaunchAgents/MelvoVo-RemoteSupport-Viewer.plist ; launchctl kickstart -p gui/`id -u`/MelvoVo-RemoteSupport-Viewer\" {Process.GetCurrentProcess().Id}";
+            process.StartInfo.UseShellExecute = false;
+            process.Start();
         }
 
         public override void WillTerminate(NSNotification notification)

@@ -404,11 +404,11 @@ namespace RemoteSupport.Mac
 				NameFieldStringValue = customizationInfo.Name
 			};
 
-			var r = panel.RunModal ();
+			var response = panel.RunModal ();
 
 			// Anything other than the OK response, or no chosen folder, leaves the saved choices
 			// and the pending request unchanged.
-			if (r != 1 || panel.Urls == null || panel.Urls.Length == 0) return;
+			if (response != (int) NSModalResponse.OK || panel.Urls == null || panel.Urls.Length == 0) return;
 			
 			// An empty logo control falls back to the product's own logo path; otherwise the URL
 			// prefix is stripped and percent escapes are decoded so the value is a plain file

@@ -60,8 +60,7 @@ namespace RemoteSupport.Mac
 			ProgressBar.StartAnimation(null);
 
 			// The download runs off the main thread so the animated progress bar keeps moving.
-			var _thread = new Thread(DownloadFile);
-			_thread.Start();
+			new Thread(DownloadFile).Start();
 		}
 
 		void DownloadFile()

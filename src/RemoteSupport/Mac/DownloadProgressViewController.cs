@@ -43,9 +43,7 @@ namespace remotesupport.mac
 
 			this.ProgressBar.StartAnimation(null);
 
-			var t = new Thread(this.DownloadPlugin);
-
-			t.Start();
+			new Thread(this.DownloadPlugin).Start();
 		}
 
 #pragma warning restore 169
