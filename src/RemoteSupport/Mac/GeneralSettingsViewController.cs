@@ -88,7 +88,7 @@ namespace RemoteSupport.Mac
 
 					// Each settings controller listens for this name and reruns SetText,
 					// relabelling open views live.
-					NotificationCenter.PostNotificationName($"{Constants.RELOADTRANSLATIONS}", null);
+					NotificationCenter.PostNotificationName(Constants.RELOADTRANSLATIONS, null);
 				}, ChangeLanguageComboBox);
 			}
 		}
@@ -99,7 +99,7 @@ namespace RemoteSupport.Mac
 
 			// Hidden until the background check finds a newer version.
 			UpdateButton.Hidden = true;
-			AutomaticUpdateCheckbox.State = Convert.ToBoolean(Settings.GlobalSettings.AutoUpdate) ? NSCellStateValue.On : NSCellStateValue.Off;
+			AutomaticUpdateCheckbox.State = Settings.GlobalSettings.AutoUpdate ? NSCellStateValue.On : NSCellStateValue.Off;
 			SessionRecordingsDirectoryLabel.Hidden = true;
 			BrowseButton.Hidden = true;
 			SessionRecordingsPathControl.Hidden = true;
@@ -137,7 +137,7 @@ namespace RemoteSupport.Mac
 
             BeginInvokeOnMainThread(() =>
             {
-                if (isUpdateNeeded == true)
+                if (isUpdateNeeded)
                 {
                     // Example: with a newer "2.1" this reads the available-version text, the
                     // new-version text, then "2.1".
@@ -162,7 +162,7 @@ namespace RemoteSupport.Mac
 			Log.Debug("Setting new value: " + ((this.AutomaticUpdateCheckbox.State == NSCellStateValue.On) ? "ON" : "OFF"));
 
 			// The stored setting follows the checkbox: On is true, any other state false.
-			Settings.GlobalSettings.AutoUpdate = this.AutomaticUpdateCheckbox.State == NSCellStateValue.On ? true : false;
+			Settings.GlobalSettings.AutoUpdate = this.AutomaticUpdateCheckbox.State == NSCellStateValue.On;
 		}
 
 		[Action("UpdateButtonClicked:")]
