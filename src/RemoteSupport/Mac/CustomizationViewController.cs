@@ -170,7 +170,7 @@ namespace RemoteSupport.Mac
 
         #endregion -- Customization changes --
 
-        #region -- L'idle'na degli errori nella GUI --
+        #region -- Error handling in the GUI --
 
         private void InvokeUpdateUIAccordingToGlobalVariablesOnMainThread(NSNotification nsn)
         {
@@ -244,7 +244,7 @@ namespace RemoteSupport.Mac
             });
         }
 
-        #endregion -- L'idle'na degli errori nella GUI --
+        #endregion -- Error handling in the GUI --
 
         public override void PrepareForSegue(NSStoryboardSegue segue, NSObject sender)
         {
