@@ -82,16 +82,16 @@ namespace RemoteSupport.Mac
             }
 
             // L'oggetto NSWindow attualmente in primo piano, o in sua mancanza quello di questa pagina.
-            NSWindow nsw = NSApplication.SharedApplication.KeyWindow ?? View.Window;
+            NSWindow parentWindow = NSApplication.SharedApplication.KeyWindow ?? View.Window;
 
             // L'oggetto NSStoryboard che contiene il controller.
-            NSStoryboard nss = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
+            NSStoryboard storyboard = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
 
             // Estrai il controller dallo storyboard.
-            _NSWindowController = expertMode ? nss.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_EXPERT_MODE_ID) as NSWindowController : nss.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ID) as NSWindowController;
+            _NSWindowController = expertMode ? storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_EXPERT_MODE_ID) as NSWindowController : storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ID) as NSWindowController;
 
             // Posiziona la finestra del client accanto a quella in primo piano.
-            CGRect cgRect = nsw.Frame;
+            CGRect cgRect = parentWindow.Frame;
             // Example: a main frame with Right 800 and Bottom 100 puts the preview's top-left at
             // (810, 100), 10 points to the right.
             CGPoint cgPoint = new CGPoint(cgRect.Right + NSWINDOW_CLIENT_CUSTOMIZATION_MARGIN, cgRect.Bottom + NSWINDOW_CLIENT_CUSTOMIZATION_HEIGHT);
@@ -134,15 +134,15 @@ namespace RemoteSupport.Mac
         /// Follows the main window's frame; the notification object must be an NSValue holding a
         /// CGRect.
         /// </summary>
-        public void UpdateClientWindowPosition(NSNotification nsn)
+        public void UpdateClientWindowPosition(NSNotification notification)
         {
-            if (nsn.Object == null || !(nsn.Object is NSValue))
+            if (notification.Object == null || !(notification.Object is NSValue))
             {
                 Log.Error(LABEL_NOTIFICATION_OBJECT_NOT_VALID);
                 return;
             }
 
-            CGRect cgRect = ((NSValue)nsn.Object).CGRectValue;
+            CGRect cgRect = ((NSValue)notification.Object).CGRectValue;
 
             // Frame changes can arrive before any preview exists or after it was closed; those are
             // logged and ignored.
@@ -158,12 +158,12 @@ namespace RemoteSupport.Mac
             _NSWindowController.Window.SetFrameTopLeftPoint(cgPoint);
         }
 
-        private void UpdateClientUsingProductNameWithCommunication(NSObject nso)
+        private void UpdateClientUsingProductNameWithCommunication(NSObject notification)
         {
             _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_PRODUCT_NAME, new NSString(ProductNameTextField.StringValue));
         }
 
-        private void UpdateClientUsingSubtitle(NSObject nso)
+        private void UpdateClientUsingSubtitle(NSObject notification)
         {
             _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_SUBTITLE, new NSString(SubtitleTextField.StringValue));
         }
@@ -172,7 +172,7 @@ namespace RemoteSupport.Mac
 
         #region -- Error handling in the GUI --
 
-        private void InvokeUpdateUIAccordingToGlobalVariablesOnMainThread(NSNotification nsn)
+        private void InvokeUpdateUIAccordingToGlobalVariablesOnMainThread(NSNotification notification)
         {
             Log.Debug(LABEL_ENTER);
             InvokeOnMainThread(UpdateUIAccordingToGlobalVariables);
@@ -228,7 +228,7 @@ namespace RemoteSupport.Mac
 
                         Log.Debug(LABEL_CONFIRMATIONDIALOG_BUTTON_CANCEL);
                     }
-                }, (NSObject nso) =>
+                }, (NSObject window) =>
                 {
                     // Second handler, taking an NSObject rather than a button string; it records
                     // the same cancellation as the Cancel button.
@@ -284,14 +284,11 @@ namespace RemoteSupport.Mac
                 _advancedPasswordWindowController = null;
             }
 
-            // L'oggetto NSWindow attualmente in primo piano.
-            NSWindow nsw = NSApplication.SharedApplication.KeyWindow;
-
             // L'oggetto NSStoryboard che contiene il controller.
-            NSStoryboard nss = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
+            NSStoryboard storyboard = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
 
             // Estrai il controller dallo storyboard.
-            _advancedPasswordWindowController = nss.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ADVANCED_MODE_ID) as AdvancedPasswordWindowController;
+            _advancedPasswordWindowController = storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ADVANCED_MODE_ID) as AdvancedPasswordWindowController;
 
             // Mostra.
             _advancedPasswordWindowController.ShowWindow(this);
