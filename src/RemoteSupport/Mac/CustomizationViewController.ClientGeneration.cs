@@ -221,7 +221,7 @@ namespace RemoteSupport.Mac
 			Serilog.Log.Debug (ClientConstants.LogHandleClientDownloadEnded);
 			// The download result must arrive as an NSNumber; any other payload is logged and
 			// ignored.
-			if (notification.Object == null || !(notification.Object as NSNumber is NSNumber downloadResult)) {
+			if (notification.Object == null || !(notification.Object is NSNumber downloadResult)) {
 				Serilog.Log.Error (ClientConstants.LogNotificationWithoutNecessaryData);
 				return;
 			}
