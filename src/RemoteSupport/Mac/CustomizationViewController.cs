@@ -17,7 +17,7 @@ namespace RemoteSupport.Mac
         /// The live preview window; only one exists at a time, because DisplayClient and
         /// ViewDidDisappear close it before dropping it.
         /// </summary>
-        NSWindowController _NSWindowController;
+        NSWindowController _previewWindowController;
         AdvancedPasswordWindowController _advancedPasswordWindowController;
         const int NSWINDOW_CLIENT_CUSTOMIZATION_MARGIN = 10;
         /// <summary>
@@ -75,10 +75,10 @@ namespace RemoteSupport.Mac
         /// </summary>
         private void DisplayClient(Boolean expertMode)
         {
-            if (_NSWindowController != null)
+            if (_previewWindowController != null)
             {
-                _NSWindowController.Close();
-                _NSWindowController = null;
+                _previewWindowController.Close();
+                _previewWindowController = null;
             }
 
             // L'oggetto NSWindow attualmente in primo piano, o in sua mancanza quello di questa pagina.
@@ -88,7 +88,7 @@ namespace RemoteSupport.Mac
             NSStoryboard storyboard = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
 
             // Estrai il controller dallo storyboard.
-            _NSWindowController = expertMode ? storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_EXPERT_MODE_ID) as NSWindowController : storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ID) as NSWindowController;
+            _previewWindowController = expertMode ? storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_EXPERT_MODE_ID) as NSWindowController : storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ID) as NSWindowController;
 
             // Posiziona la finestra del client accanto a quella in primo piano.
             CGRect cgRect = parentWindow.Frame;
@@ -100,7 +100,7 @@ namespace RemoteSupport.Mac
             {
                 // A failure here is logged and the window is shown anyway at its storyboard
                 // position.
-                _NSWindowController.Window.SetFrameTopLeftPoint(cgPoint);
+                _previewWindowController.Window.SetFrameTopLeftPoint(cgPoint);
             }
             catch (Exception e)
             {
@@ -108,7 +108,7 @@ namespace RemoteSupport.Mac
             }
 
             // Mostra.
-            _NSWindowController.ShowWindow(this);
+            _previewWindowController.ShowWindow(this);
 
             // Invia i default value iniziali.
             _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_PRODUCT_NAME, new NSString(ProductNameTextField.StringValue));
@@ -146,7 +146,7 @@ namespace RemoteSupport.Mac
 
             // Frame changes can arrive before any preview exists or after it was closed; those are
             // logged and ignored.
-            if (_NSWindowController == null)
+            if (_previewWindowController == null)
             {
                 Log.Error(LABEL_WINDOW_CONTROLLER_NOT_AVAILABLE);
                 return;
@@ -155,7 +155,7 @@ namespace RemoteSupport.Mac
             // Same offset as in DisplayClient, so moving the main window keeps the preview beside
             // it.
             CGPoint cgPoint = new CGPoint(cgRect.Right + NSWINDOW_CLIENT_CUSTOMIZATION_MARGIN, cgRect.Bottom + NSWINDOW_CLIENT_CUSTOMIZATION_HEIGHT);
-            _NSWindowController.Window.SetFrameTopLeftPoint(cgPoint);
+            _previewWindowController.Window.SetFrameTopLeftPoint(cgPoint);
         }
 
         private void UpdateClientUsingProductNameWithCommunication(NSObject notification)
