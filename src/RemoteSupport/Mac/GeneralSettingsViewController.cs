@@ -126,7 +126,7 @@ namespace RemoteSupport.Mac
 
             // The version check runs on its own thread so the settings view does not freeze while
             // it waits.
-            new System.Threading.Thread(new System.Threading.ThreadStart(GetUpdateValues)).Start();
+            new System.Threading.Thread(GetUpdateValues).Start();
         }
 
         private void GetUpdateValues()
@@ -168,9 +168,9 @@ namespace RemoteSupport.Mac
 		[Action("UpdateButtonClicked:")]
 		private void UpdateButton_Onactivated(NSObject sender)
 		{
-			NSStoryboard sb = NSStoryboard.FromName(Constants.MainStoryBoardName, null);
+			NSStoryboard storyboard = NSStoryboard.FromName(Constants.MainStoryBoardName, null);
 			// The cast yields null if the identifier does not name a window controller.
-			NSWindowController newWindowController = sb.InstantiateControllerWithIdentifier(Constants.UpdateWindowControllerIdentifier) as NSWindowController;
+			NSWindowController newWindowController = storyboard.InstantiateControllerWithIdentifier(Constants.UpdateWindowControllerIdentifier) as NSWindowController;
 			newWindowController.Window.Title = Product.Name;
 			newWindowController.ShowWindow(this);
 		}
