@@ -67,10 +67,9 @@ namespace RemoteSupport.Mac
                 isOem = true;
             }
             var storyboard = NSStoryboard.FromName("Main", null);
-            Guid emptyGuid = Guid.Empty;
             // Customization runs only when a non-empty customization id is set, and it waits for
             // the info before the windows are created.
-            if (!emptyGuid.Equals(CustomizationHelper.CurrentCustomizationId))
+            if (!Guid.Empty.Equals(CustomizationHelper.CurrentCustomizationId))
             {
                 CustomizationHelper.WaitForCurrentCustomizationInfo(10);
                 Log.Information("New customization Id specified: {CustomizationId}", CustomizationHelper.CurrentCustomizationId);
