@@ -7,7 +7,6 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using static Common.Constants;
-using DownloadClientViewController = RemoteSupport.Mac.DownloadProgressViewController;
 
 namespace RemoteSupport.Mac
 {
@@ -253,7 +252,7 @@ namespace RemoteSupport.Mac
             // Hands the download dialog its callback, the last error and the chosen target system.
             if (segue.Identifier == SEGUE_DISPLAY_DOWNLOAD_CLIENT_WINDOW_ID)
             {
-                DownloadClientViewController downloadClientViewController = segue.DestinationController as DownloadClientViewController;
+                DownloadProgressViewController downloadClientViewController = segue.DestinationController as DownloadProgressViewController;
                 downloadClientViewController.ConfirmationDialogCallback = InvokeConfirmationDialogOnMainThread;
                 downloadClientViewController.LastErrorCode = _lastErrorCode;
                 downloadClientViewController.LastExceptionMessage = _lastExceptionMessage;
