@@ -22,16 +22,10 @@ namespace RemoteSupport.Mac
 
         #endregion
 
-        /// <summary>Puts the labels in the current language.</summary>
-        private void 놆() => SetTranslations();
-
-        /// <summary>A preview password following the boxes.</summary>
-        private string 녳() => GeneratePreview();
-
         private void NotificationReceived(Foundation.NSNotification notification)
         {
             Log.Debug(a.bn.뇬());
-            InvokeOnMainThread(놆);
+            InvokeOnMainThread(SetTranslations);
         }
 
         private void CanContainLowercaseActivated(object arg1, EventArgs arg2)
@@ -184,7 +178,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -212,7 +206,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -239,7 +233,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -266,7 +260,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -285,7 +279,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -304,7 +298,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -323,7 +317,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
 
         /// <summary>
@@ -342,7 +336,7 @@ namespace RemoteSupport.Mac
             }
 
             // Update AdvancedPasswordPreview Label
-            LabelPreviewContent.StringValue = 녳();
+            LabelPreviewContent.StringValue = GeneratePreview();
         }
     }
 }

@@ -7,7 +7,6 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using static Common.Constants;
-using DownloadClientViewController = RemoteSupport.Mac.DownloadProgressViewController;
 
 namespace RemoteSupport.Mac
 {
@@ -17,7 +16,7 @@ namespace RemoteSupport.Mac
         /// The live preview window; only one exists at a time, because DisplayClient and
         /// ViewDidDisappear close it before dropping it.
         /// </summary>
-        NSWindowController _NSWindowController;
+        NSWindowController _previewWindowController;
         AdvancedPasswordWindowController _advancedPasswordWindowController;
         const int NSWINDOW_CLIENT_CUSTOMIZATION_MARGIN = 10;
         /// <summary>
@@ -75,23 +74,23 @@ namespace RemoteSupport.Mac
         /// </summary>
         private void DisplayClient(Boolean expertMode)
         {
-            if (_NSWindowController != null)
+            if (_previewWindowController != null)
             {
-                _NSWindowController.Close();
-                _NSWindowController = null;
+                _previewWindowController.Close();
+                _previewWindowController = null;
             }
 
             // L'oggetto NSWindow attualmente in primo piano, o in sua mancanza quello di questa pagina.
-            NSWindow nsw = NSApplication.SharedApplication.KeyWindow ?? View.Window;
+            NSWindow parentWindow = NSApplication.SharedApplication.KeyWindow ?? View.Window;
 
             // L'oggetto NSStoryboard che contiene il controller.
-            NSStoryboard nss = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
+            NSStoryboard storyboard = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
 
             // Estrai il controller dallo storyboard.
-            _NSWindowController = expertMode ? nss.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_EXPERT_MODE_ID) as NSWindowController : nss.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ID) as NSWindowController;
+            _previewWindowController = expertMode ? storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_EXPERT_MODE_ID) as NSWindowController : storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ID) as NSWindowController;
 
             // Posiziona la finestra del client accanto a quella in primo piano.
-            CGRect cgRect = nsw.Frame;
+            CGRect cgRect = parentWindow.Frame;
             // Example: a main frame with Right 800 and Bottom 100 puts the preview's top-left at
             // (810, 100), 10 points to the right.
             CGPoint cgPoint = new CGPoint(cgRect.Right + NSWINDOW_CLIENT_CUSTOMIZATION_MARGIN, cgRect.Bottom + NSWINDOW_CLIENT_CUSTOMIZATION_HEIGHT);
@@ -100,7 +99,7 @@ namespace RemoteSupport.Mac
             {
                 // A failure here is logged and the window is shown anyway at its storyboard
                 // position.
-                _NSWindowController.Window.SetFrameTopLeftPoint(cgPoint);
+                _previewWindowController.Window.SetFrameTopLeftPoint(cgPoint);
             }
             catch (Exception e)
             {
@@ -108,7 +107,7 @@ namespace RemoteSupport.Mac
             }
 
             // Mostra.
-            _NSWindowController.ShowWindow(this);
+            _previewWindowController.ShowWindow(this);
 
             // Invia i default value iniziali.
             _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_PRODUCT_NAME, new NSString(ProductNameTextField.StringValue));
@@ -134,19 +133,19 @@ namespace RemoteSupport.Mac
         /// Follows the main window's frame; the notification object must be an NSValue holding a
         /// CGRect.
         /// </summary>
-        public void UpdateClientWindowPosition(NSNotification nsn)
+        public void UpdateClientWindowPosition(NSNotification notification)
         {
-            if (nsn.Object == null || !(nsn.Object is NSValue))
+            if (notification.Object == null || !(notification.Object is NSValue))
             {
                 Log.Error(LABEL_NOTIFICATION_OBJECT_NOT_VALID);
                 return;
             }
 
-            CGRect cgRect = ((NSValue)nsn.Object).CGRectValue;
+            CGRect cgRect = ((NSValue)notification.Object).CGRectValue;
 
             // Frame changes can arrive before any preview exists or after it was closed; those are
             // logged and ignored.
-            if (_NSWindowController == null)
+            if (_previewWindowController == null)
             {
                 Log.Error(LABEL_WINDOW_CONTROLLER_NOT_AVAILABLE);
                 return;
@@ -155,24 +154,24 @@ namespace RemoteSupport.Mac
             // Same offset as in DisplayClient, so moving the main window keeps the preview beside
             // it.
             CGPoint cgPoint = new CGPoint(cgRect.Right + NSWINDOW_CLIENT_CUSTOMIZATION_MARGIN, cgRect.Bottom + NSWINDOW_CLIENT_CUSTOMIZATION_HEIGHT);
-            _NSWindowController.Window.SetFrameTopLeftPoint(cgPoint);
+            _previewWindowController.Window.SetFrameTopLeftPoint(cgPoint);
         }
 
-        private void UpdateClientUsingProductNameWithCommunication(NSObject nso)
+        private void UpdateClientUsingProductNameWithCommunication(NSObject notification)
         {
             _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_PRODUCT_NAME, new NSString(ProductNameTextField.StringValue));
         }
 
-        private void UpdateClientUsingSubtitle(NSObject nso)
+        private void UpdateClientUsingSubtitle(NSObject notification)
         {
             _notificationCenter.PostNotificationName(NOTIFICATIONCENTER_KEY_PASS_SUBTITLE, new NSString(SubtitleTextField.StringValue));
         }
 
         #endregion -- Customization changes --
 
-        #region -- L'idle'na degli errori nella GUI --
+        #region -- Error handling in the GUI --
 
-        private void InvokeUpdateUIAccordingToGlobalVariablesOnMainThread(NSNotification nsn)
+        private void InvokeUpdateUIAccordingToGlobalVariablesOnMainThread(NSNotification notification)
         {
             Log.Debug(LABEL_ENTER);
             InvokeOnMainThread(UpdateUIAccordingToGlobalVariables);
@@ -228,7 +227,7 @@ namespace RemoteSupport.Mac
 
                         Log.Debug(LABEL_CONFIRMATIONDIALOG_BUTTON_CANCEL);
                     }
-                }, (NSObject nso) =>
+                }, (NSObject window) =>
                 {
                     // Second handler, taking an NSObject rather than a button string; it records
                     // the same cancellation as the Cancel button.
@@ -244,7 +243,7 @@ namespace RemoteSupport.Mac
             });
         }
 
-        #endregion -- L'idle'na degli errori nella GUI --
+        #endregion -- Error handling in the GUI --
 
         public override void PrepareForSegue(NSStoryboardSegue segue, NSObject sender)
         {
@@ -253,7 +252,7 @@ namespace RemoteSupport.Mac
             // Hands the download dialog its callback, the last error and the chosen target system.
             if (segue.Identifier == SEGUE_DISPLAY_DOWNLOAD_CLIENT_WINDOW_ID)
             {
-                DownloadClientViewController downloadClientViewController = segue.DestinationController as DownloadClientViewController;
+                DownloadProgressViewController downloadClientViewController = segue.DestinationController as DownloadProgressViewController;
                 downloadClientViewController.ConfirmationDialogCallback = InvokeConfirmationDialogOnMainThread;
                 downloadClientViewController.LastErrorCode = _lastErrorCode;
                 downloadClientViewController.LastExceptionMessage = _lastExceptionMessage;
@@ -284,14 +283,11 @@ namespace RemoteSupport.Mac
                 _advancedPasswordWindowController = null;
             }
 
-            // L'oggetto NSWindow attualmente in primo piano.
-            NSWindow nsw = NSApplication.SharedApplication.KeyWindow;
-
             // L'oggetto NSStoryboard che contiene il controller.
-            NSStoryboard nss = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
+            NSStoryboard storyboard = NSStoryboard.FromName(STORYBOARD_MAIN_NAME, null);
 
             // Estrai il controller dallo storyboard.
-            _advancedPasswordWindowController = nss.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ADVANCED_MODE_ID) as AdvancedPasswordWindowController;
+            _advancedPasswordWindowController = storyboard.InstantiateControllerWithIdentifier(WINDOW_CONTROLLER_CLIENT_ADVANCED_MODE_ID) as AdvancedPasswordWindowController;
 
             // Mostra.
             _advancedPasswordWindowController.ShowWindow(this);
