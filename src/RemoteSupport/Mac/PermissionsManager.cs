@@ -93,8 +93,8 @@ namespace RemoteSupport.Mac
 
         private static void RefreshStatus()
         {
-            ScreenRecordingStatusAllowed = 놆();
-            AcessibilityStatusAllowed = 녳();
+            ScreenRecordingStatusAllowed = CheckScreenRecordingPermissionStatus();
+            AcessibilityStatusAllowed = CheckAccessibilityPermissionStatus();
             FullDiskAccessStatusAllowed = HasFullDiskAccess();
         }
 
