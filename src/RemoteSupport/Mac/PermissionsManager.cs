@@ -23,9 +23,9 @@ namespace RemoteSupport.Mac
             // other two properties.
             set
             {
-                var upreq = screenRecordingAllowed != value;
+                var changed = screenRecordingAllowed != value;
                 screenRecordingAllowed = value;
-                if (upreq)
+                if (changed)
                     notificationCenter.PostNotificationName(a.bn.뇎(), new NSString(a.bn.놙놷()));
             }
         }
@@ -35,9 +35,9 @@ namespace RemoteSupport.Mac
             get => accessibilityAllowed;
             set
             {
-                var upreq = accessibilityAllowed != value;
+                var changed = accessibilityAllowed != value;
                 accessibilityAllowed = value;
-                if (upreq)
+                if (changed)
                     notificationCenter.PostNotificationName(a.bn.뇎(), new NSString(a.bn.놙놢()));
             }
         }
@@ -47,9 +47,9 @@ namespace RemoteSupport.Mac
             get => fullDiskAccessAllowed;
             set
             {
-                var upreq = fullDiskAccessAllowed != value;
+                var changed = fullDiskAccessAllowed != value;
                 fullDiskAccessAllowed = value;
-                if (upreq)
+                if (changed)
                     notificationCenter.PostNotificationName(a.bn.뇎(), new NSString(a.bn.놙뇩()));
             }
         }
