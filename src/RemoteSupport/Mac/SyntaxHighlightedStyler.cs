@@ -24,11 +24,11 @@ namespace RemoteSupport.Mac
         public static NSAttributedString StyleText(NSColor color, string text, int fontSize = 12)
         {
             var html = text + a.bn.놙놐();
-            var ned = color.UsingColorSpace(NSColorSpace.GenericRGBColorSpace);
+            var rgbColor = color.UsingColorSpace(NSColorSpace.GenericRGBColorSpace);
 
-            ned.GetRgba(out var red, out var green, out var blue, out _);
-            var v = string.Format(a.bn.놙놔(), Math.Floor(red * 255), Math.Floor(green * 255), Math.Floor(blue * 255));
-            html = string.Format(a.bn.놙뇗(), v, fontSize.ToString(), html);
+            rgbColor.GetRgba(out var red, out var green, out var blue, out _);
+            var rgb = string.Format(a.bn.놙놔(), Math.Floor(red * 255), Math.Floor(green * 255), Math.Floor(blue * 255));
+            html = string.Format(a.bn.놙뇗(), rgb, fontSize.ToString(), html);
 
             html = ApplyDefaults(html);
             var data = NSData.FromString(html, NSStringEncoding.Unicode);
@@ -64,11 +64,11 @@ namespace RemoteSupport.Mac
 
             html += a.bn.놙놐();
 
-            var ned = color.UsingColorSpace(NSColorSpace.GenericRGBColorSpace);
+            var rgbColor = color.UsingColorSpace(NSColorSpace.GenericRGBColorSpace);
 
-            ned.GetRgba(out var red, out var green, out var blue, out _);
-            var v = string.Format(a.bn.놙놔(), Math.Floor(red * 255), Math.Floor(green * 255), Math.Floor(blue * 255));
-            html = string.Format(a.bn.놙뇗(), v, fontSize.ToString(), html);
+            rgbColor.GetRgba(out var red, out var green, out var blue, out _);
+            var rgb = string.Format(a.bn.놙놔(), Math.Floor(red * 255), Math.Floor(green * 255), Math.Floor(blue * 255));
+            html = string.Format(a.bn.놙뇗(), rgb, fontSize.ToString(), html);
 
             html = ApplyDefaults(html);
             var data = NSData.FromString(html, NSStringEncoding.Unicode);
@@ -83,7 +83,6 @@ namespace RemoteSupport.Mac
             var pattern = a.bn.놙뇙();
             var replacement = a.bn.놙녰();
 
-            MatchCollection matches = Regex.Matches(input, pattern);
             var result = Regex.Replace(input, pattern, replacement);
 
             pattern = a.bn.놙놦();
