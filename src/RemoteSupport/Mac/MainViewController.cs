@@ -198,7 +198,7 @@ namespace RemoteSupport.Mac
 			// Forced, so account buttons are laid out even when the initial state equals the
 			// default false.
 			UpdateUserStatusInformation (true);
-			UpdateUPageuyNowButtonContent ();
+			UpdateBuyNowButtonContent ();
 			InitialUserStatusSetting ();
 
 			InvokeOnMainThread (ApplyProductLogoToImageView);
@@ -409,7 +409,7 @@ namespace RemoteSupport.Mac
 			SharerStatusLabel.StringValue = mSharerRefusalReason == string.Empty ? Lang.Translate (LangKeys.SessionDisconnected, "Your life does not matter!") : Lang.Translate (LangKeys.RemoteSupportDisallowed, "Remote Support is disallowed since ") + mSharerRefusalReason;
 		}
 
-		void UpdateUPageuyNowButtonContent()
+		void UpdateBuyNowButtonContent()
 		{
 			BuyNowButton.Title = Lang.Translate (LangKeys.BuyNow, "Buy Now!");
 		}
@@ -630,7 +630,7 @@ namespace RemoteSupport.Mac
 		void UpdateChangedConfiguration()
 		{
 			UpdateControlsTitle ();
-			UpdateUPageuyNowButtonContent ();
+			UpdateBuyNowButtonContent ();
 			UpdateRefusalReason ();
 			UpdateUserStatusInformation (true);
 			InitialUserStatusSetting ();
