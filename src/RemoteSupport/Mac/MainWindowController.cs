@@ -122,7 +122,7 @@ namespace RemoteSupport.Mac
             // Hidden only when both screen recording and accessibility are granted.
             nagOSButton.Hidden = PermissionHelper.ScreenRecordingStatusAllowed && PermissionHelper.AcessibilityStatusAllowed;
             notificationCenter.AddObserver(new NSString("MyRSIdChanged"), OnMyRemoteSupportIdChanged);
-            notificationCenter.AddObserver(new NSString("PreviewRSIdChanged"), OnMyRemoteSupportIdChanged2);
+            notificationCenter.AddObserver(new NSString("PreviewRSIdChanged"), OnPreviewRemoteSupportIdChanged);
             if (!isLaunchFinished)
             {
                 //Monitors permissions updates
@@ -181,7 +181,7 @@ namespace RemoteSupport.Mac
         }
 
 
-        void OnMyRemoteSupportIdChanged2(NSNotification obj)
+        void OnPreviewRemoteSupportIdChanged(NSNotification obj)
         {
             if (!isLaunchFinished)
                 return;
@@ -196,7 +196,7 @@ namespace RemoteSupport.Mac
         }
 
         [Export("DisplayPermissionsPage:")]
-        public void DisplayRegisterPage(NSButton sender)
+        public void DisplayPermissionsPage(NSButton sender)
         {
             if (isLaunchFinished)
                 return;
