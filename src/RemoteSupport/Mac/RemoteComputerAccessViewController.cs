@@ -97,10 +97,10 @@ namespace RemoteSupport.Mac
             RemoteIdCombobox.DataSource = new ComboBoxDatasource(cons);
 
             // Once launch has finished, both input fields become read-only.
-            if (isLaunchFinished) RegisterOnClick();
+            if (isLaunchFinished) MakeInputsReadOnly();
         }
 
-        internal void RegisterOnClick()
+        internal void MakeInputsReadOnly()
         {
             RemoteIdCombobox.Editable = false;
             PasswordTextField.Editable = false;
