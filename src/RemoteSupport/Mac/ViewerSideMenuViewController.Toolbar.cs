@@ -76,7 +76,7 @@ namespace RemoteSupport.Mac
             }
         }
         private NSMenuItem encodingMenuItem;
-        private Timer mTimeElapsedTimer;
+        private Timer clipboardPollTimer;
         private NSString mLastClipboardContent;
         private bool mSniffGuiSetting;
         public NSMenu sendCommandMenu;
@@ -116,33 +116,33 @@ namespace RemoteSupport.Mac
         private void OnRecordingButtonBlinkFireTimer(object state) => InvokeOnMainThread(ToggleRecordingButtonBlink);
         private void StartRecordingButtonBlinking()
         {
-            if (myTimer == null)
+            if (recordingBlinkTimer == null)
             {
                 // Created without a due time, so it does not fire until Change is called. The same
                 // timer is reused on every start.
-                myTimer = new System.Threading.Timer(OnRecordingButtonBlinkFireTimer);
+                recordingBlinkTimer = new System.Threading.Timer(OnRecordingButtonBlinkFireTimer);
             }
             RecordingButton.StateDontCare = false;
             RecordingButton.DisableHoverImageChange = true;
             // Fires at once and then every 1000 ms, toggling the button state on the main thread
             // to make it blink.
-            myTimer.Change(0, 1000);
+            recordingBlinkTimer.Change(0, 1000);
         }
         private void StopRecordingButtonBlinking()
         {
-            if (myTimer == null)
+            if (recordingBlinkTimer == null)
             {
                 return;
             }
             // -1 (Infinite) for both values suspends the timer without disposing it, so a later
             // start can reuse it.
-            myTimer.Change(-1, -1);
+            recordingBlinkTimer.Change(-1, -1);
             RecordingButton.StateDontCare = true;
             RecordingButton.DisableHoverImageChange = false;
         }
         private List<NSObject> notificationObserverList = new List<NSObject>();
         private nint lastChangeCount = 0;
-        Timer myTimer;
+        Timer recordingBlinkTimer;
 
         public ViewerSideMenuViewController(IntPtr handle) : base(handle) { InitializeMenus(); }
 
@@ -231,7 +231,7 @@ namespace RemoteSupport.Mac
 
             // Polls the general pasteboard every 1000 ms from the moment the controller is built,
             // before any view exists, until the view disappears; each tick hops to the main thread.
-            mTimeElapsedTimer = new System.Threading.Timer(OnTimerTick_ElapsedTime, null, 0, 1000);
+            clipboardPollTimer = new System.Threading.Timer(OnClipboardPollTimerTick, null, 0, 1000);
         }
 
         public override void ViewDidLoad()
@@ -310,7 +310,7 @@ namespace RemoteSupport.Mac
         {
             base.ViewDidAppear();
             // Pasteboard polling starts again each time the menu is shown.
-            mTimeElapsedTimer.Change(0, 1000);
+            clipboardPollTimer.Change(0, 1000);
 
             // Without a ViewerWindow host mNc stays null, so every action in this toolbar does
             // nothing.
@@ -334,7 +334,7 @@ namespace RemoteSupport.Mac
         {
             base.ViewDidDisappear();
             // Pasteboard polling stops while the menu is not shown, e.g. once its window is closed.
-            mTimeElapsedTimer.Change(-1, -1);
+            clipboardPollTimer.Change(-1, -1);
             // If the view appeared outside a viewer window no observers were added, so there is
             // nothing to remove.
             if (mNc == null)
@@ -361,7 +361,7 @@ namespace RemoteSupport.Mac
             Serilog.Log.Debug("Capture UAC button disabled: " + isDisabled.ToString());
             IsSharerSystemUser = isDisabled;
         }
-        private void OnTimerTick_ElapsedTime(object state) => InvokeOnMainThread(ModifyClipboardSynchronizationButtonState);
+        private void OnClipboardPollTimerTick(object state) => InvokeOnMainThread(PollClipboard);
 
         private void SendCommandToWindows_Clicked(object sender, EventArgs e)
         {
@@ -780,7 +780,7 @@ namespace RemoteSupport.Mac
             SettingToolsButton.Hidden = false;
         }
 
-        private void ModifyClipboardSynchronizationButtonState()
+        private void PollClipboard()
         {
             var pb = NSPasteboard.GeneralPasteboard;
             nint currentChangeCount = pb.ChangeCount;
