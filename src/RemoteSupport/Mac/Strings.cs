@@ -115,7 +115,7 @@ namespace RemoteSupport.Mac
         /// <summary>Settings menu: its section and keys.</summary>
         public static class Settings
         {
-            public const string Icb = "Settings";
+            public const string Section = "Settings";
             public const string BasedOnBandWidth = "Video quality";
             public const string High1440P = "High 1440p";
             public const string High1080P = "High 1080p";

@@ -172,7 +172,7 @@ namespace RemoteSupport.Mac
             { 
             };
 
-            var videoQualityHeaderMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.BasedOnBandWidth));
+            var videoQualityHeaderMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.BasedOnBandWidth));
             settingsMenu.AddItem(videoQualityHeaderMenuItem);
 
             settingsVideoQualityMenu = new NSMenu("SettingsVideoQualityMenu") {};
@@ -180,13 +180,13 @@ namespace RemoteSupport.Mac
             // The Tag is the value posted as the bandwidth setting when the item is chosen. This
             // item starts checked and is held in encodingMenuItem, so exactly one quality item is
             // ever checked.
-            var high1440PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.High1440P)!, VideoQualityChanged_Clicked) { Tag = 0, State = NSCellStateValue.On };
+            var high1440PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.High1440P)!, VideoQualityChanged_Clicked) { Tag = 0, State = NSCellStateValue.On };
             encodingMenuItem = high1440PMenuItem;
-            var high1080PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.High1080P)!, VideoQualityChanged_Clicked) { Tag = 40 };
-            var high720PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.High720P)!, VideoQualityChanged_Clicked) { Tag = 55 };
-            var medium1440PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.Medium1440P)!, VideoQualityChanged_Clicked) { Tag = 70 };
-            var medium1080PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.Medium1080P)!, VideoQualityChanged_Clicked) { Tag = 85 };
-            var medium720PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Icb, Strings.Settings.Medium720P)!, VideoQualityChanged_Clicked) { Tag = 100 };
+            var high1080PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.High1080P)!, VideoQualityChanged_Clicked) { Tag = 40 };
+            var high720PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.High720P)!, VideoQualityChanged_Clicked) { Tag = 55 };
+            var medium1440PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.Medium1440P)!, VideoQualityChanged_Clicked) { Tag = 70 };
+            var medium1080PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.Medium1080P)!, VideoQualityChanged_Clicked) { Tag = 85 };
+            var medium720PMenuItem = new NSMenuItem(Lang.Translate(Strings.Settings.Section, Strings.Settings.Medium720P)!, VideoQualityChanged_Clicked) { Tag = 100 };
 
             settingsVideoQualityMenu.InsertItem(high1440PMenuItem, 0);
             settingsVideoQualityMenu.InsertItem(high1080PMenuItem, 1);
