@@ -20,7 +20,7 @@ namespace RemoteSupport.Mac
         public const string CustomizationGuidAttributeName = "user.RemoteSupport.CustomizationId";
         /// <summary>One level up: twice from Contents/MacOS gives the application bundle.</summary>
         public const string ContentsMacOSFolderName = "..";
-        public const string am = ".app";
+        public const string AppBundleExtension = ".app";
         public const string VolumesFolderPath = "/Volumes";
         public static readonly string _bin_tar = HostTool("/bin/tar");
         public const string _usr_bin_ditto = "/usr/bin/ditto";

@@ -269,7 +269,7 @@ namespace RemoteSupport.Mac.Helpers
 
 
                 string name = Path.GetDirectoryName(filepath);
-                if (filepath.EndsWith(Strings.am))
+                if (filepath.EndsWith(Strings.AppBundleExtension))
                 {
                     name = Path.GetFileName(filepath);
                 }
@@ -371,7 +371,7 @@ namespace RemoteSupport.Mac.Helpers
             var destPath = Path.Combine(Strings.VolumesFolderPath, DownloadedDmg.VolumePath);
             var appContainerFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify);
             Directory.CreateDirectory(appContainerFolder);
-            var customizedAppName = appName + Strings.am;
+            var customizedAppName = appName + Strings.AppBundleExtension;
             var destPathWithForlderName = Path.Combine(appContainerFolder, customizedAppName);
             // Short-circuit order: each step runs only if the previous one succeeded.
             bool success = DownloadedDmg.CopyFilesApp(destPath, destPathWithForlderName, out var error) && SetCustomizationGuid(destPathWithForlderName, customizedGuid) && ClearExtendedAttributes(destPathWithForlderName, outTgzPath);

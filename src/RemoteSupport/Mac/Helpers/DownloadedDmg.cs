@@ -47,7 +47,7 @@ namespace RemoteSupport.Mac.Helpers
             error = string.Empty;
             try
             {
-                string app = Directory.Exists(sourceFolder) ? Directory.EnumerateDirectories(sourceFolder, "*" + Strings.am).FirstOrDefault() : null;
+                string app = Directory.Exists(sourceFolder) ? Directory.EnumerateDirectories(sourceFolder, "*" + Strings.AppBundleExtension).FirstOrDefault() : null;
                 if (app == null)
                 {
                     error = $"No application found in {sourceFolder}";
