@@ -509,29 +509,29 @@ namespace RemoteSupport.Mac
             if (Image == null || Image.CGImage == null)
                 return false;
 
-            var cursor = new CGRect(0, 0, Frame.Width, Frame.Height);
+            var imageRect = new CGRect(0, 0, Frame.Width, Frame.Height);
             // Aspect ratios of the image and the view decide which axis gets letterbox bars.
-            var ia = (nfloat) Image.CGImage.Width / (nfloat) Image.CGImage.Height;
-            var pb = Frame.Width / Frame.Height;
+            var imageAspectRatio = (nfloat) Image.CGImage.Width / (nfloat) Image.CGImage.Height;
+            var viewAspectRatio = Frame.Width / Frame.Height;
 
             // Example: a 1920x1080 image (1.78) in a 1000x500 view (2.0) is 888.9 wide, centred at
             // X 55.6.
-            if (ia < pb)
+            if (imageAspectRatio < viewAspectRatio)
             {
-                cursor.Height = Frame.Height;
-                cursor.Width = Frame.Height * ia;
-                cursor.X = (Frame.Width - cursor.Width) / 2;
+                imageRect.Height = Frame.Height;
+                imageRect.Width = Frame.Height * imageAspectRatio;
+                imageRect.X = (Frame.Width - imageRect.Width) / 2;
             }
 
             // Image wider than the view: full width, with the bars above and below.
-            if (ia > pb)
+            if (imageAspectRatio > viewAspectRatio)
             {
-                cursor.Width = Frame.Width;
-                cursor.Height = Frame.Width / ia;
-                cursor.Y = (Frame.Height - cursor.Height) / 2;
+                imageRect.Width = Frame.Width;
+                imageRect.Height = Frame.Width / imageAspectRatio;
+                imageRect.Y = (Frame.Height - imageRect.Height) / 2;
             }
 
-            _imageRect = cursor;
+            _imageRect = imageRect;
             return true;
         }
 
