@@ -36,10 +36,10 @@ namespace RemoteSupport.Mac
                 var width = Common.Client.Settings.VideoSettings.TargetWidth;
                 var height = Common.Client.Settings.VideoSettings.TargetHeight;
                 var bitsPerComponent = (int)cgImage.BitsPerComponent;
-                // Despite the name, this is bytes per pixel: 32 bits per pixel over 8 bits per
-                // component gives 4, so a 1920-wide target needs 7680 bytes per row.
-                var bitsPerPixel = (int) (cgImage.BitsPerPixel / bitsPerComponent);
-                var bytesPerRow = width * bitsPerPixel;
+                // 32 bits per pixel over 8 bits per component gives 4 bytes per pixel, so a
+                // 1920-wide target needs 7680 bytes per row.
+                var bytesPerPixel = (int) (cgImage.BitsPerPixel / bitsPerComponent);
+                var bytesPerRow = width * bytesPerPixel;
                 
                 using var bitmapContext = new CGBitmapContext(IntPtr.Zero, width, height, bitsPerComponent, bytesPerRow, cgImage.ColorSpace, cgImage.BitmapInfo);
                 bitmapContext.InterpolationQuality = CGInterpolationQuality.Medium;
@@ -86,8 +86,8 @@ namespace RemoteSupport.Mac
             var width = cgimage.Width;
             var height = cgimage.Height;
             var bitsPerComponent = cgimage.BitsPerComponent;
-            var bitsPerPixel = cgimage.BitsPerPixel / bitsPerComponent;
-            var bytesPerRow = width * bitsPerPixel;
+            var bytesPerPixel = cgimage.BitsPerPixel / bitsPerComponent;
+            var bytesPerRow = width * bytesPerPixel;
 
             CGImage result = null;
             // Context draws over a copy of the frame's pixel data, and its layout is taken from
