@@ -80,13 +80,13 @@ namespace RemoteSupport.Mac
             {
                 // The as-cast yields null if the destination is another type, and the next line
                 // would then throw.
-                var ogc = segue.DestinationController as ProgressViewController;
-                ogc.email = EmailTextField.StringValue;
-                ogc.password = PasswordTextField.StringValue;
+                var progressController = segue.DestinationController as ProgressViewController;
+                progressController.email = EmailTextField.StringValue;
+                progressController.password = PasswordTextField.StringValue;
                 // The progress screen calls back with the entered email and password to create the
                 // account.
-                ogc.onUserLogSuccess = RegisterUser;
-                ogc.onRegisteredAuthenticated = ShowLoginView;
+                progressController.onUserLogSuccess = RegisterUser;
+                progressController.onRegisteredAuthenticated = ShowLoginView;
             }
         }
         #endregion //Override Methods
