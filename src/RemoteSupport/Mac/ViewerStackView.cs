@@ -109,7 +109,7 @@ namespace RemoteSupport.Mac
             TryingToSendLeftCommand = false;
             if (OnKeyboardEvent != null)
             {
-                var a = new KeyboardEventArgs()
+                var args = new KeyboardEventArgs()
                 {
                     IsDown = true,
                     Control = e.ModifierFlags.HasFlag(NSEventModifierMask.ControlKeyMask),
@@ -120,8 +120,8 @@ namespace RemoteSupport.Mac
                     Input = e.CharactersIgnoringModifiers,
                     IsKeyLocked = e.ModifierFlags.HasFlag(NSEventModifierMask.AlphaShiftKeyMask)
                 };
-                Log.Debug("KeyDown event : " + a.ToString());
-                OnKeyboardEvent.Invoke(this, a);
+                Log.Debug("KeyDown event : " + args.ToString());
+                OnKeyboardEvent.Invoke(this, args);
             }
         }
 
