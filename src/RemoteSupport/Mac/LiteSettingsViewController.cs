@@ -97,8 +97,7 @@ namespace RemoteSupport.Mac
 			VersionAvailableLabel.StringValue = Lang.Translate(Strings.Section, Strings.UpdateSearch);
 
 			// Each relabel, including every language change, starts a fresh update check thread.
-			var _thread = new Thread(CheckForUpdates);
-			_thread.Start();
+			new Thread(CheckForUpdates).Start();
 		}
 
 		void HandleSelectionChange(NSNotification notification)
