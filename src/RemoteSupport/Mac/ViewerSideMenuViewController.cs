@@ -88,7 +88,7 @@ namespace RemoteSupport.Mac
 		/// Last seen pasteboard change count; starts at zero so the first check reads the
 		/// pasteboard.
 		/// </summary>
-		private nint lastPasteboardChangeCount = (nint)0;
+		private nint lastPasteboardChangeCount = 0;
 		
 		/// <summary>
 		/// Last text seen on the pasteboard, used to skip sending the same text twice.
@@ -166,7 +166,7 @@ namespace RemoteSupport.Mac
 				// later different system keeps earlier hidden items hidden.
 				foreach (var item in this.ActionsMenu.Items)
 				{
-					if (item.Tag != 0 && (nint) (int) this.SharerOperatingSystem != item.Tag)
+					if (item.Tag != 0 && (int) this.SharerOperatingSystem != item.Tag)
 					{
 						item.Hidden = true;
 					}
@@ -174,7 +174,7 @@ namespace RemoteSupport.Mac
 				
 				foreach (var item in this.ActionsSubMenu.Items)
 				{
-					if (item.Tag != 0 && (nint) (int) this.SharerOperatingSystem != item.Tag)
+					if (item.Tag != 0 && (int) this.SharerOperatingSystem != item.Tag)
 					{
 						item.Hidden = true;
 					}
