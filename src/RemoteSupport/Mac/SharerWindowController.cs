@@ -54,10 +54,10 @@ namespace RemoteSupport.Mac
             Log.Debug("Updating window controller from OnMyRemoteSupportIdChanged");
             // The notification can arrive on any thread, and the title must be changed on the main
             // thread.
-            InvokeOnMainThread(UdpateMyRemoteSupportId);
+            InvokeOnMainThread(UpdateMyRemoteSupportId);
         }
 
-        void UdpateMyRemoteSupportId()
+        void UpdateMyRemoteSupportId()
         {
             // Without a formattable ID the placeholder becomes empty rather than staying in the
             // title.
@@ -81,7 +81,7 @@ namespace RemoteSupport.Mac
             base.WindowDidLoad();
 
             Log.Debug("Window did load");
-            UdpateMyRemoteSupportId();
+            UpdateMyRemoteSupportId();
             var screen = NSScreen.MainScreen;
 
             // Places the right edge at the screen's right edge and centres the window vertically
