@@ -97,9 +97,9 @@ namespace remotesupport.mac
 
 			// The attended flag is read once from the app delegate; it stays false if the delegate
 			// is of another type.
-			if (AppKit.NSApplication.SharedApplication.Delegate is AppDelegate ad)
+			if (AppKit.NSApplication.SharedApplication.Delegate is AppDelegate appDelegate)
 			{
-				_isAttended = ad.IsAttended;
+				_isAttended = appDelegate.IsAttended;
 			}
 
 			// The original logo is kept so it can be restored later.

@@ -90,9 +90,9 @@ namespace RemoteSupport.Mac
 
             if (!isLaunchFinished)
             {
-                var del = new CustomWindowDelegate();
-                del.ShouldCloseDel = new CustomWindowDelegate.ShouldCloseDelegate(OnMainWindowClosing);
-                this.Window.Delegate = del;
+                var windowDelegate = new CustomWindowDelegate();
+                windowDelegate.ShouldCloseDel = new CustomWindowDelegate.ShouldCloseDelegate(OnMainWindowClosing);
+                this.Window.Delegate = windowDelegate;
             }
 
             // The close button's superview is taken as the title bar, and the button is added to

@@ -78,12 +78,12 @@ namespace remotesupport.mac
 				// second one.
 				if (!(this.View.Window?.Delegate is RemoteSupportWindowDelegate))
 				{
-					var ds = new RemoteSupportWindowDelegate
+					var windowDelegate = new RemoteSupportWindowDelegate
 					{
 						ClosedMethod = this.WindowWillClose
 					};
 
-					this.View.Window.Delegate = ds;
+					this.View.Window.Delegate = windowDelegate;
 				}
 			}
 
