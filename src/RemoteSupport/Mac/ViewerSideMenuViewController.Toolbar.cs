@@ -793,24 +793,24 @@ namespace RemoteSupport.Mac
                 return;
             }
 
-            Class[] canReadText = new Class[] {new Class (nameof (NSString)) };
-            bool success = pb.CanReadObjectForClasses(canReadText, null);
+            Class[] textClasses = new Class[] {new Class (nameof (NSString)) };
+            bool canReadText = pb.CanReadObjectForClasses(textClasses, null);
 
-            if (success)
+            if (canReadText)
             {
-                NSObject[] objectsToPaste = pb.ReadObjectsForClasses(canReadText, null);
+                NSObject[] objectsToPaste = pb.ReadObjectsForClasses(textClasses, null);
 
                 foreach (var obj in objectsToPaste)
                 {
-                    if (obj is NSString c)
+                    if (obj is NSString text)
                     {
                         // A new ChangeCount with identical text is not sent again. The content is
                         // tracked even while sync is off, so text copied before sync was enabled
                         // is not sent when sync is turned on.
-                        if (!c.Equals(mLastClipboardContent))
+                        if (!text.Equals(mLastClipboardContent))
                         {
                             Serilog.Log.Debug("Viewer clipboard content changed");
-                            mLastClipboardContent = c;
+                            mLastClipboardContent = text;
                             if (ClipboardSynchronizationButton != null)
                             {
                                 if (ClipboardSynchronizationButton.State.Equals(NSCellStateValue.On))
