@@ -195,15 +195,15 @@ namespace RemoteSupport.Mac
         {
             base.MouseMoved(theEvent);
 
-            // _isMouseDown still holds a dragged type, so a button was reported down, but a plain
-            // move arrived without its up. A matching up is sent first so the remote side does not
-            // keep the button held.
-            if (NSEventType.LeftMouseDragged.Equals(_isMouseDown) || NSEventType.RightMouseDragged.Equals(_isMouseDown) || NSEventType.OtherMouseDragged.Equals(_isMouseDown))
+            // _lastReportedEventType still holds a dragged type, so a button was reported down,
+            // but a plain move arrived without its up. A matching up is sent first so the remote
+            // side does not keep the button held.
+            if (NSEventType.LeftMouseDragged.Equals(_lastReportedEventType) || NSEventType.RightMouseDragged.Equals(_lastReportedEventType) || NSEventType.OtherMouseDragged.Equals(_lastReportedEventType))
             {
                 var nextState = NSEventType.LeftMouseUp;
                 var mouseAction = MouseAction.LeftUp;
 
-                switch (_isMouseDown)
+                switch (_lastReportedEventType)
                 {
                     case NSEventType.LeftMouseDragged:
                         // The same modifier mapping as GetAction, so the synthetic up pairs with
@@ -225,7 +225,7 @@ namespace RemoteSupport.Mac
                 }
 
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, mouseAction, true))
-                    _isMouseDown = nextState;
+                    _lastReportedEventType = nextState;
                 return;
             }
 
@@ -242,7 +242,7 @@ namespace RemoteSupport.Mac
             
             // State MouseMoved means no button is reported down, but a drag is arriving. A down is
             // sent first so the remote side sees press, then move.
-            if(NSEventType.MouseMoved.Equals(_isMouseDown))
+            if(NSEventType.MouseMoved.Equals(_lastReportedEventType))
             {
                 var mouseAction = theEvent.ModifierFlags.HasFlag(NSEventModifierMask.ControlKeyMask)
                             ? MouseAction.ForwardDown
@@ -251,7 +251,7 @@ namespace RemoteSupport.Mac
                                 : MouseAction.LeftDown;
 
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, mouseAction, true))
-                    _isMouseDown = NSEventType.LeftMouseDown;
+                    _lastReportedEventType = NSEventType.LeftMouseDown;
                 return;
             }
 
@@ -261,7 +261,7 @@ namespace RemoteSupport.Mac
         /// Tracks what was last reported to the remote side. MouseMoved means no button is down;
         /// the other values are the last event type sent.
         /// </summary>
-        private NSEventType _isMouseDown = NSEventType.MouseMoved;
+        private NSEventType _lastReportedEventType = NSEventType.MouseMoved;
         public override void RightMouseDragged(NSEvent theEvent)
         {
             base.RightMouseDragged(theEvent);
@@ -270,10 +270,10 @@ namespace RemoteSupport.Mac
 
             NotifyMouseExitedIconBound(theEvent.LocationInWindow);
 
-            if (NSEventType.MouseMoved.Equals(_isMouseDown))
+            if (NSEventType.MouseMoved.Equals(_lastReportedEventType))
             {
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, MouseAction.RightDown, true))
-                    _isMouseDown = NSEventType.RightMouseDown;
+                    _lastReportedEventType = NSEventType.RightMouseDown;
                 return;
             }
 
@@ -288,10 +288,10 @@ namespace RemoteSupport.Mac
 
             NotifyMouseExitedIconBound(theEvent.LocationInWindow);
 
-            if (NSEventType.MouseMoved.Equals(_isMouseDown))
+            if (NSEventType.MouseMoved.Equals(_lastReportedEventType))
             {
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, MouseAction.MiddleDown, true))
-                    _isMouseDown = NSEventType.OtherMouseDown;
+                    _lastReportedEventType = NSEventType.OtherMouseDown;
                 return;
             }
 
@@ -395,7 +395,7 @@ namespace RemoteSupport.Mac
             // The state only changes when the event was actually sent, so a click outside the
             // image rect leaves it untouched.
             if (TryRaiseInputEvent(theEvent.LocationInWindow, action, forceUpdate))
-                _isMouseDown = theEvent.Type;
+                _lastReportedEventType = theEvent.Type;
         }
 
         private bool TryRaiseInputEvent(CGPoint location, MouseAction action, bool forceUpdate = false)
