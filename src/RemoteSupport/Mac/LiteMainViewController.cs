@@ -88,10 +88,10 @@ namespace RemoteSupport.Mac
 				string imgPath = Uri.UnescapeDataString(PathHelper.GetFilePathWithoutPrefix(url));
 				Log.Debug($"{url} - {imgPath}");
 
-				var NsImage = new NSImage(imgPath);
+				var logoImage = new NSImage(imgPath);
 				// The new image is fitted to the original logo's width and height.
-				NSImageExtension.ResizeImageWithRatio(ref NsImage, logoNSImage.Size.Width, logoNSImage.Size.Height);
-				LogoImageView.Image = NsImage;
+				NSImageExtension.ResizeImageWithRatio(ref logoImage, logoNSImage.Size.Width, logoNSImage.Size.Height);
+				LogoImageView.Image = logoImage;
 			}
 			catch (Exception ex)
 			{
