@@ -388,13 +388,13 @@ namespace RemoteSupport.Mac
 		{
 			Log.Debug(a.bn.뇚놓());
 			
-			var s = (NSMenuItem) sender;
+			var item = (NSMenuItem) sender;
 
-			this.notificationCenter?.PostNotificationName(a.bn.뇚뇃(), (NSNumber) s.Tag);
+			this.notificationCenter?.PostNotificationName(a.bn.뇚뇃(), (NSNumber) item.Tag);
 
 			this.selectedMonitorItem.State = NSCellStateValue.Off;
-			s.State = NSCellStateValue.On;
-			this.selectedMonitorItem = s;
+			item.State = NSCellStateValue.On;
+			this.selectedMonitorItem = item;
 		}
 
 		/// <summary>
@@ -405,13 +405,13 @@ namespace RemoteSupport.Mac
 		{
 			Log.Debug(a.bn.뇚놢());
 
-			var s = (NSMenuItem) sender;
+			var item = (NSMenuItem) sender;
 
-			this.notificationCenter?.PostNotificationName(a.bn.뇚놂(), (NSNumber) s.Tag);
+			this.notificationCenter?.PostNotificationName(a.bn.뇚놂(), (NSNumber) item.Tag);
 
 			this.selectedQualityItem.State = NSCellStateValue.Off;
-			s.State = NSCellStateValue.On;
-			this.selectedQualityItem = s;
+			item.State = NSCellStateValue.On;
+			this.selectedQualityItem = item;
 		}
 
 
