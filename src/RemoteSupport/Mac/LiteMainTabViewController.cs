@@ -1,105 +1,117 @@
-namespace remotesupport.mac
+using AppKit;
+using Common.Client;
+using Common.Client.Models;
+using Foundation;
+using Serilog;
+using System;
+
+namespace RemoteSupport.Mac
 {
-	using System;
+    /// <summary>
+    /// Main window tab controller; tab labels follow the current language and are refreshed
+    /// whenever a language-change notification is posted.
+    /// </summary>
+    [Register("LiteMainTabViewController")]
+    public class LiteMainTabViewController : NSTabViewController
+    {
+        #region Variables
+        private readonly NSNotificationCenter _notificationCenterDefault = NSNotificationCenter.DefaultCenter;
+        private bool _isLaunchFinished = false;
+        private bool _isFirstTimeAppearing = false;
+        #endregion
 
-	using AppKit;
+        public LiteMainTabViewController(IntPtr handle) : base(handle)
+        {
 
-	using Foundation;
+        }
 
-	using RemoteSupport.Mac;
-	using RemoteSupport.Mac.Resources;
+        /// <summary>
+        /// The nib name and main bundle come from Strings; Initialize runs only on this path, not
+        /// when the view is created from a handle.
+        /// </summary>
+        public LiteMainTabViewController() : base(Strings.nib_LiteMainTabViewController_name, NSBundle.MainBundle)
+        {
+            Initialize();
+        }
 
-	using Serilog;
+        private void Initialize()
+        {
+            // Leave it blank
+        }
 
-	using Strings = RemoteSupport.Mac.Resources.Strings;
+        #region AppEvents
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
 
-	[Register("LiteMainTabViewController")]
-	public partial class LiteMainTabViewController : NSTabViewController
-	{
-		private bool _isAttended;
-		private bool _isControlBlockedByAdmin;
+            AppDelegate appDelegate = NSApplication.SharedApplication.Delegate as AppDelegate;
+            if (appDelegate != null)
+            {
+                // Read once at load: if launch had already finished, user tab switching is blocked
+                // below.
+                _isLaunchFinished = appDelegate.isLaunchFinished;
+            }
 
-		private readonly NSNotificationCenter _notCenter = NSNotificationCenter.DefaultCenter;
+            SetAppLocalizableText();
 
-		public LiteMainTabViewController(IntPtr handle)
-			: base(handle)
-		{
-		}
+            // Register An Observers
+            _notificationCenterDefault.AddObserver((NSString)Strings.nsnotification_LanguageChanged, OnLanguageChanged);
+            // Selecting the first tab happens before the flag is set, so this programmatic
+            // selection is not vetoed by ShouldSelectTabViewItem.
+            this.TabView.SelectAt(0);
 
-		public LiteMainTabViewController()
-			: base(a.bn.놙뇆(), NSBundle.MainBundle) => this.Initialize();
+            _isFirstTimeAppearing = true;
+        }
 
-		private void Initialize()
-		{
-		}
+        /// <summary>
+        /// Once the view has loaded after launch finished, every tab selection is refused;
+        /// _isFirstTimeAppearing is never cleared here, so the block stays.
+        /// </summary>
+        public override bool ShouldSelectTabViewItem(NSTabView tabView, NSTabViewItem item)
+        {
+            if (_isLaunchFinished && _isFirstTimeAppearing)
+                return false;
+            return base.ShouldSelectTabViewItem(tabView, item);
+        }
 
-		/// <summary>
-		/// The attended flag must be read before LocalizeUi and before tab selection rules apply.
-		/// </summary>
-		public override void ViewDidLoad()
-		{
-			base.ViewDidLoad();
+        private void OnLanguageChanged(NSNotification notification)
+        {
+            Log.Debug(Strings.serilog_app_language_changed);
+            // Notifications may arrive on any thread, and labels must be set on the main thread.
+            this.InvokeOnMainThread(SetAppLocalizableText);
+        }
 
-			if (AppKit.NSApplication.SharedApplication.Delegate is AppDelegate ad)
-			{
-				_isAttended = ad.IsAttended;
-			}
+        #endregion
 
-			this.LocalizeUi();
+        private void SetAppLocalizableText()
+        {
+            // Tab
+            SessionsTabItem.Label = Lang.Translate(Strings.lang_SessionsButton, Strings.lbl_LiteMainTabViewController_Sessions_Handle);
+            SettingsTabItem.Label = Lang.Translate(Strings.lang_Settings, Strings.lbl_LiteMainTabViewController_Settings_Handle);
+        }
 
-			_notCenter.AddObserver((NSString)LocalizationHelper.LanguageChangedNotificationName, this.OnLanguageChanged);
+        [Outlet]
+        private NSTabViewItem SessionsTabItem { get; set; }
 
-			// Tab 0 is selected before the block flag is set, so this initial selection is not
-			// refused.
-			this.TabView.SelectAt(0);
-			this._isControlBlockedByAdmin = true;
-		}
+        [Outlet]
+        private NSTabViewItem SettingsTabItem { get; set; }
 
-		/// <summary>
-		/// In attended sessions with control blocked, the user cannot switch tabs.
-		/// </summary>
-		public override bool ShouldSelectTabViewItem(NSTabView tabView, NSTabViewItem tabViewItem)
-		{
-			if (this._isAttended && this._isControlBlockedByAdmin)
-			{
-				return false;
-			}
+        /// <summary>
+        /// Disposes and nulls each outlet so a second call does nothing.
+        /// </summary>
+        private void ReleaseDesignerOutlets()
+        {
+            if (SessionsTabItem != null)
+            {
+                SessionsTabItem.Dispose();
+                SessionsTabItem = null;
+            }
 
-			return base.ShouldSelectTabViewItem(tabView, tabViewItem);
-		}
-
-		private void OnLanguageChanged(NSNotification notification)
-		{
-			Log.Debug(Method.Name(this, "OnLanguageChanged"));
-
-			this.InvokeOnMainThread(this.LocalizeUi);
-		}
-
-#pragma warning restore 169
-
-		#region instance variables
-
-		[Outlet]
-		private NSTabViewItem SessionsTabItem { get; set; }
-
-		[Outlet]
-		private NSTabViewItem SettingsTabItem { get; set; }
-
-		#endregion
-
-		private void ReleaseDesignerOutlets()
-		{
-			if (this.SessionsTabItem != null)
-			{
-				this.SessionsTabItem.Dispose();
-				this.SessionsTabItem = null;
-			}
-
-			if (this.SettingsTabItem != null)
-			{
-				this.SettingsTabItem.Dispose();
-				this.SettingsTabItem = null;
-			}
-		}
-	}
+            if (SettingsTabItem != null)
+            {
+                SettingsTabItem.Dispose();
+                SettingsTabItem = null;
+            }
+        }
+    }
 }

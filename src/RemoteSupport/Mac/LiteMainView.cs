@@ -1,23 +1,12 @@
-namespace remotesupport.mac
+using System;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
-	/// <summary>
-	/// View registered under this name for the compact main window.
-	/// </summary>
-	[Register("LiteMainView")]
-	public class LiteMainView : NSView
+	[Register(nameof(LiteMainView))]
+	public class LiteMainView : AppKit.NSView
 	{
-		public LiteMainView(IntPtr handle)
-			: base(handle)
-		{
-		}
-
-		private void Initialize()
+		public LiteMainView(IntPtr handle) : base(handle)
 		{
 		}
 	}

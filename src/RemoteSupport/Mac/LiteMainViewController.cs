@@ -1,192 +1,221 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using Common.Client;
+using Common.Client.Mac.Extensions;
+using Common.Client.Mac.Helpers;
+using Foundation;
+using RemoteSupport.Mac.Components;
+using Serilog;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Common;
-
-	using Foundation;
-
-	using RemoteSupport.Mac;
-	using RemoteSupport.Mac.Resources;
-
-	using Serilog;
-
-	using CommonStrings = Common.Resources.Strings;
-	using Strings = RemoteSupport.Mac.Resources.Strings;
-
-	[Register("LiteMainViewController")]
-	public partial class LiteMainViewController : NSViewController
+	/// <summary>
+	/// Main view showing sharing status and the logo, which can be replaced by double-clicking it.
+	/// </summary>
+	[Register(nameof(LiteMainViewController))]
+	public class LiteMainViewController : NSViewController
 	{
-		public LiteMainViewController(IntPtr handle)
-			: base(handle)
-		{
-		}
+		readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
+		/// <summary>
+		/// Copied from the app delegate in ViewDidLoad; it gates which notifications are handled.
+		/// </summary>
+		bool isDelegateLaunchFinished;
+		/// <summary>
+		/// The logo loaded from the interface; its size is the bounds every replacement image is
+		/// resized to.
+		/// </summary>
+		NSImage logoNSImage;
+		/// <summary>
+		/// Empty means no error; otherwise the text is appended to the error status after a
+		/// language change.
+		/// </summary>
+		string sharerErrorMessage = string.Empty;
+
+		public LiteMainViewController(IntPtr handle) : base(handle)
+		{ }
 
 		[Export("initWithCoder:")]
-		public LiteMainViewController(NSCoder coder)
-			: base(coder) => this.Initialize();
-
-		public LiteMainViewController()
-			: base(a.bn.놙놫(), NSBundle.MainBundle) => this.Initialize();
-
-		/// <summary>
-		/// Registers for window close, idle time and language notifications; the IntPtr constructor
-		/// skips this, so instances made that way get none of them.
-		/// </summary>
-		private void Initialize()
+		public LiteMainViewController(NSCoder coder) : base(coder)
 		{
-			_notCenter.AddObserver(NSWindow.WillCloseNotification, this.OnMainWindowWillClose);
-			_notCenter.AddObserver((NSString)a.bn.뇯(), this.IdleTimeChanged);
-			_notCenter.AddObserver((NSString)LocalizationHelper.LanguageChangedNotificationName, this.OnLanguageChanged);
+			// Observers are registered in these constructors only, not in the handle constructor.
+			InitNotificationsHandlers();
+		}
+
+		public LiteMainViewController() : base(nameof(LiteMainViewController), NSBundle.MainBundle)
+		{
+			InitNotificationsHandlers();
+		}
+
+		[Outlet]
+		NSView ContainerView { get; set; }
+
+		[Outlet]
+		ClickableImageView LogoImageView { get; set; }
+
+		[Outlet]
+		ConnectionStatusLabelButton SharerStatusLabel { get; set; }
+
+		void InitNotificationsHandlers()
+		{
+			notificationCenter.AddObserver((NSString)NotificationsNames.StartSharingDelegateLaunchFinish, HandleSharerStatusNotification);
+			notificationCenter.AddObserver((NSString)NotificationsNames.ImageLogoDblClick, HandleBrowseImage);
+			notificationCenter.AddObserver((NSString)Strings.nsnotification_LanguageChanged, HandleLangChange);
 		}
 
 		/// <summary>
-		/// Ignored in attended sessions; otherwise relabels once the outlets exist.
+		/// Replaces the logo with the image whose URL arrives in the notification, once launch has
+		/// finished.
 		/// </summary>
-		private void IdleTimeChanged(NSNotification notification)
+		void HandleBrowseImage(NSNotification notification)
 		{
-			this.InvokeOnMainThread(() =>
+			if (!isDelegateLaunchFinished)
 			{
-				if (this._isAttended)
-				{
-					return;
-				}
+				return;
+			}
 
-				Log.Debug(Method.Name(this, "IdleTimeChanged"), Strings.IdleTimeHasChanged);
+			// Ensure that the received NSString is not null
+			if (notification.Object == null)
+			{
+				Log.Error("Notification received but UnknownFormat");
+				return;
+			}
 
-				// A null status label means the view has not loaded its outlets yet.
-				if (this.SharerStatusLabel == null)
-				{
-					//hasn't been initialized yet
-					return;
-				}
+			try
+			{
+				var url = new NSUrl((NSString)notification.Object);
+				// The file prefix is stripped and percent-escapes decoded, so a name like
+				// "my%20logo.png" becomes "my logo.png".
+				string imgPath = Uri.UnescapeDataString(PathHelper.GetFilePathWithoutPrefix(url));
+				Log.Debug($"{url} - {imgPath}");
 
-				this.LocalizeUi();
-			});
+				var logoImage = new NSImage(imgPath);
+				// The new image is fitted to the original logo's width and height.
+				NSImageExtension.ResizeImageWithRatio(ref logoImage, logoNSImage.Size.Width, logoNSImage.Size.Height);
+				LogoImageView.Image = logoImage;
+			}
+			catch (Exception ex)
+			{
+				// A bad path or image is logged and the current logo is kept.
+				Log.Error(messageTemplate: "Notification received but error with image change: {@ex}", ex);
+			}
+		}
+
+		void HandleLangChange(NSNotification notification)
+		{
+			if (SharerStatusLabel == null)
+			{
+				return;
+			}
+
+			// Keeps showing the error state after a language change if an error was last reported.
+			InvokeOnMainThread(() => SharerStatusLabel.StringValue = sharerErrorMessage == string.Empty
+				? Lang.Translate(Strings.Section, Strings.SessionStatus)
+				: Lang.Translate(Strings.ErrorSection, Strings.SessionStatusError) + sharerErrorMessage);
+		}
+
+		void UpdateSharerLabelText()
+		{
+			SharerStatusLabel.Title = Lang.Translate(Strings.Section, Strings.SessionStatus);
+			SharerStatusLabel.UpdateStatus(NSColor.FromCalibratedRgb(0, 162, 0),
+										   Lang.Translate(Strings.Section, Strings.SessionStatus));
 		}
 
 		/// <summary>
-		/// Marshalled to the main thread; skipped in attended sessions and before outlets load.
+		/// A string payload means sharing failed with that message; anything else means success.
 		/// </summary>
-		private void Sharer_ConnectionStatusChanged()
+		void HandleSharerStatusNotification(NSNotification notification)
 		{
-			 this.InvokeOnMainThread(() =>
+			// Once launch has finished this status notification is ignored.
+			if (isDelegateLaunchFinished)
 			{
-				if (this._isAttended)
+				return;
+			}
+
+			Log.Debug(nameof(HandleSharerStatusNotification));
+
+			if (SharerStatusLabel == null)
+			{
+				return;
+			}
+
+			InvokeOnMainThread(() =>
+			{
+				if (notification.Object != null)
 				{
-					return;
+					if (notification.Object is NSString str)
+					{
+						sharerErrorMessage = str;
+						SharerStatusLabel.UpdateStatus(NSColor.Red,
+													   Lang.Translate(Strings.ErrorSection, Strings.SessionStatusError) + sharerErrorMessage);
+						return;
+					}
 				}
 
-				Log.Debug(Method.Name(this, "Sharer_ConnectionStatusChanged"));
-
-				if (this.SharerStatusLabel == null)
-				{
-					//hasn't been initialized yet
-					return;
-				}
-
-				this.LocalizeUi();
+				sharerErrorMessage = string.Empty;
+				SharerStatusLabel.Title = Lang.Translate(Strings.Section, Strings.SessionStatus);
+				// Success status is drawn in green.
+				SharerStatusLabel.UpdateStatus(NSColor.FromCalibratedRgb(0, 162, 0),
+											   Lang.Translate(Strings.Section, Strings.SessionStatus));
 			});
+		}
+
+		void StartSharingInApp()
+		{
+			InvokeOnMainThread(UpdateSharerLabelText);
 		}
 
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
 
-			// The attended flag is read once from the app delegate; it stays false if the delegate
-			// is of another type.
-			if (AppKit.NSApplication.SharedApplication.Delegate is AppDelegate ad)
+			var appDelegate = NSApplication.SharedApplication.Delegate as AppDelegate;
+			if (appDelegate != null)
 			{
-				_isAttended = ad.IsAttended;
+				isDelegateLaunchFinished = appDelegate.isLaunchFinished;
 			}
 
-			// The original logo is kept so it can be restored later.
-			this._logoImage = this.LogoImageView.Image;
+			// The original image is captured before any replacement, since later resizing depends
+			// on its size.
+			logoNSImage = LogoImageView.Image;
+			InvokeOnMainThread(setLogoImageInUi);
 
-			this.InvokeOnMainThread(this.LocalizeUi);
-
-			if (this._isAttended)
+			if (isDelegateLaunchFinished)
 			{
-				this.Sharer_ConnectionStatusChanged();
+				StartSharingInApp();
 			}
 		}
-
-		private void LocalizeUi()
-		{
-			if (this._isAttended)
-			{
-				return;
-			}
-		}
-
-#pragma warning disable 169
-
-		#region instance variables
-
-		[Outlet]
-		private NSView ContainerView { get; set; }
-
-		[Outlet]
-		private RsLogotypeImageView LogoImageView { get; set; }
-
-		[Outlet]
-		private RsStatusLabel SharerStatusLabel { get; set; }
-
-		#endregion
-
-		private bool _isAttended;
-		private NSImage _logoImage;
-		private string selectedLanguageIdentifier = string.Empty;
-		private readonly NSNotificationCenter _notCenter = NSNotificationCenter.DefaultCenter;
-
-		private void OnLanguageChanged(NSNotification notification)
-		{
-			Log.Debug(Method.Name(this, "OnLanguageChanged"), Strings.LanguageHasChanged);
-
-			this.InvokeOnMainThread(this.LocalizeUi);
-		}
-
+		
 		/// <summary>
-		/// Fires for every closing window, not only this one, and is skipped in attended sessions
-		/// or before outlets load.
+		/// Applies the product logo, if any, scaled to the original logo's size.
 		/// </summary>
-		private void OnMainWindowWillClose(NSNotification notification)
+		void setLogoImageInUi()
 		{
-			if (this._isAttended)
+			if (Product.Logo != null)
 			{
-				return;
+				var nsimage = (NSImage)Product.Logo;
+				NSImageExtension.ResizeImageWithRatio(ref nsimage, logoNSImage.Size.Width, logoNSImage.Size.Height);
+				LogoImageView.Image = nsimage;
 			}
-
-			Log.Debug(Method.Name(this, "OnMainWindowWillClose"));
-
-			if (this.SharerStatusLabel == null)
-			{
-				return;
-			}
-
-			this.InvokeOnMainThread(() => this.HandleMainWindowClosing(notification));
 		}
 
-		private void ReleaseDesignerOutlets()
+		void ReleaseDesignerOutlets()
 		{
-			if (this.LogoImageView != null)
+			if (LogoImageView != null)
 			{
-				this.LogoImageView.Dispose();
-				this.LogoImageView = null;
+				LogoImageView.Dispose();
+				LogoImageView = null;
 			}
 
-			if (this.SharerStatusLabel != null)
+			if (SharerStatusLabel != null)
 			{
-				this.SharerStatusLabel.Dispose();
-				this.SharerStatusLabel = null;
+				SharerStatusLabel.Dispose();
+				SharerStatusLabel = null;
 			}
 
-			if (this.ContainerView != null)
+			if (ContainerView != null)
 			{
-				this.ContainerView.Dispose();
-				this.ContainerView = null;
+				ContainerView.Dispose();
+				ContainerView = null;
 			}
 		}
 	}

@@ -1,23 +1,12 @@
-namespace remotesupport.mac
+using System;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
-	/// <summary>
-	/// Window registered under this name for the compact main screen.
-	/// </summary>
-	[Register("LiteMainWindow")]
-	public class LiteMainWindow : NSWindow
+	[Register(nameof(LiteMainWindow))]
+	public class LiteMainWindow : AppKit.NSWindow
 	{
-		public LiteMainWindow(IntPtr handle)
-			: base(handle)
-		{
-		}
-
-		private void Initialize()
+		public LiteMainWindow(IntPtr handle) : base(handle)
 		{
 		}
 	}

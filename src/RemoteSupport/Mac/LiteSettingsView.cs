@@ -1,22 +1,15 @@
-namespace remotesupport.mac
+using System;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
 	/// <summary>
-	/// View registered under this name for the settings tab.
+	/// Backing view class for the lite settings screen.
 	/// </summary>
-	[Register("LiteSettingsView")]
-	public class LiteSettingsView : NSView
+	[Register(nameof(LiteSettingsView))]
+	public class LiteSettingsView : AppKit.NSView
 	{
-		public LiteSettingsView(IntPtr handle)
-			: base(handle)
-		{ }
-
-		private void Initialize()
+		public LiteSettingsView(IntPtr handle) : base(handle)
 		{
 		}
 	}

@@ -1,105 +1,190 @@
-namespace remotesupport.mac
+using System;
+using System.Linq;
+using System.Threading;
+using AppKit;
+using Common.Client;
+using Foundation;
+using RemoteSupport.Mac.Models;
+using Serilog;
+using Settings = Common.Client.Settings;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
-	using RemoteSupport.Mac;
-
-	using Serilog;
-
-	using CommonStrings = Common.Resources.Strings;
-	using Strings = RemoteSupport.Mac.Resources.Strings;
-
-	[Register("LiteSettingsViewController")]
-	public partial class LiteSettingsViewController : NSViewController
+	/// <summary>
+	/// Settings screen for language, automatic updates and checking for new versions.
+	/// </summary>
+	[Register(nameof(LiteSettingsViewController))]
+	public class LiteSettingsViewController : NSViewController
 	{
-		/// <summary>
-		/// Settings tab controller: language, version and automatic update controls.
-		/// </summary>
-		public LiteSettingsViewController(IntPtr handle)
-			: base(handle)
+		readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
+
+		public LiteSettingsViewController(IntPtr handle) : base(handle)
 		{
 		}
 
-		private readonly NSNotificationCenter _notCenter = NSNotificationCenter.DefaultCenter;
+		[Outlet]
+		NSButton AutomaticUpdateCheckbox { get; set; }
 
-		/// <summary>
-		/// Language notifications may come from any thread, so relabelling is marshalled to the
-		/// main thread.
-		/// </summary>
-		private void OnLanguageChanged(NSNotification notification)
+		[Outlet]
+		NSComboBox ChangeLanguageCombobox { get; set; }
+
+		[Outlet]
+		NSTextField LanguageLabel { get; set; }
+
+		[Outlet]
+		NSButton UpdateButton { get; set; }
+
+		[Outlet]
+		NSTextField VersionAvailableLabel { get; set; }
+
+		[Outlet]
+		NSTextField YourVersionLabel { get; set; }
+
+		public override void AwakeFromNib()
 		{
-			Log.Debug(Method.Name(this, "OnLanguageChanged"));
+			base.AwakeFromNib();
 
-			this.InvokeOnMainThread(this.LocalizeUi);
+			// Without the combo box outlet none of the language setup or selection handling
+			// happens.
+			if (ChangeLanguageCombobox == null)
+			{
+				return;
+			}
+
+			var availableLangs = Lang.AvailableLangs;
+			var currentLang = Lang.Current;
+
+			// Populate NSComboBox
+			ChangeLanguageCombobox.DataSource = new LanguagesComboBoxDatasource(availableLangs);
+
+			// Select current lang in NSComboBox
+			if (availableLangs.ContainsKey(currentLang))
+			{
+				// The item index relies on the data source listing languages in the same order as
+				// the dictionary's keys.
+				int index = availableLangs.Keys.ToList().IndexOf(currentLang);
+				ChangeLanguageCombobox.SelectItem(index);
+			}
+
+			// Add selection change handler
+			notificationCenter.AddObserver(NSComboBox.SelectionDidChangeNotification,
+										   HandleSelectionChange,
+										  ChangeLanguageCombobox);
 		}
 
-#pragma warning restore 169
-
-		#region instance variables
-
-		[Outlet]
-		private NSButton AutomaticUpdateCheckbox { get; set; }
-
-		[Outlet]
-		private NSComboBox ChangeLanguageCombobox { get; set; }
-
-		[Outlet]
-		private NSTextField LanguageLabel { get; set; }
-
-		[Outlet]
-		private NSButton UpdateButton { get; set; }
-
-		[Outlet]
-		private NSTextField VersionAvailableLabel { get; set; }
-
-		[Outlet]
-		private NSTextField YourVersionLabel { get; set; }
-
-		#endregion
-
-		/// <summary>
-		/// Releases every outlet and nulls it so later access can be checked for null.
-		/// </summary>
-		private void ReleaseDesignerOutlets()
+		public override void ViewDidLoad()
 		{
-			if (this.ChangeLanguageCombobox != null)
+			base.ViewDidLoad();
+
+			// The update button stays hidden until the update check reports a newer version.
+			UpdateButton.Hidden = true;
+			AutomaticUpdateCheckbox.State = Settings.GlobalSettings.AutoUpdate ? NSCellStateValue.On : NSCellStateValue.Off;
+			SetLabels();
+			notificationCenter.AddObserver((NSString)Strings.nsnotification_LanguageChanged, HandleLangChange);
+		}
+
+		void HandleLangChange(NSNotification notification)
+		{
+			Log.Debug(nameof(HandleLangChange));
+			InvokeOnMainThread(SetLabels);
+		}
+
+		void SetLabels()
+		{
+			LanguageLabel.StringValue = Lang.Translate(Strings.Section, Strings.ChooseLanguage);
+			YourVersionLabel.StringValue = Lang.Translate(Strings.Section, Strings.YourVersionIs) + Strings.ColonSpace + Product.CurrentVersion;
+			AutomaticUpdateCheckbox.Title = Lang.Translate(Strings.Section, Strings.InstallAutomatically);
+			VersionAvailableLabel.StringValue = Lang.Translate(Strings.Section, Strings.UpdateSearch);
+
+			// Each relabel, including every language change, starts a fresh update check thread.
+			new Thread(CheckForUpdates).Start();
+		}
+
+		void HandleSelectionChange(NSNotification notification)
+		{
+			var dataSource = ChangeLanguageCombobox.DataSource as LanguagesComboBoxDatasource;
+			// The selected index maps back to a language through the data source.
+			Lang newLangToUse = dataSource?.LangValueForItem(ChangeLanguageCombobox, (int)ChangeLanguageCombobox.SelectedIndex);
+			Lang.Current = newLangToUse.Code;
+			// Other controllers relabel on this notification after the current language is set.
+			notificationCenter.PostNotificationName(Strings.nsnotification_LanguageChanged, null);
+		}
+
+		[Action("InstallNewUpdatesCheckedChanged:")]
+		void InstallNewUpdatesCheckedChanged(NSObject sender)
+		{
+			Log.Debug(nameof(InstallNewUpdatesCheckedChanged));
+			Log.Debug(Strings.InstallNewUpdatesCheckedChanged_ + (AutomaticUpdateCheckbox.State.Equals(NSCellStateValue.On) ? Strings.Checked : Strings.Unchecked));
+			// The checkbox state is saved straight to global settings.
+			Settings.GlobalSettings.AutoUpdate = AutomaticUpdateCheckbox.State.Equals(NSCellStateValue.On);
+		}
+
+		[Action("UpdateButtonClicked:")]
+		void UpdateButtonClicked(NSObject sender)
+		{
+			var sb = NSStoryboard.FromName("UpdateScreen", null);
+			var wc = sb.InstantiateControllerWithIdentifier("UpdateScreenWindow") as NSWindowController;
+			wc.Window.Title = Product.Name;
+			wc.ShowWindow(this);
+		}
+
+		void CheckForUpdates()
+		{
+			var isUpdateNeeded = Product.IsUpdateNeeded(out string latestVersion);
+			// The update check runs on a background thread, so label and button changes go to the
+			// main thread.
+			BeginInvokeOnMainThread(() =>
 			{
-				this.ChangeLanguageCombobox.Dispose();
-				this.ChangeLanguageCombobox = null;
+				if (isUpdateNeeded)
+				{
+					VersionAvailableLabel.StringValue = Lang.Translate(Strings.Section, Strings.NewVersionAvailable) + Strings.ColonSpace + Lang.Translate(Strings.Section, Strings.Version) + Strings.ColonSpace + latestVersion;
+					UpdateButton.Hidden = false;
+					UpdateButton.Title = Lang.Translate(Strings.Section, Strings.ShowDetails);
+				}
+				else
+				{
+					VersionAvailableLabel.StringValue = Lang.Translate(Strings.Section, Strings.UpdateSearch);
+					UpdateButton.Hidden = true;
+				}
+			});
+		}
+
+		void ReleaseDesignerOutlets()
+		{
+			if (ChangeLanguageCombobox != null)
+			{
+				ChangeLanguageCombobox.Dispose();
+				ChangeLanguageCombobox = null;
 			}
 
-			if (this.LanguageLabel != null)
+			if (LanguageLabel != null)
 			{
-				this.LanguageLabel.Dispose();
-				this.LanguageLabel = null;
+				LanguageLabel.Dispose();
+				LanguageLabel = null;
 			}
 
-			if (this.YourVersionLabel != null)
+			if (YourVersionLabel != null)
 			{
-				this.YourVersionLabel.Dispose();
-				this.YourVersionLabel = null;
+				YourVersionLabel.Dispose();
+				YourVersionLabel = null;
 			}
 
-			if (this.VersionAvailableLabel != null)
+			if (VersionAvailableLabel != null)
 			{
-				this.VersionAvailableLabel.Dispose();
-				this.VersionAvailableLabel = null;
+				VersionAvailableLabel.Dispose();
+				VersionAvailableLabel = null;
 			}
 
-			if (this.UpdateButton != null)
+			if (UpdateButton != null)
 			{
-				this.UpdateButton.Dispose();
-				this.UpdateButton = null;
+				UpdateButton.Dispose();
+				UpdateButton = null;
 			}
 
-			if (this.AutomaticUpdateCheckbox != null)
+			if (AutomaticUpdateCheckbox != null)
 			{
-				this.AutomaticUpdateCheckbox.Dispose();
-				this.AutomaticUpdateCheckbox = null;
+				AutomaticUpdateCheckbox.Dispose();
+				AutomaticUpdateCheckbox = null;
 			}
 		}
 	}

@@ -90,9 +90,9 @@ namespace RemoteSupport.Mac
 
             if (!isLaunchFinished)
             {
-                var del = new CustomWindowDelegate();
-                del.ShouldCloseDel = new CustomWindowDelegate.ShouldCloseDelegate(OnMainWindowClosing);
-                this.Window.Delegate = del;
+                var windowDelegate = new CustomWindowDelegate();
+                windowDelegate.ShouldCloseDel = new CustomWindowDelegate.ShouldCloseDelegate(OnMainWindowClosing);
+                this.Window.Delegate = windowDelegate;
             }
 
             // The close button's superview is taken as the title bar, and the button is added to
@@ -122,7 +122,7 @@ namespace RemoteSupport.Mac
             // Hidden only when both screen recording and accessibility are granted.
             nagOSButton.Hidden = PermissionHelper.ScreenRecordingStatusAllowed && PermissionHelper.AcessibilityStatusAllowed;
             notificationCenter.AddObserver(new NSString("MyRSIdChanged"), OnMyRemoteSupportIdChanged);
-            notificationCenter.AddObserver(new NSString("PreviewRSIdChanged"), OnMyRemoteSupportIdChanged2);
+            notificationCenter.AddObserver(new NSString("PreviewRSIdChanged"), OnPreviewRemoteSupportIdChanged);
             if (!isLaunchFinished)
             {
                 //Monitors permissions updates
@@ -181,7 +181,7 @@ namespace RemoteSupport.Mac
         }
 
 
-        void OnMyRemoteSupportIdChanged2(NSNotification obj)
+        void OnPreviewRemoteSupportIdChanged(NSNotification obj)
         {
             if (!isLaunchFinished)
                 return;
@@ -196,7 +196,7 @@ namespace RemoteSupport.Mac
         }
 
         [Export("DisplayPermissionsPage:")]
-        public void DisplayRegisterPage(NSButton sender)
+        public void DisplayPermissionsPage(NSButton sender)
         {
             if (isLaunchFinished)
                 return;

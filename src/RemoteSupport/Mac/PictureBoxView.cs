@@ -195,15 +195,15 @@ namespace RemoteSupport.Mac
         {
             base.MouseMoved(theEvent);
 
-            // _isMouseDown still holds a dragged type, so a button was reported down, but a plain
-            // move arrived without its up. A matching up is sent first so the remote side does not
-            // keep the button held.
-            if (NSEventType.LeftMouseDragged.Equals(_isMouseDown) || NSEventType.RightMouseDragged.Equals(_isMouseDown) || NSEventType.OtherMouseDragged.Equals(_isMouseDown))
+            // _lastReportedEventType still holds a dragged type, so a button was reported down,
+            // but a plain move arrived without its up. A matching up is sent first so the remote
+            // side does not keep the button held.
+            if (NSEventType.LeftMouseDragged.Equals(_lastReportedEventType) || NSEventType.RightMouseDragged.Equals(_lastReportedEventType) || NSEventType.OtherMouseDragged.Equals(_lastReportedEventType))
             {
                 var nextState = NSEventType.LeftMouseUp;
                 var mouseAction = MouseAction.LeftUp;
 
-                switch (_isMouseDown)
+                switch (_lastReportedEventType)
                 {
                     case NSEventType.LeftMouseDragged:
                         // The same modifier mapping as GetAction, so the synthetic up pairs with
@@ -225,7 +225,7 @@ namespace RemoteSupport.Mac
                 }
 
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, mouseAction, true))
-                    _isMouseDown = nextState;
+                    _lastReportedEventType = nextState;
                 return;
             }
 
@@ -242,7 +242,7 @@ namespace RemoteSupport.Mac
             
             // State MouseMoved means no button is reported down, but a drag is arriving. A down is
             // sent first so the remote side sees press, then move.
-            if(NSEventType.MouseMoved.Equals(_isMouseDown))
+            if(NSEventType.MouseMoved.Equals(_lastReportedEventType))
             {
                 var mouseAction = theEvent.ModifierFlags.HasFlag(NSEventModifierMask.ControlKeyMask)
                             ? MouseAction.ForwardDown
@@ -251,7 +251,7 @@ namespace RemoteSupport.Mac
                                 : MouseAction.LeftDown;
 
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, mouseAction, true))
-                    _isMouseDown = NSEventType.LeftMouseDown;
+                    _lastReportedEventType = NSEventType.LeftMouseDown;
                 return;
             }
 
@@ -261,7 +261,7 @@ namespace RemoteSupport.Mac
         /// Tracks what was last reported to the remote side. MouseMoved means no button is down;
         /// the other values are the last event type sent.
         /// </summary>
-        private NSEventType _isMouseDown = NSEventType.MouseMoved;
+        private NSEventType _lastReportedEventType = NSEventType.MouseMoved;
         public override void RightMouseDragged(NSEvent theEvent)
         {
             base.RightMouseDragged(theEvent);
@@ -270,10 +270,10 @@ namespace RemoteSupport.Mac
 
             NotifyMouseExitedIconBound(theEvent.LocationInWindow);
 
-            if (NSEventType.MouseMoved.Equals(_isMouseDown))
+            if (NSEventType.MouseMoved.Equals(_lastReportedEventType))
             {
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, MouseAction.RightDown, true))
-                    _isMouseDown = NSEventType.RightMouseDown;
+                    _lastReportedEventType = NSEventType.RightMouseDown;
                 return;
             }
 
@@ -288,10 +288,10 @@ namespace RemoteSupport.Mac
 
             NotifyMouseExitedIconBound(theEvent.LocationInWindow);
 
-            if (NSEventType.MouseMoved.Equals(_isMouseDown))
+            if (NSEventType.MouseMoved.Equals(_lastReportedEventType))
             {
                 if (TryRaiseInputEvent(theEvent.LocationInWindow, MouseAction.MiddleDown, true))
-                    _isMouseDown = NSEventType.OtherMouseDown;
+                    _lastReportedEventType = NSEventType.OtherMouseDown;
                 return;
             }
 
@@ -395,7 +395,7 @@ namespace RemoteSupport.Mac
             // The state only changes when the event was actually sent, so a click outside the
             // image rect leaves it untouched.
             if (TryRaiseInputEvent(theEvent.LocationInWindow, action, forceUpdate))
-                _isMouseDown = theEvent.Type;
+                _lastReportedEventType = theEvent.Type;
         }
 
         private bool TryRaiseInputEvent(CGPoint location, MouseAction action, bool forceUpdate = false)
@@ -509,29 +509,29 @@ namespace RemoteSupport.Mac
             if (Image == null || Image.CGImage == null)
                 return false;
 
-            var cursor = new CGRect(0, 0, Frame.Width, Frame.Height);
+            var imageRect = new CGRect(0, 0, Frame.Width, Frame.Height);
             // Aspect ratios of the image and the view decide which axis gets letterbox bars.
-            var ia = (nfloat) Image.CGImage.Width / (nfloat) Image.CGImage.Height;
-            var pb = Frame.Width / Frame.Height;
+            var imageAspectRatio = (nfloat) Image.CGImage.Width / (nfloat) Image.CGImage.Height;
+            var viewAspectRatio = Frame.Width / Frame.Height;
 
             // Example: a 1920x1080 image (1.78) in a 1000x500 view (2.0) is 888.9 wide, centred at
             // X 55.6.
-            if (ia < pb)
+            if (imageAspectRatio < viewAspectRatio)
             {
-                cursor.Height = Frame.Height;
-                cursor.Width = Frame.Height * ia;
-                cursor.X = (Frame.Width - cursor.Width) / 2;
+                imageRect.Height = Frame.Height;
+                imageRect.Width = Frame.Height * imageAspectRatio;
+                imageRect.X = (Frame.Width - imageRect.Width) / 2;
             }
 
             // Image wider than the view: full width, with the bars above and below.
-            if (ia > pb)
+            if (imageAspectRatio > viewAspectRatio)
             {
-                cursor.Width = Frame.Width;
-                cursor.Height = Frame.Width / ia;
-                cursor.Y = (Frame.Height - cursor.Height) / 2;
+                imageRect.Width = Frame.Width;
+                imageRect.Height = Frame.Width / imageAspectRatio;
+                imageRect.Y = (Frame.Height - imageRect.Height) / 2;
             }
 
-            _imageRect = cursor;
+            _imageRect = imageRect;
             return true;
         }
 

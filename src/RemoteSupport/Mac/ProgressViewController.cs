@@ -1,176 +1,114 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using Common.Client.Models;
+using Foundation;
+using Serilog;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-	using AppKit;
-
-	using Foundation;
-
-	using Serilog;
-
 	/// <summary>
-	/// Controller for the progress dialog; owners set the callbacks and title before the view
-	/// appears.
+	/// Upload progress window; it closes itself when there is nothing to upload, when progress
+	/// reaches 100, or on cancel.
 	/// </summary>
-	[Register("ProgressViewController")]
+	[Register(nameof(ProgressViewController))]
 	public class ProgressViewController : NSViewController
 	{
+		public FileUploadManager fileUploadManager;
 
-		#region Properties
-		public Action CancelButtonClickedMethod;
-
-		public Action WindowClosedMethod;
-
-		public string WindowTitle;
-
-		#endregion
-
-		#region Constructors
-
-		/// <summary>
-		/// Called when created from unmanaged code
-		/// </summary>
-		public ProgressViewController(IntPtr handle)
-			: base(handle) => this.Initialize();
-
-		/// <summary>
-		/// Called when created directly from a XIB file
-		/// </summary>
-		/// <param name="coder">The coder.</param>
-		[Export("initWithCoder:")]
-		public ProgressViewController(NSCoder coder)
-			: base(coder) => this.Initialize();
-
-		/// <summary>
-		/// Call to load from the XIB/NIB file
-		/// </summary>
-		public ProgressViewController()
-			: base(a.bn.놙높(), NSBundle.MainBundle) => this.Initialize();
-
-		/// <summary>
-		/// Shared initialization code
-		/// </summary>
-		private void Initialize()
+		public ProgressViewController(IntPtr handle) : base(handle)
 		{
-
 		}
 
-		#endregion
+		[Export("initWithCoder:")]
+		public ProgressViewController(NSCoder coder) : base(coder)
+		{
+		}
 
-		//strongly typed view accessor
-		public new ProgressWindowView View => (ProgressWindowView)base.View;
+		public ProgressViewController() : base(nameof(ProgressViewController), NSBundle.MainBundle)
+		{
+		}
+
+		public new ProgressView View
+		{
+			get
+			{
+				return (ProgressView)base.View;
+			}
+		}
+
+		[Outlet]
+		NSButton CancelButton { get; set; }
+
+		[Outlet]
+		NSProgressIndicator ProgressBar { get; set; }
 
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
 
-			this.ProgressBar.DoubleValue = 0;
+			ProgressBar.DoubleValue = 0;
+
+			// With no manager or an empty file list the window closes at once and no upload
+			// starts.
+			if (fileUploadManager == null ||
+				fileUploadManager.filesPathToUpload == null ||
+				fileUploadManager.filesPathToUpload.Count == 0)
+			{
+				View?.Window?.Close();
+
+				return;
+			}
+
+			fileUploadManager.OnProgress += (object sender, FileUploadProgressEventArgs e) =>
+			{
+				// Progress events may come from a background thread, so UI updates go through the
+				// main thread.
+				InvokeOnMainThread(() =>
+				{
+					ProgressBar.DoubleValue = e.Percentage;
+
+					if (e.Percentage >= 100)
+					{
+						View?.Window?.Close();
+					}
+				});
+			};
+
+			// The handler is attached before starting so no early progress event is missed.
+			fileUploadManager.StartUploading();
 		}
 
 		public override void ViewDidAppear()
 		{
 			base.ViewDidAppear();
 
-			// The window delegate is only installed when a close callback exists, so closing
-			// through the title bar also reports to the owner.
-			if (this.WindowClosedMethod != null)
-			{
-				// An existing delegate of this type is kept, so reappearing does not stack a
-				// second one.
-				if (!(this.View.Window?.Delegate is RemoteSupportWindowDelegate))
-				{
-					var ds = new RemoteSupportWindowDelegate
-					{
-						ClosedMethod = this.WindowWillClose
-					};
-
-					this.View.Window.Delegate = ds;
-				}
-			}
-
-			// An empty or null title leaves the title from the XIB unchanged.
-			if (!string.IsNullOrEmpty(this.WindowTitle))
-			{
-				this.View.Window.Title = this.WindowTitle;
-			}
+			View.Window.Title = Resources.Strings.UploadFilesWindowTitle;
 		}
 
 		/// <summary>
-		/// Safe to call from any thread; the UI work is marshalled to the main thread.
-		/// </summary>
-		public void ProcessProgressUpdate(int progress)
-		{
-			this.InvokeOnMainThread(delegate
-			{
-				this.ProgressBar.DoubleValue = progress;
-
-				// Any value of 100 or more counts as finished and closes the window after
-				// notifying the owner.
-				if (progress >= 100)
-				{
-					this.WindowClosedMethod?.Invoke();
-					this.View?.Window?.Close();
-				}
-			});
-		}
-
-		#region instance variables
-
-		[Outlet]
-		private NSButton CancelButton { get; set; }
-
-		[Outlet]
-		private NSProgressIndicator ProgressBar { get; set; }
-
-		#endregion
-
-		#region actions
-
-		/// <summary>
-		/// The cancel callback runs first on the calling thread, then the close callback and window
-		/// close run on the main thread.
+		/// Cancels the upload first, then closes the window.
 		/// </summary>
 		[Action("CancelButtonClicked:")]
-		private void CancelButtonClicked(NSObject sender)
+		void CancelButtonClicked(NSObject sender)
 		{
-
-			Log.Debug(Method.Name(this, "CancelButtonClicked"));
-
-			this.CancelButtonClickedMethod?.Invoke();
-
-			this.InvokeOnMainThread(() =>
-			{
-				this.WindowClosedMethod?.Invoke();
-
-				this.View?.Window?.Close();
-			});
+			Log.Debug(nameof(CancelButtonClicked));
+			fileUploadManager.Cancel();
+			InvokeOnMainThread(() => View?.Window?.Close());
 		}
 
-		#endregion
-
-		private void ReleaseDesignerOutlets()
+		void ReleaseDesignerOutlets()
 		{
-			if (this.CancelButton != null)
+			if (CancelButton != null)
 			{
-				this.CancelButton.Dispose();
-				this.CancelButton = null;
+				CancelButton.Dispose();
+				CancelButton = null;
 			}
 
-			if (this.ProgressBar != null)
+			if (ProgressBar != null)
 			{
-				this.ProgressBar.Dispose();
-				this.ProgressBar = null;
+				ProgressBar.Dispose();
+				ProgressBar = null;
 			}
-		}
-
-		/// <summary>
-		/// Returning true lets the window close.
-		/// </summary>
-		private bool WindowWillClose()
-		{
-			// Invoked without a null check; this delegate is only installed when
-			// WindowClosedMethod is set.
-			this.WindowClosedMethod.Invoke();
-			return true;
 		}
 	}
 }

@@ -1,23 +1,20 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
 	/// <summary>
-	/// Draws a custom box with a three-point line border, used as a separator.
+	/// Separator box drawn as a custom box with a 3-point line border.
 	/// </summary>
-	[Register("remotesupport_mac_SessionsSeparator")]
+	[Register(nameof(SessionsSeparator))]
 	public class SessionsSeparator : NSBox
 	{
-		public SessionsSeparator(IntPtr handle)
-			: base(handle)
+		public SessionsSeparator(IntPtr handle) : base(handle)
 		{
-			this.BorderType = NSBorderType.LineBorder;
-			this.BoxType = NSBoxType.NSBoxCustom;
-			this.BorderWidth = 3;
+			BorderType = NSBorderType.LineBorder;
+			BoxType = NSBoxType.NSBoxCustom;
+			BorderWidth = 3;
 		}
 	}
 }

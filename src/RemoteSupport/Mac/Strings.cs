@@ -20,7 +20,7 @@ namespace RemoteSupport.Mac
         public const string CustomizationGuidAttributeName = "user.RemoteSupport.CustomizationId";
         /// <summary>One level up: twice from Contents/MacOS gives the application bundle.</summary>
         public const string ContentsMacOSFolderName = "..";
-        public const string am = ".app";
+        public const string AppBundleExtension = ".app";
         public const string VolumesFolderPath = "/Volumes";
         public static readonly string _bin_tar = HostTool("/bin/tar");
         public const string _usr_bin_ditto = "/usr/bin/ditto";
@@ -115,7 +115,7 @@ namespace RemoteSupport.Mac
         /// <summary>Settings menu: its section and keys.</summary>
         public static class Settings
         {
-            public const string Icb = "Settings";
+            public const string Section = "Settings";
             public const string BasedOnBandWidth = "Video quality";
             public const string High1440P = "High 1440p";
             public const string High1080P = "High 1080p";
