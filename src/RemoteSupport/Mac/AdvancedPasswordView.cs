@@ -1,24 +1,28 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using CoreGraphics;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
 	/// <summary>
-	/// View registered under this name for the password window.
+	/// Registered under this name so the interface file can bind to this class; nothing is
+	/// configured in code.
 	/// </summary>
-	[Register("remotesupport_mac_AdvancedPasswordView")]
+	[Register("AdvancedPasswordView")]
 	public class AdvancedPasswordView : NSView
-	{
+    {
+		/// <summary>
+		/// Called by the runtime when the view is loaded from the interface file.
+		/// </summary>
 		public AdvancedPasswordView(IntPtr handle)
-			: base(handle)
-		{
-		}
+            : base(handle)
+        {
 
-		private void Initialize()
-		{
-		}
-	}
+        }
+        
+        private void ReleaseDesignerOutlets()
+        {
+        }
+    }
 }

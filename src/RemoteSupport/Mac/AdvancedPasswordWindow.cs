@@ -1,24 +1,26 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using CoreGraphics;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
 	/// <summary>
-	/// Window registered under this name for the password prompt.
+	/// Registered under this name so the interface file can bind to this window class.
 	/// </summary>
-	[Register("remotesupport_mac_AdvancedPasswordWindow")]
+	[Register("AdvancedPasswordWindow")]
 	public class AdvancedPasswordWindow : NSWindow
-	{
+    {
+		/// <summary>
+		/// Called by the runtime when the window is loaded from the interface file.
+		/// </summary>
 		public AdvancedPasswordWindow(IntPtr handle)
-			: base(handle)
-		{
-		}
-
-		private void Initialize()
-		{
-		}
-	}
+            : base(handle)
+        {
+        }
+        
+        private void ReleaseDesignerOutlets()
+        {
+        }
+    }
 }

@@ -1,24 +1,26 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using CoreGraphics;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
 	/// <summary>
-	/// Window controller registered under this name for the password window.
+	/// Registered under this name so the interface file can bind to this controller.
 	/// </summary>
-	[Register("remotesupport_mac_AdvancedPasswordWindowController")]
+	[Register("AdvancedPasswordWindowController")]
 	public class AdvancedPasswordWindowController : NSWindowController
-	{
+    {
+		/// <summary>
+		/// Called by the runtime when the controller is loaded from the interface file.
+		/// </summary>
 		public AdvancedPasswordWindowController(IntPtr handle)
-			: base(handle)
-		{
-		}
-
-		private void Initialize()
-		{
-		}
-	}
+            : base(handle)
+        {
+        }
+        
+        private void ReleaseDesignerOutlets()
+        {
+        }
+    }
 }

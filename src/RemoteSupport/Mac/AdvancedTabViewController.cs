@@ -1,111 +1,104 @@
-namespace remotesupport.mac
+using System;
+using AppKit;
+using Common.Client;
+using Foundation;
+using Serilog;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
-	using Serilog;
-
-	[Register("AdvancedTabViewController")]
-	public partial class AdvancedTabViewController : NSTabViewController
+	/// <summary>
+	/// Tab container for advanced settings whose tab labels follow the current language.
+	/// </summary>
+	[Register(nameof(AdvancedTabViewController))]
+	public class AdvancedTabViewController : NSTabViewController
 	{
-		public AdvancedTabViewController(IntPtr handle)
-			: base(handle)
-		{ }
+		readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
 
-		/// <summary>
-		/// Tab controller for the advanced settings; it opens on the first tab and relabels itself
-		/// on language changes.
-		/// </summary>
+		public AdvancedTabViewController(IntPtr handle) : base(handle)
+		{
+		}
+
+		[Outlet]
+		NSTabView AdvancedTabView { get; set; }
+
+		[Outlet]
+		NSTabViewItem ComputerInformationTabItem { get; set; }
+
+		[Outlet]
+		NSTabViewItem CustomizationTabItem { get; set; }
+
+		[Outlet]
+		NSTabViewItem GeneralTabItem { get; set; }
+
+		[Outlet]
+		NSTabViewItem ReportingTabItem { get; set; }
+
+		[Outlet]
+		NSTabViewItem UnattendedTabItem { get; set; }
+
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
 
-			this.TabView.SelectAt(0);
-
-			this.LocalizeUi();
-
-			// The observer is registered once per load and is never removed here.
-			_notCenter.AddObserver((NSString)LocalizationHelper.LanguageChangedNotificationName, this.OnLanguageChanged);
+			// Always opens on the first tab, whatever was selected before.
+			TabView.SelectAt(0);
+			SetButtonsLabels();
+			// Any language change posted under this name relabels the tabs.
+			notificationCenter.AddObserver((NSString)Strings.nsnotification_LanguageChanged, HandleLangChange);
 		}
 
-		/// <summary>
-		/// Notifications can arrive off the main thread, so relabelling is marshalled to it.
-		/// </summary>
-		private void OnLanguageChanged(NSNotification notification)
+		void HandleLangChange(NSNotification notification)
 		{
-			Log.Debug(Method.Name(this, "OnLanguageChanged"));
-
-			this.InvokeOnMainThread(this.LocalizeUi);
+			Log.Debug(nameof(HandleLangChange));
+			// The notification may arrive off the main thread, so relabelling is marshalled.
+			InvokeOnMainThread(SetButtonsLabels);
 		}
 
-#pragma warning disable 169
-
-		#region instance variables
-
-		[Outlet]
-		private NSTabView AdvancedTabView { get; set; }
-
-		[Outlet]
-		private NSTabViewItem ComputerInformationTabItem { get; set; }
-
-		[Outlet]
-		private NSTabViewItem CustomizationTabItem { get; set; }
-
-		[Outlet]
-		private NSTabViewItem GeneralTabItem { get; set; }
-
-		[Outlet]
-		private NSTabViewItem ReportingTabItem { get; set; }
-
-		[Outlet]
-		private NSTabViewItem UnattendedTabItem { get; set; }
-
-		#endregion
-
-		/// <summary>
-		/// Kept as a field so every registration uses the same default center.
-		/// </summary>
-		private readonly NSNotificationCenter _notCenter = NSNotificationCenter.DefaultCenter;
-
-		private void ReleaseDesignerOutlets()
+		void SetButtonsLabels()
 		{
-			if (this.AdvancedTabView != null)
+			GeneralTabItem.Label = Lang.Translate(Strings.Section, Strings.General);
+			UnattendedTabItem.Label = Lang.Translate(Strings.Section, Strings.Unattended);
+			ReportingTabItem.Label = Lang.Translate(Strings.Section, Strings.ReportingTab);
+			ComputerInformationTabItem.Label = Lang.Translate(Strings.Section, Strings.ComputerInformation);
+			CustomizationTabItem.Label = Lang.Translate(Strings.Section, Strings.CustomizationTab);
+		}
+
+		void ReleaseDesignerOutlets()
+		{
+			if (AdvancedTabView != null)
 			{
-				this.AdvancedTabView.Dispose();
-				this.AdvancedTabView = null;
+				AdvancedTabView.Dispose();
+				AdvancedTabView = null;
 			}
 
-			if (this.ComputerInformationTabItem != null)
+			if (ComputerInformationTabItem != null)
 			{
-				this.ComputerInformationTabItem.Dispose();
-				this.ComputerInformationTabItem = null;
+				ComputerInformationTabItem.Dispose();
+				ComputerInformationTabItem = null;
 			}
 
-			if (this.GeneralTabItem != null)
+			if (GeneralTabItem != null)
 			{
-				this.GeneralTabItem.Dispose();
-				this.GeneralTabItem = null;
+				GeneralTabItem.Dispose();
+				GeneralTabItem = null;
 			}
 
-			if (this.ReportingTabItem != null)
+			if (ReportingTabItem != null)
 			{
-				this.ReportingTabItem.Dispose();
-				this.ReportingTabItem = null;
+				ReportingTabItem.Dispose();
+				ReportingTabItem = null;
 			}
 
-			if (this.UnattendedTabItem != null)
+			if (UnattendedTabItem != null)
 			{
-				this.UnattendedTabItem.Dispose();
-				this.UnattendedTabItem = null;
+				UnattendedTabItem.Dispose();
+				UnattendedTabItem = null;
 			}
 
-			if (this.CustomizationTabItem != null)
+			if (CustomizationTabItem != null)
 			{
-				this.CustomizationTabItem.Dispose();
-				this.CustomizationTabItem = null;
+				CustomizationTabItem.Dispose();
+				CustomizationTabItem = null;
 			}
 		}
 	}

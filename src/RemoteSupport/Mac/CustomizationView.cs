@@ -1,22 +1,15 @@
-namespace remotesupport.mac
+using System;
+using Foundation;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-
-	using AppKit;
-
-	using Foundation;
-
 	/// <summary>
-	/// View registered under this name for the customization tab.
+	/// Backing view class for the customization tab.
 	/// </summary>
-	[Register("remotesupport_mac_CustomizationView")]
-	public class CustomizationView : NSView
+	[Register(nameof(CustomizationView))]
+	public class CustomizationView : AppKit.NSView
 	{
-		public CustomizationView(IntPtr handle)
-			: base(handle)
-		{ }
-
-		private void Initialize()
+		public CustomizationView(IntPtr handle) : base(handle)
 		{
 		}
 	}

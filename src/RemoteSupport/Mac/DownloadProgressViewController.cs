@@ -1,112 +1,102 @@
-namespace remotesupport.mac
+using System;
+using System.Threading;
+using AppKit;
+using Common.Client;
+using Foundation;
+using Serilog;
+
+namespace RemoteSupport.Mac
 {
-	using System;
-	using System.Threading;
-
-	using AppKit;
-
-	using Common;
-	using Common.Client;
-
-	using Foundation;
-
-	[Register("DownloadProgressViewController")]
-	public partial class DownloadProgressViewController : NSViewController
+	/// <summary>
+	/// Window shown while a new version disk image downloads on a background thread.
+	/// </summary>
+	[Register(nameof(DownloadProgressViewController))]
+	public class DownloadProgressViewController : NSViewController
 	{
-		public DownloadProgressViewController(IntPtr handle)
-			: base(handle) => this.Initialize();
+		readonly NSNotificationCenter notificationCenter = NSNotificationCenter.DefaultCenter;
 
-		/// <summary>
-		/// Called when created directly from a XIB file
-		/// </summary>
-		/// <param name="coder">The coder.</param>
+		public DownloadProgressViewController(IntPtr handle) : base(handle)
+		{
+		}
+
 		[Export("initWithCoder:")]
-		public DownloadProgressViewController(NSCoder coder)
-			: base(coder) => this.Initialize();
-
-		private void Initialize()
+		public DownloadProgressViewController(NSCoder coder) : base(coder)
 		{
 		}
 
 		/// <summary>
-		/// Starts an indeterminate animated bar and runs the download on a separate thread so the
-		/// UI stays responsive.
+		/// Set only after a successful download; listeners of the finish notification read it.
 		/// </summary>
+		public static string DownloadedDmgFilePath = string.Empty;
+
+		/// <summary>
+		/// Set by the customization page when it opens this window: how to ask the user for a
+		/// confirmation, the last error of the generation and the system the client is made for.
+		/// </summary>
+		public Action<bool, string> ConfirmationDialogCallback { get; set; }
+		public ErrorCode LastErrorCode { get; set; }
+		public string LastExceptionMessage { get; set; }
+		public OperatingSystemName OperatingSystem { get; set; }
+
+		[Outlet]
+		NSProgressIndicator ProgressBar { get; set; }
+
+		[Outlet]
+		NSTextField ProgressLabel { get; set; }
+
+		void SetLabels()
+		{
+			// The translated title holds the placeholder "MacApp", replaced by the product name.
+			Title = Lang.Translate(Strings.Section, Strings.Downloading).Replace("MacApp", Product.Name);
+			ProgressLabel.StringValue = Lang.Translate(Strings.Section, Strings.Waitdownload);
+		}
+		
 		public override void ViewDidLoad()
 		{
 			base.ViewDidLoad();
 
-			this.InitializeUi();
+			SetLabels();
+			ProgressBar.UsesThreadedAnimation = true;
+			ProgressBar.StartAnimation(null);
 
-			// Threaded animation keeps the bar moving while the main thread is busy.
-			this.ProgressBar.UsesThreadedAnimation = true;
-
-			this.ProgressBar.StartAnimation(null);
-
-			new Thread(this.DownloadPlugin).Start();
+			// The download runs off the main thread so the animated progress bar keeps moving.
+			new Thread(DownloadFile).Start();
 		}
 
-#pragma warning restore 169
-
-		#region instance variables
-
-		[Outlet]
-		private NSProgressIndicator ProgressBar { get; set; }
-
-		[Outlet]
-		private NSTextField ProgressLabel { get; set; }
-
-		#endregion
-
-		public OperatingSystemName TargetOs;
-
-		public string TargetPluginVersion;
-
-		private readonly NSNotificationCenter _notCenter = NSNotificationCenter.DefaultCenter;
-
-		#region events
-
-		public Action<bool, string> WindowClosedMethod;
-
-		#endregion
-
-		#region private methods
-
-		/// <summary>
-		/// Runs on a background thread; the window is closed on the main thread once BeginDownload
-		/// returns, whatever its result.
-		/// </summary>
-		private void DownloadPlugin()
+		void DownloadFile()
 		{
-			this.BeginDownload();
-
-			this.InvokeOnMainThread(() => this.View?.Window?.Close());
-		}
-
-		private void InitializeUi()
-		{
-			this.ProgressBar.DoubleValue = 0;
-			// Indeterminate mode ignores the 0..100 range until it is switched off.
-			this.ProgressBar.Indeterminate = true;
-			this.ProgressBar.MinValue = 0;
-			this.ProgressBar.MaxValue = 100;
-		}
-
-		private void ReleaseDesignerOutlets()
-		{
-			if (this.ProgressBar != null)
+			// The finish notification is posted with a boolean result in both cases, so listeners
+			// always learn the outcome.
+			if (!Product.DownloadNewVersionDmgFile(out string dmgFilePath, out string error))
 			{
-				this.ProgressBar.Dispose();
-				this.ProgressBar = null;
+				Log.Error(Strings.ErrorDownloadingLastDmg + error);
+				notificationCenter.PostNotificationName(NotificationsNames.VersionDmgDownloadFinished, NSNumber.FromBoolean(false));
+			}
+			else
+			{
+				// The path is stored before the success notification so listeners can read it when
+				// notified.
+				DownloadedDmgFilePath = dmgFilePath;
+				notificationCenter.PostNotificationName(NotificationsNames.VersionDmgDownloadFinished, NSNumber.FromBoolean(true));
 			}
 
-			if (this.ProgressLabel != null)
-			{
-				this.ProgressLabel.Dispose();
-				this.ProgressLabel = null;
-			}
+			// Safe to update the UI
+			InvokeOnMainThread(() => View?.Window?.Close());
 		}
 
-		#endregion
+		void ReleaseDesignerOutlets()
+		{
+			if (ProgressBar != null)
+			{
+				ProgressBar.Dispose();
+				ProgressBar = null;
+			}
+
+			if (ProgressLabel != null)
+			{
+				ProgressLabel.Dispose();
+				ProgressLabel = null;
+			}
+		}
 	}
 }
