@@ -28,124 +28,124 @@ namespace RemoteSupport.Mac
             InvokeOnMainThread(SetTranslations);
         }
 
-        private void CanContainLowercaseActivated(object arg1, EventArgs arg2)
+        private void CanContainLowercaseActivated(object sender, EventArgs e)
         {
-            CanContainLowercaseChanged(arg1);
+            CanContainLowercaseChanged(sender);
         }
 
-        private void CanContainUppercaseActivated(object arg1, EventArgs arg2)
+        private void CanContainUppercaseActivated(object sender, EventArgs e)
         {
-            CanContainUppercaseChanged(arg1);
+            CanContainUppercaseChanged(sender);
         }
 
-        private void CanContainNumbersActivated(object arg1, EventArgs arg2)
+        private void CanContainNumbersActivated(object sender, EventArgs e)
         {
-            CanContainNumbersChanged(arg1);
+            CanContainNumbersChanged(sender);
         }
 
-        private void CanContainSpecialCharsActivated(object arg1, EventArgs arg2)
+        private void CanContainSpecialCharsActivated(object sender, EventArgs e)
         {
-            CanContainSpecialCharsChanged(arg1);
+            CanContainSpecialCharsChanged(sender);
         }
 
-        private void MustContainLowercaseActivated(object arg1, EventArgs arg2)
+        private void MustContainLowercaseActivated(object sender, EventArgs e)
         {
-            MustContainLowercaseChanged(arg1);
+            MustContainLowercaseChanged(sender);
         }
 
-        private void MustContainUppercaseActivated(object arg1, EventArgs arg2)
+        private void MustContainUppercaseActivated(object sender, EventArgs e)
         {
-            MustContainUppercaseChanged(arg1);
+            MustContainUppercaseChanged(sender);
         }
 
-        private void MustContainNumbersActivated(object arg1, EventArgs arg2)
+        private void MustContainNumbersActivated(object sender, EventArgs e)
         {
-            MustContainNumbersChanged(arg1);
+            MustContainNumbersChanged(sender);
         }
 
-        private void MustContainSpecialCharsActivated(object arg1, EventArgs arg2)
+        private void MustContainSpecialCharsActivated(object sender, EventArgs e)
         {
-            MustContainSpecialCharsChanged(arg1);
+            MustContainSpecialCharsChanged(sender);
         }
 
-        private void CanContainLowercaseDetached(object arg1, EventArgs arg2)
+        private void CanContainLowercaseDetached(object sender, EventArgs e)
         {
-            CanContainLowercaseChanged(arg1);
+            CanContainLowercaseChanged(sender);
         }
 
-        private void CanContainLowercaseAttached(object arg1, EventArgs arg2)
+        private void CanContainLowercaseAttached(object sender, EventArgs e)
         {
-            CanContainLowercaseChanged(arg1);
+            CanContainLowercaseChanged(sender);
         }
 
-        private void CanContainUppercaseDetached(object arg1, EventArgs arg2)
+        private void CanContainUppercaseDetached(object sender, EventArgs e)
         {
-            CanContainUppercaseChanged(arg1);
+            CanContainUppercaseChanged(sender);
         }
 
-        private void CanContainUppercaseAttached(object arg1, EventArgs arg2)
+        private void CanContainUppercaseAttached(object sender, EventArgs e)
         {
-            CanContainUppercaseChanged(arg1);
+            CanContainUppercaseChanged(sender);
         }
 
-        private void CanContainNumbersDetached(object arg1, EventArgs arg2)
+        private void CanContainNumbersDetached(object sender, EventArgs e)
         {
-            CanContainNumbersChanged(arg1);
+            CanContainNumbersChanged(sender);
         }
 
-        private void CanContainNumbersAttached(object arg1, EventArgs arg2)
+        private void CanContainNumbersAttached(object sender, EventArgs e)
         {
-            CanContainNumbersChanged(arg1);
+            CanContainNumbersChanged(sender);
         }
 
-        private void CanContainSpecialCharsDetached(object arg1, EventArgs arg2)
+        private void CanContainSpecialCharsDetached(object sender, EventArgs e)
         {
-            CanContainSpecialCharsChanged(arg1);
+            CanContainSpecialCharsChanged(sender);
         }
 
-        private void CanContainSpecialCharsAttached(object arg1, EventArgs arg2)
+        private void CanContainSpecialCharsAttached(object sender, EventArgs e)
         {
-            CanContainSpecialCharsChanged(arg1);
+            CanContainSpecialCharsChanged(sender);
         }
 
-        private void CanContainLowercaseDetachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainLowercaseDetachedByRequirement(object sender, EventArgs e)
         {
-            CanContainLowercaseChanged(arg1);
+            CanContainLowercaseChanged(sender);
         }
 
-        private void CanContainLowercaseAttachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainLowercaseAttachedByRequirement(object sender, EventArgs e)
         {
-            CanContainLowercaseChanged(arg1);
+            CanContainLowercaseChanged(sender);
         }
 
-        private void CanContainUppercaseDetachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainUppercaseDetachedByRequirement(object sender, EventArgs e)
         {
-            CanContainUppercaseChanged(arg1);
+            CanContainUppercaseChanged(sender);
         }
 
-        private void CanContainUppercaseAttachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainUppercaseAttachedByRequirement(object sender, EventArgs e)
         {
-            CanContainUppercaseChanged(arg1);
+            CanContainUppercaseChanged(sender);
         }
 
-        private void CanContainNumbersDetachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainNumbersDetachedByRequirement(object sender, EventArgs e)
         {
-            CanContainNumbersChanged(arg1);
+            CanContainNumbersChanged(sender);
         }
 
-        private void CanContainNumbersAttachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainNumbersAttachedByRequirement(object sender, EventArgs e)
         {
-            CanContainNumbersChanged(arg1);
+            CanContainNumbersChanged(sender);
         }
 
-        private void CanContainSpecialCharsDetachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainSpecialCharsDetachedByRequirement(object sender, EventArgs e)
         {
-            CanContainSpecialCharsChanged(arg1);
+            CanContainSpecialCharsChanged(sender);
         }
 
-        private void CanContainSpecialCharsAttachedByRequirement(object arg1, EventArgs arg2)
+        private void CanContainSpecialCharsAttachedByRequirement(object sender, EventArgs e)
         {
-            CanContainSpecialCharsChanged(arg1);
+            CanContainSpecialCharsChanged(sender);
         }
 
         /// <summary>
